@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using LorroTra.Core;
+namespace LorroTra
+{
+    [LicenseProvider(typeof(tM711QzsaYge0Oxqkm.AppLicenseProvider))]
+    public class BasicApp : Application
+    {
+        private bool contentLoaded;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+
+            AppResult result = App.Run(AppType.Basic, ConfigMode.Default, BuildStartupParameters());
+            if (result == AppResult.Success)
+            {
+                App.MainWindow.Show();
+                return;
+            }
+            if (result == AppResult.Error)
+            {
+                App.ShowRunAppErrors();
+            }
+            Application.Current.Shutdown();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected override void OnExit(System.Windows.ExitEventArgs e)
+        {
+            base.OnExit(e);
+            App.Exit();
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private Dictionary<string, string> BuildStartupParameters()
+        {
+            Dictionary<string, string> parameters = new Dictionary<string, string>();
+            for (int i = 0; i < SPdi42RTBEmVHLJ9Mym.ConfigValues.SK5PwGdqib().Count; i++)
+            {
+                string key = SPdi42RTBEmVHLJ9Mym.ConfigValues.SK5PwGdqib().GetKey(i).ToString();
+                string value = SPdi42RTBEmVHLJ9Mym.ConfigValues.SK5PwGdqib().GetByIndex(i).ToString();
+                parameters.Add(key, value);
+            }
+            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(0), SPdi42RTBEmVHLJ9Mym.ConfigValues.kgbwxKTjNw().ToString());
+            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(28), SPdi42RTBEmVHLJ9Mym.ConfigValues.a9HwB71926().ToString());
+            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(86), SPdi42RTBEmVHLJ9Mym.ConfigValues.pRDPa4BJXD().ToString());
+            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(128), SPdi42RTBEmVHLJ9Mym.ConfigValues.w6mwAwjGJV().ToString());
+            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(170), SPdi42RTBEmVHLJ9Mym.ConfigValues.zhqwjMam3U().ToString());
+            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(228), SPdi42RTBEmVHLJ9Mym.ConfigValues.XTuwVN9Rbd().ToString());
+            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(294), SPdi42RTBEmVHLJ9Mym.ConfigValues.YCBPYyeUYM().ToString());
+            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(336), SPdi42RTBEmVHLJ9Mym.ConfigValues.cDmwbSZuvR().ToString());
+            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(400), SPdi42RTBEmVHLJ9Mym.ConfigValues.cTEw09aFs3().ToString());
+            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(440), SPdi42RTBEmVHLJ9Mym.ConfigValues.rcAwJBAVFI().ToString());
+            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(496), SPdi42RTBEmVHLJ9Mym.ConfigValues.IMtwSf53rh().ToString());
+            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(570), SPdi42RTBEmVHLJ9Mym.ConfigValues.MKpPUPLWfq().ToString());
+            return parameters;
+        }
+
+        [DebuggerNonUserCode]
+        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void InitializeComponent()
+        {
+            if (contentLoaded)
+            {
+                return;
+            }
+            contentLoaded = true;
+            Uri resourceLocator = new Uri(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(620), UriKind.Relative);
+            Application.LoadComponent(this, resourceLocator);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [DebuggerNonUserCode]
+        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+        [STAThread]
+        public static void Main()
+        {
+            LicenseManager.Validate(typeof(BasicApp));
+            BasicApp basicApp = new BasicApp();
+            basicApp.InitializeComponent();
+            basicApp.Run();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System.ComponentModel;
+
+namespace LorroTra {
+	[LicenseProvider(typeof(LorroTra.LicenseProvider))]
+	public class AppLoggerEventTypeToStringConverter : EnumToStringConverter<AppLoggerEventType> {
+		static AppLoggerEventTypeToStringConverter() => LicenseManager.Validate(typeof(AppLoggerEventTypeToStringConverter));
+	}
+}

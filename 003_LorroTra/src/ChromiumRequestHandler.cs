@@ -1,0 +1,131 @@
+using CefSharp;
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+
+
+namespace LorroTra
+{
+	[LicenseProvider(typeof(LicenseProvider))]
+	public class ChromiumRequestHandler : IRequestHandler
+	{
+		private ChromiumBeforeBrowseDelegate _ate_before_browse;
+
+		public event ChromiumBeforeBrowseDelegate ChromiumBeforeBrowseEvent
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			add
+			{
+			ChromiumBeforeBrowseDelegate val = _ate_before_browse;
+			ChromiumBeforeBrowseDelegate val2;
+			do
+			{
+				val2 = val;
+				ChromiumBeforeBrowseDelegate value2 = (ChromiumBeforeBrowseDelegate)Delegate.Combine(val2, value);
+				val = System.Threading.Interlocked.CompareExchange<ChromiumBeforeBrowseDelegate>(ref _ate_before_browse, value2, val2);
+			}
+			while ((object)val != (object)val2);
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			remove
+			{
+			ChromiumBeforeBrowseDelegate val = _ate_before_browse;
+			ChromiumBeforeBrowseDelegate val2;
+			do
+			{
+				val2 = val;
+				ChromiumBeforeBrowseDelegate value2 = (ChromiumBeforeBrowseDelegate)Delegate.Remove(val2, value);
+				val = System.Threading.Interlocked.CompareExchange<ChromiumBeforeBrowseDelegate>(ref _ate_before_browse, value2, val2);
+			}
+			while ((object)val != (object)val2);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool OnBeforeBrowse(IWebBrowser browserControl, IBrowser browser, IFrame frame, IRequest request, bool isRedirect)
+		{
+			if (_ate_before_browse != null)
+			{
+				return !_ate_before_browse(request.Url);
+			}
+			return false;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool GetAuthCredentials(IWebBrowser browserControl, IBrowser browser, IFrame frame, bool isProxy, string host, int port, string realm, string scheme, IAuthCallback callback)
+		{
+			return true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool OnBeforePluginLoad(IWebBrowser browserControl, IBrowser browser, string url, string policyUrl, WebPluginInfo info)
+		{
+			return false;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public CefReturnValue OnBeforeResourceLoad(IWebBrowser browserControl, IBrowser browser, IFrame frame, IRequest request, IRequestCallback callback)
+		{
+			return CefReturnValue.Continue;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool OnCertificateError(IWebBrowser browserControl, IBrowser browser, CefErrorCode errorCode, string requestUrl, ISslInfo sslInfo, IRequestCallback callback)
+		{
+			return true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool OnOpenUrlFromTab(IWebBrowser browserControl, IBrowser browser, IFrame frame, string targetUrl, WindowOpenDisposition targetDisposition, bool userGesture)
+		{
+			return true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void OnPluginCrashed(IWebBrowser browserControl, IBrowser browser, string pluginPath)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool OnProtocolExecution(IWebBrowser browserControl, IBrowser browser, string url)
+		{
+			return true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool OnQuotaRequest(IWebBrowser browserControl, IBrowser browser, string originUrl, long newSize, IRequestCallback callback)
+		{
+			return true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void OnRenderProcessTerminated(IWebBrowser browserControl, IBrowser browser, CefTerminationStatus status)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void OnRenderViewReady(IWebBrowser browserControl, IBrowser browser)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void OnResourceRedirect(IWebBrowser browserControl, IBrowser browser, IFrame frame, IRequest request, ref string newUrl)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public ChromiumRequestHandler()
+		{
+			_ate_before_browse = null;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		static ChromiumRequestHandler()
+		{
+			LicenseManager.Validate(typeof(ChromiumRequestHandler));
+		}
+	}
+
+}

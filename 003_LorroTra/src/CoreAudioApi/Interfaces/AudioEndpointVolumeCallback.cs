@@ -1,0 +1,58 @@
+using CoreAudioApi;
+using KwpV5EVSUoSnOi3Q8f;
+using MBD1rr4ic3a53BThx0d;
+using System.ComponentModel;
+using System.Runtime.InteropServices;
+using dKg3VR4U1ERaUJ4bQgF;
+using System;
+using QZByV3C3LHjWLbUuGb;
+using CepUpR4DCN8OlO4rds9;
+using System.Runtime.CompilerServices;
+
+namespace CoreAudioApi.Interfaces
+{
+    [LicenseProvider(typeof(G0N6Wf4PBMWOwnh3qtb))]
+    internal class AudioEndpointVolumeCallback : z1RXMHs4R5DlFynLrv
+    {
+        private AudioEndpointVolume _parent;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal AudioEndpointVolumeCallback(AudioEndpointVolume parent)
+        {
+            aiSREf4l5PVpx0mtXnY.cth1OpYzRUTgK();
+            _parent = parent;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.PreserveSig)]
+        public int U8HaUKve8Fr(IntPtr notifyData)
+        {
+            // Copies only the fixed header of the notification block. The variable-length channel
+            // list is read separately below.
+            B97yGMg4FkD5nhsf1E data = (B97yGMg4FkD5nhsf1E)Marshal.PtrToStructure(notifyData, typeof(B97yGMg4FkD5nhsf1E));
+            // Offset of the field where the per-channel volume values begin. The channel values
+            // are read as consecutive floats from that address, past the end of the fixed struct.
+            IntPtr offset = Marshal.OffsetOf(typeof(B97yGMg4FkD5nhsf1E), dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(153472));
+            IntPtr firstVolumePtr = (IntPtr)((long)notifyData + (long)offset);
+            // Array length comes from the channel count in the header. A count of zero gives an
+            // empty array and skips the loop.
+            float[] volumes = new float[(long)data.XwHEJbtymy];
+            for (int index = 0; (long)index < (long)(ulong)data.XwHEJbtymy; index++)
+            {
+                // Each channel takes sizeof(float) = 4 bytes, so channel 2 is read at
+                // firstVolumePtr + 8.
+                IntPtr volumePtr = (IntPtr)((long)firstVolumePtr + (long)index * sizeof(float));
+                volumes[index] = (float)Marshal.PtrToStructure(volumePtr, typeof(float));
+            }
+            AudioVolumeNotificationData notificationData = new AudioVolumeNotificationData(data.VaJEPxgCy2, data.DmJEWk6u68, data.Kk9Ev3q9Ou, volumes);
+            _parent.DsgTvBVYAH(notificationData);
+            // Returns 0 (S_OK) to the native caller whatever the parent does with the data.
+            return 0;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static AudioEndpointVolumeCallback()
+        {
+            LicenseManager.Validate(typeof(AudioEndpointVolumeCallback));
+        }
+    }
+}

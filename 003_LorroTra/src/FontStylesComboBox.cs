@@ -1,0 +1,9 @@
+using System.Windows;
+
+namespace LorroTra
+{
+    /// <summary>
+    /// Closed generic type, since XAML markup cannot name a generic class.
+    /// </summary>
+    public class FontStylesComboBox : EnumComboBox<FontStyles> { }
+}

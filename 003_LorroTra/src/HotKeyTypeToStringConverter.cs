@@ -1,0 +1,8 @@
+using System.ComponentModel;
+
+namespace LorroTra {
+	[LicenseProvider(typeof(LorroTra.LicenseProvider))]
+	public class HotKeyTypeToStringConverter : EnumToStringConverter<HotKeyType> {
+		static HotKeyTypeToStringConverter() => LicenseManager.Validate(typeof(HotKeyTypeToStringConverter));
+	}
+}

@@ -1,0 +1,19 @@
+namespace LorroTra
+{
+    /// <summary>
+    /// Adds nothing to AppWindow.
+    /// </summary>
+    public class InformerAppWindow : AppWindow
+    {
+        #region constructors
+
+        public InformerAppWindow()
+        {
+        }
+
+        #endregion
+
+
+    }
+
+}

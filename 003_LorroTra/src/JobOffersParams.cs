@@ -1,0 +1,10 @@
+namespace LorroTra {
+	using System.ComponentModel;
+
+	/// <summary>************************************************************** 
+	/// Parametros de ofertas de empleo.
+	/// *************************************************************</summary>
+	[LicenseProvider(typeof(Lc))]
+	public class JobOffersParams {
+	}
+}

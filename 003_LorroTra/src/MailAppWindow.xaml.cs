@@ -1,0 +1,19 @@
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using LorroTra.WCL;
+namespace LorroTra
+{
+    /// <summary>
+    /// Mail window built on AppWindow; constructing it requires the license check to pass.
+    /// </summary>
+    [LicenseProvider(typeof(AppLicenseProvider))]
+    public class MailAppWindow : AppWindow
+    {        
+        static MailAppWindow()
+        {
+            LicenseManager.Validate(typeof(MailAppWindow));
+        }
+        public MailAppWindow() { }
+    }
+}

@@ -1,0 +1,72 @@
+using System;
+using System.Timers;
+using System.Threading;
+
+namespace LorroTra
+{
+    public class MailSender : IDisposable
+    {
+        bool disposed = false;
+
+        Thread thSender;
+
+        /// <summary>
+        /// Implement IDisposable
+        /// </summary>
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+
+
+
+        public void Start()
+        {
+            thSender = new Thread(new ThreadStart(ThreadMethod));
+            thSender.Start();
+        }
+
+
+
+        public void Stop()
+        {
+            if (thSender != null)
+                thSender.Abort();
+        }
+
+
+
+        /// <summary>
+        /// Only builds MailSenderThread. Its timer raises ticks on thread-pool threads, so this
+        /// thread returns at once.
+        /// </summary>
+        public void ThreadMethod()
+        {
+            MailSenderThread mailSenderThread = new MailSenderThread();
+        }
+
+
+
+
+        /// <summary>
+        /// The disposed flag makes repeat calls do nothing. The thread is aborted only when
+        /// disposing is true.
+        /// </summary>
+        protected virtual void Dispose(bool disposing)
+        {
+            if (!this.disposed)
+            {
+                if (disposing)
+                {
+                    if (thSender != null)
+                        thSender.Abort();
+                }
+
+                this.thSender = null;
+                this.disposed = true;
+            }
+        }
+    }
+}

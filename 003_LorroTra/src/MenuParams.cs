@@ -1,0 +1,9 @@
+namespace LorroTra
+{
+    /// <summary>
+    /// Holds no settings.
+    /// </summary>
+    public class MenuParams
+    {
+    }
+}

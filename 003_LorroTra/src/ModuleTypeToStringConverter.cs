@@ -1,0 +1,8 @@
+using System.ComponentModel;
+
+namespace LorroTra {
+	[LicenseProvider(typeof(LorroTra.LicenseProvider))]
+	public class ModuleTypeToStringConverter : EnumToStringConverter<ModuleType> {
+		static ModuleTypeToStringConverter() => LicenseManager.Validate(typeof(ModuleTypeToStringConverter));
+	}
+}

@@ -1,0 +1,277 @@
+using System.Windows.Threading;
+using System.Windows.Media.Animation;
+using System.Windows.Documents;
+using System.Windows.Media.Effects;
+using System.Windows.Ink;
+using System.Windows.Controls;
+using System.Windows;
+using System;
+using MBD1rr4ic3a53BThx0d;
+using System.ComponentModel;
+using System.Collections.Generic;
+using System.Windows.Interop;
+using System.Diagnostics;
+using System.Windows.Automation;
+using System.Windows.Automation.Peers;
+using System.Windows.Automation.Provider;
+using System.Windows.Markup;
+using System.Windows.Media.Media3D;
+using System.Windows.Resources;
+using System.Windows.Shell;
+
+namespace LorroTra{
+  [LicenseProvider(typeof(G0N6Wf4PBMWOwnh3qtb))]
+public partial class NewWindowPolicyExceptionsDialog : Window
+{ 
+  private List<StringItem> items;
+
+  public NewWindowPolicyExceptionsDialog()
+  {
+    items = new List<StringItem>();
+
+    InitializeComponent();
+    InitDialog();
+  }
+
+  private void InitDialog()
+  {
+    Title = string.Format(App.ConfigText("NewWindowPolicy.ExceptionsDialog.Title"), App.Title);
+
+    btnCancel.Content = App.ConfigText("MessageBox.Cancel");
+    btnOK.Content = App.ConfigText("MessageBox.Ok");
+    btnClear.Content = App.ConfigText("MessageBox.Clear");
+    btnShowKeyboard.Content = App.ConfigText("MessageBox.ShowKeyboard");
+    btnHideKeyboard.Content = App.ConfigText("MessageBox.HideKeyboard");
+    lnkAdd.Text = App.ConfigText("Button.Add");
+    lnkDel.Text = App.ConfigText("Button.Remove");
+    colWildcard.Header = App.ConfigText("NewWindowPolicy.ExceptionsDialog.Content.WildcardFilter");
+  }
+
+  internal void SetExceptions(List<string> exclusions)
+  {
+    if (exclusions != null)
+    {
+      items.Clear();
+
+      foreach (string exc in exclusions)
+        items.Add(new StringItem() { Value = exc });
+    }
+
+    dgItems.ItemsSource = items;
+  }
+
+  internal void GetExceptions(List<string> exclusions)
+  {
+    if (exclusions != null)
+    {
+      exclusions.Clear();
+
+      foreach (StringItem item in items)
+        exclusions.Add(item.Value);
+    }
+  }
+
+  private void lnkAdd_LinkClicked(object sender, RoutedEventArgs e)
+  {
+    dgItems.ItemsSource = null;
+    items.Add(new StringItem() { Value = "" });
+    dgItems.ItemsSource = items;
+  }
+
+  private void lnkDel_LinkClicked(object sender, RoutedEventArgs e)
+  {
+    if (dgItems.SelectedItem != null)
+    {
+      StringItem itm = dgItems.SelectedItem as StringItem;
+
+      if (itm != null)
+      {
+        if (MessageBox.Show(App.ConfigText("Message.Wildcard.DeleteItem"), App.Title, MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes) return;
+
+        dgItems.ItemsSource = null;
+        items.Remove(itm);
+        dgItems.ItemsSource = items;
+      }
+    }
+  }
+
+  private void Window_Loaded(object sender, RoutedEventArgs e)
+  {
+    InitDialog();
+    btnHideKeyboard.Visibility = Visibility.Collapsed;
+
+    btnShowKeyboard.Visibility = App.VirtualKeyboardEnabled ? Visibility.Visible : Visibility.Collapsed;
+
+    if (App.VirtualKeyboardEnabled)
+    {
+      keyboard.Settings = KeyboardSettings.ConfigKeyboardSettings;
+      keyboard.InitKeyboardCtrl();
+      keyboard.InitKeys();
+    }
+  }
+
+  private void btnCancel_Click(object sender, RoutedEventArgs e)
+  {
+    DialogResult = false;
+  }
+
+  private void btnOK_Click(object sender, RoutedEventArgs e)
+  {
+    DialogResult = true;
+  }
+
+  private void btnClear_Click(object sender, RoutedEventArgs e)
+  {
+    dgItems.ItemsSource = null;
+    items.Clear();
+    dgItems.ItemsSource = items;
+  }
+
+  private void btnShowKeyboard_Click(object sender, RoutedEventArgs e)
+  {
+    if (!App.VirtualKeyboardEnabled) return;
+
+    btnShowKeyboard.Visibility = Visibility.Collapsed;
+    btnHideKeyboard.Visibility = Visibility.Visible;
+
+    keyboard.Visibility = Visibility.Visible;
+
+    App.DoEvents();
+
+    SizeToContent = SizeToContent.Manual;
+    SizeToContent = SizeToContent.Height;
+  }
+
+  private void btnHideKeyboard_Click(object sender, RoutedEventArgs e)
+  {
+    btnShowKeyboard.Visibility = Visibility.Visible;
+    btnHideKeyboard.Visibility = Visibility.Collapsed;
+
+    keyboard.Visibility = Visibility.Collapsed;
+
+    SizeToContent = SizeToContent.Manual;
+    SizeToContent = SizeToContent.Height;
+  }
+
+  private void Window_Closed(object sender, EventArgs e)
+  {
+    if (App.VirtualKeyboardEnabled && keyboard != null) keyboard.DestroyKeyboardCtrl();
+  }
+}
+
+public partial class NewWindowPolicyExceptionsDialog : Window, System.Windows.Markup.IComponentConnector
+{
+  internal System.Windows.Controls.DockPanel dpLinks;
+  internal LinkLabelCtrl lnkAdd;
+  internal LinkLabelCtrl lnkDel;
+  internal System.Windows.Controls.DataGrid dgItems;
+  internal System.Windows.Controls.DataGridTemplateColumn colWildcard;
+  internal System.Windows.Controls.Button btnCancel;
+  internal System.Windows.Controls.Button btnOK;
+  internal System.Windows.Controls.Button btnClear;
+  internal System.Windows.Controls.Button btnShowKeyboard;
+  internal System.Windows.Controls.Button btnHideKeyboard;
+  internal KeyboardCtrl keyboard;
+  private bool _contentLoaded;
+
+  /// <summary>
+  /// InitializeComponent
+  /// </summary>
+  [System.Diagnostics.DebuggerNonUserCode()]
+  [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+  public void InitializeComponent()
+  {
+    if (_contentLoaded)
+    {
+      return;
+    }
+    _contentLoaded = true;
+    System.Uri resourceLocater = new System.Uri("/LorroTra.Core;component/src/wpf/newwpolicyexceptionsdlg.xaml", System.UriKind.Relative);
+
+    System.Windows.Application.LoadComponent(this, resourceLocater);
+  }
+
+  [System.Diagnostics.DebuggerNonUserCode()]
+  [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+  internal System.Delegate _CreateDelegate(System.Type delegateType, string handler)
+  {
+    return System.Delegate.CreateDelegate(delegateType, this, handler);
+  }
+
+  [System.Diagnostics.DebuggerNonUserCode()]
+  [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+  [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
+  void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
+  {
+    switch (connectionId)
+    {
+    case 1:
+        this.dpLinks = ((System.Windows.Controls.DockPanel)(target));
+        return;
+    case 2:
+        this.lnkAdd = ((LinkLabelCtrl)(target));
+        return;
+    case 3:
+        this.lnkDel = ((LinkLabelCtrl)(target));
+        return;
+    case 4:
+        this.dgItems = ((System.Windows.Controls.DataGrid)(target));
+        return;
+    case 5:
+        this.colWildcard = ((System.Windows.Controls.DataGridTemplateColumn)(target));
+        return;
+    case 6:
+        this.btnCancel = ((System.Windows.Controls.Button)(target));
+        
+        #line 121 "..\..\newwpolicyexceptionsdlg.xaml"
+        this.btnCancel.Click += new System.Windows.RoutedEventHandler(this.btnCancel_Click);
+        
+        #line default
+        #line hidden
+        return;
+    case 7:
+        this.btnOK = ((System.Windows.Controls.Button)(target));
+        
+        #line 126 "..\..\newwpolicyexceptionsdlg.xaml"
+        this.btnOK.Click += new System.Windows.RoutedEventHandler(this.btnOK_Click);
+        
+        #line default
+        #line hidden
+        return;
+    case 8:
+        this.btnClear = ((System.Windows.Controls.Button)(target));
+        
+        #line 131 "..\..\newwpolicyexceptionsdlg.xaml"
+        this.btnClear.Click += new System.Windows.RoutedEventHandler(this.btnClear_Click);
+        
+        #line default
+        #line hidden
+        return;
+    case 9:
+        this.btnShowKeyboard = ((System.Windows.Controls.Button)(target));
+        
+        #line 137 "..\..\newwpolicyexceptionsdlg.xaml"
+        this.btnShowKeyboard.Click += new System.Windows.RoutedEventHandler(this.btnShowKeyboard_Click);
+        
+        #line default
+        #line hidden
+        return;
+    case 10:
+        this.btnHideKeyboard = ((System.Windows.Controls.Button)(target));
+        
+        #line 139 "..\..\newwpolicyexceptionsdlg.xaml"
+        this.btnHideKeyboard.Click += new System.Windows.RoutedEventHandler(this.btnHideKeyboard_Click);
+        
+        #line default
+        #line hidden
+        return;
+    case 11:
+        this.keyboard = ((KeyboardCtrl)(target));
+        return;
+    }
+    this._contentLoaded = true;
+  }
+
+  static NewWindowPolicyExceptionsDialog() => LicenseManager.Validate(typeof(NewWindowPolicyExceptionsDialog));
+}
+}

@@ -1,0 +1,31 @@
+ 												using System.ComponentModel;
+ 												using System.Windows;
+ 												using LorroTra.Licensing;
+ 												
+ 												namespace LorroTra
+ 												{
+ 
+ 												    [LicenseProvider(typeof(LorroTraProLicenseProvider))]
+ 												    public partial class ReadMailModuleDefinitionCtrl
+ 												    {
+ 												        static ReadMailModuleDefinitionCtrl()
+ 												        {
+ 												            LicenseManager.Validate(typeof(ReadMailModuleDefinitionCtrl));
+ 												        }
+ 												
+ 												        public ReadMailModuleDefinitionCtrl()
+ 												        {
+ 												            InitializeComponent();
+ 												        }
+ 												
+ 												        public void InitializeControl(ModuleDefinition moduleDefinition)
+ 												        {
+ 												            if (moduleDefinition == null) return;
+ 												
+ 												        }
+ 												        public void UpdateDefinition(ModuleDefinition moduleDefinition)
+ 												        {
+ 												            if (moduleDefinition == null) return;
+ 												        }
+ 												    }
+ 												}

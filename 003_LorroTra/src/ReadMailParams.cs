@@ -1,0 +1,22 @@
+using System.Windows;
+using System.Windows.Controls;
+
+using System.ComponentModel;
+#if TRIAL
+using TrialLicense;
+#endif
+
+namespace LorroTra {
+	[LicenseProvider(typeof(LicenseProvider))]
+	public class ReadMailParams {
+		static ReadMailParams() {
+			LicenseManager.Validate(typeof(ReadMailParams));
+		}
+
+		public ReadMailParams() {
+#if TRIAL 
+			LicFile.Verify(); 
+#endif
+		}
+	}
+}

@@ -1,0 +1,65 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+using System.Windows.Threading;
+using C;
+using LorroTra.X;
+using Xceed.Wpf.Toolkit;
+
+namespace LorroTra
+{
+    public partial class SmtpServerCtrl : UserControl
+    {
+        public SmtpServerCtrl()
+        {
+            
+            InitializeComponent();
+            // Runs after InitializeComponent because the named label elements exist only once the
+            // XAML has loaded.
+            InitializeStrings();
+        }
+        //-----------------------------------------------------------------------------
+        public void InitializeStrings()
+        {
+            // Labels are looked up by number when this is called, so they reflect the text in
+            // effect at that moment.
+            tbHost.Text = App.ConfigText(166404);
+            tbEmail.Text = App.ConfigText(166464);
+            tbPort.Text = App.ConfigText(166526);
+            tbSSL.Text = App.ConfigText(166586);
+            tbAuthorization.Text = App.ConfigText(166644);
+            tbUser.Text = App.ConfigText(166722);
+            tbPassword.Text = App.ConfigText(166782);
+        }
+        //-----------------------------------------------------------------------------
+        public void InitControls(SMTPServer smtp)
+        {
+            // A null server leaves the fields showing whatever they held before.
+            if (smtp == null) return;
+            txtHost.Text = smtp.Host;
+            txtEmail.Text = smtp.Address;
+            txtUser.Text = smtp.User;
+            // The password is held encrypted under the A1.SMTPServer key. UpdateSmtpServer
+            // encrypts with the same key, so the two must change together.
+            txtPassword.Password = X.String.Decrypt(smtp.Password, A1.SMTPServer);
+            numPort.Value = smtp.Port;
+            chbAuthorization.IsChecked = smtp.LoginRequired;
+            chbSSL.IsChecked = smtp.SSL;
+        }
+        //-----------------------------------------------------------------------------
+        public void UpdateSmtpServer(SMTPServer smtp)
+        {
+            if (smtp == null) return;
+            smtp.Host = txtHost.Text;
+            smtp.Address = txtEmail.Text;
+            smtp.User = txtUser.Text;
+            smtp.Password = X.String.Encrypt(txtPassword.Password, A1.SMTPServer);
+            // The XAML limits numPort to 0..65535.
+            smtp.Port = numPort.Value.Value;
+            smtp.LoginRequired = chbAuthorization.IsChecked.Value;
+            smtp.SSL = chbSSL.IsChecked.Value;
+        }
+        //-----------------------------------------------------------------------------
+    }
+}

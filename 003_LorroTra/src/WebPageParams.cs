@@ -1,0 +1,11 @@
+namespace LorroTra
+{
+    /// <summary>
+    /// Carries no members; holds no parameters yet.
+    /// </summary>
+    public class WebPageParams
+    {
+
+
+    }
+}

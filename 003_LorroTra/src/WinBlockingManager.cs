@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Threading;
+using System.Timers;
+using LorroTra.WCL;
+
+namespace LorroTra
+{
+    /// <summary>
+    /// Starts a background watcher that closes forbidden windows listed in Windows.
+    /// </summary>
+    [LicenseProvider(typeof(AppLicenseProvider))]
+    public class WinBlockingManager : IDisposable
+    {
+        Boolean disposed;
+        Thread thread;
+        bool enabled;
+        public bool Enabled { get { return this.enabled; } set { this.enabled = value; } }                
+        List<WinBlockingItem> windows;
+        /// <summary>
+        /// Created on first read so callers never get null.
+        /// </summary>
+        public List<WinBlockingItem> Windows { get { if (this.windows == null) this.windows = new List<WinBlockingItem>(); return this.windows; } set { this.windows = value; } }        
+        /// <summary>
+        /// Интервал таймера
+        /// </summary>
+        int interval;
+        public int Interval { get { return this.interval; } set { this.interval = value; } }
+        static WinBlockingManager()
+        {
+            LicenseManager.Validate(typeof(WinBlockingManager));
+        }
+        public WinBlockingManager()
+        {   
+            this.disposed = false;                        
+            this.thread   = null;
+            this.enabled  = false;
+            this.windows  = null;
+            // Default polling interval in milliseconds, taken from the app's interval constants.
+            this.interval = C.Intervals.WinBlockManager;
+        }        
+        /// <summary>
+        /// Start watching process
+        /// </summary>
+        public void Start()
+        {
+            // Does nothing unless Enabled was set beforehand; each call starts a new thread.
+            if (!this.Enabled) return;
+            thread = new Thread(new ThreadStart(this.ThreadMethod));
+            thread.Start();
+        }
+        /// <summary>
+        /// Stop watching process
+        /// </summary>
+        public void Stop()
+        {            
+            // Aborts the starter thread only; timers already created by ThreadMethod are not
+            // stopped here.
+            if (this.thread != null) this.thread.Abort();            
+        }
+        /// <summary>
+        /// Dispose method
+        /// </summary>
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+        /// <summary>
+        /// А тут выполняется всё то, что необходимо
+        /// </summary>
+        public void ThreadMethod()
+        {
+            // Creates the timer-driven watcher; the thread ends right after, while the timer keeps
+            // running on pool threads.
+            __T_WBthread tmr = new __T_WBthread(this.Windows, this.Interval);
+        }
+        protected virtual void Dispose(bool disposing)
+        {
+            if (!this.disposed)
+            {
+                if (disposing)
+                {
+                    if (this.thread != null) this.thread.Abort();
+                }
+                this.thread = null;
+                this.disposed = true;
+            }
+        }
+    }    
+}
