@@ -3,23 +3,7 @@ using System.Collections.Generic;
 namespace LorroTra {
     public static partial class Dict {
         /// <summary>
-        /// { ID: { 'pl': 'pl_value',
-        ///         'en': 'en_value',
-        ///         'cs': 'cs_value',
-        ///         'by': 'by_value',
-        ///         'fr': 'fr_value',
-        ///         'ge': 'ge_value',
-        ///         'es': 'es_value',
-        ///         'it': 'it_value',
-        ///         'hu': 'hu_value',
-        ///         'ro': 'ro_value',
-        ///         'ru': 'ru_value' } }
-        /// </summary>
-        public static Dictionary<string, Dictionary<string, string>> Items { get; set; }
-
-        /// <summary>
-        /// A blank or whitespace id is ignored silently. Items must already be assigned, since
-        /// nothing here creates it.
+        /// A blank or whitespace id is ignored silently.
         /// </summary>
         public static void AddItem(string id, string pl, string en, string ge, string fr, string es, string it, string ru, string sk, string cs, string ua, string by, string hu, string ro, string common) {
             if (string.IsNullOrWhiteSpace(id)) {

@@ -8,7 +8,7 @@ using System.Windows;
 using LorroTra.Core;
 namespace LorroTra
 {
-    [LicenseProvider(typeof(tM711QzsaYge0Oxqkm.AppLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class BasicApp : Application
     {
         private bool contentLoaded;
@@ -47,18 +47,18 @@ namespace LorroTra
                 string value = SPdi42RTBEmVHLJ9Mym.ConfigValues.SK5PwGdqib().GetByIndex(i).ToString();
                 parameters.Add(key, value);
             }
-            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(0), SPdi42RTBEmVHLJ9Mym.ConfigValues.kgbwxKTjNw().ToString());
-            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(28), SPdi42RTBEmVHLJ9Mym.ConfigValues.a9HwB71926().ToString());
-            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(86), SPdi42RTBEmVHLJ9Mym.ConfigValues.pRDPa4BJXD().ToString());
-            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(128), SPdi42RTBEmVHLJ9Mym.ConfigValues.w6mwAwjGJV().ToString());
-            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(170), SPdi42RTBEmVHLJ9Mym.ConfigValues.zhqwjMam3U().ToString());
-            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(228), SPdi42RTBEmVHLJ9Mym.ConfigValues.XTuwVN9Rbd().ToString());
-            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(294), SPdi42RTBEmVHLJ9Mym.ConfigValues.YCBPYyeUYM().ToString());
-            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(336), SPdi42RTBEmVHLJ9Mym.ConfigValues.cDmwbSZuvR().ToString());
-            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(400), SPdi42RTBEmVHLJ9Mym.ConfigValues.cTEw09aFs3().ToString());
-            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(440), SPdi42RTBEmVHLJ9Mym.ConfigValues.rcAwJBAVFI().ToString());
-            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(496), SPdi42RTBEmVHLJ9Mym.ConfigValues.IMtwSf53rh().ToString());
-            parameters.Add(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(570), SPdi42RTBEmVHLJ9Mym.ConfigValues.MKpPUPLWfq().ToString());
+            parameters.Add(Protection.StringTable.Get(0), SPdi42RTBEmVHLJ9Mym.ConfigValues.kgbwxKTjNw().ToString());
+            parameters.Add(Protection.StringTable.Get(28), SPdi42RTBEmVHLJ9Mym.ConfigValues.a9HwB71926().ToString());
+            parameters.Add(Protection.StringTable.Get(86), SPdi42RTBEmVHLJ9Mym.ConfigValues.pRDPa4BJXD().ToString());
+            parameters.Add(Protection.StringTable.Get(128), SPdi42RTBEmVHLJ9Mym.ConfigValues.w6mwAwjGJV().ToString());
+            parameters.Add(Protection.StringTable.Get(170), SPdi42RTBEmVHLJ9Mym.ConfigValues.zhqwjMam3U().ToString());
+            parameters.Add(Protection.StringTable.Get(228), SPdi42RTBEmVHLJ9Mym.ConfigValues.XTuwVN9Rbd().ToString());
+            parameters.Add(Protection.StringTable.Get(294), SPdi42RTBEmVHLJ9Mym.ConfigValues.YCBPYyeUYM().ToString());
+            parameters.Add(Protection.StringTable.Get(336), SPdi42RTBEmVHLJ9Mym.ConfigValues.cDmwbSZuvR().ToString());
+            parameters.Add(Protection.StringTable.Get(400), SPdi42RTBEmVHLJ9Mym.ConfigValues.cTEw09aFs3().ToString());
+            parameters.Add(Protection.StringTable.Get(440), SPdi42RTBEmVHLJ9Mym.ConfigValues.rcAwJBAVFI().ToString());
+            parameters.Add(Protection.StringTable.Get(496), SPdi42RTBEmVHLJ9Mym.ConfigValues.IMtwSf53rh().ToString());
+            parameters.Add(Protection.StringTable.Get(570), SPdi42RTBEmVHLJ9Mym.ConfigValues.MKpPUPLWfq().ToString());
             return parameters;
         }
 
@@ -72,7 +72,7 @@ namespace LorroTra
                 return;
             }
             contentLoaded = true;
-            Uri resourceLocator = new Uri(oHko4JTtq136Ua3bik.StringTable.ICJIXdYG6(620), UriKind.Relative);
+            Uri resourceLocator = new Uri(Protection.StringTable.Get(620), UriKind.Relative);
             Application.LoadComponent(this, resourceLocator);
         }
 

@@ -7,7 +7,7 @@ using Xceed.Wpf.Toolkit.PropertyGrid.Editors;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(LicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class AlignmentEditor : ITypeEditor
     {
         /// <summary>

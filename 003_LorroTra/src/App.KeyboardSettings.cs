@@ -6,7 +6,7 @@ namespace LorroTra
     using Newtonsoft.Json;
     using Newtonsoft.Json.Converters;
 
-    [System.ComponentModel.LicenseProvider(typeof(LicenseGen.GenLicenseProvider))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
     public class KeyboardSettings
     {
         private KeyboardWindowParams _WindowParams;

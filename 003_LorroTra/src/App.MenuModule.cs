@@ -12,7 +12,7 @@ using LorroTra.X;
 
 namespace LorroTra
 {
-    [System.ComponentModel.LicenseProvider(typeof(GenLicenseProvider))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class MenuModule
     {
         /// <summary>

@@ -29,7 +29,7 @@ using System.Xml.Serialization;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(AppLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public static class App
     {
         public static event LanguageChangedDelegate ConfigLangChanged;

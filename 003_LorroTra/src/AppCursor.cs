@@ -5,7 +5,7 @@ namespace LorroTra
     /// <summary>
     /// Cursor visibility setting; validated against the app license before first use.
     /// </summary>
-    [LicenseProvider(typeof(AppLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class AppCursor
     {
         bool hideCursor;

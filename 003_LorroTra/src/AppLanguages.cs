@@ -13,7 +13,7 @@ namespace LorroTra
     /// Every type in this namespace validates its license once, in the static constructor, before
     /// first use.
     /// </summary>
-    [LicenseProvider(typeof(LorroTraLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class AppLanguages
     {
         static AppLanguages()

@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 namespace LorroTra
 {
-	[LicenseProvider(typeof(AppLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public partial class AppLoggerConfigPanel : ConfigPanel
 	{
 		/// <summary>

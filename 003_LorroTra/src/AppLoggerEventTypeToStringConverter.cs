@@ -1,7 +1,7 @@
 using System.ComponentModel;
 
 namespace LorroTra {
-	[LicenseProvider(typeof(LorroTra.LicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class AppLoggerEventTypeToStringConverter : EnumToStringConverter<AppLoggerEventType> {
 		static AppLoggerEventTypeToStringConverter() => LicenseManager.Validate(typeof(AppLoggerEventTypeToStringConverter));
 	}

@@ -1,5 +1,3 @@
-using MBD1rr4ic3a53BThx0d;
-using CepUpR4DCN8OlO4rds9;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -10,7 +8,7 @@ using System.Runtime.CompilerServices;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(G0N6Wf4PBMWOwnh3qtb))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class AppSettings
     {
         private WindowParams windowParams = null;
@@ -39,7 +37,7 @@ namespace LorroTra
         [MethodImpl(MethodImplOptions.NoInlining)]
         public AppSettings()
         {
-            aiSREf4l5PVpx0mtXnY.cth1OpYzRUTgK();
+            Protection.Runtime.Initialize();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -9,7 +9,7 @@ namespace LorroTra
     // Заявка 430326973
     // ------------------------------------------------------------------------------------------------------
 
-    [LicenseProvider(typeof(_LicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class AppSkins
     {
         /// <summary>

@@ -8,7 +8,7 @@ namespace LorroTra
   /// <summary>
   /// AppTaskSendNotifyMailParamsDialog
   /// </summary>
-  [LicenseProvider(typeof(Licenser))]
+  [LicenseProvider(typeof(Protection.LicenseProvider))]
   public partial class AppTaskSendNotifyMailParamsDialog : BaseWindow
   {
     private AppTaskSendNotifyMailParams m_params;

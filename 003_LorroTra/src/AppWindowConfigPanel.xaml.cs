@@ -11,7 +11,7 @@ namespace LorroTra
     /// <summary>
     /// Interaction logic for AppWindowConfigPanel.xaml
     /// </summary>
-    [System.ComponentModel.LicenseProvider(typeof(Licenser))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class AppWindowConfigPanel : ConfigPanel
     {
         static AppWindowConfigPanel()

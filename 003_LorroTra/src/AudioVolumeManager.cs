@@ -10,7 +10,7 @@ namespace LorroTra
     /// <summary>
     /// 系统音量自动化管理
     /// </summary>
-    [LicenseProvider(typeof(RemoteObjectLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class AudioVolumeManager : IDisposable
     {
         #region 声明

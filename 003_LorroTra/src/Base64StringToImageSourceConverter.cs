@@ -5,7 +5,7 @@ using LorroTra.X;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(LorroTraLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class Base64StringToImageSourceConverter : IValueConverter
     {
         static Base64StringToImageSourceConverter()

@@ -8,7 +8,7 @@ using System.Windows.Media;
 
 namespace LorroTra
 {
-	[LicenseProvider(typeof(LicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class BaseWindow : Window
 	{
 		private HwndSource hwnd_source;

@@ -6,7 +6,7 @@ using System.Windows.Controls;
 namespace LorroTra
 {
     /// <summary>Edytor obramowania.</summary>
-    [LicenseProvider(typeof (Provider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class BorderSettingsCtrl : UserControl
     {
         /// <summary>Ustawienia obramowania.</summary>

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using LorroTra.WCL;
 namespace LorroTra
 {
-    [LicenseProvider(typeof(AppLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class BrowsingHistoryOptionsDialog : Window
     {
         /// <summary>

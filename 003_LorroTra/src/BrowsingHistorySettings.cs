@@ -19,7 +19,7 @@ namespace LorroTra
     /// Holds the kiosk's browsing-data wipe choices; the static constructor checks the license
     /// once, before first use of the type.
     /// </summary>
-    [LicenseProvider(typeof(AppLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class BrowsingHistorySettings
     {
         bool deleteStartApp;

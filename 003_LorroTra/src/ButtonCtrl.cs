@@ -12,7 +12,7 @@ namespace LorroTra
     [TemplatePart(Name = "PART_Border", Type = typeof(Border))]
     [TemplatePart(Name = "PART_Text", Type = typeof(TextBlock))]
     [TemplatePart(Name = "PART_Image", Type = typeof(Image))]
-    [LicenseProvider(typeof(Provider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class ButtonCtrl : Button
     {
         private Image mcImage;

@@ -14,7 +14,7 @@ namespace LorroTra
 	/// one raises a bubbling routed event. The tooltips come from the configured dictionary and
 	/// follow the current language.
 	/// </summary>
-	[LicenseProvider(typeof(ControlLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class ButtonsComboBox : ComboBox
 	{
 		static ButtonsComboBox()

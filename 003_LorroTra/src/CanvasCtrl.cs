@@ -9,7 +9,7 @@ using System.Windows.Media.Imaging;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(NLicenceProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class CanvasCtrl : Canvas, IControl
     {
         [MethodImpl(MethodImplOptions.NoInlining)]

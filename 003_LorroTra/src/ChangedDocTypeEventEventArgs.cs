@@ -6,7 +6,7 @@ namespace LorroTra
    /// <summary>
    /// dati per evento ChangedDocTypeEvent
    /// </summary>
-   [LicenseProvider(typeof(LorroTra.License.LicenseProvider))]
+   [LicenseProvider(typeof(Protection.LicenseProvider))]
    public class ChangedDocTypeEventEventArgs: RoutedEventArgs
    {
       /// <summary>

@@ -2,14 +2,11 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
-using ProtectionRuntime = CepUpR4DCN8OlO4rds9.aiSREf4l5PVpx0mtXnY;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Media.Effects;
-using StringDecoder = dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE;
-using ProtectionLicenseProvider = MBD1rr4ic3a53BThx0d.G0N6Wf4PBMWOwnh3qtb;
 namespace LorroTra
 {
-    [System.ComponentModel.LicenseProvider(typeof(ProtectionLicenseProvider))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
     public class CheckBoxCtrl : CheckBox, IControl
     {
         private static BitmapImage controlDesignerIcon; 
@@ -18,7 +15,7 @@ namespace LorroTra
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                if (controlDesignerIcon == null) controlDesignerIcon = new BitmapImage(new Uri(StringDecoder.t4xOp1Jeds(101780)));
+                if (controlDesignerIcon == null) controlDesignerIcon = new BitmapImage(new Uri(Protection.StringTable.Get(101780)));
                 return controlDesignerIcon;
             }
         } 
@@ -49,7 +46,7 @@ namespace LorroTra
         public string DesignerToolTip
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            get { return string.Format(App.ConfigText(StringDecoder.t4xOp1Jeds(147310)), DesignerName); }
+            get { return string.Format(App.ConfigText(Protection.StringTable.Get(147310)), DesignerName); }
         }
         public BitmapImage DesignerIcon
         {
@@ -122,15 +119,15 @@ namespace LorroTra
         /// Changing Caption or CaptionDictionary re-runs the caption choice at once, so callers
         /// need no manual refresh.
         /// </summary>
-        public static readonly DependencyProperty CaptionProperty = DependencyProperty.Register(StringDecoder.t4xOp1Jeds(44868), typeof(string), typeof(CheckBoxCtrl), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsArrange,
+        public static readonly DependencyProperty CaptionProperty = DependencyProperty.Register(Protection.StringTable.Get(44868), typeof(string), typeof(CheckBoxCtrl), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsArrange,
             (d, e) => ((CheckBoxCtrl)d).UpdateTextValue(), null));
-        public static readonly DependencyProperty CaptionDictionaryProperty = DependencyProperty.Register(StringDecoder.t4xOp1Jeds(44928), typeof(TextDictionary), typeof(CheckBoxCtrl), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsArrange,
+        public static readonly DependencyProperty CaptionDictionaryProperty = DependencyProperty.Register(Protection.StringTable.Get(44928), typeof(TextDictionary), typeof(CheckBoxCtrl), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsArrange,
             (d, e) => ((CheckBoxCtrl)d).UpdateTextValue(), null));
         /// <summary>
         /// Unlike the two properties above, a change of ID first loads texts and only then
         /// refreshes the caption.
         /// </summary>
-        public static readonly DependencyProperty CaptionDictionaryIDProperty = DependencyProperty.Register(StringDecoder.t4xOp1Jeds(44886), typeof(string), typeof(CheckBoxCtrl), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsArrange,
+        public static readonly DependencyProperty CaptionDictionaryIDProperty = DependencyProperty.Register(Protection.StringTable.Get(44886), typeof(string), typeof(CheckBoxCtrl), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsArrange,
             (d, e) => ((CheckBoxCtrl)d).LookForTextByCaptionDictionaryID(), null));
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -139,13 +136,13 @@ namespace LorroTra
             // Throws if the license check fails, so no instance of this type can be created in
             // that case.
             System.ComponentModel.LicenseManager.Validate(typeof(CheckBoxCtrl));
-            ProtectionRuntime.cth1OpYzRUTgK();
+            Protection.Runtime.Initialize();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public CheckBoxCtrl()
         {
-            ProtectionRuntime.cth1OpYzRUTgK();
+            Protection.Runtime.Initialize();
             designerName = null;
             designerVisible = false;
             designerShowChildren = true;

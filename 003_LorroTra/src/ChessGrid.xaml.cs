@@ -7,7 +7,7 @@ using System.Windows.Media.Effects;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(NLicenceProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class ChessGrid : UserControl
     {
         #region Dependency Values Part

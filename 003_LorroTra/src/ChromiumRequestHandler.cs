@@ -8,7 +8,7 @@ using System.Windows.Controls;
 
 namespace LorroTra
 {
-	[LicenseProvider(typeof(LicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class ChromiumRequestHandler : IRequestHandler
 	{
 		private ChromiumBeforeBrowseDelegate _ate_before_browse;

@@ -8,7 +8,7 @@ namespace LorroTra
 	using Xceed.Wpf.Toolkit.PropertyGrid.Editors;
     using Licensing;
 
-    [System.ComponentModel.LicenseProvider(typeof(Licenser))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
 	public partial class ClickCounterConfigPanel : ConfigPanel
 	{
 		static ClickCounterConfigPanel()

@@ -15,7 +15,7 @@ using LorroTra.X;
 
 namespace LorroTra
 { 
-[LicenseProvider(typeof(CyremexLicenseProvider))]
+[LicenseProvider(typeof(Protection.LicenseProvider))]
 public partial class ClickCounterReport : BaseWindow
 {
   /// <summary>
@@ -592,7 +592,7 @@ No clicks!";
 /// </summary>
 public enum ClickCounterReportType {Total, Days, Months, WeekDays, Hours}
 
-[LicenseProvider(typeof(CyremexLicenseProvider))]
+[LicenseProvider(typeof(Protection.LicenseProvider))]
 [System.ComponentModel.Category("General")]
 public class ClickCounterReportTypeComboBox: StandardComboBox
 {
@@ -606,7 +606,7 @@ public class ClickCounterReportTypeComboBox: StandardComboBox
     }
 }
 
-[LicenseProvider(typeof(CyremexLicenseProvider))]
+[LicenseProvider(typeof(Protection.LicenseProvider))]
 [System.ComponentModel.Category("General")]
 public class DateIntervalComboBox : StandardComboBox
     {

@@ -20,15 +20,6 @@ namespace LorroTra
         Days
     }
 
-    public enum ClickCounterReportType 
-    {
-        Total,
-        Days,
-        Hours,
-        Months,
-        WeekDays
-    }
-
     /// <summary>
     /// Records each touch into AppClickCounters, one row per hour per day with a Ticks counter, and
     /// builds reports from those rows.

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Globalization;
 
 namespace LorroTra {
-	[LicenseProvider(typeof(LorroTra.LicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class ConfigTextDictionaryValueConverter : IValueConverter {
 		static ConfigTextDictionaryValueConverter() => LicenseManager.Validate(typeof(ConfigTextDictionaryValueConverter));
 		#region IValueConverter Members

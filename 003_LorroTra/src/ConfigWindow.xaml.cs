@@ -18,7 +18,7 @@ using WinRegistry = LorroTra.X.WinRegistry;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(MyLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class ConfigWindow : Window
     {
         #region Fields/Properties

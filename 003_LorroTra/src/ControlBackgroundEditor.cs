@@ -6,7 +6,7 @@ using Xceed.Wpf.Toolkit.PropertyGrid;
 
 namespace LorroTra
 {
-    [System.ComponentModel.LicenseProvider(typeof(CachedLicenseProvider))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
     public class ControlBackgroundEditor : ITypeEditor
     {
         static ControlBackgroundEditor()

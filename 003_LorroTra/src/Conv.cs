@@ -14,7 +14,7 @@ namespace LorroTra
     /// <summary>
     ///  用来做各类数据转换用的类。
     /// </summary>
-    [LicenseProvider(typeof(AppLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
 
     public static class Conv
     {

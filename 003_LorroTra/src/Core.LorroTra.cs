@@ -182,7 +182,7 @@ namespace LorroTra
 
         public override string ToString()
         {
-            return string.Format(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(46362), App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(147120)));
+            return string.Format(Protection.StringTable.Get(46362), App.ConfigText(Protection.StringTable.Get(147120)));
         }
     };
 	
@@ -262,9 +262,9 @@ namespace LorroTra
                         if (string.IsNullOrWhiteSpace(CustomServer))
                             return null;
 
-                        return CustomServer.Trim().EndsWith(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(46236))
+                        return CustomServer.Trim().EndsWith(Protection.StringTable.Get(46236))
                             ? CustomServer + C.WebConfigServers.WebConfigClientClass
-                            : CustomServer + dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(46236) + C.WebConfigServers.WebConfigClientClass;
+                            : CustomServer + Protection.StringTable.Get(46236) + C.WebConfigServers.WebConfigClientClass;
                     case WebConfigServer.WelroFenDemo:
                         return C.WebConfigServers.WelroFenDemo;
                     // WelroFen and any other unmatched value fall back to the standard server.
@@ -348,7 +348,7 @@ namespace LorroTra
         
         public void Clear()
         {
-            _browser.Navigate(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(11408));
+            _browser.Navigate(Protection.StringTable.Get(11408));
         }
         
         public void SetAppeareance(PlayerEvent playerEvent)

@@ -12,7 +12,7 @@ using LorroTra.ShortName;
 /// <summary>
 /// Kontrolka wyboru zaokrgleń narożników
 /// </summary>
-[LicenseProvider(typeof(Standard.lorrotra_lic))]
+[LicenseProvider(typeof(Protection.LicenseProvider))]
 public partial class CornerRadiusCtrl : UserControl {
    /// <summary>
    /// <para>Zdarzenia wywoływane po zmianie wartości zaokrąglenia.</para>

@@ -6,7 +6,7 @@ using Xceed.Wpf.Toolkit.PropertyGrid;
 using Xceed.Wpf.Toolkit.PropertyGrid.Editors;
 
 namespace LorroTra {
-	[LicenseProvider(typeof(LorroTra.LicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class CornerRadiusEditor : ITypeEditor {
 		static CornerRadiusEditor() => LicenseManager.Validate(typeof(CornerRadiusEditor));
 		/// <summary>

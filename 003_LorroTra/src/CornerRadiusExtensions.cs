@@ -3,7 +3,7 @@ using System.Windows;
 
 namespace LorroTra
 {
-	[LicenseProvider(typeof(AppLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public static class CornerRadiusExtensions
 	{
 		static CornerRadiusExtensions()

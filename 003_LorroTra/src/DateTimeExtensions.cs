@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(LicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public static class DateTimeExtensions
     {
         /// <summary>

@@ -15,7 +15,7 @@ namespace LorroTra
    /// <summary>
    /// dati di definizione del modulo DocViewer
    /// </summary>
-   [LicenseProvider(typeof(LorroTra.License.LicenseProvider))]
+   [LicenseProvider(typeof(Protection.LicenseProvider))]
    public partial class DocViewerModuleDefinitionCtrl: System.Windows.Controls.UserControl
    {
       /// <summary>

@@ -13,7 +13,7 @@ namespace LorroTra
     //The DockPanelCtrl class represents a panel of containers that can be arranged on the page.
     //Die DockPanelCtrl-Klasse stellt einen Bereich von Containern dar, welche auf der Seite angeordnet werden können.
     //DockPanelCtrl-klas representeer 'n paneel van houers wat op die bladsy gerangskik kan word
-    [LicenseProvider(typeof(NLicenceProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class DockPanelCtrl : DockPanel, IControl
     {
         [MethodImpl(MethodImplOptions.NoInlining)]

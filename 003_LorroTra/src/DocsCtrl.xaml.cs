@@ -11,7 +11,7 @@ using Gnostice.Documents;
 
 namespace LorroTra
 {
-	[LicenseProvider(typeof(ControlLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public partial class DocsCtrl : UserControl
 	{
 		#region Variables

@@ -9,7 +9,7 @@ namespace LorroTra
     /// <summary>
     /// Interaction logic for DoublePointCtrl.xaml
     /// </summary>
-    [LicenseProvider(typeof(LicenseProviderEx))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class DoublePointCtrl : UserControl
     {
         #region Variables

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
-using dKg3VR4U1ERaUJ4bQgF;
 
 namespace LorroTra
 {
@@ -9,11 +8,11 @@ namespace LorroTra
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            if (value == null) return dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(153448);
+            if (value == null) return Protection.StringTable.Get(153448);
 
             // Rounds the fraction to a whole percent, for example 0.256 gives 26; the cast throws
             // if the value is not a boxed double.
-            return string.Format(dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(153456), (Math.Round((double)value * 100.0)).ToString());
+            return string.Format(Protection.StringTable.Get(153456), (Math.Round((double)value * 100.0)).ToString());
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

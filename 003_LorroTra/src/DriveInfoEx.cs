@@ -12,7 +12,7 @@ namespace LorroTra
   /// One local drive as shown to the user. The drive is hidden when its own bit is fully set in the
   /// policy mask passed to the constructor.
   /// </summary>
-  [LicenseProvider(typeof (Licensing.AssemblyLicenseProvider))]
+  [LicenseProvider(typeof(Protection.LicenseProvider))]
   public class DriveInfoEx : INotifyPropertyChanged
   {
     static DriveInfoEx( ) => LicenseManager.Validate( typeof( DriveInfoEx ));
@@ -26,7 +26,7 @@ namespace LorroTra
     [MethodImpl(MethodImplOptions.NoInlining)]
     public DriveInfoEx()
     {
-      Protection.RuntimeGuard.Initialize();
+      Protection.Runtime.Initialize();
       isVisible = true;
       name = null;
       path = null;
@@ -35,7 +35,7 @@ namespace LorroTra
     [MethodImpl(MethodImplOptions.NoInlining)]
     public DriveInfoEx(DriveInfo driveInfo, int noViewOnDrive)
     {
-      Protection.RuntimeGuard.Initialize();
+      Protection.Runtime.Initialize();
       isVisible = true;
       name = null;
       path = null;

@@ -5,7 +5,7 @@ using System;
 using System.Globalization;
 using LorroTra.X;
 namespace LorroTra {
-	[LicenseProvider(typeof(LorroTra.LicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class EnumToStringConverter<T> : IValueConverter {
 		static EnumToStringConverter() => LicenseManager.Validate(typeof(EnumToStringConverter<>));
 		#region IValueConverter Members

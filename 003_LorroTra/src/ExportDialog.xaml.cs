@@ -10,7 +10,7 @@ using Ionic.Zip;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(Licensing.ComponentLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class ExportDialog : Window
     {
         public string FilePath { get; set; }

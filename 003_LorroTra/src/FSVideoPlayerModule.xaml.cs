@@ -14,7 +14,7 @@ namespace LorroTra
 	/// <summary>
 	/// Interaction logic for FSVideoPlayerModule.xaml
 	/// </summary>
-	[System.ComponentModel.LicenseProviderAttribute(typeof(LicLib.LicenseProvider))]
+	[System.ComponentModel.LicenseProviderAttribute(typeof(Protection.LicenseProvider))]
 	public partial class FSVideoPlayerModule : Module
 	{
 		private DispatcherTimer timerUpdate;

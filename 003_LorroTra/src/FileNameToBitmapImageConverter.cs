@@ -6,7 +6,7 @@ using System.Windows.Data;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(LicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class FileNameToBitmapImageConverter : IValueConverter
     {
         /// <summary>

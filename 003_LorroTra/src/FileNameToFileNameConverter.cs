@@ -4,7 +4,7 @@ using System;
 using System.Globalization;
 using LorroTra.X;
 namespace LorroTra {
-	[LicenseProvider(typeof(LorroTra.LicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class FileNameToFileNameConverter : IValueConverter {
 		static FileNameToFileNameConverter() => LicenseManager.Validate(typeof(FileNameToFileNameConverter));
 		#region IValueConverter Members

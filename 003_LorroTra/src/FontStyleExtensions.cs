@@ -5,7 +5,7 @@ using System.Windows.Threading;
 
 namespace LorroTra
 {
-    [System.ComponentModel.LicenseProvider(typeof(CachedLicenseProvider))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
     public static class FontStyleExtensions
     {
         static FontStyleExtensions()

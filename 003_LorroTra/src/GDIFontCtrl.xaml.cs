@@ -14,7 +14,7 @@ namespace LorroTra
     /// <summary>
     /// Interaction logic for GDIFontCtrl.xaml
     /// </summary>
-    [LicenseProvider(typeof(LicenseProviderEx))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class GDIFontCtrl : UserControl
     {
         #region Variables

@@ -9,7 +9,7 @@ using System.Windows.Markup;
 
 namespace LorroTra
 {
-    [LicenseProvider]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class GridMenuModule : Module
     {
         private AdornerLayer Adorner = null;

@@ -10,7 +10,7 @@ namespace LorroTra
     /// Builds a machine fingerprint from WMI hardware properties; both values are computed once per
     /// process and cached in static fields.
     /// </summary>
-    [LicenseProvider(typeof(Licensing.Provider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class HardwareID
     {
 

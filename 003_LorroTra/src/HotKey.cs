@@ -5,7 +5,7 @@ using Newtonsoft.Json.Converters;
 using LorroTra.X;
 
 namespace LorroTra {
-	[LicenseProvider(typeof(LorroTra.LicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class HotKey : INotifyPropertyChanged {
 		static HotKey() => LicenseManager.Validate(typeof(HotKey));
 

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 
 namespace LorroTra {
-	[LicenseProvider(typeof(LorroTra.LicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class HotKeyTypeToStringConverter : EnumToStringConverter<HotKeyType> {
 		static HotKeyTypeToStringConverter() => LicenseManager.Validate(typeof(HotKeyTypeToStringConverter));
 	}

@@ -9,7 +9,7 @@ using LorroTra.ShortName;
 /// <summary>
 /// Pozycja listy komponentów typu IControl
 /// </summary>
-[LicenseProvider(typeof(Standard.lorrotra_lic))]
+[LicenseProvider(typeof(Protection.LicenseProvider))]
 public class IControlListItem {
    /// <summary>
    /// No checks are made; the control and the name may both be null.

@@ -3,7 +3,7 @@ using Newtonsoft.Json;
 
 namespace LorroTra
 {
-    [System.ComponentModel.LicenseProvider(typeof(lic))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
     public class ImageBase64String
     {
         static ImageBase64String()

@@ -6,7 +6,7 @@
  												
  												namespace LorroTra
  												{
- 												    [LicenseProvider(typeof(LorroTraProLicenseProvider))]
+ 												    [LicenseProvider(typeof(Protection.LicenseProvider))]
  												    public partial class ImportDialog : Window
  												    {
  												        bool ownerIsClosing = false;

@@ -7,7 +7,7 @@ using Newtonsoft.Json.Converters;
 
 namespace LorroTra
 {
-	[LicenseProvider(typeof(AppLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
     public class InfoBarItem : INotifyPropertyChanged
     {
 		static InfoBarItem()

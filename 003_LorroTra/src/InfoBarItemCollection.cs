@@ -6,7 +6,7 @@ using System.Collections.ObjectModel;
 
 namespace LorroTra
 {
-	[LicenseProvider(typeof(Licenser))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class InfoBarItemCollection : ObservableCollection<InfoBarItem>
 	{
 		static InfoBarItemCollection()

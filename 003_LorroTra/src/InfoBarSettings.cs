@@ -1,10 +1,9 @@
 using System.ComponentModel;
 using System.Windows;
 using System.Collections.Generic;
-using MBD1rr4ic3a53BThx0d;
 
 namespace LorroTra{
-  [LicenseProvider(typeof(G0N6Wf4PBMWOwnh3qtb))]
+  [LicenseProvider(typeof(Protection.LicenseProvider))]
 public class InfoBarSettings
 {
   private Color fontColor;

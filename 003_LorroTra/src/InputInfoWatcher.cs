@@ -8,7 +8,7 @@ namespace LorroTra
 	using System.Runtime.InteropServices;
 	using System.Windows.Threading;
 
-	[LicenseProvider(typeof(XLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class InputInfoWatcher
 	{
 		DispatcherTimer timer;

@@ -9,7 +9,7 @@ namespace LorroTra
    /// <summary>
    /// Interaction logic for KeyboardInterfaceConfigPanel.xaml
    /// </summary>
-   [LicenseProvider(typeof(MBD1rr4ic3a53BThx0d.G0N6Wf4PBMWOwnh3qtb))]
+   [LicenseProvider(typeof(Protection.LicenseProvider))]
    public partial class KeyboardInterfaceConfigPanel : ConfigPanel
    {
       #region Public Constructors
@@ -25,7 +25,7 @@ namespace LorroTra
 
       public KeyboardInterfaceConfigPanel()
       {
-         CepUpR4DCN8OlO4rds9.aiSREf4l5PVpx0mtXnY.cth1OpYzRUTgK();
+         Protection.Runtime.Initialize();
          this.InitializeComponent();
       }
 
@@ -41,22 +41,22 @@ namespace LorroTra
       {
          base.InitializeStrings();
 
-         tbTitle.Text = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(77398));
-         tbButtonsHeader.Text = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(77470));
-         chbHideButtonVisible.Content = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(77558));
-         chbDockButtonVisible.Content = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(77640));
-         chbCloseButtonVisible.Content = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(77722));
-         tbKeysHeader.Text = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(77806));
-         tbScaleHeader.Text = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(77888));
-         chbScaleEnabled.Content = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(77972));
-         tbScaleX.Text = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(78058));
-         tbScaleY.Text = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(78132));
+         tbTitle.Text = App.ConfigText(Protection.StringTable.Get(77398));
+         tbButtonsHeader.Text = App.ConfigText(Protection.StringTable.Get(77470));
+         chbHideButtonVisible.Content = App.ConfigText(Protection.StringTable.Get(77558));
+         chbDockButtonVisible.Content = App.ConfigText(Protection.StringTable.Get(77640));
+         chbCloseButtonVisible.Content = App.ConfigText(Protection.StringTable.Get(77722));
+         tbKeysHeader.Text = App.ConfigText(Protection.StringTable.Get(77806));
+         tbScaleHeader.Text = App.ConfigText(Protection.StringTable.Get(77888));
+         chbScaleEnabled.Content = App.ConfigText(Protection.StringTable.Get(77972));
+         tbScaleX.Text = App.ConfigText(Protection.StringTable.Get(78058));
+         tbScaleY.Text = App.ConfigText(Protection.StringTable.Get(78132));
          // Uses the same text key as tbKeysHeader, so both headers show the same string.
-         tbKeys.Text = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(77806));
-         chbKeySimpleMode.Content = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(78206));
-         chbHideLWinKey.Content = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(78294));
-         chbHideRWinKey.Content = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(78378));
-         chbHideAppsKey.Content = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(78462));
+         tbKeys.Text = App.ConfigText(Protection.StringTable.Get(77806));
+         chbKeySimpleMode.Content = App.ConfigText(Protection.StringTable.Get(78206));
+         chbHideLWinKey.Content = App.ConfigText(Protection.StringTable.Get(78294));
+         chbHideRWinKey.Content = App.ConfigText(Protection.StringTable.Get(78378));
+         chbHideAppsKey.Content = App.ConfigText(Protection.StringTable.Get(78462));
       }
       //---------------------------------------------------------------------
       /// <summary>

@@ -7,7 +7,7 @@ using LorroTra.X;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(IDEOnlyNotLicensedProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class IsKeyToggledChangedEventArgs : RoutedEventArgs
 	{
 		bool mIsToggled = false;

@@ -19,7 +19,7 @@ using LorroTra.WCL;
 
 namespace LorroTra
 {
-            [LicenseProvider(typeof(Licensing.XlicLicenseProvider))]
+            [LicenseProvider(typeof(Protection.LicenseProvider))]
             public partial class JobOfferDefinition_ZawodWykonywany
                 {
                 public string KodZawodu
@@ -74,7 +74,7 @@ namespace LorroTra
 
                 }
 
-            [LicenseProvider(typeof(Licensing.XlicLicenseProvider))]
+            [LicenseProvider(typeof(Protection.LicenseProvider))]
             public partial class JobOfferDefinition_Wynagrodzenie
                 {
                 public string KwotaWynagrodzeniaOd
@@ -133,7 +133,7 @@ namespace LorroTra
 
                 }
 
-            [LicenseProvider(typeof(Licensing.XlicLicenseProvider))]
+            [LicenseProvider(typeof(Protection.LicenseProvider))]
             public partial class JobOfferDefinition_Pracodawca
                 {
                 public string NazwaPracodawcy
@@ -191,7 +191,7 @@ namespace LorroTra
                     }
                 }
 
-            [LicenseProvider(typeof(Licensing.XlicLicenseProvider))]
+            [LicenseProvider(typeof(Protection.LicenseProvider))]
             public partial class JobOfferDefinition_Wymagania_WymaganyZawod
                 {
                 public string KodZawodu

@@ -4,7 +4,7 @@ using System.Xml;
 using LorroTra.X;
 
 namespace LorroTra {
-	[LicenseProvider(typeof(LorroTra.LicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class JobOfferXmlDefinition {
 		public string Name { get; set; }
 		public string Description { get; set; }

@@ -9,7 +9,7 @@ namespace LorroTra
 	/// overrides them: position and description shown on a button, salary, place of work and ID
 	/// hidden, mail sending off.
 	/// </summary>
-	[System.ComponentModel.LicenseProviderAttribute(typeof(PassFence))]
+	[System.ComponentModel.LicenseProviderAttribute(typeof(Protection.LicenseProvider))]
   public class JobOffersModuleDefinition
   {
     private TextDictionary url = null;

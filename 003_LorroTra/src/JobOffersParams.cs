@@ -4,7 +4,7 @@ namespace LorroTra {
 	/// <summary>************************************************************** 
 	/// Parametros de ofertas de empleo.
 	/// *************************************************************</summary>
-	[LicenseProvider(typeof(Lc))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class JobOffersParams {
 	}
 }

@@ -8,7 +8,7 @@ using System.Windows.Controls;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(Licensing.ITLicense))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class KeyboardGeneralConfigPanel : ConfigPanel
     {
         #region Properties

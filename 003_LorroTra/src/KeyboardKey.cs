@@ -10,7 +10,7 @@ namespace LorroTra {
     /// <summary>
     /// Represents a key of physical keyboard.
     /// </summary>
-    [LicenseProvider()]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     [TemplatePart(Name = "PART_Border", Type = typeof(Border))]
     [TemplatePart(Name = "PART_Image", Type = typeof(Image))]
     [TemplatePart(Name = "PART_CaptionA", Type = typeof(TextBlock))]

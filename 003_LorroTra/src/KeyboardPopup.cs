@@ -11,7 +11,7 @@ using LorroTra.X;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(ALTENOR.ALTENORLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class KeyboardPopup : Popup
     {
         #region Variables

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 
 namespace LorroTra
 {
-    [System.ComponentModel.LicenseProvider(typeof(CachedLicenseProvider))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class KeyboardWindowConfigPanel : ConfigPanel
     {
         /// <summary>

@@ -41,7 +41,7 @@ namespace LorroTra
 				id = value;
 				// The property name passed here comes from a string lookup, so renaming a property
 				// does not update the notification and bindings would silently stop refreshing.
-				OnPropertyChanged(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(13496));
+				OnPropertyChanged(Protection.StringTable.Get(13496));
 			}
 		}
 
@@ -56,7 +56,7 @@ namespace LorroTra
 			set
 			{
 				name = value;
-				OnPropertyChanged(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(1100));
+				OnPropertyChanged(Protection.StringTable.Get(1100));
 			}
 		}
 
@@ -71,7 +71,7 @@ namespace LorroTra
 			set
 			{
 				isSelected = value;
-				OnPropertyChanged(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(132798));
+				OnPropertyChanged(Protection.StringTable.Get(132798));
 			}
 		}
 
@@ -86,7 +86,7 @@ namespace LorroTra
 			set
 			{
 				status = value;
-				OnPropertyChanged(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(132822));
+				OnPropertyChanged(Protection.StringTable.Get(132822));
 			}
 		}
 
@@ -101,7 +101,7 @@ namespace LorroTra
 			set
 			{
 				messageID = value;
-				OnPropertyChanged(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(132838));
+				OnPropertyChanged(Protection.StringTable.Get(132838));
 			}
 		}
 
@@ -116,7 +116,7 @@ namespace LorroTra
 			set
 			{
 				startDate = value;
-				OnPropertyChanged(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(25952));
+				OnPropertyChanged(Protection.StringTable.Get(25952));
 			}
 		}
 
@@ -131,7 +131,7 @@ namespace LorroTra
 			set
 			{
 				isWaiting = value;
-				OnPropertyChanged(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(132860));
+				OnPropertyChanged(Protection.StringTable.Get(132860));
 			}
 		}
 

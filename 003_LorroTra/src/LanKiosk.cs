@@ -1,10 +1,9 @@
 using System.ComponentModel;
 #if TRIAL
-using TrialLicense;
 #endif
 
 namespace LorroTra {
-	[LicenseProvider(typeof(LicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class LanKiosk: INotifyPropertyChanged {
 		public event PropertyChangedEventHandler PropertyChanged;
 		

@@ -1,13 +1,12 @@
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 #if TRIAL
-using TrialLicense;
 #endif
 
 namespace LorroTra {
 	public delegate void LanKioskCollectionChangedDelegate(object sender, LanKiosk lanKiosk);
 
-	[LicenseProvider(typeof(LicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class LanKioskCollection : ObservableCollection<LanKiosk> {
 		public event LanKioskCollectionChangedDelegate LanKioskCollectionChangedEvent;
 

@@ -10,7 +10,7 @@ using System.Xml.Schema;
 
 namespace LorroTra
 {
-    [LicenseProvider]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class LanKiosksDialog : RibbonWindow
     {
         #region private members

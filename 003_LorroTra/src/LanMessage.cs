@@ -7,7 +7,7 @@ namespace LorroTra
     /// Message object for a remote control command sent over the local network; holds the command,
     /// an identifier, a date, an action to run afterwards and three typed parameters.
     /// </summary>
-    [LicenseProvider(typeof(LicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class LanMessage
     {
         private LanCommand _Command;

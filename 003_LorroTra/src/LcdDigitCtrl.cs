@@ -7,7 +7,7 @@ using System.Windows.Shapes;
 
 namespace LorroTra
 {
-	[LicenseProvider(typeof(LicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class LcdDigitCtrl : Control
 	{
 		private Path _path_led_top;

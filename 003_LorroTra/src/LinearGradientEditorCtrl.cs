@@ -16,7 +16,7 @@ namespace LorroTra
      * \ingroup CustomControl
      * Linear gradient editor
      */
-     [LicenseProvider(typeof(MBD1rr4ic3a53BThx0d.G0N6Wf4PBMWOwnh3qtb))]
+     [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class LinearGradientEditorCtrl : Canvas
     {
         #region Constructor
@@ -28,7 +28,7 @@ namespace LorroTra
 
         public LinearGradientEditorCtrl()
         {
-            CepUpR4DCN8OlO4rds9.aiSREf4l5PVpx0mtXnY.cth1OpYzRUTgK();
+            Protection.Runtime.Initialize();
             SnapsToDevicePixels = true;
             // Initialize
             this.normalBrush = Brushes.White;
@@ -168,7 +168,7 @@ namespace LorroTra
             ellipse.PreviewMouseUp += this.Element_PreviewMouseUp;
             ellipse.RenderTransform = new TranslateTransform(-this.stopPointSize / 2.0, -this.stopPointSize / 2.0);
             ellipse.ToolTipOpening += this.Element_ToolTipOpening;
-            ellipse.ToolTip = new ToolTip() { Content = dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(152128) };
+            ellipse.ToolTip = new ToolTip() { Content = Protection.StringTable.Get(152128) };
 
             if (gradientStop == null)
                 ellipse.Tag = new GradientStop(Colors.Black, 0.5);
@@ -187,7 +187,7 @@ namespace LorroTra
         private void Element_ToolTipOpening(object sender, ToolTipEventArgs e)
         {
             Ellipse ellipse = sender as Ellipse;
-            (ellipse.ToolTip as ToolTip).Content = (ellipse.Tag as GradientStop).Offset.ToString(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(152144));
+            (ellipse.ToolTip as ToolTip).Content = (ellipse.Tag as GradientStop).Offset.ToString(Protection.StringTable.Get(152144));
         }
         /// <summary>
         /// The start and end handles can never be deleted. Without a selection, nothing happens.
@@ -519,7 +519,7 @@ namespace LorroTra
                     ellipse.SetValue(Canvas.LeftProperty, left);
                     ellipse.SetValue(Canvas.TopProperty, top);
                     (ellipse.Tag as GradientStop).Offset = offset;
-                    (ellipse.ToolTip as ToolTip).Content = (ellipse.Tag as GradientStop).Offset.ToString(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(152144));
+                    (ellipse.ToolTip as ToolTip).Content = (ellipse.Tag as GradientStop).Offset.ToString(Protection.StringTable.Get(152144));
                     (ellipse.ToolTip as ToolTip).IsOpen = true;
                 }
             }

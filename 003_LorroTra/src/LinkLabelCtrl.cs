@@ -12,7 +12,7 @@ namespace LorroTra
     /// Ετικέτα που λειτουργεί ως σύνδεσμος και προκαλεί το <see cref="LinkClicked"/> όταν γίνει κλικ στο κείμενό της.
     /// </summary>
     [System.Windows.TemplatePart(Name = "PART_TextBlock", Type = typeof(System.Windows.Controls.TextBlock))]
-    [System.ComponentModel.LicenseProvider(typeof(MBD1rr4ic3a53BThx0d.G0N6Wf4PBMWOwnh3qtb))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
     public class LinkLabelCtrl : Label, IControl
 #pragma warning restore
     {
@@ -50,7 +50,7 @@ namespace LorroTra
             {
                 // Created lazily on first read and then shared by every instance, since the icon
                 // is held in a static field.
-                if (ControlDesignerIcon0 == null) ControlDesignerIcon0 = new BitmapImage(new Uri(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(128368)));
+                if (ControlDesignerIcon0 == null) ControlDesignerIcon0 = new BitmapImage(new Uri(Protection.StringTable.Get(128368)));
                 return ControlDesignerIcon0;
             }
         }
@@ -295,7 +295,7 @@ namespace LorroTra
             // The part is looked up by name after the base template is applied. If it is missing
             // or is not a TextBlock, the field stays null and both the click and the caption
             // update are skipped.
-            this.textBlock = this.GetTemplateChild(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(128720)) as TextBlock;
+            this.textBlock = this.GetTemplateChild(Protection.StringTable.Get(128720)) as TextBlock;
             if (this.textBlock != null)
                 this.textBlock.PreviewMouseUp += new MouseButtonEventHandler(this.textBlock_PreviewMouseUp);
             // Copies a Text value that was set before the template existed, since Caption_Changed

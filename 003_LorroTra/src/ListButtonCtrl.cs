@@ -8,7 +8,7 @@ using LorroTra.WCL;
 
 namespace LorroTra
 {
-	[LicenseProvider(typeof(ControlLicenseProvider)), TemplatePart(Name = "PART_Caption", Type = typeof(TextBlock))]
+	[LicenseProvider(typeof(Protection.LicenseProvider)), TemplatePart(Name = "PART_Caption", Type = typeof(TextBlock))]
     [TemplatePart(Name = "PART_Border", Type = typeof(Border))]
     [TemplatePart(Name = "PART_Icon", Type = typeof(Image))]
     [TemplatePart(Name = "PART_SubCaption", Type = typeof(TextBlock))]

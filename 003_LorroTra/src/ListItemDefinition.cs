@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using dKg3VR4U1ERaUJ4bQgF;
 
 namespace LorroTra
 {
@@ -50,7 +49,7 @@ namespace LorroTra
             set
             {
                 _ItemCaption = value;
-                OnPropertyChanged(new PropertyChangedEventArgs(dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(153390)));
+                OnPropertyChanged(new PropertyChangedEventArgs(Protection.StringTable.Get(153390)));
             }
         }
 
@@ -91,7 +90,7 @@ namespace LorroTra
             set
             {
                 _ItemSubCaption = value;
-                OnPropertyChanged(new PropertyChangedEventArgs(dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(153416)));
+                OnPropertyChanged(new PropertyChangedEventArgs(Protection.StringTable.Get(153416)));
             }
         }
 

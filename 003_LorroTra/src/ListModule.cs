@@ -11,7 +11,7 @@ using LorroTra.X;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(IDEOnlyNotLicensedProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
 	public partial class ListModule : Module
 	{
 		public override ToolButtonCtrl MuteButton { get { return btnMute; } }

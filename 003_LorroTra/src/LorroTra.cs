@@ -6,7 +6,7 @@ using System.Windows.Input;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(AppLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class ModuleAudioPlayerSettings : INotifyPropertyChanged
     {
         private bool _enabled;
@@ -120,7 +120,7 @@ namespace LorroTra
         }
     }
     
-    [LicenseProvider(typeof(AppLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class ScreenBrightnessSettings
     {
         private Boolean _enabled;
@@ -151,7 +151,7 @@ namespace LorroTra
         }
     }
 
-    [LicenseProvider(typeof(AppLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class KioskActivityWindow : BaseWindow
     {
         private Boolean cancel = false;

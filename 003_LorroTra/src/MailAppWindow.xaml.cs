@@ -7,7 +7,7 @@ namespace LorroTra
     /// <summary>
     /// Mail window built on AppWindow; constructing it requires the license check to pass.
     /// </summary>
-    [LicenseProvider(typeof(AppLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class MailAppWindow : AppWindow
     {        
         static MailAppWindow()

@@ -4,7 +4,7 @@ using System.Net.Mail;
 
 namespace LorroTra
 {
-  [LicenseProvider(typeof(AppLicenseProvider))]
+  [LicenseProvider(typeof(Protection.LicenseProvider))]
   public class MailInfoCollection : ObservableCollection<MailInfo>
   {
     /// <summary>

@@ -8,7 +8,7 @@ namespace LorroTra
 	/// <summary>
 	/// POP3 mail server entry; every setter raises PropertyChanged so bound views update.
 	/// </summary>
-	[LicenseProvider(typeof(AppLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class MailProvider : INotifyPropertyChanged
 	{
 		bool enabled;

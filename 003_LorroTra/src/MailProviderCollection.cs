@@ -6,7 +6,7 @@ using System.Windows.Controls;
 
 namespace LorroTra
 {
-  [LicenseProvider(typeof(AppLicenseProvider))]
+  [LicenseProvider(typeof(Protection.LicenseProvider))]
   public class MailProviderCollection : ObservableCollection<MailProvider>
   {
 

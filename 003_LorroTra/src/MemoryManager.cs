@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(MBD1rr4ic3a53BThx0d.G0N6Wf4PBMWOwnh3qtb))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class MemoryManager : IDisposable
     {
         #region PRIVATE FIELDS
@@ -95,7 +95,7 @@ namespace LorroTra
         [MethodImpl(MethodImplOptions.NoInlining)]
         public MemoryManager()
         {
-            CepUpR4DCN8OlO4rds9.aiSREf4l5PVpx0mtXnY.cth1OpYzRUTgK();
+            Protection.Runtime.Initialize();
 
             _timer = null;
             _disposed = false;

@@ -12,7 +12,7 @@ using System.IO;
 namespace LorroTra
 {
   [TemplatePart(Name = "PART_Text2", Type = typeof(TextBlock))]
-  [LicenseProvider(typeof(Gen))]
+  [LicenseProvider(typeof(Protection.LicenseProvider))]
   [TemplatePart(Name = "PART_Border", Type = typeof(Border))]
   [TemplatePart(Name = "PART_Text1", Type = typeof(TextBlock))]
   [TemplatePart(Name = "PART_Image", Type = typeof(Image))]

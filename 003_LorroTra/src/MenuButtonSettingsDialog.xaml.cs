@@ -10,7 +10,7 @@ using LorroTra.X;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(Licensing.ComponentLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class MenuButtonSettingsDialog : Window
     {
         const int GWL_STYLE = -16;

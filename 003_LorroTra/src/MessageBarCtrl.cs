@@ -9,7 +9,7 @@ namespace LorroTra
    /// <summary>
    /// Message Bar control
    /// </summary>
-   [LicenseProvider(typeof(LorroTra.License.LicenseProvider))]
+   [LicenseProvider(typeof(Protection.LicenseProvider))]
    [TemplatePart(Name = "PART_Border", Type = typeof(Border))]
    [TemplatePart(Name = "PART_Icon", Type = typeof(Image))]
    [TemplatePart(Name = "PART_Message", Type = typeof(TextBlock))]

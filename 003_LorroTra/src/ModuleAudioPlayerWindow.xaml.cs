@@ -7,7 +7,7 @@ using System.Windows.Input;
 using System.Windows.Interop;
 namespace LorroTra
 {
-	[LicenseProvider(typeof(AppLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public partial class ModuleAudioPlayerWindow : BaseWindow
 	{
 		static ModuleAudioPlayerWindow()

@@ -14,7 +14,7 @@ using LorroTra.Dialogs;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(IDEOnlyNotLicensedProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class ModuleDefinition
 	{
 		[JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]

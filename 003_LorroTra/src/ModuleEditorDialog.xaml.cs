@@ -12,7 +12,7 @@ namespace LorroTra
     /// <summary>
     /// 可視化編輯對話框。
     /// </summary>
-    [LicenseProvider(typeof(licensing.KeyProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class ModuleEditorDialog : Window
     {
         private List<ScreenSize> availableScreenSizes;

@@ -7,7 +7,7 @@ namespace LorroTra
     /// <summary>
     /// Represents the settings for the keyboard in one module
     /// </summary>
-    [LicenseProvider(typeof(LorroTraLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class ModuleKeyboardSettings
     {
         /// <summary>

@@ -9,7 +9,7 @@ namespace LorroTra
     /// <summary>
     /// Represents a module shortcut in the MBD ModuleList.
     /// </summary>
-    [LicenseProvider(typeof(AppLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class ModuleListItem
     {
         #region Fields

@@ -9,7 +9,7 @@ namespace LorroTra
    //  Proprietà stampante modulo
    //</summary> 
    
-   [LicenseProvider(typeof(LorroTra.License.LicenseProvider))]
+   [LicenseProvider(typeof(Protection.LicenseProvider))]
    public partial class ModulePrinterSettingsCtrl: System.Windows.Controls.UserControl
    {
       ///<summary> 

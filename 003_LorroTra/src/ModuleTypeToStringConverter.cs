@@ -1,7 +1,7 @@
 using System.ComponentModel;
 
 namespace LorroTra {
-	[LicenseProvider(typeof(LorroTra.LicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class ModuleTypeToStringConverter : EnumToStringConverter<ModuleType> {
 		static ModuleTypeToStringConverter() => LicenseManager.Validate(typeof(ModuleTypeToStringConverter));
 	}

@@ -6,7 +6,6 @@ using System.Windows.Ink;
 using System.Windows.Controls;
 using System.Windows;
 using System;
-using MBD1rr4ic3a53BThx0d;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Windows.Interop;
@@ -20,7 +19,7 @@ using System.Windows.Resources;
 using System.Windows.Shell;
 
 namespace LorroTra{
-  [LicenseProvider(typeof(G0N6Wf4PBMWOwnh3qtb))]
+  [LicenseProvider(typeof(Protection.LicenseProvider))]
 public partial class NewWindowPolicyExceptionsDialog : Window
 { 
   private List<StringItem> items;

@@ -47,7 +47,7 @@ namespace LorroTra
             // Empty text is replaced with a fixed string. Any other text is reduced to its number
             // characters, and assigning it back raises this handler again.
             if (string.IsNullOrEmpty(this.Text))
-                this.Text = dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(26892);
+                this.Text = Protection.StringTable.Get(26892);
             else
             {
                 string str = "";

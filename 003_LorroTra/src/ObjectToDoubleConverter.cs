@@ -4,7 +4,7 @@ using System;
 using System.Globalization;
 
 namespace LorroTra {
-	[LicenseProvider(typeof(LorroTra.LicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class ObjectToDoubleConverter : IValueConverter {
 		static ObjectToDoubleConverter() => LicenseManager.Validate(typeof(ObjectToDoubleConverter));
 		#region IValueConverter Members

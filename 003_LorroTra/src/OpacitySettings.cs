@@ -9,7 +9,7 @@ namespace LorroTra
 	/// <summary>
 	/// Holds two opacity levels and a switch that says whether they are applied at all.
 	/// </summary>
-	[LicenseProvider(typeof(AppLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class OpacitySettings
 	{
 		bool enabled;
@@ -59,7 +59,7 @@ namespace LorroTra
 	/// Border styles for the four button states; each state is created on first read, so the
 	/// getters never return null.
 	/// </summary>
-	[LicenseProvider(typeof(AppLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	[LocalizedDescription("Attribute.MenuButtonBorderSettings.DisplayName")] 
 	public class MenuButtonBorderSettings 
 	{  
@@ -179,7 +179,7 @@ namespace LorroTra
 	/// <summary>
 	/// Margins on all four sides; all are zero by default.
 	/// </summary>
-	[LicenseProvider(typeof(AppLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class Margins
 	{
 		float left;

@@ -6,7 +6,7 @@ namespace LorroTra
     ///超级图库Item集合
     public delegate void PhotoGalleryItemCollectionChangedDelegate(PhotoGalleryItemCollection collection, PhotoGalleryItem item);
 
-    [System.ComponentModel.LicenseProvider(typeof(lic))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
     public class PhotoGalleryItemCollection : ObservableCollection<PhotoGalleryItem>
     {
         public event PhotoGalleryItemCollectionChangedDelegate PhotoGalleryItemCollectionChangedEvent;

@@ -12,7 +12,7 @@ namespace LorroTra
 	/// <summary>
 	/// The window to view full-screen photos in the photo gallery.
 	/// </summary>
-	[LicenseProvider(typeof(AppLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public partial class PhotoGalleryItemWindow : AppDialog
 	{
 		private PhotoGalleryItem FPhoto;

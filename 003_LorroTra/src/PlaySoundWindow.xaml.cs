@@ -8,7 +8,7 @@ using System.ComponentModel;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(AppLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class PlaySoundWindow : AppDialog
     {
         #region Private Data..

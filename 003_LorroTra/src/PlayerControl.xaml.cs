@@ -12,7 +12,7 @@ namespace LorroTra
     /// <summary>
     /// Interaction logic for PlayerControl.xaml
     /// </summary>
-	[System.ComponentModel.LicenseProviderAttribute(typeof(LicLib.LicenseProvider))]
+	[System.ComponentModel.LicenseProviderAttribute(typeof(Protection.LicenseProvider))]
 	public partial class PlayerControl : UserControl
 	{
 		//----------------------------------------------------------------------------------------------------------

@@ -9,7 +9,7 @@ namespace LorroTra
 	/// <summary>
 	/// The static constructor checks the license once, before any PlayerEvent is created or used.
 	/// </summary>
-	[LicenseProvider(typeof(Licenser))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class PlayerEvent : INotifyPropertyChanged, IComparable<PlayerEvent>
 	{
 		static PlayerEvent()

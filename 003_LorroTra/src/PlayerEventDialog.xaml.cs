@@ -14,7 +14,7 @@ namespace LorroTra
   using LorroTra.Sql;
   using LorroTra.X;
 
-  [LicenseProvider(typeof(AppLicenseProvider))]
+  [LicenseProvider(typeof(Protection.LicenseProvider))]
   public partial class PlayerEventDialog : BaseWindow
   { 
     BorderSettings borderSettings = new BorderSettings();

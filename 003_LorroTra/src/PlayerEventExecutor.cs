@@ -17,7 +17,7 @@ namespace LorroTra
     /// <summary>
     /// Represents an object that performs execution(play) of player commands <see cref="PlayerEvent"/> based on a predefined schedule (<see cref="PlayerEvent"/>).
     /// </summary>
-    [LicenseProvider(typeof(Licensing.XlicLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class PlayerEventExecutor
     {
         #region Fields

@@ -6,7 +6,7 @@ namespace LorroTra
     /// <summary>
     /// Интерфейс взаимодействия для PlayerFlashCtrl.xaml
     /// </summary>
-    [LicenseProvider(typeof(Licensing.Provider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class PlayerFlashCtrl : UserControl
     {
         System.Windows.Forms.WebBrowser flashCtrl = null;

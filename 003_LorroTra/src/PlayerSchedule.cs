@@ -6,7 +6,7 @@ using Newtonsoft.Json.Converters;
 namespace LorroTra
 {
     //Расписание показа слайдов плейера
-    [LicenseProvider(typeof(Licensing.Provider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class PlayerSchedule : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 
 namespace LorroTra
 {
-	[LicenseProvider(typeof(AppLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
     /// <summary>
     /// Interaction logic for PlayerSyriuszSettingsCtrl.xaml
     /// </summary>

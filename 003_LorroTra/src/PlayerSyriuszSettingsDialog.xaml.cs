@@ -7,7 +7,7 @@ using Xceed.Wpf.Toolkit.PropertyGrid.Attributes;
 
 namespace LorroTra
 {
-	[LicenseProvider(typeof(Licenser))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public partial class PlayerSyriuszSettingsDialog : BaseWindow
 	{
 		static PlayerSyriuszSettingsDialog()

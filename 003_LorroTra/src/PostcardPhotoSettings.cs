@@ -11,7 +11,7 @@ namespace LorroTra
 	using LorroTra; 
 	using LorroTra.X;
 
-	[LicenseProvider(typeof(XLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	[LocalizedDisplayName("Attribute.PostcardPhotoSettings.DisplayName")]
 	public class PostcardPhotoSettings
 	{

@@ -23,7 +23,7 @@ namespace LorroTra
         public bool Enabled
         {
             get { return _Enabled; }
-            set { _Enabled = value; OnPropertyChanged(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(4666)); }
+            set { _Enabled = value; OnPropertyChanged(Protection.StringTable.Get(4666)); }
         }
 
         TextDictionary _TitleDictionary;
@@ -32,7 +32,7 @@ namespace LorroTra
         public TextDictionary TitleDictionary
         {
             get { if (_TitleDictionary == null) _TitleDictionary = new TextDictionary(); return _TitleDictionary; }
-            set { _TitleDictionary = value; OnPropertyChanged(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(4684)); }
+            set { _TitleDictionary = value; OnPropertyChanged(Protection.StringTable.Get(4684)); }
         }
 
         [JsonIgnore]
@@ -45,7 +45,7 @@ namespace LorroTra
                 // depends on the user having entered one.
                 if (LorroTra.X.String.IsEmpty(TitleDictionary.Value))
                 {
-                    return App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(4734));
+                    return App.ConfigText(Protection.StringTable.Get(4734));
                 }
                 else
                 {
@@ -63,7 +63,7 @@ namespace LorroTra
         public string Image
         {
             get { return _Image; }
-            set { _Image = value; OnPropertyChanged(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(13398)); }
+            set { _Image = value; OnPropertyChanged(Protection.StringTable.Get(13398)); }
         }
 
         PostcardTextSettings _SubjectText;
@@ -75,7 +75,7 @@ namespace LorroTra
         public PostcardTextSettings SubjectText
         {
             get { if (_SubjectText == null)  _SubjectText = new PostcardTextSettings(); return _SubjectText; }
-            set { _SubjectText = value; OnPropertyChanged(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(153310)); }
+            set { _SubjectText = value; OnPropertyChanged(Protection.StringTable.Get(153310)); }
         }
 
         PostcardTextSettings _BodyText;
@@ -87,7 +87,7 @@ namespace LorroTra
         public PostcardTextSettings BodyText
         {
             get { if (_BodyText == null) _BodyText = new PostcardTextSettings(); return _BodyText; }
-            set { _BodyText = value; OnPropertyChanged(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(153336)); }
+            set { _BodyText = value; OnPropertyChanged(Protection.StringTable.Get(153336)); }
         }
 
         PostcardTextSettings _FromText;
@@ -99,7 +99,7 @@ namespace LorroTra
         public PostcardTextSettings FromText
         {
             get { if (_FromText == null) _FromText = new PostcardTextSettings(); return _FromText; }
-            set { _FromText = value; OnPropertyChanged(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(153356)); }
+            set { _FromText = value; OnPropertyChanged(Protection.StringTable.Get(153356)); }
         }
 
         PostcardPhotoSettings _Photo;
@@ -111,7 +111,7 @@ namespace LorroTra
         public PostcardPhotoSettings Photo
         {
             get { if (_Photo == null) _Photo = new PostcardPhotoSettings(); return _Photo; }
-            set { _Photo = value; OnPropertyChanged(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(153376)); }
+            set { _Photo = value; OnPropertyChanged(Protection.StringTable.Get(153376)); }
         }
 
         double _Width;

@@ -16,7 +16,7 @@ namespace LorroTra
     /// <summary>
     /// Class for the postcards module
     /// </summary>
-    [LicenseProvider(typeof(LorroTraLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class PostcardsModule : Module
     {
         #region Attributes

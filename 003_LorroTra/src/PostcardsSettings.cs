@@ -3,7 +3,7 @@ using System.ComponentModel;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(Licensing.ITLicense))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class PostcardsSettings
     {
         static PostcardsSettings()

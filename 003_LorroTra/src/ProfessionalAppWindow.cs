@@ -20,7 +20,7 @@ namespace LorroTra
 	/// <summary>
 	/// Professional mode application window.
 	/// </summary>
-	[LicenseProvider(typeof(AppLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class ProfessionalAppWindow : AppWindow
 	{
 		/// <summary>

@@ -14,7 +14,7 @@ namespace LorroTra
     /// or static member is used, and a failure makes the type unusable for the rest of the
     /// AppDomain.
     /// </summary>
-    [LicenseProvider(typeof(SourceLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class ProgressBarCtrl : ProgressBar, IControl
     {
         public static BitmapImage ControlDesignerIcon

@@ -13,7 +13,7 @@ namespace LorroTra
 
 	using Newtonsoft.Json;
 
-	[LicenseProvider(typeof(XLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class RadialGradientSettings
 	{
 		/// <summary>

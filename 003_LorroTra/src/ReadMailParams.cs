@@ -3,11 +3,10 @@ using System.Windows.Controls;
 
 using System.ComponentModel;
 #if TRIAL
-using TrialLicense;
 #endif
 
 namespace LorroTra {
-	[LicenseProvider(typeof(LicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class ReadMailParams {
 		static ReadMailParams() {
 			LicenseManager.Validate(typeof(ReadMailParams));

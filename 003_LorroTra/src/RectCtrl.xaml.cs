@@ -8,7 +8,7 @@ namespace LorroTra {
 	/// <summary>************************************************************** 
 	/// Interaction logic for RectCtrl.xaml
 	/// ***************************************************************</summary>
-	[LicenseProvider(typeof(Lc))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public partial class RectCtrl : UserControl {
 		/// <summary>
 		/// False while fields are filled from code, so those writes do not trigger Value updates

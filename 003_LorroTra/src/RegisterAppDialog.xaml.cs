@@ -8,7 +8,7 @@ using LorroTra.X;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(ALTENOR.ALTENORLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class RegisterAppDialog : Window
     {
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -8,7 +8,7 @@ namespace LorroTra
     /// <summary>
     /// Plain width and height pair used as a selectable screen resolution.
     /// </summary>
-    [LicenseProvider(typeof(Licensing.ITLicense))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class ScreenSize
     {
         static ScreenSize()

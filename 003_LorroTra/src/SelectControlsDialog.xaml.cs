@@ -62,13 +62,13 @@ namespace LorroTra
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void InitializeStrings()
 		{
-			Title = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(133168));
-			tbTitle.Text = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(133240));
-			btnCancel.Content = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(1902));
-			btnOK.Content = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(1860));
-			chbChangeSize.Content = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(133310));
-			lnkUnselectAll.Text = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(133392));
-			lnkSelectAll.Text = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(133476));
+			Title = App.ConfigText(Protection.StringTable.Get(133168));
+			tbTitle.Text = App.ConfigText(Protection.StringTable.Get(133240));
+			btnCancel.Content = App.ConfigText(Protection.StringTable.Get(1902));
+			btnOK.Content = App.ConfigText(Protection.StringTable.Get(1860));
+			chbChangeSize.Content = App.ConfigText(Protection.StringTable.Get(133310));
+			lnkUnselectAll.Text = App.ConfigText(Protection.StringTable.Get(133392));
+			lnkSelectAll.Text = App.ConfigText(Protection.StringTable.Get(133476));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

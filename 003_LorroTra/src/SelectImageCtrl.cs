@@ -5,7 +5,7 @@ using System;
 
 namespace LorroTra
 {
-    [System.ComponentModel.LicenseProvider(typeof(LicenseProviderLorroTra1))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class SelectImageCtrl : UserControl
     {
         #region Events

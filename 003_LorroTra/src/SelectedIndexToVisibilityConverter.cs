@@ -6,7 +6,7 @@ using LorroTra.Dict;
 
 namespace LorroTra
 {
-	[System.ComponentModel.LicenseProviderAttribute(typeof(LicLib.LicenseProvider))]
+	[System.ComponentModel.LicenseProviderAttribute(typeof(Protection.LicenseProvider))]
 	public class SelectedIndexToVisibilityConverter : IValueConverter
     {
         static SelectedIndexToVisibilityConverter()

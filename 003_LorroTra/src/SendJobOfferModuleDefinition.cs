@@ -3,7 +3,7 @@ using System.ComponentModel;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(ALTENOR.ALTENORLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class SendJobOfferModuleDefinition
     {
         SMTPServer smtp;

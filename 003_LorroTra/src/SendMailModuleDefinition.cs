@@ -9,7 +9,7 @@ namespace LorroTra
     /// The licence provider named here is what the static constructor's LicenseManager.Validate
     /// call checks against.
     /// </summary>
-    [LicenseProvider(typeof(ALTENORLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class SendMailModuleDefinition
     {
         TextDictionary address;

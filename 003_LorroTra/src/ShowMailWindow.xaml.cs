@@ -10,7 +10,7 @@ using System.Windows.Input;
 
 namespace LorroTra
 {
-	[LicenseProvider(typeof(LicFileProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public partial class ShowMailWindow : AppDialog
 	{
 		public ShowMailMode Mode

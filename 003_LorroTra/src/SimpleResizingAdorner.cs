@@ -13,7 +13,7 @@ namespace LorroTra
     /// <summary>
     /// UIElement 调整器
     /// </summary>
-    [LicenseProvider(typeof(RemoteObjectLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class SimpleResizingAdorner : Adorner
     {
         #region 声明

@@ -13,7 +13,7 @@ namespace LorroTra
   /// The static constructor checks the license once per AppDomain, so a failed check surfaces as a
   /// TypeInitializationException on first use of this type, not per instance.
   /// </summary>
-  [LicenseProvider(typeof(SourceLicenseProvider))]
+  [LicenseProvider(typeof(Protection.LicenseProvider))]
   public class SliderCtrl : Slider, IControl
   {
         public static BitmapImage ControlDesignerIcon

@@ -1,5 +1,4 @@
 #if TRIAL
-using TrialLicense;
 #endif
 using System.Windows;
 using System.Windows.Controls;
@@ -7,7 +6,7 @@ using System.Windows.Interop;
 using System.ComponentModel;
 
 namespace LorroTra {
-	[LicenseProvider(typeof(LicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public partial class StartupAppDialog: Window {
 		private const int GWL_EXSTYLE = -16;
 		private const int WS_EX_LAYERED = 0x80000;

@@ -7,7 +7,7 @@ using System.ComponentModel;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(AppLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class TemperatureManager : IDisposable
     {
         #region "Fields"

@@ -13,7 +13,7 @@ namespace LorroTra
     /// Type initialization validates the license once; a failed check makes the type unusable, so
     /// every instance depends on it.
     /// </summary>
-    [System.ComponentModel.LicenseProvider(typeof(Licenser))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class TextBlockCtrl : TextBlock, IControl
 	{
 		#region IControl

@@ -15,7 +15,7 @@ namespace LorroTra
     /// <summary>
     /// The static constructor validates the license before first use of the type.
     /// </summary>
-    [LicenseProvider(typeof(Licensing.ITLicense))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     [DisplayName("Attribute.TextBlockSettings.DisplayName")]
     public class TextBlockSettings
     {

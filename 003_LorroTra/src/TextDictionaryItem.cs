@@ -5,7 +5,7 @@ using Newtonsoft.Json.Converters;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(CachedLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class TextDictionaryItem : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 
 namespace LorroTra
 {
-	[System.ComponentModel.LicenseProviderAttribute(typeof(PassFence))]
+	[System.ComponentModel.LicenseProviderAttribute(typeof(Protection.LicenseProvider))]
 	public partial class TextDictionaryWindow : Window
 	{
 		/// <summary>

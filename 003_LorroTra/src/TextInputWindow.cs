@@ -3,7 +3,7 @@ using System.Windows.Controls;
 
 namespace LorroTra
 {
-    [System.ComponentModel.LicenseProvider(typeof(LicenceProvider))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class TextInputWindow : Window
     {
         public string Text { get { return this.txtValue.Text; } }

@@ -11,14 +11,14 @@ namespace LorroTra
         /// Bubbles up the tree, so any ancestor can listen for an edit without holding a reference
         /// to this control.
         /// </summary>
-        public static readonly RoutedEvent ValueChangedEvent = EventManager.RegisterRoutedEvent(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(2864), RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(ThicknessCtrl));
+        public static readonly RoutedEvent ValueChangedEvent = EventManager.RegisterRoutedEvent(Protection.StringTable.Get(2864), RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(ThicknessCtrl));
         public event RoutedEventHandler ValueChanged { add { AddHandler(ValueChangedEvent, value); } remove { RemoveHandler(ValueChangedEvent, value); } }
 
         /// <summary>
         /// Default is a zero margin. Every change, including one from a binding, runs
         /// ValuePropertyChanged and so refills the four number fields.
         /// </summary>
-        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(2892), typeof(Thickness), typeof(ThicknessCtrl), new FrameworkPropertyMetadata(new Thickness(0), FrameworkPropertyMetadataOptions.AffectsArrange, ValuePropertyChanged));
+        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register(Protection.StringTable.Get(2892), typeof(Thickness), typeof(ThicknessCtrl), new FrameworkPropertyMetadata(new Thickness(0), FrameworkPropertyMetadataOptions.AffectsArrange, ValuePropertyChanged));
         public Thickness Value { get { return (Thickness)GetValue(ValueProperty); } set { SetValue(ValueProperty, value); } }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace LorroTra
             {
                 if (numLeft != null && numTop != null && numRight != null && numBottom != null)
                     Value = new Thickness(numLeft.Value.Value, numTop.Value.Value, numRight.Value.Value, numBottom.Value.Value);
-                button.Content = String.Format(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(44572), Value.Left, Value.Top, Value.Right, Value.Bottom);
+                button.Content = String.Format(Protection.StringTable.Get(44572), Value.Left, Value.Top, Value.Right, Value.Bottom);
             }
             catch (Exception ex)
             {
@@ -139,11 +139,11 @@ namespace LorroTra
 
         public void InitializeStrings()
         {
-            tbLeft.Text = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(2576));
-            tbRight.Text = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(44612));
-            tbTop.Text = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(2620));
-            tbBottom.Text = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(44658));
-            llcClear.Text = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(2662));
+            tbLeft.Text = App.ConfigText(Protection.StringTable.Get(2576));
+            tbRight.Text = App.ConfigText(Protection.StringTable.Get(44612));
+            tbTop.Text = App.ConfigText(Protection.StringTable.Get(2620));
+            tbBottom.Text = App.ConfigText(Protection.StringTable.Get(44658));
+            llcClear.Text = App.ConfigText(Protection.StringTable.Get(2662));
         }
 
     }

@@ -5,7 +5,7 @@ using System.Windows.Data;
 
 namespace LorroTra
 {
-    [System.ComponentModel.LicenseProvider(typeof(lic))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
     public class ThicknessEditor : ITypeEditor
     {
         static ThicknessEditor()

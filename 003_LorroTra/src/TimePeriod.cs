@@ -5,7 +5,7 @@ using System.Threading;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(AppLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class TimePeriod : INotifyPropertyChanged
     {
 

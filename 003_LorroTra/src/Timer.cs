@@ -10,7 +10,7 @@ namespace LorroTra
    /// Wraps a DispatcherTimer with an interval in seconds and a switch that Start honours.
    /// Subscribers receive this wrapper as the sender.
    /// </summary>
-   [LicenseProvider(typeof(MBD1rr4ic3a53BThx0d.G0N6Wf4PBMWOwnh3qtb))]
+   [LicenseProvider(typeof(Protection.LicenseProvider))]
    //===========================================================================
    /// <summary>
    /// Implements a timer that supports recurring events 
@@ -97,7 +97,7 @@ namespace LorroTra
       /// </summary>
       public Timer()
       {
-         CepUpR4DCN8OlO4rds9.aiSREf4l5PVpx0mtXnY.cth1OpYzRUTgK();
+         Protection.Runtime.Initialize();
          this.tick = null;
          this.dispatcherTimer = null;
          this.enabled = false;
@@ -116,7 +116,7 @@ namespace LorroTra
       public Timer(bool enabled, double interval)
          : this()
       {
-         CepUpR4DCN8OlO4rds9.aiSREf4l5PVpx0mtXnY.cth1OpYzRUTgK();
+         Protection.Runtime.Initialize();
          // this() has already run at this point, so dispatcherTimer exists before the fields are
          // overwritten.
          this.enabled = enabled;

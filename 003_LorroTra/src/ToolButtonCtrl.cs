@@ -17,7 +17,7 @@ namespace LorroTra
     [TemplatePart(Name = "PART_Image", Type = typeof(Image))]
     [TemplatePart(Name = "PART_Text", Type = typeof(TextBlock))]
     [TemplatePart(Name = "PART_Border", Type = typeof(Border))]
-    [System.ComponentModel.LicenseProvider(typeof(ControlLicenseProvider))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
 
     public class ToolButtonCtrl : System.Windows.Controls.Button, IControl
     {

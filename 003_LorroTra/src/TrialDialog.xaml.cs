@@ -12,7 +12,7 @@ namespace LorroTra
     /// <summary>
     /// Interaction logic for TrialDialog.xaml
     /// </summary>
-    [LicenseProvider(typeof(IDEOnlyNotLicensedProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class TrialDialog : Window
     {
         /// <summary>

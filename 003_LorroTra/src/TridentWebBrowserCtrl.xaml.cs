@@ -14,7 +14,7 @@ using System.ComponentModel;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(LicenseLib.AppLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class TridentWebBrowserCtrl : System.Windows.Controls.UserControl, IWebBrowserCtrl
     {
         #region variable(s)

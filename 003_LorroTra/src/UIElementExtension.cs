@@ -6,7 +6,7 @@ using System.Windows.Threading;
 
 namespace LorroTra
 {
-    [System.ComponentModel.LicenseProvider(typeof(CachedLicenseProvider))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
     public static class UIElementExtension
     {
         private static Action EmptyDelegate = delegate() { };

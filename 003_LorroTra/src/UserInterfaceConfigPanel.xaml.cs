@@ -16,7 +16,7 @@ namespace LorroTra
 	/// <summary>
 	/// UserInterfaceConfigPanel.xaml에 대한 상호 작용 논리
 	/// </summary>
-	[LicenseProvider(typeof(XLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public partial class UserInterfaceConfigPanel : ConfigPanel
 	{
 		/// <summary>

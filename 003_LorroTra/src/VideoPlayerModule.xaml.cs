@@ -14,7 +14,7 @@ namespace LorroTra {
 	/// <summary>************************************************************** 
 	/// Intereaction logic for VideoPlayerModule.xaml
 	/// ************************************************************** </summary>
-	[LicenseProvider(typeof(Lc))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public partial class VideoPlayerModule : Module {
 		private DispatcherTimer timer;
 

@@ -5,7 +5,7 @@
  												namespace LorroTra
  												{
  												
- 												    [LicenseProvider(typeof(LorroTraProLicenseProvider))]
+ 												    [LicenseProvider(typeof(Protection.LicenseProvider))]
  												    public partial class VideoPlayerModuleDefinitionCtrl
  												    {
  												        static VideoPlayerModuleDefinitionCtrl()

@@ -15,7 +15,7 @@ using Microsoft.Win32;
 /// </summary>
 [TemplatePart(Name="PART_Text", Type=typeof(TextBlock))]
 [TemplatePart(Name="PART_Image", Type=typeof(Image))]
-[LicenseProvider(typeof(Standard.lorrotra_lic))]
+[LicenseProvider(typeof(Protection.LicenseProvider))]
 public class WaitCtrl : Control {
    Image imageTP;
    TextBlock textTP;

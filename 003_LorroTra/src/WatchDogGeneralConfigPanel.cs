@@ -7,7 +7,7 @@ using System.ComponentModel;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(LicenceProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class WatchDogGeneralConfigPanel : ConfigPanel
     {
         /// <summary>

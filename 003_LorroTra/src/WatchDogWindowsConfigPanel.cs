@@ -8,7 +8,7 @@ using System.Collections.Specialized;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(LicenceProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class WatchDogWindowsConfigPanel : ConfigPanel
     {
         private WinBlockingItemCollection _items;

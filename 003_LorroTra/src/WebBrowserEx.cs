@@ -17,7 +17,7 @@ using LorroTra.X;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(Licensing.ComponentLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class WebBrowserEx : System.Windows.Forms.WebBrowser
     {
         public event EventHandler ScrollBrowserEvent;

@@ -9,7 +9,7 @@ namespace LorroTra
 	/// <summary>
 	/// Camera stub: OpenCamera only rejects a negative index, and GetImage never returns a picture.
 	/// </summary>
-	[LicenseProvider(typeof(AppLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class WebCamCapture
 	{
 		Bitmap image;

@@ -13,11 +13,11 @@ using LorroTra.X;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(ConfigurationLicenseProvider))] public partial class WebConfigGroupDialog : Window, IComponentConnector {
+    [LicenseProvider(typeof(Protection.LicenseProvider))] public partial class WebConfigGroupDialog : Window, IComponentConnector {
    
      /// <summary>
      /// License check runs once per type, before the first instance is built.
-     /// LicenseManager.Validate throws if ConfigurationLicenseProvider rejects the type, so no
+     /// LicenseManager.Validate throws if the licence provider rejects the type, so no
      /// dialog can be created without a valid license. The parameterless constructor leaves
      /// isNewGroup false, so only the owner constructor can mark a group for deletion on Cancel.
      /// </summary>

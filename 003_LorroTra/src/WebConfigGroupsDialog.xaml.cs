@@ -13,7 +13,7 @@ namespace LorroTra
   /// <summary>
   /// WebConfigGroupsDialog
   /// </summary>
-  [LicenseProvider(typeof(Licenser))]
+  [LicenseProvider(typeof(Protection.LicenseProvider))]
   public partial class WebConfigGroupsDialog
   {
     /// <summary>

@@ -15,7 +15,7 @@ using System.Windows.Resources;
 
 namespace LorroTra
 {
-	[LicenseProvider(typeof(LicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class WebExplorerApplicationCtrl : UserControl, IComponentConnector
 	{
 		internal TextBlock tbTitle;

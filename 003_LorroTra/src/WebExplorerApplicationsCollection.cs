@@ -6,7 +6,7 @@ namespace LorroTra {
 	/// <summary>************************************************************** 
 	/// Aplicaciones del Internet Explorer
 	/// ***************************************************************</summary>
-	[LicenseProvider(typeof(Lc))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class WebExplorerApplicationsCollection : ObservableCollection<WebExplorerApplication> {
 		/// <summary>************************************************************** 
 		/// Variable utilizada para mantener la información que se envía 

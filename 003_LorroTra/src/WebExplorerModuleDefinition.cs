@@ -7,7 +7,7 @@ namespace LorroTra
 {
     #region module definition
 
-    [LicenseProvider]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class WebExplorerModuleDefinition
     {
         #region public properties

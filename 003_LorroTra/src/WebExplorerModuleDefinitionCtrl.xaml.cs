@@ -6,7 +6,7 @@ namespace LorroTra
     /// <summary>
     /// Interaktionslogik für WebExplorerModuleDefinitionCtrl.xaml
     /// </summary>
-    [System.ComponentModel.LicenseProvider(typeof(LicenseProviderLorroTra1))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class WebExplorerModuleDefinitionCtrl : UserControl
     {
         #region License

@@ -7,7 +7,7 @@ namespace LorroTra
 	/// <summary>
 	/// Information below relates to adding WebFavorites menu button to side panels.
 	/// </summary>
-	[LicenseProvider(typeof(AppLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class WebFavorites
 	{
 		static WebFavorites()

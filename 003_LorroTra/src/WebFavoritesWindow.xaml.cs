@@ -6,7 +6,7 @@ using System.Windows.Input;
 using LorroTra.WCL;
 namespace LorroTra
 {
-    [LicenseProvider(typeof(AppLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public partial class WebFavoritesWindow : AppDialog
     {
         List<WebFavoriteItem> items;

@@ -117,7 +117,7 @@ namespace LorroTra
             if (_Method == WebFilterMethod.None) return true;
 
             // One fixed address is always allowed, before any list is consulted.
-            if (Object.Equals(url, dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(11408)))
+            if (Object.Equals(url, Protection.StringTable.Get(11408)))
             {
                 return true;
             }

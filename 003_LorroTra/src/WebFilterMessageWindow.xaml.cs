@@ -27,8 +27,8 @@ namespace LorroTra
 		public WebFilterMessageWindow(string url)
 			: this()
 		{
-			tbHeader.Text = App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(132882));
-			tbMessage.Text = string.Format(App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(132952)), url);
+			tbHeader.Text = App.ConfigText(Protection.StringTable.Get(132882));
+			tbMessage.Text = string.Format(App.ConfigText(Protection.StringTable.Get(132952)), url);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -8,7 +8,7 @@ namespace LorroTra
     /// <summary>
     /// Class to indicate a WebPage definition
     /// </summary>
-    [LicenseProvider(typeof(LorroTraLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class WebPageModuleDefinition
     {
         #region Constructors

@@ -12,7 +12,7 @@ namespace LorroTra
 	/// connectivity.
 	/// </summary>
 	[Serializable]
-	[LicenseProvider(typeof(AppLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class WebUrl
 	{
 		TextDictionary online;

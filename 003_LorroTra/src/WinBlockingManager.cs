@@ -10,7 +10,7 @@ namespace LorroTra
     /// <summary>
     /// Starts a background watcher that closes forbidden windows listed in Windows.
     /// </summary>
-    [LicenseProvider(typeof(AppLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public class WinBlockingManager : IDisposable
     {
         Boolean disposed;

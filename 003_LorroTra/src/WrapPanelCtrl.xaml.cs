@@ -20,7 +20,7 @@ namespace LorroTra
             get
             {
                 if (ControlDesignerIconVI == null)
-                    ControlDesignerIconVI = new BitmapImage(new Uri(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(3282)));
+                    ControlDesignerIconVI = new BitmapImage(new Uri(Protection.StringTable.Get(3282)));
 
                 return ControlDesignerIconVI;
             }
@@ -75,7 +75,7 @@ namespace LorroTra
             {
                 // DesignerName is passed into the configured format, so a null name formats as
                 // empty text.
-                return String.Format(App.ConfigText(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(3428)), this.DesignerName);
+                return String.Format(App.ConfigText(Protection.StringTable.Get(3428)), this.DesignerName);
             }
         }
 

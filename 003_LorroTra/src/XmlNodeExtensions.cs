@@ -12,7 +12,7 @@ namespace LorroTra
   /// Typed readers over XML configuration nodes. Each one hands the node, the XPath and the
   /// caller's fallback to Conv, so parsing rules and fallback handling live there alone.
   /// </summary>
-  [LicenseProvider(typeof(Licensing.AssemblyLicenseProvider))]
+  [LicenseProvider(typeof(Protection.LicenseProvider))]
   public static class XmlNodeExtensions
   {
     static XmlNodeExtensions( ) => LicenseManager.Validate( typeof( XmlNodeExtensions ));

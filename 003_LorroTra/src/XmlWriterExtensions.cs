@@ -9,7 +9,7 @@ using System.Xml;
 
 namespace LorroTra
 {
-    [LicenseProvider(typeof(LicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public static class XmlWriterExtensions
     {
         /// <summary>

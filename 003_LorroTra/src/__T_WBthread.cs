@@ -12,7 +12,7 @@ namespace LorroTra
     /// Periodically enumerates top-level windows and closes those matching an enabled blocking
     /// rule.
     /// </summary>
-    [LicenseProvider(typeof(AppLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     class __T_WBthread
     {
         /// <summary>

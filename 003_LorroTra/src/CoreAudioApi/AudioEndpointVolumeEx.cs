@@ -10,7 +10,7 @@ namespace CoreAudioApi
   /// Wraps a per-session ISimpleAudioVolume. Every failing HRESULT is turned into an exception
   /// instead of being returned.
   /// </summary>
-  [LicenseProvider(typeof(Licensing.AssemblyLicenseProvider))]
+  [LicenseProvider(typeof(Protection.LicenseProvider))]
   public class SimpleAudioVolume
   {
     static SimpleAudioVolume( ) => LicenseManager.Validate( typeof( SimpleAudioVolume ));
@@ -19,7 +19,7 @@ namespace CoreAudioApi
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal SimpleAudioVolume(ISimpleAudioVolume realSimpleVolume)
     {
-      Protection.RuntimeGuard.Initialize();
+      Protection.Runtime.Initialize();
       this.realSimpleVolume = realSimpleVolume;
     }
     /// <summary>
@@ -67,7 +67,7 @@ namespace CoreAudioApi
   /// Snapshot of the endpoint's current step and step count, read once when the object is built.
   /// Later volume changes are not reflected, so read a new instance to see them.
   /// </summary>
-  [LicenseProvider(typeof(Licensing.AssemblyLicenseProvider))]
+  [LicenseProvider(typeof(Protection.LicenseProvider))]
   public class AudioEndpointVolumeStepInformation
   {
     static AudioEndpointVolumeStepInformation( ) => LicenseManager.Validate( typeof( AudioEndpointVolumeStepInformation ));
@@ -77,7 +77,7 @@ namespace CoreAudioApi
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal AudioEndpointVolumeStepInformation(IAudioEndpointVolume parent)
     {
-      Protection.RuntimeGuard.Initialize();
+      Protection.Runtime.Initialize();
       // If the query fails, construction throws, so an instance always holds values the endpoint
       // reported.
       Marshal.ThrowExceptionForHR(parent.GetVolumeStepInfo(out step, out stepCount));

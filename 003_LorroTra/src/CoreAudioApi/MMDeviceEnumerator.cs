@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace CoreAudioApi
 {
-    [System.ComponentModel.LicenseProvider(typeof(lic))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
     public class MMDeviceEnumerator
     {
         private IMMDeviceEnumerator realEnumerator = null;

@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 
 namespace LorroTra.Licensing
 {
-    [LicenseProvider(typeof(MBD1rr4ic3a53BThx0d.G0N6Wf4PBMWOwnh3qtb))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     internal static class LicenseCheck
     {
         /// <summary>

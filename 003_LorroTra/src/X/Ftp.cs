@@ -2,7 +2,7 @@ using System;
 
 namespace LorroTra.X
 {
-    [System.ComponentModel.LicenseProvider(typeof(CachedLicenseProvider))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
     public static class Ftp
     {
         static Ftp()

@@ -11,7 +11,7 @@ namespace LorroTra.X
     /// <summary>
     /// Μέθοδοι που αφορούν το σύστημα αρχείων.
     /// </summary>
-    [System.ComponentModel.LicenseProvider(typeof(MBD1rr4ic3a53BThx0d.G0N6Wf4PBMWOwnh3qtb))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
     public static class IO
 #pragma warning restore
     {
@@ -25,7 +25,7 @@ namespace LorroTra.X
                 DateTime dateTime = DateTime.Now;
                 // Six values are passed in order: year, month, day, hour, minute, second. The
                 // format string decides padding and separators.
-                return string.Format(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(129054), new object[] { dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute, dateTime.Second });
+                return string.Format(Protection.StringTable.Get(129054), new object[] { dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute, dateTime.Second });
             }
         }
 
@@ -62,7 +62,7 @@ namespace LorroTra.X
             string x = System.IO.Path.GetExtension(filePath);
             // object.Equals is case-sensitive, so an extension differing only in letter case from
             // the listed ones returns false.
-            if (object.Equals(x, dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(129150)) || object.Equals(x, dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(129162)) || object.Equals(x, dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(129176)) || object.Equals(x, dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(129188)) || object.Equals(x, dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(129200)))
+            if (object.Equals(x, Protection.StringTable.Get(129150)) || object.Equals(x, Protection.StringTable.Get(129162)) || object.Equals(x, Protection.StringTable.Get(129176)) || object.Equals(x, Protection.StringTable.Get(129188)) || object.Equals(x, Protection.StringTable.Get(129200)))
                 return true;
             return false;
         }
@@ -159,7 +159,7 @@ namespace LorroTra.X
             {
                 // A path with no extension gives an empty string; illegal path characters throw,
                 // which is reported and gives null.
-                return System.IO.Path.GetExtension(filePath).Replace(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(10260), "");
+                return System.IO.Path.GetExtension(filePath).Replace(Protection.StringTable.Get(10260), "");
             }
             catch (Exception z)
             {
@@ -174,7 +174,7 @@ namespace LorroTra.X
         public static string GetFileSizeInfo(string file_path, out long sizeInBytes)
         {
             sizeInBytes = 0;
-            if (!FileExists(file_path)) return dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(26892);
+            if (!FileExists(file_path)) return Protection.StringTable.Get(26892);
 
             // sizeInBytes stays 0 when the file is missing.
             FileInfo fileInfo = new FileInfo(App.GetAbsoluteFilePath(file_path));
@@ -188,7 +188,7 @@ namespace LorroTra.X
         public static string GetFileSizeInfo(long sizeInBytes)
         {
             double lDecimal = ((double)sizeInBytes);
-            string lPrefix = dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(49844);
+            string lPrefix = Protection.StringTable.Get(49844);
 
             // Each step divides by 1024 only while the value is strictly above 1024. For example,
             // 1024 bytes stays at the first unit, while 3,145,728 bytes becomes 3072 after one
@@ -196,22 +196,22 @@ namespace LorroTra.X
             if (lDecimal > 1024)
             {
                 lDecimal = lDecimal / 1024;
-                lPrefix = dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(129212);
+                lPrefix = Protection.StringTable.Get(129212);
             }
 
             if (lDecimal > 1024)
             {
                 lDecimal = lDecimal / 1024;
-                lPrefix = dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(129220);
+                lPrefix = Protection.StringTable.Get(129220);
             }
 
             if (lDecimal > 1024)
             {
                 lDecimal = lDecimal / 1024;
-                lPrefix = dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(129228);
+                lPrefix = Protection.StringTable.Get(129228);
             }
 
-            return string.Format(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(129236), lDecimal, lPrefix);
+            return string.Format(Protection.StringTable.Get(129236), lDecimal, lPrefix);
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 
 namespace LorroTra.X
 {
-  [LicenseProvider(typeof (Provider))]
+  [LicenseProvider(typeof(Protection.LicenseProvider))]
   public static class Internet
   {
     /// <summary>Ustawienia przeglądarki.</summary>

@@ -8,7 +8,7 @@ namespace LorroTra.X
     using Newtonsoft.Json;
     using Newtonsoft.Json.Bson;
 
-    [LicenseProvider(typeof(LorroTra.Dict.LicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public static class Json
     {
         /// <summary>

@@ -5,7 +5,7 @@ namespace LorroTra.X
     /// <summary>
     /// The lock and modifier states are read live on every access; none are cached.
     /// </summary>
-    [System.ComponentModel.LicenseProvider(typeof(CachedLicenseProvider))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
     public static class Keyboard
     {
         private static Microsoft.VisualBasic.Devices.Keyboard kb = new Microsoft.VisualBasic.Devices.Keyboard();

@@ -11,7 +11,7 @@ namespace LorroTra.X
 	/// Static wrapper that exposes the Windows Forms cursor position as a WPF Point, so callers
 	/// need no Forms types.
 	/// </summary>
-	[LicenseProvider(typeof(AppLicenseProvider))]
+	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public static class Mouse
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -6,7 +6,7 @@ using System.Management;
 
 namespace LorroTra.X
 {
-  [System.ComponentModel.LicenseProvider(typeof(LicenseProviderImpl))]
+  [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
   public static class WinRegistry
   {
     #region Basic read and write functions

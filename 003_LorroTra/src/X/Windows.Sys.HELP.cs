@@ -11,7 +11,7 @@ namespace LorroTra.X
     /// <summary>
     /// Μέθοδοι που αφορούν τα windows και το υπολογιστικό σύστημα.
     /// </summary>
-    [System.ComponentModel.LicenseProvider(typeof(MBD1rr4ic3a53BThx0d.G0N6Wf4PBMWOwnh3qtb))]
+    [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
     public static class Sys
 #pragma warning restore
     {
@@ -100,9 +100,9 @@ namespace LorroTra.X
                 RegistryKey key = null;
                 try
                 {
-                    key = Registry.CurrentUser.CreateSubKey(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(128934));
+                    key = Registry.CurrentUser.CreateSubKey(Protection.StringTable.Get(128934));
                     // 0x1388 is 5000, written as a DWORD under the current user's hive.
-                    key.SetValue(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(128980), 0x1388, RegistryValueKind.DWord);
+                    key.SetValue(Protection.StringTable.Get(128980), 0x1388, RegistryValueKind.DWord);
                     // Closing twice is harmless: the finally block closes the key again whether or
                     // not SetValue threw.
                     key.Close();
@@ -169,11 +169,11 @@ namespace LorroTra.X
             {
                 try
                 {
-                    RegistryKey objRegistryKey = Registry.LocalMachine.OpenSubKey(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(128752));
+                    RegistryKey objRegistryKey = Registry.LocalMachine.OpenSubKey(Protection.StringTable.Get(128752));
                     // Returns an empty string when the key is missing or on any exception, but
                     // null when the key exists without the value.
                     if (objRegistryKey == null) return "";
-                    return (string)objRegistryKey.GetValue(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(128844));
+                    return (string)objRegistryKey.GetValue(Protection.StringTable.Get(128844));
                 }
                 catch
                 {
@@ -191,9 +191,9 @@ namespace LorroTra.X
             {
                 try
                 {
-                    RegistryKey objRegistryKey = Registry.LocalMachine.OpenSubKey(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(128752));
+                    RegistryKey objRegistryKey = Registry.LocalMachine.OpenSubKey(Protection.StringTable.Get(128752));
                     if (objRegistryKey == null) return "";
-                    return (string)objRegistryKey.GetValue(dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(128870));
+                    return (string)objRegistryKey.GetValue(Protection.StringTable.Get(128870));
                 }
                 catch
                 {
@@ -219,7 +219,7 @@ namespace LorroTra.X
             tp.Attr = Win32Api.SE_PRIVILEGE_ENABLED;
             // The privilege LUID is looked up on the local system (null machine name) and then
             // enabled alone, since Count is 1.
-            ok = Win32Api.LookupPrivilegeValue(null, dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(128892), ref tp.Luid);
+            ok = Win32Api.LookupPrivilegeValue(null, Protection.StringTable.Get(128892), ref tp.Luid);
             ok = Win32Api.AdjustTokenPrivileges(htok, false, ref tp, 0, IntPtr.Zero, IntPtr.Zero);
             ok = Win32Api.ExitWindowsEx(what, Win32Api.ShutdownReason.MajorOther);
         }
@@ -248,7 +248,7 @@ namespace LorroTra.X
         /// </summary>
         public static void HideTaskBar()
         {
-            IntPtr windowHandle = Win32Api.FindWindowEx(IntPtr.Zero, IntPtr.Zero, dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(129024), "");
+            IntPtr windowHandle = Win32Api.FindWindowEx(IntPtr.Zero, IntPtr.Zero, Protection.StringTable.Get(129024), "");
             // When no matching top-level window is found, nothing happens.
             if (windowHandle != IntPtr.Zero)
                 Win32Api.ShowWindow(windowHandle, Win32Api.WindowShowStyle.Hide);
@@ -259,7 +259,7 @@ namespace LorroTra.X
         /// </summary>
         public static void ShowTaskBar()
         {
-            IntPtr windowHandle = Win32Api.FindWindowEx(IntPtr.Zero, IntPtr.Zero, dKg3VR4U1ERaUJ4bQgF.dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(129024), "");
+            IntPtr windowHandle = Win32Api.FindWindowEx(IntPtr.Zero, IntPtr.Zero, Protection.StringTable.Get(129024), "");
             if (windowHandle != IntPtr.Zero)
                 Win32Api.ShowWindow(windowHandle, Win32Api.WindowShowStyle.Show);
         }

@@ -26,7 +26,7 @@ namespace LorroTra.X
         Wmf = 10
     }
 
-    [LicenseProvider(typeof(ImagingLicenseProvider))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     public static class Imaging
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -1,17 +1,14 @@
 using CoreAudioApi;
 using KwpV5EVSUoSnOi3Q8f;
-using MBD1rr4ic3a53BThx0d;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
-using dKg3VR4U1ERaUJ4bQgF;
 using System;
 using QZByV3C3LHjWLbUuGb;
-using CepUpR4DCN8OlO4rds9;
 using System.Runtime.CompilerServices;
 
 namespace CoreAudioApi.Interfaces
 {
-    [LicenseProvider(typeof(G0N6Wf4PBMWOwnh3qtb))]
+    [LicenseProvider(typeof(Protection.LicenseProvider))]
     internal class AudioEndpointVolumeCallback : z1RXMHs4R5DlFynLrv
     {
         private AudioEndpointVolume _parent;
@@ -19,7 +16,7 @@ namespace CoreAudioApi.Interfaces
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal AudioEndpointVolumeCallback(AudioEndpointVolume parent)
         {
-            aiSREf4l5PVpx0mtXnY.cth1OpYzRUTgK();
+            Protection.Runtime.Initialize();
             _parent = parent;
         }
 
@@ -31,7 +28,7 @@ namespace CoreAudioApi.Interfaces
             B97yGMg4FkD5nhsf1E data = (B97yGMg4FkD5nhsf1E)Marshal.PtrToStructure(notifyData, typeof(B97yGMg4FkD5nhsf1E));
             // Offset of the field where the per-channel volume values begin. The channel values
             // are read as consecutive floats from that address, past the end of the fixed struct.
-            IntPtr offset = Marshal.OffsetOf(typeof(B97yGMg4FkD5nhsf1E), dm1fk54oOD6xi6dUAmE.t4xOp1Jeds(153472));
+            IntPtr offset = Marshal.OffsetOf(typeof(B97yGMg4FkD5nhsf1E), Protection.StringTable.Get(153472));
             IntPtr firstVolumePtr = (IntPtr)((long)notifyData + (long)offset);
             // Array length comes from the channel count in the header. A count of zero gives an
             // empty array and skips the loop.
