@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using LorroTra.Core;
 namespace LorroTra
 {
     [LicenseProvider(typeof(Protection.LicenseProvider))]
@@ -24,7 +23,7 @@ namespace LorroTra
                 App.MainWindow.Show();
                 return;
             }
-            if (result == AppResult.Error)
+            if (result == AppResult.Errors)
             {
                 App.ShowRunAppErrors();
             }

@@ -1,7 +1,5 @@
 using System.Windows;
 
-using ZaltaTo.Controls.Lib.Effects;
-using ZaltaTo.Controls.Lib;
 using System.Windows.Controls;
 
 
@@ -61,7 +59,7 @@ namespace LorroTra
             {
                 tbLicenseStatus.Text = App.ConfigText("Program is not registered. You can apply for a license on our web site http://www.nortatec.example");
 
-                if (App.License.LIC_Evaluation_Lock_Enabled && App.License.LIC_Evaluation_Type == LicenseEvaluationType.Trial_Days)
+                if (App.License.LIC_Evaluation_Lock_Enabled && App.License.LIC_Evaluation_Type == EvaluationType.Trial_Days)
                 {
                     tbTrialInfo.Text = string.Format(App.ConfigText("Trial has expired. {0}/{1}"), App.License.LIC_Evaluation_Time_Current, App.License.LIC_Evaluation_Time);
                     tbTrialInfo.Visibility = Visibility.Visible;

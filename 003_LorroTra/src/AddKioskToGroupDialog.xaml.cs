@@ -38,10 +38,10 @@ namespace LorroTra
 
         private void ApplyTexts()
         {
-            base.Title = string.Format(App.ConfigText(StringTable.Get(46474)), App.Title);
-            this.tbSelectKiosk.Text = App.ConfigText(StringTable.Get(46548));
-            this.btnCancel.Content = App.ConfigText(StringTable.Get(1902));
-            this.btnOK.Content = App.ConfigText(StringTable.Get(1860));
+            base.Title = string.Format(App.ConfigText(Protection.StringTable.Get(46474)), App.Title);
+            this.tbSelectKiosk.Text = App.ConfigText(Protection.StringTable.Get(46548));
+            this.btnCancel.Content = App.ConfigText(Protection.StringTable.Get(1902));
+            this.btnOK.Content = App.ConfigText(Protection.StringTable.Get(1860));
         }
 
         /// <summary>
@@ -66,13 +66,13 @@ namespace LorroTra
                 param.AppToken = App.Token;
                 param.AppID = (int) App.Type;
                 param.GroupID = this.groupId;
-                string response = client.GetKiosksNotInGroupList(StrUtils.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
-                WebConfigResult result = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(response, WebConfigConst.WEB_RESULT_PASSWORD);
+                string response = client.GetKiosksNotInGroupList(X.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
+                WebConfigResult result = X.Json.SecureDeserializeFromString<WebConfigResult>(response, WebConfigConst.WEB_RESULT_PASSWORD);
                 // A missing or failed result clears the list, so no stale kiosks can be picked.
                 if (result == null || !result.Result)
                 {
                     this.cbKiosks.ItemsSource = null;
-                    MessageBox.Show(App.ConfigText(StringTable.Get(928)), App.Title, MessageBoxButton.OK, MessageBoxImage.Hand);
+                    MessageBox.Show(App.ConfigText(Protection.StringTable.Get(928)), App.Title, MessageBoxButton.OK, MessageBoxImage.Hand);
                 }
                 else
                 {

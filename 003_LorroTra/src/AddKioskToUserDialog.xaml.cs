@@ -8,7 +8,6 @@ using LorroTra;
 
 namespace LorroTra
 {
-    using LorroTra.Core;
 	/// <summary>
 	/// Interaction logic for AddKioskToUserDialog.xaml
 	/// </summary>
@@ -79,9 +78,9 @@ namespace LorroTra
 
 				w_params.User_UserID = userId;
 
-				string wc_result = client.GetKiosksNotInUserList(StrUtils.Json.SecureSerializeToString(w_params, WebConfigConst.WEB_PARAM_PASSWORD));
+				string wc_result = client.GetKiosksNotInUserList(X.Json.SecureSerializeToString(w_params, WebConfigConst.WEB_PARAM_PASSWORD));
 
-				WebConfigResult wr = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(wc_result, WebConfigConst.WEB_RESULT_PASSWORD);
+				WebConfigResult wr = X.Json.SecureDeserializeFromString<WebConfigResult>(wc_result, WebConfigConst.WEB_RESULT_PASSWORD);
 
 				// On a missing or failed result the list is cleared so no stale kiosks can be
 				// chosen.

@@ -4,16 +4,13 @@ using System.Windows.Input;
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
-using LorroTra.Glob;
 using Newtonsoft.Json;
-using LorroTra.WPF.Adorners;
-using LicenseGen;
 using LorroTra.X;
 
 namespace LorroTra
 {
     [System.ComponentModel.LicenseProvider(typeof(Protection.LicenseProvider))]
-    public partial class MenuModule
+    public partial class MenuModule : Module
     {
         /// <summary>
         /// Created with the first selection and replaced on every later one, so at most one resize

@@ -511,7 +511,7 @@ namespace LorroTra
             }
         }
 
-        public static Color AppWindowBackgroundColor
+        public static System.Windows.Media.Color AppWindowBackgroundColor
         {
             get
             {
@@ -673,6 +673,7 @@ namespace LorroTra
                 return AppResult.Errors;
             }
             CleanApp();
+            Dict.Load(App.GetBinFilePath(AppProps.TextsFileName));
             ReadLangFromInstaller();
 
             UserSettings.Read();
@@ -819,7 +820,7 @@ namespace LorroTra
                 MailSender.Start();
 
             if (App.ConfigMode == ConfigMode.None && Settings.Cursor.HideCursor)
-                Mouse.OverrideCursor = System.Windows.Input.Cursors.None;
+                System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.None;
 
             if (ConfigMode == ConfigMode.None)
             {
@@ -883,6 +884,21 @@ namespace LorroTra
         }
 
         [DebuggerStepThrough]
+        public static string ConfigText(int id)
+        {
+            return ConfigText(id.ToString());
+        }
+
+        /// <summary>
+        /// The editor's texts name their group first; the key alone finds the text.
+        /// </summary>
+        [DebuggerStepThrough]
+        public static string ConfigText(string group, string id)
+        {
+            return ConfigText(id);
+        }
+
+        [DebuggerStepThrough]
         public static string ConfigEnumText<TEnum>(TEnum value)
         {
             string id = string.Format(T.Template.EnumTemplate, typeof(TEnum).Name, value);
@@ -904,6 +920,12 @@ namespace LorroTra
         public static string AppText(string id)
         {
             return Dict.GetText(id, App.AppLang.ToString(), true);
+        }
+
+        [DebuggerStepThrough]
+        public static string AppText(int id)
+        {
+            return AppText(id.ToString());
         }
 
         [DebuggerStepThrough]
@@ -1151,6 +1173,18 @@ namespace LorroTra
                             cmd.ExecuteNonQuery();
 
                             cmd.CommandText = AppDbProps.Sql_CreateTableAppTask_261;
+
+                            cmd.ExecuteNonQuery();
+
+                            cmd.CommandText = AppDbProps.Sql_CreateTableAppEvents;
+
+                            cmd.ExecuteNonQuery();
+
+                            cmd.CommandText = AppDbProps.Sql_CreateTableAppEventsAddControls;
+
+                            cmd.ExecuteNonQuery();
+
+                            cmd.CommandText = AppDbProps.Sql_CreateTableAppClickCounters;
 
                             cmd.ExecuteNonQuery();
                         }

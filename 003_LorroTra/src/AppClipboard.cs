@@ -1,5 +1,4 @@
 using LorroTra;
-using LorroTra.Core;
 
 namespace LorroTra
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using LorroTra;
-using LorroTra.Core;
 
 namespace LorroTra
 {

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using LorroTra.WCL;
 namespace LorroTra
 {
     /// <summary>

@@ -19,7 +19,7 @@ namespace LorroTra
             FrameworkPropertyMetadataOptions flags2 = FrameworkPropertyMetadataOptions.AffectsArrange;
             // The default is the first declared enum value. T must be an enum with at least one
             // member, or the type initializer throws.
-            AppEnumComboBox<T>.SelectedEnumValueProperty = DependencyProperty.Register(StringTable.Get(20124), typeof(T), typeof(AppEnumComboBox<T>), new FrameworkPropertyMetadata(typeof(T).GetEnumValues().GetValue(0), flags2, new PropertyChangedCallback(AppEnumComboBox<T>.SelectedEnumValueChanged)));
+            AppEnumComboBox<T>.SelectedEnumValueProperty = DependencyProperty.Register(Protection.StringTable.Get(20124), typeof(T), typeof(AppEnumComboBox<T>), new FrameworkPropertyMetadata(typeof(T).GetEnumValues().GetValue(0), flags2, new PropertyChangedCallback(AppEnumComboBox<T>.SelectedEnumValueChanged)));
         }
 
         public AppEnumComboBox()

@@ -27,7 +27,7 @@ namespace LorroTra
             if (typeof(T).IsEnum)
             {
                 // The lookup key is built from the enum type name and the member name.
-                string key = string.Format(StringTable.Get(20094), typeof(T).Name, Enum.GetName(typeof(T), this.Value));
+                string key = string.Format(Protection.StringTable.Get(20094), typeof(T).Name, Enum.GetName(typeof(T), this.Value));
                 return App.AppText(key);
             }
             return base.ToString();

@@ -14,7 +14,6 @@ using System.IO;
 using System.Threading;
 
 using LorroTra.WebConfigWS;
-using Util;
 using Xceed.Wpf.Toolkit;
 
 namespace LorroTra
@@ -29,8 +28,8 @@ namespace LorroTra
         // private members
         //
         private EnumCheckBoxCollection<AppLoggerEventType> _enumCheckedItemList = new EnumCheckBoxCollection<AppLoggerEventType>();
-        private SolidColorBrush _lightColor = new SolidColorBrush(Color.FromArgb(0xFF, 0xEA, 0xEA, 0xEA));
-        private SolidColorBrush _darkColor = new SolidColorBrush(Color.FromArgb(0xFF, 0xFE, 0xFE, 0xFE));
+        private SolidColorBrush _lightColor = new SolidColorBrush(System.Windows.Media.Color.FromArgb(0xFF, 0xEA, 0xEA, 0xEA));
+        private SolidColorBrush _darkColor = new SolidColorBrush(System.Windows.Media.Color.FromArgb(0xFF, 0xFE, 0xFE, 0xFE));
         private SolidColorBrush _curColor = null;
         private string _lastSecondId = "";
         private bool _initialized = false;
@@ -179,7 +178,7 @@ namespace LorroTra
             // the kiosk or interval changes.
             if (cbDateInterval.SelectedValue != null)
             {
-                DateInterval interval = cbDateInterval.SelectedEnumValue;
+                DateInterval interval = (DateInterval)cbDateInterval.SelectedEnumValue;
                 switch (interval)
                 {
                     // Day needs only a start date. Days needs both ends, with the separator
@@ -278,8 +277,8 @@ namespace LorroTra
                     webConfigParam.Message.MessageID = message.MessageID;
 
                     // get result message
-                    result = client.GetWebConfigMessage(StrUtils.Json.SecureSerializeToString(webConfigParam, WebConfigConst.WEB_PARAM_PASSWORD));
-                    webResult = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(result, WebConfigConst.WEB_RESULT_PASSWORD);
+                    result = client.GetWebConfigMessage(X.Json.SecureSerializeToString(webConfigParam, WebConfigConst.WEB_PARAM_PASSWORD));
+                    webResult = X.Json.SecureDeserializeFromString<WebConfigResult>(result, WebConfigConst.WEB_RESULT_PASSWORD);
                     // A null result, or one whose Result is false, means the kiosk has not
                     // answered yet, so the loop polls again with the same MessageID.
                     if (webResult == null || !webResult.Result) continue; // still waiting for a result
@@ -414,7 +413,7 @@ namespace LorroTra
                 // open collection of table views
                 DateInterval interval = DateInterval.Allways;
                 if (cbDateInterval.SelectedValue != null)
-                    interval = cbDateInterval.SelectedEnumValue;
+                    interval = (DateInterval)cbDateInterval.SelectedEnumValue;
                 ds = SelectFromDatabase(interval);
                 // Only the first table is shown. If ds is null this line throws, and the catch
                 // below shows the generic error text.

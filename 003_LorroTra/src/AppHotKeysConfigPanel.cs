@@ -42,6 +42,7 @@ namespace LorroTra {
       dgcEnabled.Header = App.ConfigText(2);
       dgcType.Header = App.ConfigText(3);
       dgcKeyCode.Header = App.ConfigText(4);
+      dgcKeyCode.ItemsSource = System.Enum.GetValues(typeof(VirtualKeys));
       dgcAlt.Header = App.ConfigText(5);
       dgcShift.Header = App.ConfigText(6);
       dgcControl.Header = App.ConfigText(7);

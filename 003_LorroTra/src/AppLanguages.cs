@@ -1,4 +1,3 @@
-using LorroTra.Dict.Localization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System;

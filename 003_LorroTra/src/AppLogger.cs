@@ -13,20 +13,12 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 
 
-using Ovl = C.A1;
-using XC = LorroTra.X.Convert;
-using XColors = LorroTra.X.Colors;
-using XFile = LorroTra.X.File;
-using XHwid = LorroTra.X.Hwid;
+using Ovl = LorroTra.C.A1;
 using XDateTimeUtils = LorroTra.X.DateTimeUtils;
 using XJson = LorroTra.X.Json;
 using XS = LorroTra.X.String;
-using XStringUtils = LorroTra.X.StringUtils;
 using XSys = LorroTra.X.Sys;
-using XSQLLite = LorroTra.X.SQLLite;
 using XUI = LorroTra.X.UI;
-using XVersion = LorroTra.X.Version;
-using XWeb = LorroTra.X.Web;
 
 
 namespace LorroTra
@@ -151,7 +143,7 @@ namespace LorroTra
                     using (IDbTransaction trans = conn.BeginTransaction())
                     {
                         SQLiteCommand cmd = conn.CreateCommand();
-                        cmd.CommandText = String.Format("insert into {0} (Tstamp,Type,Param,Result,Token,IsCfg) values (@Tstamp, @Type, @Param, @Result, @Token, @IsCfg)", "appevents");
+                        cmd.CommandText = String.Format("insert into {0} (Tstamp,EventType,Param,Result,Token,IsCfg) values (@Tstamp, @Type, @Param, @Result, @Token, @IsCfg)", "appevents");
                         cmd.Parameters.AddWithValue("@Tstamp", XDateTimeUtils.DateTimeSQLite(DateTime.Now));
                         cmd.Parameters.AddWithValue("@Type", type);
                         cmd.Parameters.AddWithValue("@Param", hash);
@@ -233,7 +225,7 @@ namespace LorroTra
                 using (IDbTransaction trans = conn.BeginTransaction())
                 {
                     SQLiteCommand cmd = conn.CreateCommand();
-                    cmd.CommandText = String.Format("insert into {0} (Tstamp,Type,Param,Result,Token,IsCfg) values (@Tstamp, @Type, @Param, @Result, @Token, @IsCfg)", "appevents");
+                    cmd.CommandText = String.Format("insert into {0} (Tstamp,EventType,Param,Result,Token,IsCfg) values (@Tstamp, @Type, @Param, @Result, @Token, @IsCfg)", "appevents");
                     cmd.Parameters.AddWithValue("@Tstamp", XDateTimeUtils.DateTimeSQLite(DateTime.Now));
                     cmd.Parameters.AddWithValue("@Type", tp.EventType);
                     cmd.Parameters.AddWithValue("@Param", hash);
@@ -312,20 +304,20 @@ namespace LorroTra
             {
                 DateTime n = DateTime.Now;
                 // Today covers rows dated the current date that are not later than local now.
-                conditiondate = "Tstamp <= datetime('now', 'localtime') and date(Tstamp) = date('now')";
+                conditiondate = "where Tstamp <= datetime('now', 'localtime') and date(Tstamp) = date('now')";
             }
             else if (di == DateInterval.Day)
             {
                 DateTime n = dtFrom;
                 // Day compares against dtFrom formatted as yyyy-MM-dd. dtTo is ignored.
-                conditiondate = String.Format("Tstamp <= datetime('now', 'localtime') and date(Tstamp) = '{0}'", n.ToString("yyyy-MM-dd"));
+                conditiondate = String.Format("where Tstamp <= datetime('now', 'localtime') and date(Tstamp) = '{0}'", n.ToString("yyyy-MM-dd"));
             }
             else if (di == DateInterval.Days)
             {
                 DateTime d1 = dtFrom;
                 DateTime d2 = dtTo;
                 // Days includes both ends. From day 2 to day 4 gives days 2, 3 and 4.
-                conditiondate = String.Format("date(Tstamp) >= date('{0}') and date(Tstamp) <= date('{1}')", d1.ToString("yyyy-MM-dd"), d2.ToString("yyyy-MM-dd"));
+                conditiondate = String.Format("where date(Tstamp) >= date('{0}') and date(Tstamp) <= date('{1}')", d1.ToString("yyyy-MM-dd"), d2.ToString("yyyy-MM-dd"));
             }
 
             string conditionevent = "";
@@ -355,8 +347,9 @@ namespace LorroTra
 
 
             // If a row in appevents_addcontrols is linked to the event, its addcontrolparam
-            // replaces param in the output.
-            string q = String.Format(@"select tstamp, eventtype, ifnull((select addcontrolparam from appevents_addcontrols where appevents_addcontrols.appeventid = appevents.Id),param) as param, result, iscfg from appevents {0} order by tstamp desc", conditiondate);
+            // replaces param in the output. The columns are named as AppEventsReport's grid reads
+            // them; security_id, the time stamp, bands the rows of one second together.
+            string q = String.Format(@"select date(tstamp) as day, time(tstamp) as time, eventtype as event, ifnull((select addcontrolparam from appevents_addcontrols where appevents_addcontrols.appeventid = appevents.Id),param) as params, result, iscfg, tstamp as security_id from appevents {0} order by tstamp desc", conditiondate);
 
             SQLiteConnection conn = new SQLiteConnection(App.AppDBConnectionString);
             conn.Open();
@@ -380,13 +373,13 @@ namespace LorroTra
         {
             string cmdid = "";
 
-            // Blocked pages lists each cancelled URL once.
+            // Each URL is listed once, with the day and time it was last blocked or visited.
             if (reportType == WebBrowserReportType.BlockedPages)
-                cmdid = "select distinct param from appevents where eventtype='NavigateCanceled' ";
+                cmdid = "where eventtype='BlockUrl' ";
             else if (reportType == WebBrowserReportType.Pages)
-                cmdid = "select param from (select tstamp, param, status from appevents where eventtype='NavigateFinished' order by tstamp desc) group by param";
+                cmdid = "where eventtype='Navigate' ";
 
-            // The date clauses are appended straight after the page query text, so they start with
+            // The date clauses are appended straight after the event condition, so they start with
             // "and".
             if (di == DateInterval.Today)
             {
@@ -405,7 +398,7 @@ namespace LorroTra
                 cmdid += String.Format(" and date(Tstamp) >= date('{0}') and date(Tstamp) <= date('{1}') ", d1.ToString("yyyy-MM-dd"), d2.ToString("yyyy-MM-dd"));
             }
 
-            string q = String.Format(@"select tstamp, eventtype, ifnull((select addcontrolparam from appevents_addcontrols where appevents_addcontrols.appeventid = appevents.Id),param) as param, result, iscfg from appevents {0} order by tstamp desc", cmdid);
+            string q = String.Format(@"select date(max(tstamp)) as Day, time(max(tstamp)) as Time, param as URL from appevents {0} group by param order by max(tstamp) desc", cmdid);
 
             SQLiteConnection conn = new SQLiteConnection(App.AppDBConnectionString);
             conn.Open();

@@ -20,26 +20,26 @@ namespace LorroTra
 		{
 			// The base strings are set first, then the panel's own labels follow.
 			base.InitializeStrings();
-			tbTitle.Text = App.ConfigText(StringTable.Get(75930));
-			chbEnabled.Content = App.ConfigText(StringTable.Get(75990));
-			tbEvents.Text = App.ConfigText(StringTable.Get(76070));
-			tbClicksCounter.Text = App.ConfigText(StringTable.Get(76150));
+			tbTitle.Text = App.ConfigText(Protection.StringTable.Get(75930));
+			chbEnabled.Content = App.ConfigText(Protection.StringTable.Get(75990));
+			tbEvents.Text = App.ConfigText(Protection.StringTable.Get(76070));
+			tbClicksCounter.Text = App.ConfigText(Protection.StringTable.Get(76150));
 			// The click counter's enable box uses the same text entry as the logger's enable box.
-			chbClicksCounterEnabled.Content = App.ConfigText(StringTable.Get(75990));
-			chbStartApp.Content = App.ConfigText(StringTable.Get(76238));
-			chbCloseApp.Content = App.ConfigText(StringTable.Get(76308));
-			chbSelectLanguage.Content = App.ConfigText(StringTable.Get(76378));
-			chbRunConfigurator.Content = App.ConfigText(StringTable.Get(76460));
-			chbShowModule.Content = App.ConfigText(StringTable.Get(76544));
-			chbAutoBack.Content = App.ConfigText(StringTable.Get(76618));
-			chbSendMail.Content = App.ConfigText(StringTable.Get(76688));
-			chbSendPostcard.Content = App.ConfigText(StringTable.Get(76758));
-			chbCreatePhoto.Content = App.ConfigText(StringTable.Get(76836));
-			chbNavigate.Content = App.ConfigText(StringTable.Get(76912));
-			chbBlockUrl.Content = App.ConfigText(StringTable.Get(76982));
-			chbPrint.Content = App.ConfigText(StringTable.Get(77052));
-			chbRunApp.Content = App.ConfigText(StringTable.Get(77116));
-			chbScreenSaver.Content = App.ConfigText(StringTable.Get(77182));
+			chbClicksCounterEnabled.Content = App.ConfigText(Protection.StringTable.Get(75990));
+			chbStartApp.Content = App.ConfigText(Protection.StringTable.Get(76238));
+			chbCloseApp.Content = App.ConfigText(Protection.StringTable.Get(76308));
+			chbSelectLanguage.Content = App.ConfigText(Protection.StringTable.Get(76378));
+			chbRunConfigurator.Content = App.ConfigText(Protection.StringTable.Get(76460));
+			chbShowModule.Content = App.ConfigText(Protection.StringTable.Get(76544));
+			chbAutoBack.Content = App.ConfigText(Protection.StringTable.Get(76618));
+			chbSendMail.Content = App.ConfigText(Protection.StringTable.Get(76688));
+			chbSendPostcard.Content = App.ConfigText(Protection.StringTable.Get(76758));
+			chbCreatePhoto.Content = App.ConfigText(Protection.StringTable.Get(76836));
+			chbNavigate.Content = App.ConfigText(Protection.StringTable.Get(76912));
+			chbBlockUrl.Content = App.ConfigText(Protection.StringTable.Get(76982));
+			chbPrint.Content = App.ConfigText(Protection.StringTable.Get(77052));
+			chbRunApp.Content = App.ConfigText(Protection.StringTable.Get(77116));
+			chbScreenSaver.Content = App.ConfigText(Protection.StringTable.Get(77182));
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void InitializeControls()

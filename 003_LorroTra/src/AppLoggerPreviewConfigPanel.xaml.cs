@@ -90,7 +90,7 @@ namespace LorroTra {
             this.tbMessage.Visibility = Visibility.Collapsed;
             // With no period selected, the date pickers keep their current visibility.
             if (this.cbDateInterval.SelectedValue == null) return;
-            DateInterval dateInterval = this.cbDateInterval.SelectedEnumValue;
+            DateInterval dateInterval = (DateInterval)this.cbDateInterval.SelectedEnumValue;
             // The from picker serves both the single day and the range; the to picker and the
             // separator appear only for the range.
             this.dtFrom.Visibility = (dateInterval == DateInterval.Day || dateInterval == DateInterval.Days) ? Visibility.Visible : Visibility.Collapsed;
@@ -108,7 +108,7 @@ namespace LorroTra {
                 // query runs on the UI thread.
                 App.DoEvents();
                 DateInterval dateInterval = DateInterval.Allways;
-                if (cbDateInterval.SelectedValue != null) dateInterval = cbDateInterval.SelectedEnumValue;
+                if (cbDateInterval.SelectedValue != null) dateInterval = (DateInterval)cbDateInterval.SelectedEnumValue;
                 String dateCondition = "";
                 DateTime dt;
                 if (dateInterval == DateInterval.Today) {

@@ -205,7 +205,7 @@ namespace LorroTra
             // Once GetSkin returns null (the chosen list is empty), _CurrentSkin is already null,
             // so IsContrastSkin reads false and SetNextSkin or SetPrevSkin later start from index
             // -1; the loaded styles and SkinChanged stay untouched.
-            Collection<ResourceDictionary> md = App.Current.Resources.MergedDictionaries;
+            Collection<ResourceDictionary> md = Application.Current.Resources.MergedDictionaries;
 
             Uri _resourceLocater_ = new Uri( string.Format("{0}",_CurrentSkin.XmalName) , UriKind.Relative);
             ResourceDictionary dict = Application.LoadComponent(_resourceLocater_) as ResourceDictionary;
@@ -236,7 +236,7 @@ namespace LorroTra
             // then puts the full skin in front of it and removes it.
             string _InitSkinName = "/Mini/MiniSkin.xaml";
             
-            Collection<ResourceDictionary> md = App.Current.Resources.MergedDictionaries;
+            Collection<ResourceDictionary> md = Application.Current.Resources.MergedDictionaries;
             if (md.Count > 0) md.Clear();
 
             Uri _resourceLocater_ = new Uri(_InitSkinName, UriKind.Relative);

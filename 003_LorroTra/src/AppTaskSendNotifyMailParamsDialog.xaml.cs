@@ -1,7 +1,6 @@
 using System.Windows;
 using System.ComponentModel;
 using System.Windows.Controls;
-using AxInterop;
 
 namespace LorroTra
 {

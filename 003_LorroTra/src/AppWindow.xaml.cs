@@ -287,7 +287,7 @@ namespace LorroTra
             m_InfoBar.HorizontalAlignment = System.Windows.HorizontalAlignment.Stretch;
             // Row 0 places the bar above the module and row 4 places it below. Rows 3 and 5 hold
             // the keyboard and the trial bar.
-            Grid.SetRow(m_InfoBar, (App.Settings.InfoBar.Location == InfoBarLocationType.Top) ? 0 : 4);
+            Grid.SetRow(m_InfoBar, (App.Settings.InfoBar.Location == InfoBarLocation.Top) ? 0 : 4);
 
             mainGrid.Children.Add(m_InfoBar);
 
@@ -1138,11 +1138,9 @@ namespace LorroTra
                     string message = Marshal.PtrToStringUni(COPYDATASTRUCT.lpData, COPYDATASTRUCT.cbData / 2);
 
                     AppMonitorCommands appMonitorCommand = AppMonitorCommands.None;
-                    // The range check uses the RunnerMessages enum while the cast targets
-                    // AppMonitorCommands, so a code is only passed on when it is defined in
-                    // RunnerMessages; any other code arrives as AppMonitorCommands.None and the
-                    // text is still delivered.
-                    if (Enum.IsDefined(typeof(RunnerMessages), COPYDATASTRUCT.dwData)) appMonitorCommand = (AppMonitorCommands)COPYDATASTRUCT.dwData;
+                    // A code is only passed on when it is defined in AppMonitorCommands; any other
+                    // code arrives as AppMonitorCommands.None and the text is still delivered.
+                    if (Enum.IsDefined(typeof(AppMonitorCommands), COPYDATASTRUCT.dwData)) appMonitorCommand = (AppMonitorCommands)COPYDATASTRUCT.dwData;
 
                     App.ReceiveMessageFromAppMonitor(appMonitorCommand, message);
 
@@ -1209,9 +1207,9 @@ namespace LorroTra
             WebExplorerApplication.KillApps(false);
             // Screen saver windows that are still open are closed so that the start page is the
             // one visible.
-            foreach (Window wnd in App.Current.Windows)
+            foreach (Window wnd in Application.Current.Windows)
             {
-                if (wnd is ScreenSaverWindow) (wnd as ScreenSaverWindow).KillWindow();
+                if (wnd is PhotoGalleryScreenSaverWindow) (wnd as PhotoGalleryScreenSaverWindow).Close();
             }
 
             this.ShowDefaultModule();

@@ -29,18 +29,18 @@ namespace LorroTra
         {
             base.InitializeStrings();
 
-            tbTitle.Text = App.ConfigText(Lang.a0sOizhKZt.a0sKZ3EAmI);
-            chbBorder.Content = App.ConfigText(Lang.a0sOizhKZt.a04nzre8PB);
-            tbLocationHeader.Text = App.ConfigText(Lang.a0sOizhKZt.a0vzcb5yRi);
-            tbLocationBase.Text = App.ConfigText(Lang.a0sOizhKZt.a0PnvvpsS0);
-            tbScreenIndex.Text = App.ConfigText(Lang.a0sOizhKZt.a0EdI63T6i);
-            tbLocationType.Text = App.ConfigText(Lang.a0sOizhKZt.a0iY854O3a);
-            tbLocation.Text = App.ConfigText(Lang.a0sOizhKZt.a0SP1UEeiM);
-            tbSize.Text = App.ConfigText(Lang.a0sOizhKZt.a0khfz5KFC);
-            tbMargins.Text = App.ConfigText(Lang.a0sOizhKZt.a0e9xpIwcx);
-            tbCustomBackgroundHeader.Text = App.ConfigText(Lang.a0sOizhKZt.a0BS0hkOkt);
-            chbCustomBackground.Content = App.ConfigText(Lang.a0sOizhKZt.a0bdlgJoaS);
-            tbCustomBackground.Text = App.ConfigText(Lang.a0sOizhKZt.a0Alo5goAw);
+            tbTitle.Text = App.ConfigText(a0sOizhKZt.a0sKZ3EAmI);
+            chbBorder.Content = App.ConfigText(a0sOizhKZt.a04nzre8PB);
+            tbLocationHeader.Text = App.ConfigText(a0sOizhKZt.a0vzcb5yRi);
+            tbLocationBase.Text = App.ConfigText(a0sOizhKZt.a0PnvvpsS0);
+            tbScreenIndex.Text = App.ConfigText(a0sOizhKZt.a0EdI63T6i);
+            tbLocationType.Text = App.ConfigText(a0sOizhKZt.a0iY854O3a);
+            tbLocation.Text = App.ConfigText(a0sOizhKZt.a0SP1UEeiM);
+            tbSize.Text = App.ConfigText(a0sOizhKZt.a0khfz5KFC);
+            tbMargins.Text = App.ConfigText(a0sOizhKZt.a0e9xpIwcx);
+            tbCustomBackgroundHeader.Text = App.ConfigText(a0sOizhKZt.a0BS0hkOkt);
+            chbCustomBackground.Content = App.ConfigText(a0sOizhKZt.a0bdlgJoaS);
+            tbCustomBackground.Text = App.ConfigText(a0sOizhKZt.a0Alo5goAw);
             
             // Child editors carry their own captions and must be localized along with the panel.
             tcMargins.InitializeStrings();

@@ -19,7 +19,7 @@ namespace LorroTra
         /// Created in the constructor and set to null on dispose, so members that touch it after
         /// Dispose must guard against null, as Stop does.
         /// </summary>
-        private Timer timer;
+        private System.Windows.Forms.Timer timer;
 
         private bool disposed = false;
 
@@ -105,7 +105,7 @@ namespace LorroTra
         /// </summary>
         public AudioVolumeManager()
         {
-            timer = new Timer();
+            timer = new System.Windows.Forms.Timer();
             timer.Tick += Timer_Tick;
         }
 

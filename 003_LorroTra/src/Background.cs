@@ -277,7 +277,7 @@ namespace LorroTra
         
         public override string ToString()
         {
-            string name = String.Format(App.GetNativeString(20094), typeof(BackgroundType).Name, this.BackgroundType);
+            string name = String.Format(Protection.StringTable.Get(20094), typeof(BackgroundType).Name, this.BackgroundType);
             return App.ConfigText(name);
         }
 

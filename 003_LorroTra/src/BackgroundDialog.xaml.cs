@@ -37,18 +37,18 @@ namespace LorroTra {
         }
 
         public void InitializeStrings() {
-            btnCancel.Content = App.ConfigText(ModuleBackgroundDialog.Cancel);
-            btnOK.Content = App.ConfigText(ModuleBackgroundDialog.Ok);
-            btnClear.Content = App.ConfigText(ModuleBackgroundDialog.Clear);
-            btnShowKeyboard.Content = App.ConfigText(ModuleBackgroundDialog.ShowKeyboard);
-            btnHideKeyboard.Content = App.ConfigText(ModuleBackgroundDialog.HideKeyboard);
+            btnCancel.Content = App.ConfigText(StringResources.ModuleBackgroundDialog_Cancel);
+            btnOK.Content = App.ConfigText(StringResources.ModuleBackgroundDialog_Ok);
+            btnClear.Content = App.ConfigText(StringResources.ModuleBackgroundDialog_Clear);
+            btnShowKeyboard.Content = App.ConfigText(StringResources.ModuleBackgroundDialog_ShowKeyboard);
+            btnHideKeyboard.Content = App.ConfigText(StringResources.ModuleBackgroundDialog_HideKeyboard);
 
-            tbBackgroundType.Text = App.ConfigText(ModuleBackgroundDialog.BackgroundType);
-            tbColor.Text = App.ConfigText(ModuleBackgroundDialog.Color);
-            tbFilePath.Text = App.ConfigText(ModuleBackgroundDialog.FilePath);
-            tbLinearGradient.Text = App.ConfigText(ModuleBackgroundDialog.LinearGradient);
+            tbBackgroundType.Text = App.ConfigText(StringResources.ModuleBackgroundDialog_BackgroundType);
+            tbColor.Text = App.ConfigText(StringResources.ModuleBackgroundDialog_Color);
+            tbFilePath.Text = App.ConfigText(StringResources.ModuleBackgroundDialog_FilePath);
+            tbLinearGradient.Text = App.ConfigText(StringResources.ModuleBackgroundDialog_LinearGradient);
 
-            Title = String.Format(App.ConfigText(ModuleBackgroundDialog.Title), App.Title);
+            Title = String.Format(App.ConfigText(StringResources.ModuleBackgroundDialog_Title), App.Title);
         }
 
         private void UpdateBackgroundTypeView() {

@@ -35,7 +35,7 @@ namespace LorroTra
 		/// </summary>
 		void LinkLabelCtrl_LinkClicked(object sender, RoutedEventArgs e)
 		{
-			string mailto = "mailto:" + App.SupportEmail; // Mailto: Syntax
+			string mailto = "mailto:" + C.App.SupportEmail; // Mailto: Syntax
 
 			Process.Start(mailto);
 		}
@@ -49,7 +49,7 @@ namespace LorroTra
 			tbHeader.Text = String.Format(App.ConfigText("tbHeader"), App.Title);
 			tbInfo.Text = String.Format(App.ConfigText("tbInfo"), App.Title, App.ReleaseDate.ToShortDateString(), App.License.EndUpgradeDateTime.ToShortDateString());
 			tbSupport.Text = App.ConfigText("tbSupport");
-			llcSupport.Text = App.SupportEmail;
+			llcSupport.Text = C.App.SupportEmail;
 		}
 
 		public static void Execute()

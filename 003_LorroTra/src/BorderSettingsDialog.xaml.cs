@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using LorroTra.M.Windows;
 
 namespace LorroTra
 {

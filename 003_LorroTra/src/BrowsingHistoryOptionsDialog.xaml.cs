@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using LorroTra.WCL;
 namespace LorroTra
 {
     [LicenseProvider(typeof(Protection.LicenseProvider))]

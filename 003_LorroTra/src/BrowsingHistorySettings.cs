@@ -12,7 +12,6 @@ using System.Security.Principal;
 using System.Windows.Controls;
 using System.Windows;
 using Microsoft.Win32;
-using LorroTra.WCL;
 namespace LorroTra
 {
     /// <summary>

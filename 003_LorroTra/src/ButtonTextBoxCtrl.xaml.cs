@@ -1,5 +1,3 @@
-using LorroTra.Dict;
-using LorroTra.Updater;
 using LorroTra.X;
 using Microsoft.Win32;
 using System;
@@ -536,10 +534,10 @@ namespace LorroTra
         {
             // Initialize Strings
 
-            btnClear.ToolTip = App.ConfigText(StringDictionary.lClearTextTooltip);
-            btnLang.ToolTip = App.ConfigText(StringDictionary.lLangTextTooltip);
-            btnBrowse.ToolTip = App.ConfigText(StringDictionary.lBrowseTextTooltip);
-            btnEdit.ToolTip = App.ConfigText(StringDictionary.lEditTextTooltip);
+            btnClear.ToolTip = App.ConfigText(StringResources.lClearTextTooltip);
+            btnLang.ToolTip = App.ConfigText(StringResources.lLangTextTooltip);
+            btnBrowse.ToolTip = App.ConfigText(StringResources.lBrowseTextTooltip);
+            btnEdit.ToolTip = App.ConfigText(StringResources.lEditTextTooltip);
         }
 
         /// <summary>
@@ -765,7 +763,7 @@ namespace LorroTra
             if (EditMode == ButtonTextBoxCtrlEditMode.WebUrl) {
                 if (WebUrl != null)
                 {
-                    if (WebUrlWindow.Execute(WebUrl, ConfigWindow.Instance, string.Format(App.ConfigText(StringDictionary.lEditTextTitle), App.Title)))
+                    if (WebUrlWindow.Execute(WebUrl, ConfigWindow.Instance, string.Format(App.ConfigText(StringResources.lEditTextTitle), App.Title)))
                     {
                         // A null default is passed here, unlike the property callback, so the box
                         // receives null when no common-language address exists.
@@ -794,7 +792,7 @@ namespace LorroTra
                     else if (BrowseMode == ButtonTextBoxCtrlBrowseMode.Folder) buttonType = TextDictionaryWindowButtonType.Folder;
 
                     if (
-                        TextDictionaryWindow.Execute(TextDictionary, ConfigWindow.Instance, string.Format(App.ConfigText(StringDictionary.lTranslationsTextDictionaryTitle), App.Title),
+                        TextDictionaryWindow.Execute(TextDictionary, ConfigWindow.Instance, string.Format(App.ConfigText(StringResources.lTranslationsTextDictionaryTitle), App.Title),
                         false, 
                         buttonType,FilterID)
                     ) RaiseModifyDataEvent();

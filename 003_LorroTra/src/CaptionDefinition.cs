@@ -188,7 +188,7 @@ namespace LorroTra
         /// </summary>
         public CaptionDefinition()
         {
-            this.familyName = App.GetNativeString(4490);
+            this.familyName = Protection.StringTable.Get(4490);
             this.size = 12;
             this.weight = FontWeights.Normal;
             this.style = FontStyles.Normal;

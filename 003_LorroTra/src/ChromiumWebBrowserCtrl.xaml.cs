@@ -11,7 +11,6 @@ using LorroTra;
 using System.Collections.Generic;
 using Xceed.Wpf.Toolkit;
 using LorroTra;
-using LorroTra.X.WPF;
 using Keys = System.Windows.Forms.Keys;
 using System.Timers;
 
@@ -100,6 +99,7 @@ namespace LorroTra
 			LifeSpanHandler.ChromiumBeforePopupEvent += OnBrowserOpenPopup;
 			fWebBrowser.LifeSpanHandler = LifeSpanHandler;
 			fWebBrowser.DownloadHandler = DownloadHandler;
+			fWebBrowser.DisplayHandler = new ChromiumDisplayHandler();
 		}
 
 		/// <summary>
@@ -374,19 +374,19 @@ namespace LorroTra
 			var safeUrlList = new List<WebUrl>();
 			safeUrlList.Add(fHomeUrl);
 			
-			bool isMute;
-            bool isMessage;
-            bool isRedirect;
-            bool isReport;
+			bool isMute = false;
+            bool isMessage = false;
+            bool isRedirect = false;
+            bool isReport = false;
 			bool isValidUrl; 
 			
 			isValidUrl = App.Settings.WebExplorer.Filter.Verify(
 			    url,
 			    safeUrlList,
-			    out isMute,
-			    out isMessage,
-			    out isRedirect,
-                out isReport
+			    ref isMute,
+			    ref isMessage,
+			    ref isRedirect,
+                ref isReport
 			);
 			
 			// A blocked address can trigger several reactions at once: report, beep, message bar
@@ -429,7 +429,7 @@ namespace LorroTra
 						// Chromium must not navigate to it.
 						Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, (System.Threading.ThreadStart)delegate()
 						    {
-						        this.BrowserSendMailEvent(url, out result);
+						        this.BrowserSendMailEvent(url, ref result);
 						    });
                         if(result) return false;
                     }

@@ -26,8 +26,8 @@ namespace LorroTra
 		{
 			base.InitializeStrings();
 
-			tbTitle.Text = App.ConfigText(Lang.a0sOizhKZt.a0END1YlBH4);
-			chbEnabled.Content = App.ConfigText(Lang.a0sOizhKZt.a0eyImBxdg);
+			tbTitle.Text = App.ConfigText(a0sOizhKZt.a0END1YlBH4);
+			chbEnabled.Content = App.ConfigText(a0sOizhKZt.a0eyImBxdg);
 		}
 
 		public override void InitializeControls()

@@ -157,7 +157,7 @@ namespace LorroTra
             ClickCounterReportType reportType = ClickCounterReportType.Total;
             if (cbReportType.SelectedValue != null)
                 reportType =
-                    cbReportType.SelectedEnumValue;
+                    (ClickCounterReportType)cbReportType.SelectedEnumValue;
 
             String query = "";
             SQLiteConnection sqlConnection;

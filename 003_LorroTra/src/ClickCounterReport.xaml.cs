@@ -12,6 +12,7 @@ using System.Windows.Controls;
 using System.Data.SQLite;
 
 using LorroTra.X;
+using String = System.String;
 
 namespace LorroTra
 { 
@@ -70,7 +71,7 @@ public partial class ClickCounterReport : BaseWindow
     // Until the interval combo has a selection the pickers keep whatever visibility they had, and
     // only the Preview button state is refreshed.
     if (cbDateInterval.SelectedValue == null) return;
-    DateInterval interval = cbDateInterval.SelectedEnumValue;
+    DateInterval interval = (DateInterval)cbDateInterval.SelectedEnumValue;
     
     dtFrom.Visibility = (interval == DateInterval.Day || interval == DateInterval.Days) ? Visibility.Visible : Visibility.Collapsed;
     dtTo.Visibility = (interval == DateInterval.Days) ? Visibility.Visible : Visibility.Collapsed;
@@ -89,7 +90,7 @@ public partial class ClickCounterReport : BaseWindow
     resultCount = 0;
 
     WebConfigMessage msg = new WebConfigMessage();
-    msg.Command = WebConfigCommand.GetClickCounter;
+    msg.Command = WebConfigCommand.SendClickCounter;
     msg.MessageID = Guid.NewGuid().ToString();
     msg.Date = DateTime.Now;
     // SelectedValue is unboxed straight to int, so a web kiosk must be selected; UpdateControls
@@ -142,8 +143,8 @@ public partial class ClickCounterReport : BaseWindow
         wcp.Message.MessageID = msg.MessageID;
 
         //Kolla status
-        String xml = webConfigWS.GetWebConfigMessage(StrUtils.Json.SecureSerializeToString(wcp, WebConfigConst.WEB_PARAM_PASSWORD));
-        WebConfigResult result = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(xml, WebConfigConst.WEB_RESULT_PASSWORD);
+        String xml = webConfigWS.GetWebConfigMessage(X.Json.SecureSerializeToString(wcp, WebConfigConst.WEB_PARAM_PASSWORD));
+        WebConfigResult result = X.Json.SecureDeserializeFromString<WebConfigResult>(xml, WebConfigConst.WEB_RESULT_PASSWORD);
         // A missing or unsuccessful result means the answer is not ready yet, so polling
         // continues.
         if (result == null || result.Result == false)
@@ -312,10 +313,10 @@ public partial class ClickCounterReport : BaseWindow
 
       // Falls back to Always and Total when a combo has no selection.
       DateInterval intervalType = DateInterval.Allways;
-      if (cbDateInterval.SelectedValue != null) intervalType = cbDateInterval.SelectedEnumValue;
+      if (cbDateInterval.SelectedValue != null) intervalType = (DateInterval)cbDateInterval.SelectedEnumValue;
 
       ClickCounterReportType reportType = ClickCounterReportType.Total;
-      if (cbReportType.SelectedValue != null) reportType = cbReportType.SelectedEnumValue;
+      if (cbReportType.SelectedValue != null) reportType = (ClickCounterReportType)cbReportType.SelectedEnumValue;
       
       int resultCount = 0;
       DataSet dataSet = null;
@@ -578,9 +579,9 @@ No clicks!";
   /// </summary>
   private void BusyIndicator_Loaded(object sender, RoutedEventArgs e)
   {
-    var busyButton = busy_indicator.FindChild<Button>("Cancel");
+    var busyButton = X.UI.FindChild<Button>(busy_indicator, "Cancel");
     if (busyButton != null) busyButton.Content = App.ConfigText("Cancel");//Breakoff
-    var busyMessage = busy_indicator.FindChild<TextBlock>("tbBusyPleaseWait");
+    var busyMessage = X.UI.FindChild<TextBlock>(busy_indicator, "tbBusyPleaseWait");
     if (busyMessage != null) busyMessage.Text = App.ConfigText("Working, please wait...");
     
   }

@@ -75,15 +75,16 @@ namespace LorroTra
                     SQLiteCommand command = dbConnection.CreateCommand();
                     command.CommandText = @"SELECT Count(Ticks) 
                                     FROM  AppClickCounters 
-                                    WHERE Format(Year) = @year AND Format(Month) = @month AND Format(Day) = @day;";
+                                    WHERE [Hour] = @hour AND Format(Year) = @year AND Format(Month) = @month AND Format(Day) = @day;";
+                    command.Parameters.AddWithValue("@hour", dt.Hour);
                     command.Parameters.AddWithValue("@year", dt.Year.ToString());
                     command.Parameters.AddWithValue("@month", dt.Month.ToString());
                     command.Parameters.AddWithValue("@day", dt.Day.ToString());
                     int count = 0;
                     count = Convert.ToInt32(command.ExecuteScalar());
                     command.Parameters.Clear();
-                    // When no row is found, a new one is created with Ticks holding the value from
-                    // DateTimeSQLite; otherwise the existing hour row is incremented by one.
+                    // When no row is found for this hour, a new one is created with one tick;
+                    // otherwise the existing hour row is incremented by one.
                     if (count == 0)
                     {
                         command.CommandText = @"INSERT INTO AppClickCounters
@@ -95,7 +96,7 @@ namespace LorroTra
                         command.Parameters.AddWithValue("@year", dt.Year);
                         command.Parameters.AddWithValue("@month", dt.Month);
                         command.Parameters.AddWithValue("@day", dt.Day);
-                        command.Parameters.AddWithValue("@ticks", LorroTra.X.DateTimeUtils.DateTimeSQLite(dt));
+                        command.Parameters.AddWithValue("@ticks", 1);
                     }
                     else
                     { 
@@ -134,9 +135,10 @@ namespace LorroTra
         }
 
         /// <summary>
-        /// Returns one table grouped by the chosen report type and sets totalClicks to the number
-        /// of matching rows. Total returns null after computing the total; other failures return
-        /// the dataset as filled so far.
+        /// Returns one table grouped by the chosen report type (the group as To_Group, its clicks as
+        /// Counter; Hours as one row of hour columns) and sets totalClicks to the sum of the
+        /// matching rows' ticks. Total returns null after computing the total; other failures
+        /// return the dataset as filled so far.
         /// </summary>
         public static System.Data.DataSet GetClickCountersDataSet(DateInterval di,DateTime dtFrom,DateTime dtTo, ClickCounterReportType report_type, out int totalClicks)
         {
@@ -151,23 +153,28 @@ namespace LorroTra
             if (di == DateInterval.Today)
             {
                 wicDateTime = DateTime.Now;
-                // Today reads the current date inside the query, so it needs no parameters.
-                whereIntervalCondition = @" AND (Year = Format(Now,'Yyyy')) AND (Month = Format(Now,'MM')) AND (Day = Format(Now,'dd')) ";
+                // Today filters on the current date, passed like Day's.
+                whereIntervalCondition = @" AND (Year = @year) AND (Month = @month) AND (Day = @day) ";
+                intervalParameters["@year"] = wicDateTime.Year;
+                intervalParameters["@month"] = wicDateTime.Month;
+                intervalParameters["@day"] = wicDateTime.Day;
             }
             else if (di == DateInterval.Day)
             {
                 wicDateTime = dtFrom;
-                whereIntervalCondition = @" AND (Year = Format(@day,'Yyyy')) AND (Month = Format(@day,'MM')) AND (Day = Format(@day,'dd')) ";
-                // Day takes only the date part of dtFrom, formatted as yyyy-MM-dd.
-                intervalParameters["@day"] = wicDateTime.ToString("yyyy-MM-dd");
+                whereIntervalCondition = @" AND (Year = @year) AND (Month = @month) AND (Day = @day) ";
+                // Day takes only the date part of dtFrom.
+                intervalParameters["@year"] = wicDateTime.Year;
+                intervalParameters["@month"] = wicDateTime.Month;
+                intervalParameters["@day"] = wicDateTime.Day;
             }
             else if (di == DateInterval.Days)
             {
                 DateTime dtIntFrom = dtFrom;
                 DateTime dtIntTo = dtTo;
-                // Days compares dates as text built from Year, Month and Day against yyyy-MM-dd
-                // strings, so both ends are inclusive.
-                whereIntervalCondition = @" AND (Format(@dateFrom,'yyyy-MM-dd') <= Year || '-' || Month || '-' || Day) AND (Year || '-' || Month || '-' || Day <= Format(@dateTo,'yyyy-MM-dd')) ";
+                // Days compares the zero-padded yyyy-MM-dd text built from Year, Month and Day
+                // against yyyy-MM-dd strings, so both ends are inclusive.
+                whereIntervalCondition = @" AND (@dateFrom <= printf('%04d-%02d-%02d', Year, Month, Day)) AND (printf('%04d-%02d-%02d', Year, Month, Day) <= @dateTo) ";
                 intervalParameters["@dateFrom"] = dtIntFrom.ToString("yyyy-MM-dd");
                 intervalParameters["@dateTo"] = dtIntTo.ToString("yyyy-MM-dd");
             }
@@ -180,7 +187,7 @@ namespace LorroTra
                 {
                     // WHERE 1 lets every interval condition start with AND, including the empty
                     // one for Allways.
-                    String sqlQuery = String.Format(@"SELECT Count(Ticks) FROM AppClickCounters WHERE 1 {0}", whereIntervalCondition);
+                    String sqlQuery = String.Format(@"SELECT Total(Ticks) FROM AppClickCounters WHERE 1 {0}", whereIntervalCondition);
                     SQLiteCommand command = new SQLiteCommand();
                     command.CommandText = sqlQuery;
                     command.Connection = dbConnection;
@@ -198,11 +205,11 @@ namespace LorroTra
                 {
                     try
                     {
-                        // PercentTotal divides each group's sum by the row count of the same
+                        // PercentTotal divides each group's sum by the click total of the same
                         // interval and truncates to an integer, e.g. 37 of 120 gives 30.
-                        String sqlQuery = String.Format(@"SELECT Year,Month,Day,
-                                    sum(Ticks) as Total,
-                                    CAST((sum(Ticks) * 1.0 / (SELECT Count(Ticks) FROM AppClickCounters WHERE 1 {0})) * 100 as int) as PercentTotal
+                        String sqlQuery = String.Format(@"SELECT printf('%04d-%02d-%02d', Year, Month, Day) as To_Group,
+                                    sum(Ticks) as Counter,
+                                    CAST((sum(Ticks) * 1.0 / (SELECT Total(Ticks) FROM AppClickCounters WHERE 1 {0})) * 100 as int) as PercentTotal
                                     FROM AppClickCounters 
                                     WHERE 1 {0}
                                     GROUP BY Year,Month,Day", whereIntervalCondition);
@@ -228,7 +235,7 @@ namespace LorroTra
                         // division by zero.
                         String sqlQuery = String.Format(@" SELECT [Hour],
                                     sum(Ticks) as Total,
-                                    CAST((sum(Ticks) * 1.0 / (SELECT Count(Ticks) FROM AppClickCounters WHERE 1 {0})) * 100 as int) as PercentTotal, 
+                                    CAST((sum(Ticks) * 1.0 / (SELECT Total(Ticks) FROM AppClickCounters WHERE 1 {0})) * 100 as int) as PercentTotal, 
                                     (Format(1.0*sum(Ticks) / Nullif((select Count(distinct daytime.Year || '-' || daytime.Month || '-' || daytime.Day)
                                                                FROM AppClickCounters daytime
                                                                WHERE daytime.[Hour] = AppClickCounters.[Hour] {0}),0),'0.00')) as AvgClicks
@@ -241,7 +248,17 @@ namespace LorroTra
                         SQLiteDataAdapter dataAdapter = new SQLiteDataAdapter(sqlQuery, dbConnection);
                         AddParameters(dataAdapter.SelectCommand, intervalParameters);
                         dataAdapter.Fill(dataset);
-                        return dataset;
+                        // ClickCounterReport reads the hours as one row with a column per hour,
+                        // "00" to "23", holding each hour's total.
+                        System.Data.DataTable hours = new System.Data.DataTable();
+                        for (int h = 0; h < 24; h++) hours.Columns.Add(h.ToString("00"), typeof(long)).DefaultValue = 0L;
+                        System.Data.DataRow hoursRow = hours.NewRow();
+                        hours.Rows.Add(hoursRow);
+                        foreach (System.Data.DataRow row in dataset.Tables[0].Rows)
+                            hoursRow[Convert.ToInt32(row["Hour"])] = Convert.ToInt64(row["Total"]);
+                        System.Data.DataSet hoursSet = new System.Data.DataSet();
+                        hoursSet.Tables.Add(hours);
+                        return hoursSet;
                     }
                     catch (Exception ex)
                     {
@@ -255,9 +272,9 @@ namespace LorroTra
                     {
                         // The monthly average is clicks per distinct day recorded in that month,
                         // e.g. 300 clicks over 12 days gives 25.00.
-                        String sqlQuery = String.Format(@"SELECT Month, Year, 
-                                    sum(Ticks) as Total,
-                                    CAST((sum(Ticks) * 1.0 / (SELECT Count(Ticks) FROM AppClickCounters WHERE 1 {0})) * 100 as int) as PercentTotal, 
+                        String sqlQuery = String.Format(@"SELECT printf('%04d-%02d', Year, Month) as To_Group, 
+                                    sum(Ticks) as Counter,
+                                    CAST((sum(Ticks) * 1.0 / (SELECT Total(Ticks) FROM AppClickCounters WHERE 1 {0})) * 100 as int) as PercentTotal, 
                                     (Format(1.0*sum(Ticks) / Nullif((select Count(distinct subMonths.Year || '-' || subMonths.Month || '-' || subMonths.Day)
                                                                 FROM AppClickCounters subMonths
                                                                 WHERE subMonths.Month = AppClickCounters.Month AND subMonths.Year = AppClickCounters.Year {0}),0),'0.00')) as AvgClicks
@@ -283,9 +300,9 @@ namespace LorroTra
                     {
                         // The weekday average is clicks per distinct date falling on that weekday
                         // within the interval.
-                        String sqlQuery = String.Format(@"SELECT [WeekDay],
-                                    sum(Ticks) as Total,
-                                    CAST((sum(Ticks) * 1.0 / (SELECT Count(Ticks) FROM AppClickCounters WHERE 1 {0})) * 100 as int) as PercentTotal, 
+                        String sqlQuery = String.Format(@"SELECT [WeekDay] as To_Group,
+                                    sum(Ticks) as Counter,
+                                    CAST((sum(Ticks) * 1.0 / (SELECT Total(Ticks) FROM AppClickCounters WHERE 1 {0})) * 100 as int) as PercentTotal, 
                                     (Format(1.0 * sum(Ticks) / Nullif((select Count(distinct subWeekDays.Year || '-' || subWeekDays.Month || '-' || subWeekDays.Day)
                                                         FROM AppClickCounters subWeekDays
                                                         WHERE subWeekDays.[WeekDay] = AppClickCounters.[WeekDay] {0}),0),'0.00')) as AvgClicks

@@ -1,6 +1,6 @@
 using System;
 
-namespace LorroTra {
+namespace LorroTra.Drawing {
     /// <summary>
     /// An ARGB color that can be stored in settings and bound to WPF elements.
     /// </summary>

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 
 namespace LorroTra
 {
-    public delegate void ShowPanelEventHandler(object o, EventArgs e);
+    public delegate void ShowPanelEventHandler(object o, ShowPanelEventArgs e);
 
     /// <summary>
     /// Base for settings panels: subclasses fill texts and controls, write choices back in

@@ -516,7 +516,7 @@ namespace LorroTra
             tviGeneral.IsSelected = true;
 
             // Only ADMIN users can manage kiosks, groups and users.
-            bool enabled = App.WebConfigLogin.WebConfigUser.UserType == WebConfigUserType.ADMIN;
+            bool enabled = App.WebConfigLogin.WebConfigUser.UserType == WebConfigUserType.Administrator;
             btnWebConfigKiosks.IsEnabled = enabled;
             btnWebConfigKiosksGroup.IsEnabled = enabled;
             btnWebConfigUsers.IsEnabled = enabled;

@@ -499,7 +499,7 @@ namespace LorroTra
         /// <param name="defaultValue">给定值无效时将会返回defaultValue</param>
         /// <returns>转换后的值</returns>
 
-		[MethodImpl(MethodImplOptions.NoInlining)]public static T ToEnum<T>(string sValue, T defaultValue)
+		[MethodImpl(MethodImplOptions.NoInlining)]public static T ToEnum<T>(this string sValue, T defaultValue)
         {
             // Only null or empty is checked. Whitespace-only text reaches Enum.Parse and is logged
             // as a failure.
@@ -560,14 +560,14 @@ namespace LorroTra
         /// 从给定字符串值转换到System.Windows.Media.Color
         /// </summary>
 
-		[MethodImpl(MethodImplOptions.NoInlining)]public static Color ToColor(string strValue, Color defaultValue)
+		[MethodImpl(MethodImplOptions.NoInlining)]public static System.Windows.Media.Color ToColor(string strValue, System.Windows.Media.Color defaultValue)
         {
             if (string.IsNullOrWhiteSpace(strValue)) return defaultValue;
 
             try
             {
                // Accepts named colours and hex forms such as "#AARRGGBB" and "#RRGGBB".
-               return (Color)System.Windows.Media.ColorConverter.ConvertFromString(strValue);
+               return (System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString(strValue);
             }
             catch(Exception ex)
             {
@@ -584,7 +584,7 @@ namespace LorroTra
         /// <param name="defaultValue">给定值无效时将会返回defaultValue</param>
         /// <returns>指定的节点存在时将会返回转换后的值，否则返回defaultValue</returns>
 
-		[MethodImpl(MethodImplOptions.NoInlining)]public static Color ToColor(XmlNode xmlNode, string xPath, Color defaultValue)
+		[MethodImpl(MethodImplOptions.NoInlining)]public static System.Windows.Media.Color ToColor(XmlNode xmlNode, string xPath, System.Windows.Media.Color defaultValue)
         {
             return ToColor(ToString(xmlNode, xPath), defaultValue);
         }
@@ -596,7 +596,7 @@ namespace LorroTra
         /// <param name="valueName">注册项中需要取得的键</param>
         /// <param name="defaultValue">指定的键不存在时将会返回defaultValue</param>
 
-		[MethodImpl(MethodImplOptions.NoInlining)]public static Color ToColor(RegistryKey regKey, string valueName, Color defaultValue)
+		[MethodImpl(MethodImplOptions.NoInlining)]public static System.Windows.Media.Color ToColor(RegistryKey regKey, string valueName, System.Windows.Media.Color defaultValue)
         {
             return ToColor(ToString(regKey, valueName), defaultValue);
         }

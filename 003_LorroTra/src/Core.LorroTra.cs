@@ -138,7 +138,6 @@ public class LocalizedCategoryAttribute : System.ComponentModel.CategoryAttribut
 
 namespace LorroTra
 {
-    using sauwwB02DJZ4DEqJjx;
     
     
     /// <summary>
@@ -147,7 +146,7 @@ namespace LorroTra
     public struct Alignment
     {
         private System.Windows.VerticalAlignment _vertical;
-        [ErnqFSRceHpGX6OwHG("Attribute.Common.VerticalAlignmentDisplayName")]
+        [LocalizedDisplayName("Attribute.Common.VerticalAlignmentDisplayName")]
         public System.Windows.VerticalAlignment Vertical
         {
             get
@@ -161,7 +160,7 @@ namespace LorroTra
         }
         
         private System.Windows.HorizontalAlignment _horizontal;
-        [ErnqFSRceHpGX6OwHG("Attribute.Common.HorizontalAlignmentDisplayName")]
+        [LocalizedDisplayName("Attribute.Common.HorizontalAlignmentDisplayName")]
         public System.Windows.HorizontalAlignment Horizontal
         {
             get

@@ -49,7 +49,7 @@ namespace LorroTra
       catch
       {
         if (driveInfo.DriveType == DriveType.CDRom)
-          Name = Decode(4354);
+          Name = Protection.StringTable.Get(4354);
         else
           Name = "";
       }
@@ -91,7 +91,7 @@ namespace LorroTra
       set
       {
         isVisible = value;
-        OnPropertyChanged(Decode(4242));
+        OnPropertyChanged(Protection.StringTable.Get(4242));
       }
     }
     public string Name
@@ -102,7 +102,7 @@ namespace LorroTra
       set
       {
         name = value;
-        OnPropertyChanged(Decode(1100));
+        OnPropertyChanged(Protection.StringTable.Get(1100));
       }
     }
     public string Path
@@ -113,13 +113,13 @@ namespace LorroTra
       set
       {
         path = value;
-        OnPropertyChanged(Decode(4264));
+        OnPropertyChanged(Protection.StringTable.Get(4264));
       }
     }
     public string Description
     {
       [MethodImpl(MethodImplOptions.NoInlining)]
-      get { return string.Format(Decode(4276), Name, Path.Substring(0, 2)); }
+      get { return string.Format(Protection.StringTable.Get(4276), Name, Path.Substring(0, 2)); }
     }
 
     public int NoViewOnDriveFlag
@@ -134,7 +134,7 @@ namespace LorroTra
           if (!string.IsNullOrWhiteSpace(Path))
           {
             List<int> flags = new List<int>();
-            byte[] asciiBytes = Encoding.ASCII.GetBytes(Decode(4298));
+            byte[] asciiBytes = Encoding.ASCII.GetBytes(Protection.StringTable.Get(4298));
             foreach (byte asciiByte in asciiBytes)
             {
               // Each byte's offset from 'A' (65) gives a position. Offset 0 starts the series at

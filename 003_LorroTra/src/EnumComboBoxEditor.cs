@@ -40,5 +40,13 @@ namespace LorroTra
 
     }
 
+    public class FontWeightsEditor : EnumComboBoxEditor<FontWeights>
+    {
+    }
+
+    public class TextTrimmingEditor : EnumComboBoxEditor<TextTrimming>
+    {
+    }
+
 
 }

@@ -104,7 +104,7 @@ namespace LorroTra
 				WebConfigMessage message = new WebConfigMessage();
 				// The command tells the kiosks whether a UserData.zip blob comes with the
 				// settings.
-				message.Command = ExportUserFiles ? WebConfigCommand.ExportWebSettingsAndUserFiles : WebConfigCommand.ExportWebSettings;
+				message.Command = ExportUserFiles ? WebConfigCommand.UpdateSettingsWithUserFiles : WebConfigCommand.UpdateSettings;
 				message.Date = DateTime.Now;
 				message.AfterExecutionAction = WebConfigAfterMessageExecutionAction.None;
 				message.Date = DateTime.Now;

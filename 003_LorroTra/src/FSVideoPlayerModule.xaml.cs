@@ -6,8 +6,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using LorroTra.Core;
-using LorroTra.Player;
 
 namespace LorroTra
 {
@@ -42,7 +40,7 @@ namespace LorroTra
 			bottomVisible = false;
 			InputInfoWatcher = null;
 
-			if (Mode != Core.ModuleMode.Design)
+			if (Mode != ModuleMode.Design)
 			{
 				// Refreshes the position bar and text every 10 ms while the module exists; it is
 				// never started in design mode.
@@ -52,7 +50,7 @@ namespace LorroTra
 			}
 		}
 
-		public FSVideoPlayerModule(Core.ModuleMode mode)
+		public FSVideoPlayerModule(ModuleMode mode)
 			: this()
 		{
 			Mode = mode;
@@ -97,7 +95,7 @@ namespace LorroTra
 			if (LorroTra.X.String.IsEmpty(caption))
 			{
 				string file = App.GetUrl(ModuleDefinition.VideoPlayer.FilePath.Value);
-				caption = String.Format(App.AppText(123490), System.IO.Path.GetFileName(file));
+				caption = String.Format(App.AppText(Protection.StringTable.Get(123490)), System.IO.Path.GetFileName(file));
 			}
 
 			title.Caption = caption;
@@ -122,10 +120,10 @@ namespace LorroTra
 				return false;
 
 			// Nao pode fechar o modulo se nao possibilitar voltar
-			if (Mode != Core.ModuleMode.Design && !CanGoBack)
+			if (Mode != ModuleMode.Design && !CanGoBack)
 				btnExit.Visibility = System.Windows.Visibility.Collapsed;
 
-			if (Mode != Core.ModuleMode.Design)
+			if (Mode != ModuleMode.Design)
 			{
 				// Only panels that were visible at creation take part in auto-hide; a panel hidden
 				// by its settings stays hidden.
@@ -158,7 +156,7 @@ namespace LorroTra
 		{
 			base.InitModule();
 
-			if (Mode != Core.ModuleMode.Design)
+			if (Mode != ModuleMode.Design)
 				PlayVideo();
 		}
 
@@ -166,7 +164,7 @@ namespace LorroTra
 		{
 			base.DestroyModule();
 
-			if (Mode != Core.ModuleMode.Design)
+			if (Mode != ModuleMode.Design)
 			{
 				timerUpdate.Tick -= new EventHandler(timerUpdate_Tick);
 				timerUpdate.Stop();
@@ -186,7 +184,7 @@ namespace LorroTra
 				AppWindow.Instance.Resume();
 		}
 
-		public override void DesignerSelectUserControl(LorroTra.Core.IControl control)
+		public override void DesignerSelectUserControl(IControl control)
 		{
 			base.DesignerSelectUserControl(control);
 
@@ -278,7 +276,7 @@ namespace LorroTra
 		private void timerUpdate_Tick(object sender, EventArgs e)
 		{
 			this.slPosition.Value = mediaElement.Position.TotalSeconds;
-			this.tblPosition.Text = String.Format(App.AppText(18246),
+			this.tblPosition.Text = String.Format(App.AppText(Protection.StringTable.Get(18246)),
 			    mediaElement.Position.Hours,
 				mediaElement.Position.Minutes,
 				mediaElement.Position.Seconds);

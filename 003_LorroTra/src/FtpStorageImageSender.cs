@@ -58,7 +58,7 @@ namespace LorroTra
       {
         // The bitmap is converted on the new thread, so the caller must not dispose it before the
         // upload starts; failures here are not caught.
-        FTPSettings.Send(fileName, bitmap.ToByteArray());
+        FTPSettings.Send(fileName, bitmap.ToByteArray(ImageFormatType));
       }));
       thread.Start();
     }

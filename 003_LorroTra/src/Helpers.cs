@@ -11,7 +11,6 @@ using System.Windows.Media.Imaging;
 using LorroTra;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
-using LorroTra.WCL;
 
 
 namespace LorroTra

@@ -1,4 +1,3 @@
-using LorroTra.M.Windows;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -22,53 +21,53 @@ namespace LorroTra
 			// Each hour is tested as a whole flag, so the list comes out in ascending order
 			// whatever order the bits were set in. Example: a value with hours 8, 9 and 17 set
 			// gives "8, 9, 17".
-			if ((((int)HoursOfDay.H0) & (int)item) == (int)HoursOfDay.H0)
+			if ((((int)HoursOfDay.Hour0) & (int)item) == (int)HoursOfDay.Hour0)
 				list.Add("0");
-			if ((((int)HoursOfDay.H1) & (int)item) == (int)HoursOfDay.H1)
+			if ((((int)HoursOfDay.Hour1) & (int)item) == (int)HoursOfDay.Hour1)
 				list.Add("1");
-			if ((((int)HoursOfDay.H2) & (int)item) == (int)HoursOfDay.H2)
+			if ((((int)HoursOfDay.Hour2) & (int)item) == (int)HoursOfDay.Hour2)
 				list.Add("2");
-			if ((((int)HoursOfDay.H3) & (int)item) == (int)HoursOfDay.H3)
+			if ((((int)HoursOfDay.Hour3) & (int)item) == (int)HoursOfDay.Hour3)
 				list.Add("3");
-			if ((((int)HoursOfDay.H4) & (int)item) == (int)HoursOfDay.H4)
+			if ((((int)HoursOfDay.Hour4) & (int)item) == (int)HoursOfDay.Hour4)
 				list.Add("4");
-			if ((((int)HoursOfDay.H5) & (int)item) == (int)HoursOfDay.H5)
+			if ((((int)HoursOfDay.Hour5) & (int)item) == (int)HoursOfDay.Hour5)
 				list.Add("5");
-			if ((((int)HoursOfDay.H6) & (int)item) == (int)HoursOfDay.H6)
+			if ((((int)HoursOfDay.Hour6) & (int)item) == (int)HoursOfDay.Hour6)
 				list.Add("6");
-			if ((((int)HoursOfDay.H7) & (int)item) == (int)HoursOfDay.H7)
+			if ((((int)HoursOfDay.Hour7) & (int)item) == (int)HoursOfDay.Hour7)
 				list.Add("7");
-			if ((((int)HoursOfDay.H8) & (int)item) == (int)HoursOfDay.H8)
+			if ((((int)HoursOfDay.Hour8) & (int)item) == (int)HoursOfDay.Hour8)
 				list.Add("8");
-			if ((((int)HoursOfDay.H9) & (int)item) == (int)HoursOfDay.H9)
+			if ((((int)HoursOfDay.Hour9) & (int)item) == (int)HoursOfDay.Hour9)
 				list.Add("9");
-			if ((((int)HoursOfDay.H10) & (int)item) == (int)HoursOfDay.H10)
+			if ((((int)HoursOfDay.Hour10) & (int)item) == (int)HoursOfDay.Hour10)
 				list.Add("10");
-			if ((((int)HoursOfDay.H11) & (int)item) == (int)HoursOfDay.H11)
+			if ((((int)HoursOfDay.Hour11) & (int)item) == (int)HoursOfDay.Hour11)
 				list.Add("11");
-			if ((((int)HoursOfDay.H12) & (int)item) == (int)HoursOfDay.H12)
+			if ((((int)HoursOfDay.Hour12) & (int)item) == (int)HoursOfDay.Hour12)
 				list.Add("12");
-			if ((((int)HoursOfDay.H13) & (int)item) == (int)HoursOfDay.H13)
+			if ((((int)HoursOfDay.Hour13) & (int)item) == (int)HoursOfDay.Hour13)
 				list.Add("13");
-			if ((((int)HoursOfDay.H14) & (int)item) == (int)HoursOfDay.H14)
+			if ((((int)HoursOfDay.Hour14) & (int)item) == (int)HoursOfDay.Hour14)
 				list.Add("14");
-			if ((((int)HoursOfDay.H15) & (int)item) == (int)HoursOfDay.H15)
+			if ((((int)HoursOfDay.Hour15) & (int)item) == (int)HoursOfDay.Hour15)
 				list.Add("15");
-			if ((((int)HoursOfDay.H16) & (int)item) == (int)HoursOfDay.H16)
+			if ((((int)HoursOfDay.Hour16) & (int)item) == (int)HoursOfDay.Hour16)
 				list.Add("16");
-			if ((((int)HoursOfDay.H17) & (int)item) == (int)HoursOfDay.H17)
+			if ((((int)HoursOfDay.Hour17) & (int)item) == (int)HoursOfDay.Hour17)
 				list.Add("17");
-			if ((((int)HoursOfDay.H18) & (int)item) == (int)HoursOfDay.H18)
+			if ((((int)HoursOfDay.Hour18) & (int)item) == (int)HoursOfDay.Hour18)
 				list.Add("18");
-			if ((((int)HoursOfDay.H19) & (int)item) == (int)HoursOfDay.H19)
+			if ((((int)HoursOfDay.Hour19) & (int)item) == (int)HoursOfDay.Hour19)
 				list.Add("19");
-			if ((((int)HoursOfDay.H20) & (int)item) == (int)HoursOfDay.H20)
+			if ((((int)HoursOfDay.Hour20) & (int)item) == (int)HoursOfDay.Hour20)
 				list.Add("20");
-			if ((((int)HoursOfDay.H21) & (int)item) == (int)HoursOfDay.H21)
+			if ((((int)HoursOfDay.Hour21) & (int)item) == (int)HoursOfDay.Hour21)
 				list.Add("21");
-			if ((((int)HoursOfDay.H22) & (int)item) == (int)HoursOfDay.H22)
+			if ((((int)HoursOfDay.Hour22) & (int)item) == (int)HoursOfDay.Hour22)
 				list.Add("22");
-			if ((((int)HoursOfDay.H23) & (int)item) == (int)HoursOfDay.H23)
+			if ((((int)HoursOfDay.Hour23) & (int)item) == (int)HoursOfDay.Hour23)
 				list.Add("23");
 
 			// With no hours selected the result is an empty string, so an empty-text check on the

@@ -2,8 +2,6 @@ using System;
 using System.Threading;
 using System.Windows;
 
-using ZaltaTo.Controls.Lib.Effects;
-using ZaltaTo.Controls.Lib;
 using System.Windows.Controls;
 using LorroTra.WebConfigWS;
 using Ionic.Zip;
@@ -149,7 +147,7 @@ namespace LorroTra
             }
 
             WebConfigMessage message_kiosk = new WebConfigMessage();
-            message_kiosk.Command = WebConfigCommand.ConfigAppAndDoDownload;
+            message_kiosk.Command = WebConfigCommand.SendSettingsWithUserFiles;
             message_kiosk.MessageID = Guid.NewGuid().ToString();
             message_kiosk.Date = DateTime.Now;
             message_kiosk.KiosksID.Add(this.KioskID);
@@ -196,11 +194,11 @@ namespace LorroTra
 
                 wc_param.Message.MessageID = param.MessageID;
 
-                string json_param = StrUtils.Json.SecureSerializeToString(wc_param, WebConfigConst.WEB_PARAM_PASSWORD);
+                string json_param = X.Json.SecureSerializeToString(wc_param, WebConfigConst.WEB_PARAM_PASSWORD);
 
                 string json_web_ret = webconfig.GetWebConfigMessage(json_param);
 
-                WebConfigResult wc_ret = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(json_web_ret, WebConfigConst.WEB_RESULT_PASSWORD);
+                WebConfigResult wc_ret = X.Json.SecureDeserializeFromString<WebConfigResult>(json_web_ret, WebConfigConst.WEB_RESULT_PASSWORD);
 
                 if (wc_ret == null || wc_ret.Result == false)
                     return ret;
@@ -248,18 +246,18 @@ namespace LorroTra
 
                 wc_param.Message.AfterExecutionAction = WebConfigAfterMessageExecutionAction.None;
 
-                wc_param.Message.Command = this.ImportUserFiles == true ? WebConfigCommand.ConfigAppAndDoDownload : WebConfigCommand.ConfigAppAndDoDownloadOnlySettings;
+                wc_param.Message.Command = this.ImportUserFiles == true ? WebConfigCommand.SendSettingsWithUserFiles : WebConfigCommand.SendSettings;
                     
                 wc_param.Message.Date = DateTime.Now;
                 wc_param.Message.KiosksID.Clear();
                 wc_param.Message.KiosksID.AddRange(param.KiosksID);
                 wc_param.Message.MessageID = param.MessageID;
 
-                string json_param = StrUtils.Json.SecureSerializeToString(wc_param, WebConfigConst.WEB_PARAM_PASSWORD);
+                string json_param = X.Json.SecureSerializeToString(wc_param, WebConfigConst.WEB_PARAM_PASSWORD);
 
                 string json_web_ret = webconfig.SendMessageForKiosks(json_param);
 
-                WebConfigResult wc_ret = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(json_web_ret, WebConfigConst.WEB_RESULT_PASSWORD);
+                WebConfigResult wc_ret = X.Json.SecureDeserializeFromString<WebConfigResult>(json_web_ret, WebConfigConst.WEB_RESULT_PASSWORD);
 
                 if (wc_ret == null || wc_ret.Result == false)
                 {

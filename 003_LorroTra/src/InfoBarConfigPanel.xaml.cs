@@ -228,7 +228,7 @@ namespace LorroTra
             var item = (InfoBarItem)dgItems.SelectedItem;
             // The dialog edits the item's text. The grid is then rebound so the link label shows
             // the new text, and the row index is put back because rebinding clears the selection.
-            var dlg = new TextDictionaryWindow(item.Text, App.Current.MainWindow, string.Empty, true,
+            var dlg = new TextDictionaryWindow(item.Text, System.Windows.Application.Current.MainWindow, string.Empty, true,
                 TextDictionaryWindowButtonType.None);
             if (dlg.ShowDialog() == true)
             {

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Collections.Generic;
-using LorroTra.Validation;
 using LorroTra.X;
 using System.Collections.ObjectModel;
 

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Windows;
 using System.Collections.Generic;
+using LorroTra.Drawing;
 
 namespace LorroTra{
   [LicenseProvider(typeof(Protection.LicenseProvider))]

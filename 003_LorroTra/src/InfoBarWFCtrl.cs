@@ -8,7 +8,7 @@ namespace LorroTra
     {
         private IContainer components = null;
         private AxLorroTraAX.AxLorroTraMText axInfoBar;
-        private Timer timerRefresh;
+        private System.Windows.Forms.Timer timerRefresh;
         private InfoBarType infoBarType;
 
         public event TextsCountChangedDelegate TextsCountChangedEvent;
@@ -33,7 +33,7 @@ namespace LorroTra
             this.components = new Container();
             ComponentResourceManager resources = new ComponentResourceManager(typeof(InfoBarWFCtrl));
             this.axInfoBar = new AxLorroTraAX.AxLorroTraMText();
-            this.timerRefresh = new Timer(this.components);
+            this.timerRefresh = new System.Windows.Forms.Timer(this.components);
             ((ISupportInitialize)(this.axInfoBar)).BeginInit();
             this.SuspendLayout();
             // 

@@ -4,9 +4,6 @@ using System.Windows;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using System.Xml;
-using LorroTra.WCL.Content;
-using LorroTra.WCL.Visual;
-using LorroTra.WCL;
 
 namespace LorroTra {
 public class JobOfferDefinition_KontaktPracodawca

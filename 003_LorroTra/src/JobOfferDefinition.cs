@@ -7,14 +7,9 @@ using System.ComponentModel;
 using System.Printing;
 
 using Ionic.Zip;
-using LorroTra.Teletekst;
-using LorroTra.Syrius;
 using System.Security.Cryptography;
 using System.Windows.Controls;
-using LorroTra.WCL.Controls;
-using LorroTra.ExternalSystems;
 using System.Windows.Threading;
-using LorroTra.WCL;
 
 
 namespace LorroTra

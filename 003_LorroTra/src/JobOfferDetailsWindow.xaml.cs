@@ -7,8 +7,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Drawing.Printing;
 using System.Windows.Forms;
-using LorroTra.Dialogs;
-using LorroTra.Modules;
 
 namespace LorroTra
 {
@@ -304,7 +302,7 @@ namespace LorroTra
 
 			this.tbDataWykonania.Text = String.Format( App.AppText( AppText.ExecutionDate ), System.DateTime.Now.ToLongDateString(), System.DateTime.Now.ToShortTimeString() );
 		}
-		private bool printLine( Graphics gr, string head, string body, float x1, ref float y1, PageSettings ps, float maxY, float width )
+		private bool printLine( System.Drawing.Graphics gr, string head, string body, float x1, ref float y1, PageSettings ps, float maxY, float width )
 		{
 			// An empty or whitespace body counts as handled: progress is advanced here and false
 			// returned. The callers already skip empty text, so this path only matters for

@@ -55,7 +55,7 @@ namespace LorroTra {
         /// through InitializeStrings.
         /// </summary>
         void LocaleFill() {
-            Title = String.Format(App.ConfigText("loc.MsgWindowCaption"), App.Title);
+            Title = string.Format(App.ConfigText("loc.MsgWindowCaption"), App.Title);
 
             tbMargins.Text = App.ConfigText("jobOffersModule.margin");
             tbMarginLeft.Text = App.ConfigText("barInformative.margin.left");

@@ -35,7 +35,7 @@ namespace LorroTra {
 		/// their new values.
 		/// </summary>
 		public bool ReadFromXml(XmlNode xmlNode, string xPath) {
-			XmlNode node = xmlNode.ToNode(xPath);
+			XmlNode node = xmlNode.GetNode(xPath);
 			if (node == null) return false;
 			try {
 				Name = node.GetString("name");

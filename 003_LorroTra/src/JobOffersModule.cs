@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Xml;
-using LorroTra.X;
 using System.Threading;
 
 namespace LorroTra
@@ -429,7 +428,7 @@ namespace LorroTra
             {
                 Boolean found;
 
-                JobOfferXmlDefinition offer = JobOfferXmlDefinition.CreateObject(node);
+                JobOfferXmlDefinition offer = JobOfferXmlDefinition.CreateObject(node, null);
 
                 if (offer != null)
                 {

@@ -40,20 +40,20 @@ namespace LorroTra
         {
             base.InitializeStrings();
 
-            tbTitle.Text = App.ConfigText(SID.Config_KeyboardGeneral_Title);
-            chbEnabled.Content = App.ConfigText(SID.Config_KeyboardGeneral_EnableKeyboard);
-            chbAutoOpen.Content = App.ConfigText(SID.Config_KeyboardGeneral_ActivateOnKeyboardInput);
-            chbContextMenu.Content = App.ConfigText(SID.Config_KeyboardGeneral_ContextMenu);
-            chbShowNotifyIcon.Content = App.ConfigText(SID.Config_KeyboardGeneral_ShowSystemTrayIcon);
-            chbAutoRelease.Content = App.ConfigText(SID.Config_KeyboardGeneral_AutoRelease);
-            chbAutoLayout.Content = App.ConfigText(SID.Config_KeyboardGeneral_AutoLayout);
-            chbAutohide.Content = App.ConfigText(SID.Config_KeyboardGeneral_Autohide);
+            tbTitle.Text = App.ConfigText(StringResources.Config_KeyboardGeneral_Title);
+            chbEnabled.Content = App.ConfigText(StringResources.Config_KeyboardGeneral_EnableKeyboard);
+            chbAutoOpen.Content = App.ConfigText(StringResources.Config_KeyboardGeneral_ActivateOnKeyboardInput);
+            chbContextMenu.Content = App.ConfigText(StringResources.Config_KeyboardGeneral_ContextMenu);
+            chbShowNotifyIcon.Content = App.ConfigText(StringResources.Config_KeyboardGeneral_ShowSystemTrayIcon);
+            chbAutoRelease.Content = App.ConfigText(StringResources.Config_KeyboardGeneral_AutoRelease);
+            chbAutoLayout.Content = App.ConfigText(StringResources.Config_KeyboardGeneral_AutoLayout);
+            chbAutohide.Content = App.ConfigText(StringResources.Config_KeyboardGeneral_Autohide);
 
-            tbLayoutHeader.Text = App.ConfigText(SID.Config_KeyboardGeneral_LayoutHeader);
-            tbSelectLayout.Text = App.ConfigText(SID.Config_KeyboardGeneral_SelectLayout);
-            tbAutohide.Text = App.ConfigText(SID.Config_KeyboardGeneral_AutohideControlHeader);
-            tbInactivityTime.Text = App.ConfigText(SID.Config_KeyboardGeneral_InactivityTime);
-            tbInactivityTimeUnit.Text = App.ConfigText(SID.Config_KeyboardGeneral_InactivityTimeUnit);
+            tbLayoutHeader.Text = App.ConfigText(StringResources.Config_KeyboardGeneral_LayoutHeader);
+            tbSelectLayout.Text = App.ConfigText(StringResources.Config_KeyboardGeneral_SelectLayout);
+            tbAutohide.Text = App.ConfigText(StringResources.Config_KeyboardGeneral_AutohideControlHeader);
+            tbInactivityTime.Text = App.ConfigText(StringResources.Config_KeyboardGeneral_InactivityTime);
+            tbInactivityTimeUnit.Text = App.ConfigText(StringResources.Config_KeyboardGeneral_InactivityTimeUnit);
         }
 
         public override void InitializeControls()

@@ -170,6 +170,10 @@ namespace LorroTra
                   message.StringParam == null ? "" : (message.StringParam.Length > 1024 ? message.StringParam.Substring(0, 1023) : message.StringParam).Replace("'", "''"),
                   result ? 1 : 0,
                   App.Token);
+                  command.Parameters.AddWithValue("@Date", DateTimeUtils.DateTimeSQLite(message.Date));
+                  command.Parameters.AddWithValue("@MessageID", message.MessageId);
+                  command.Parameters.AddWithValue("@StringParam", message.StringParam == null ? "" : message.StringParam.Length > 1024 ? message.StringParam.Substring(0, 1023) : message.StringParam);
+                  command.Parameters.AddWithValue("@AppToken", App.Token);
                   command.ExecuteNonQuery();
 
                   transaction.Commit();

@@ -6,7 +6,6 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using Xceed.Wpf.Toolkit;
 using Xceed.Wpf.Toolkit.Primitives;
-using LorroTra.Resources;
 
 namespace LorroTra
 {
@@ -38,10 +37,10 @@ namespace LorroTra
 
         public void InitializeStrings()
         {
-            this.tbStartPoint.Text = App.ConfigText(Configs.LinearGradientCtrl_StartPoint);
-            this.tbEndPoint.Text = App.ConfigText(Configs.LinearGradientCtrl_EndPoint);
-            this.btnAdd.ToolTip = App.ConfigText(Configs.LinearGradientCtrl_AddElement);
-            this.btnDel.ToolTip = App.ConfigText(Configs.LinearGradientCtrl_DeleteElement);
+            this.tbStartPoint.Text = App.ConfigText(StringResources.LinearGradientCtrl_StartPoint);
+            this.tbEndPoint.Text = App.ConfigText(StringResources.LinearGradientCtrl_EndPoint);
+            this.btnAdd.ToolTip = App.ConfigText(StringResources.LinearGradientCtrl_AddElement);
+            this.btnDel.ToolTip = App.ConfigText(StringResources.LinearGradientCtrl_DeleteElement);
         }
 
         //----------------------------------------

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
-using LorroTra.WCL;
+using LorroTra.X;
 
 namespace LorroTra
 {
@@ -406,7 +406,7 @@ namespace LorroTra
                         !string.IsNullOrWhiteSpace(JobOffer.JobOffer.MiejsceWykonywaniaPracy))
                     {
                         someTextAdded = true;
-                        this.txtSubCaption.Inlines.Add(new Run(App.AppText("[JOB_OFFER_WORK_PLACE]") + " ") { FontWeight = FontWeights.Bold });
+                        this.txtSubCaption.Inlines.Add(new Run(App.AppText("[JOB_OFFER_WORK_PLACE]") + " ") { FontWeight = System.Windows.FontWeights.Bold });
                         // Example: place "Kraków" gives the bold work-place label, then "Kraków.
                         // ".
                         this.txtSubCaption.Inlines.Add(JobOffer.JobOffer.MiejsceWykonywaniaPracy + ". ");
@@ -461,7 +461,7 @@ namespace LorroTra
                         if (!string.IsNullOrWhiteSpace(salaryInfo))
                         {
                             someTextAdded = true;
-                            this.txtSubCaption.Inlines.Add(new Run(App.AppText("[JOB_OFFER_JOB_POSITION_SALARY]") + " ") { FontWeight = FontWeights.Bold });
+                            this.txtSubCaption.Inlines.Add(new Run(App.AppText("[JOB_OFFER_JOB_POSITION_SALARY]") + " ") { FontWeight = System.Windows.FontWeights.Bold });
                             this.txtSubCaption.Inlines.Add(salaryInfo);
                         }
                     }

@@ -1,6 +1,5 @@
 namespace LorroTra 
 {
-	using LorroTra.Dict;
 	using System.ComponentModel.Design;
 	using System.Collections.Generic;
 	using System.Windows;

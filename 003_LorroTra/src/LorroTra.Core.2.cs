@@ -174,6 +174,8 @@ namespace LorroTra {
             
             public static string AM_AppProcessId;
             
+            public static string ConfigFromAppPattern;
+            
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             static CommandLine() {
                 global::System.ComponentModel.LicenseManager.Validate(typeof(C.CommandLine));
@@ -207,6 +209,7 @@ namespace LorroTra {
                 AM_AppExe = Protection.StringTable.Get(79484);
                 AM_AppToken = Protection.StringTable.Get(79502);
                 AM_AppProcessId = Protection.StringTable.Get(79524);
+                ConfigFromAppPattern = "/{0}=true";
             }
         }
         
@@ -246,6 +249,14 @@ namespace LorroTra {
         }
         
         /// <summary>
+        /// File extensions the configuration's file dialogs offer.
+        /// </summary>
+        public static class Exts {
+            
+            public const string INI = "ini";
+        }
+        
+        /// <summary>
         /// File names used by the programs. Paths are built from these together with C.Folders.
         /// </summary>
         [global::System.ComponentModel.LicenseProviderAttribute(typeof(Protection.LicenseProvider))]
@@ -257,6 +268,8 @@ namespace LorroTra {
             
             public static string TempPdfToPrinting;
             
+            public static string WebSkyConfigSuffix;
+            
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             static Files() {
                 global::System.ComponentModel.LicenseManager.Validate(typeof(C.Files));
@@ -264,6 +277,7 @@ namespace LorroTra {
                 Login = Protection.StringTable.Get(79782);
                 Installer = Protection.StringTable.Get(79858);
                 TempPdfToPrinting = Protection.StringTable.Get(79888);
+                WebSkyConfigSuffix = "_WebConfig";
             }
             
             /// <summary>
@@ -279,6 +293,8 @@ namespace LorroTra {
                 
                 public static string Result;
                 
+                public static string Suffix;
+                
                 [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 static LANConfig() {
                     global::System.ComponentModel.LicenseManager.Validate(typeof(C.Files.LANConfig));
@@ -286,6 +302,7 @@ namespace LorroTra {
                     Message = Protection.StringTable.Get(79924);
                     Settings = Protection.StringTable.Get(79952);
                     Result = Protection.StringTable.Get(79982);
+                    Suffix = "_LanConfig";
                 }
             }
         }
@@ -381,6 +398,8 @@ namespace LorroTra {
             
             public static string SupportEmail;
             
+            public static string NotLicensed;
+            
             /// <summary>
             /// Reads the same table key as C.Files.Login, so the two fields always hold the same
             /// text.
@@ -444,6 +463,7 @@ namespace LorroTra {
                 TitleTemplate = Protection.StringTable.Get(80952);
                 DefaultSkin = Protection.StringTable.Get(80982);
                 SupportEmail = Protection.StringTable.Get(81000);
+                NotLicensed = "-";
                 LoginFileName = Protection.StringTable.Get(79782);
                 DefaultLoginPassword = Protection.StringTable.Get(81048);
                 LoginSeparator = Protection.StringTable.Get(81070);
@@ -678,6 +698,14 @@ namespace LorroTra {
                 Docs = Protection.StringTable.Get(85038);
                 Login = Protection.StringTable.Get(85060);
             }
+        }
+        
+        /// <summary>
+        /// The program file of an edition, by its type, as the configurator starts it.
+        /// </summary>
+        public static class RunApps {
+            
+            public static string FilePathTemplate = "{0}App.exe";
         }
         
         /// <summary>

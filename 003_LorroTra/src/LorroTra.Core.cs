@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows.Controls;
-using StrUtils;
 using LorroTra.X;
 using LorroTra.WebConfigWS;
 
@@ -21,7 +20,7 @@ namespace LorroTra
                 // A new object is built from the controls on every read. Any server choice other
                 // than the rbServerWelroFen radio is stored as Custom, and the custom server text
                 // is kept even when it is not used.
-                return new WebConfigSettings() { Enabled = chbEnabled.IsChecked.Value, CustomerID = txtCustomerID.Text, ServerType = rbServerWelroFen.IsChecked.Value ? WebConfigServer.BellaRio : WebConfigServer.Custom, CustomServer = txtCustomServer.Text };
+                return new WebConfigSettings() { Enabled = chbEnabled.IsChecked.Value, CustomerID = txtCustomerID.Text, ServerType = rbServerWelroFen.IsChecked.Value ? WebConfigServer.WelroFen : WebConfigServer.Custom, CustomServer = txtCustomServer.Text };
             }
         }
 

@@ -205,12 +205,12 @@ namespace LorroTra
                 // thread.
                 App.DoEvents();
 
-                string s = ws.GetKioskList(LorroTra.StrUtils.Json.SecureSerializeToString(p, WebConfigConst.WEB_PARAM_PASSWORD));
+                string s = ws.GetKioskList(LorroTra.X.Json.SecureSerializeToString(p, WebConfigConst.WEB_PARAM_PASSWORD));
 
                 // Cleared before deserializing so the indicator is off before any error box is
                 // shown; the finally block clears it again on failure.
                 busy_indicator.IsBusy = false;
-                WebConfigResult r = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(s, WebConfigConst.WEB_RESULT_PASSWORD);
+                WebConfigResult r = X.Json.SecureDeserializeFromString<WebConfigResult>(s, WebConfigConst.WEB_RESULT_PASSWORD);
                 if ((r != null) && (r.Result == true))
                 {
                     Items.Clear();
@@ -286,7 +286,7 @@ namespace LorroTra
                     count++;
 
                     WebConfigMessage m = new WebConfigMessage();
-                    m.Command = WebConfigCommand.CLICK_COUNTER_REPORT;
+                    m.Command = WebConfigCommand.SendClickCounter;
                     m.MessageID = Guid.NewGuid().ToString();
                     m.Date = DateTime.Now;
                     // Each selected kiosk gets its own message with a fresh ID, so delivery is
@@ -390,9 +390,9 @@ namespace LorroTra
                                 p.AppToken = App.Token;
                                 p.AppID = (Int32)App.Type;
                                 p.Message.MessageID = item.MessageID;
-                                string s = ws.GetWebConfigMessage(StrUtils.Json.SecureSerializeToString(p, WebConfigConst.WEB_PARAM_PASSWORD));
+                                string s = ws.GetWebConfigMessage(X.Json.SecureSerializeToString(p, WebConfigConst.WEB_PARAM_PASSWORD));
 
-                                WebConfigResult r = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(s, WebConfigConst.WEB_RESULT_PASSWORD);
+                                WebConfigResult r = X.Json.SecureDeserializeFromString<WebConfigResult>(s, WebConfigConst.WEB_RESULT_PASSWORD);
                                 // A missing or negative result keeps the kiosk waiting, so it is
                                 // polled again in the next round; continue skips only the rest of
                                 // this item.

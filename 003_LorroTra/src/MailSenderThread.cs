@@ -7,10 +7,10 @@ namespace LorroTra
 {
     class MailSenderThread
     {
-        Timer m_timer;
+        System.Timers.Timer m_timer;
         public MailSenderThread()
         {
-            m_timer = new Timer();
+            m_timer = new System.Timers.Timer();
             m_timer.Interval = 5000;
             m_timer.Elapsed += new ElapsedEventHandler(OnCheckFolders_Tick);
             m_timer.Start();

@@ -10,7 +10,7 @@ namespace LorroTra
     {
         #region PRIVATE FIELDS
 
-        private Timer _timer;
+        private System.Windows.Forms.Timer _timer;
         private bool _disposed;
 
         private FreeMemoryDelegate _freeMemoryHandler;
@@ -107,7 +107,7 @@ namespace LorroTra
             _interval = C.Intervals.MemoryManager;
             _freeMemory = 0;
 
-            _timer = new Timer();
+            _timer = new System.Windows.Forms.Timer();
             _timer.Tick += new EventHandler(Timer_Tick);
         }
 

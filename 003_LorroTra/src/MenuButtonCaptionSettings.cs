@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Windows;
-using LorroTra.Editors;
 
 namespace LorroTra
 {
@@ -32,7 +31,7 @@ namespace LorroTra
         [LocalizedDisplayName("Attribute.Common.ButtonStateDefaultDisplayName")]
         [Xceed.Wpf.Toolkit.PropertyGrid.Attributes.PropertyOrder(2)]
         [Xceed.Wpf.Toolkit.PropertyGrid.Attributes.ExpandableObject()]
-        [System.ComponentModel.Editor(typeof (TextBlockSettingsEditor), typeof (TextBlockSettingsEditor))]
+        [System.ComponentModel.Editor(typeof (LorroTra.Attributes.MultilineEditor), typeof (LorroTra.Attributes.MultilineEditor))]
         public TextBlockSettings Default
         {
             // The getter creates the settings on first read, so a reader never receives null even
@@ -48,7 +47,7 @@ namespace LorroTra
         [LocalizedDisplayName("Attribute.Common.ButtonStatePressedDisplayName")]
         [Xceed.Wpf.Toolkit.PropertyGrid.Attributes.PropertyOrder(3)]
         [Xceed.Wpf.Toolkit.PropertyGrid.Attributes.ExpandableObject()]
-        [System.ComponentModel.Editor(typeof (TextBlockSettingsEditor), typeof (TextBlockSettingsEditor))]
+        [System.ComponentModel.Editor(typeof (LorroTra.Attributes.MultilineEditor), typeof (LorroTra.Attributes.MultilineEditor))]
         public TextBlockSettings Pressed
         {
             get
@@ -62,7 +61,7 @@ namespace LorroTra
         [LocalizedDisplayName("Attribute.Common.ButtonStateOverDisplayName")]
         [Xceed.Wpf.Toolkit.PropertyGrid.Attributes.PropertyOrder(4)]
         [Xceed.Wpf.Toolkit.PropertyGrid.Attributes.ExpandableObject()]
-        [System.ComponentModel.Editor(typeof (TextBlockSettingsEditor), typeof (TextBlockSettingsEditor))]
+        [System.ComponentModel.Editor(typeof (LorroTra.Attributes.MultilineEditor), typeof (LorroTra.Attributes.MultilineEditor))]
         public TextBlockSettings Over
         {
             get
@@ -76,7 +75,7 @@ namespace LorroTra
         [LocalizedDisplayName("Attribute.Common.ButtonStateDisabledDisplayName")]
         [Xceed.Wpf.Toolkit.PropertyGrid.Attributes.PropertyOrder(5)]
         [Xceed.Wpf.Toolkit.PropertyGrid.Attributes.ExpandableObject()]
-        [System.ComponentModel.Editor(typeof (TextBlockSettingsEditor), typeof (TextBlockSettingsEditor))]
+        [System.ComponentModel.Editor(typeof (LorroTra.Attributes.MultilineEditor), typeof (LorroTra.Attributes.MultilineEditor))]
         public TextBlockSettings Disabled
         {
             get

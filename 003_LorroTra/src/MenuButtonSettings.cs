@@ -17,11 +17,11 @@ namespace LorroTra
     {
         private bool _enabled;
         /// <summary>
-        /// PropertyOrder fixes the row order in the property grid, and InfoText supplies the
+        /// PropertyOrder fixes the row order in the property grid, and LocalizedDisplayName supplies the
         /// localized display name key.
         /// </summary>
         [PropertyOrder(1)]
-        [InfoText("Attribute.MenuButtonSettings.EnabledDisplayName")]
+        [LocalizedDisplayName("Attribute.MenuButtonSettings.EnabledDisplayName")]
         public bool Enabled
         {
             get
@@ -37,7 +37,7 @@ namespace LorroTra
 
         private ImageSettings _icon;
         [PropertyOrder(2)]
-        [InfoText("Attribute.MenuButtonSettings.IconDisplayName")]
+        [LocalizedDisplayName("Attribute.MenuButtonSettings.IconDisplayName")]
         [ExpandableObject]
         public ImageSettings Icon
         {
@@ -57,7 +57,7 @@ namespace LorroTra
 
         private MenuButtonBorderSettings _border;
         [PropertyOrder(3)]
-        [InfoText("Attribute.MenuButtonSettings.BorderDisplayName")]
+        [LocalizedDisplayName("Attribute.MenuButtonSettings.BorderDisplayName")]
         [ExpandableObject]
         public MenuButtonBorderSettings Border
         {
@@ -75,7 +75,7 @@ namespace LorroTra
 
         private MenuButtonCaptionSettings _caption;
         [PropertyOrder(4)]
-        [InfoText("Attribute.MenuButtonSettings.CaptionDisplayName")]
+        [LocalizedDisplayName("Attribute.MenuButtonSettings.CaptionDisplayName")]
         [ExpandableObject]
         public MenuButtonCaptionSettings Caption
         {
@@ -97,7 +97,7 @@ namespace LorroTra
         /// </summary>
         private MenuButtonCaptionSettings _subCaption;
         [PropertyOrder(5)]
-        [InfoText("Attribute.MenuButtonSettings.SubCaptionDisplayName")]
+        [LocalizedDisplayName("Attribute.MenuButtonSettings.SubCaptionDisplayName")]
         [ExpandableObject]
         public MenuButtonCaptionSettings SubCaption
         {
@@ -118,7 +118,7 @@ namespace LorroTra
         /// </summary>
         private Size _size;
 		[PropertyOrder(6)]
-        [InfoText("Attribute.MenuButtonSettings.SizeDisplayName")]
+        [LocalizedDisplayName("Attribute.MenuButtonSettings.SizeDisplayName")]
         [System.ComponentModel.Editor(typeof(SizeEditor), typeof(SizeEditor))]
         public Size Size
 		{
@@ -135,12 +135,12 @@ namespace LorroTra
 		}
 
         /// <summary>
-        /// Edited through PercentEditor. The constructor default of 1 means fully opaque.
+        /// Edited through Norm0to1Editor (0 to 1). The constructor default of 1 means fully opaque.
         /// </summary>
         private double _opacity;
         [PropertyOrder(7)]
-        [InfoText("Attribute.MenuButtonSettings.OpacityDisplayName")]
-        [System.ComponentModel.Editor(typeof(PercentEditor), typeof(PercentEditor))]
+        [LocalizedDisplayName("Attribute.MenuButtonSettings.OpacityDisplayName")]
+        [System.ComponentModel.Editor(typeof(LorroTra.PropertyGridEditors.Norm0to1Editor), typeof(LorroTra.PropertyGridEditors.Norm0to1Editor))]
         public double Opacity
         {
             get

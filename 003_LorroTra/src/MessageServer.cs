@@ -4,7 +4,7 @@ using System.Data;
 using System.Data.SQLite;
 using System.Threading.Tasks;
 using System.Windows.Threading;
-using LorroTra.StrUtils;
+using Json = LorroTra.X.Json;
 using System.IO;
 using LorroTra.WebConfigWS;
 
@@ -61,18 +61,18 @@ namespace LorroTra
                         {
                             switch (wcm.Command)
                             {
-                                case WebConfigCommand.Restart:
-                                case WebConfigCommand.WebBrowserClearCache:
+                                case WebConfigCommand.SendSettings:
+                                case WebConfigCommand.SendSettingsWithUserFiles:
                                     result = SendMessage(wcm, webConfigResult);
 
                                     SendMessageConfirmation(wcm, result);
                                     break;
-                                case WebConfigCommand.GetSettings:
-                                case WebConfigCommand.SetSettings:
+                                case WebConfigCommand.UpdateSettings:
+                                case WebConfigCommand.UpdateSettingsWithUserFiles:
                                     // Settings work runs on the UI thread; the confirmation is
                                     // recorded before RestartApp, so the outcome is in the
                                     // database even though the app restarts right after.
-                                    App.Current.Dispatcher.Invoke((Action)(() =>
+                                    System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
                                         {
                                             result = UpdateSettings(wcm, webConfigResult);
                                             SendMessageConfirmation(wcm, result);
@@ -80,31 +80,31 @@ namespace LorroTra
                                             App.RestartApp();
                                         }));
                                     break;
-                                case WebConfigCommand.GetKioskScreenShot:
+                                case WebConfigCommand.SendScreenCapture:
                                     // The screenshot captures App.MainWindow, so it must run on
                                     // the UI thread.
-                                    App.Current.Dispatcher.Invoke((Action)(() =>
+                                    System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
                                     {
                                         result = SendKioskScreenShot(wcm);
                                         SendMessageConfirmation(wcm, result);
                                     }));
                                     break;
-                                case WebConfigCommand.GetLog:
-                                    App.Current.Dispatcher.Invoke((Action)(() =>
+                                case WebConfigCommand.SendAppEvents:
+                                    System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
                                     {
                                         result = SendLog(wcm);
                                         SendMessageConfirmation(wcm, result);
                                     }));
                                     break;
-                                case WebConfigCommand.GetClickCounter:
-                                    App.Current.Dispatcher.Invoke((Action)(() =>
+                                case WebConfigCommand.SendClickCounter:
+                                    System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
                                     {
                                         result = SendClickCounter(wcm);
                                         SendMessageConfirmation(wcm, result);
                                     }));
                                     break;
-                                case WebConfigCommand.GetWebBrowserUrls:
-                                    App.Current.Dispatcher.Invoke((Action)(() =>
+                                case WebConfigCommand.SendWebBrowserReport:
+                                    System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
                                     {
                                         result = SendWebBrowserUrls(wcm);
                                         SendMessageConfirmation(wcm, result);
@@ -142,14 +142,14 @@ namespace LorroTra
                 wcp.Message.Command = message.Command;
                 wcp.Message.Date = DateTime.Now;
                 wcp.Message.MessageID = message.MessageID;
-                // Every Restart or ClearCache reply carries the current settings, encrypted with
+                // Every SendSettings reply carries the current settings, encrypted with
                 // WEB_SETTINGS_PASSWORD.
                 wcp.Message.StringParam = X.Json.SecureSerializeToString(App.Settings, WebConfigConst.WEB_SETTINGS_PASSWORD);
 
-                // For ClearCache the user files are zipped and uploaded first; a failed upload
+                // With the user files they are zipped and uploaded first; a failed upload
                 // returns false before the message is sent, while an exception here is only
                 // reported and the message is still sent.
-                if (message.Command == WebConfigCommand.WebBrowserClearCache)
+                if (message.Command == WebConfigCommand.SendSettingsWithUserFiles)
                 {
                     try
                     {
@@ -237,7 +237,7 @@ namespace LorroTra
                         // MessageID, StringParam and AppToken are bound as parameters.
                         commandSQLite.CommandText = string.Format
 							(
-                                "INSERT INTO [messages] (Date, MessageID, Command, AfterExecutionAction, IntParam, BoolParam, StringParam, Result, AppToken) values({0}, @MessageID, {1}, {2}, {3}, {4}, @StringParam, {5}, @AppToken)", 
+                                "INSERT INTO [messages] (Date, MessageID, Command, AfterExecutionAction, IntParam, BoolParam, StringParam, Result, AppToken) values('{0}', @MessageID, {1}, {2}, {3}, {4}, @StringParam, {5}, @AppToken)", 
                                 X.DateTimeUtils.DateTimeSQLite(message.Date),
                                 (int)(message.Command),
                                 (int)(message.AfterExecutionAction),

@@ -8,7 +8,7 @@ using System.Windows.Media;
 using System.Windows.Threading;
 
 using LorroTra.X;
-using LorroTra.Win32;
+using String = System.String;
 
 namespace LorroTra
 {
@@ -420,7 +420,7 @@ namespace LorroTra
 
             ModuleSettings.Background.StopVideo();
 
-            foreach (MenuButtonCtrl ctrlDefinition in this.FindVisualChildren<MenuButtonCtrl>())
+            foreach (MenuButtonCtrl ctrlDefinition in X.UI.FindVisualChildren<MenuButtonCtrl>(this))
             {
                 ctrlDefinition.DisposeButton();
             }

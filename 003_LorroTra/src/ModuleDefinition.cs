@@ -4,13 +4,11 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using LorroTra;
-using LorroTra.WCL;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Media.Animation;
 using LorroTra.X;
 using Newtonsoft.Json;
-using LorroTra.Dialogs;
 
 namespace LorroTra
 {

@@ -1,4 +1,3 @@
-using LorroTra.W;
 using LorroTra.X;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using LorroTra.M.Windows;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -117,7 +117,7 @@ namespace LorroTra
 			{
 				// Resized again before the wait notice shows, keeping the dialog at 80% of the
 				// owner after a failed load.
-				ScaleAndCenterOverOwner(0.8,0.8);
+				this.ScaleAndCenterOverOwner(0.8,0.8);
 				tbMessage.Visibility = Visibility.Visible;
 			}
 		}

@@ -13,24 +13,10 @@ namespace LorroTra
     using System.Windows.Threading;
     using X;
 
-    public class PhotoGalleryModule : Module, IComponentConnector, IStyleConnector
+    public partial class PhotoGalleryModule : Module, IComponentConnector, IStyleConnector
     {
         private DispatcherTimer refreshTimer;
         private PhotoGalleryItemCollection items;
-        internal DockPanelCtrl dpMain;
-        internal DockPanelCtrl pnlButtons;
-        internal ToolButtonCtrl btnExit;
-        internal ToolButtonCtrl btnConfig;
-        internal ToolButtonCtrl btnLanguage;
-        internal ToolButtonCtrl btnEye;
-        internal ToolButtonCtrl btnRefresh;
-        internal ToolButtonCtrl btnMute;
-        internal TextBlockCtrl title;
-        internal ScrollViewer scrollViewer;
-        internal ItemsControl photos;
-        internal WaitCtrl wait;
-        internal TextBlockCtrl tbMessage;
-        private bool _contentLoaded;
 
         public PhotoGalleryItemCollection Items
         {
@@ -241,125 +227,6 @@ namespace LorroTra
             if (a is Border && ((Border)a).Tag != null)
             {
                 this.ShowPhoto(((Border)a).Tag as PhotoGalleryItem);
-            }
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [DebuggerNonUserCode]
-        public void InitializeComponent()
-        {
-            if (this._contentLoaded)
-            {
-                return;
-            }
-            this._contentLoaded = true;
-            Uri uri0 = new Uri("PhotoGalleryModule.xaml", UriKind.Relative);
-            Application.LoadComponent(this, uri0);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [DebuggerNonUserCode]
-        internal Delegate _CreateDelegate(Type a, string b)
-        {
-            return Delegate.CreateDelegate(a, this, b);
-        }
-
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        [DebuggerNonUserCode]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-                case 1:
-                    {
-                        this.dpMain = (DockPanelCtrl)target;
-                        break;
-                    }
-                case 2:
-                    {
-                        this.pnlButtons = (DockPanelCtrl)target;
-                        break;
-                    }
-                case 3:
-                    {
-                        this.btnExit = (ToolButtonCtrl)target;
-                        break;
-                    }
-                case 4:
-                    {
-                        this.btnConfig = (ToolButtonCtrl)target;
-                        break;
-                    }
-                case 5:
-                    {
-                        this.btnLanguage = (ToolButtonCtrl)target;
-                        break;
-                    }
-                case 6:
-                    {
-                        this.btnEye = (ToolButtonCtrl)target;
-                        break;
-                    }
-                case 7:
-                    {
-                        this.btnRefresh = (ToolButtonCtrl)target;
-                        break;
-                    }
-                case 8:
-                    {
-                        this.btnMute = (ToolButtonCtrl)target;
-                        break;
-                    }
-                case 9:
-                    {
-                        this.title = (TextBlockCtrl)target;
-                        break;
-                    }
-                case 10:
-                    {
-                        this.scrollViewer = (ScrollViewer)target;
-                        break;
-                    }
-                case 11:
-                    {
-                        this.photos = (ItemsControl)target;
-                        break;
-                    }
-                case 13:
-                    {
-                        this.wait = (WaitCtrl)target;
-                        break;
-                    }
-                case 14:
-                    {
-                        this.tbMessage = (TextBlockCtrl)target;
-                        break;
-                    }
-                default:
-                    {
-                        this._contentLoaded = true;
-                        break;
-                    }
-            }
-        }
-
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        [DebuggerNonUserCode]
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        void System.Windows.Markup.IStyleConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-                case 12:
-                    {
-                        ((Border)target).PreviewMouseLeftButtonDown += new MouseButtonEventHandler(this.photo_PreviewMouseLeftButtonDown);
-                        break;
-                    }
             }
         }
     }

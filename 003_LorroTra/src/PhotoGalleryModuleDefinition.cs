@@ -1,4 +1,3 @@
-using LorroTra.Units;
 
 namespace LorroTra
 {

@@ -1,4 +1,3 @@
-using LorroTra.WCL.UserControls;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -120,7 +119,7 @@ namespace LorroTra
                     string text = Marshal.PtrToStringUni(data.lpData, data.cbData / 2);
                     // An unknown dwData is passed on as None rather than being dropped.
                     AppMonitorCommands command = AppMonitorCommands.None;
-                    if (Enum.IsDefined(typeof(RunnerMessages), data.dwData))
+                    if (Enum.IsDefined(typeof(AppMonitorCommands), data.dwData))
                         command = (AppMonitorCommands)data.dwData;
                     App.ReceiveMessageFromAppMonitor(command, text);
                     // A nonzero result tells the sender the message was processed.
@@ -210,7 +209,7 @@ namespace LorroTra
 
             if (!firstRender)
                 return;
-            firstRender = true;
+            firstRender = false;
 
             if (!runAsScreenSaver)
             {

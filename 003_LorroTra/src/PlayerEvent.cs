@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using LorroTra.Validation;
 using System.ComponentModel;
 using System.Collections.Generic;
 

@@ -10,8 +10,6 @@ namespace LorroTra
   using System.Windows.Media.Animation;
   using System.Windows;
   using LorroTra;
-  using LorroTra.Dictionaries;
-  using LorroTra.Sql;
   using LorroTra.X;
 
   [LicenseProvider(typeof(Protection.LicenseProvider))]
@@ -57,26 +55,26 @@ namespace LorroTra
     public void InitializeStrings()
     {
       this.Title = string.Format(
-        App.ConfigText(EncodedStrings.Get(69290)), App.Title);
-      tbType.Text = App.ConfigText(EncodedStrings.Get(69356));
-      tbTitle.Text = App.ConfigText(EncodedStrings.Get(69430));
-      tbBounds.Text = App.ConfigText(EncodedStrings.Get(69506));
-      tbDuration.Text = App.ConfigText(EncodedStrings.Get(69584));
-      tbDurationMode.Text = App.ConfigText(EncodedStrings.Get(69666));
-      tbFilePath.Text = App.ConfigText(EncodedStrings.Get(69756));
-      tbRepetitionsNumber.Text = App.ConfigText(EncodedStrings.Get(69838));
-      tbStartTime.Text = App.ConfigText(EncodedStrings.Get(69938));
+        App.ConfigText(Protection.StringTable.Get(69290)), App.Title);
+      tbType.Text = App.ConfigText(Protection.StringTable.Get(69356));
+      tbTitle.Text = App.ConfigText(Protection.StringTable.Get(69430));
+      tbBounds.Text = App.ConfigText(Protection.StringTable.Get(69506));
+      tbDuration.Text = App.ConfigText(Protection.StringTable.Get(69584));
+      tbDurationMode.Text = App.ConfigText(Protection.StringTable.Get(69666));
+      tbFilePath.Text = App.ConfigText(Protection.StringTable.Get(69756));
+      tbRepetitionsNumber.Text = App.ConfigText(Protection.StringTable.Get(69838));
+      tbStartTime.Text = App.ConfigText(Protection.StringTable.Get(69938));
 
-      btnCancel.Content = App.ConfigText(EncodedStrings.Get(1902));
-      btnOK.Content = App.ConfigText(EncodedStrings.Get(1860)); 
-      btnClear.Content = App.ConfigText(EncodedStrings.Get(7104));  
-      btnShowKeyboard.Content = App.ConfigText(EncodedStrings.Get(2320)); 
-      btnHideKeyboard.Content = App.ConfigText(EncodedStrings.Get(2382));
+      btnCancel.Content = App.ConfigText(Protection.StringTable.Get(1902));
+      btnOK.Content = App.ConfigText(Protection.StringTable.Get(1860)); 
+      btnClear.Content = App.ConfigText(Protection.StringTable.Get(7104));  
+      btnShowKeyboard.Content = App.ConfigText(Protection.StringTable.Get(2320)); 
+      btnHideKeyboard.Content = App.ConfigText(Protection.StringTable.Get(2382));
 
-      tbBackground.Text = App.ConfigText(EncodedStrings.Get(70022));
-      tbText.Text = App.ConfigText(EncodedStrings.Get(70108));
+      tbBackground.Text = App.ConfigText(Protection.StringTable.Get(70022));
+      tbText.Text = App.ConfigText(Protection.StringTable.Get(70108));
       
-      llAppearance.Text = App.ConfigText(EncodedStrings.Get(70182));
+      llAppearance.Text = App.ConfigText(Protection.StringTable.Get(70182));
     }
 
     /// <summary>

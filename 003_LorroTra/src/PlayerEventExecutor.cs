@@ -8,9 +8,7 @@ using System.Xml.Linq;
 using System.ComponentModel;
 using System.Windows.Media.Effects;
 using System.Linq.Expressions;
-using LorroTra.Syrius;
 using System.Windows.Threading;
-using LorroTra.Publication;
 
 namespace LorroTra
 {

@@ -40,7 +40,7 @@ namespace LorroTra
         {
             this.btnCancel.Content = App.ConfigText("Cancel");
             this.btnOK.Content = App.ConfigText("OK");
-            this.Title = String.Format(App.ConfigText("Define advanced playback options for \"{0}\""), App.Title);
+            this.Title = string.Format(App.ConfigText("Define advanced playback options for \"{0}\""), App.Title);
 
             this.tabEvents.Header = App.ConfigText("Events");
             this.tabGeneral.Header = App.ConfigText("General");

@@ -3,9 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using LorroTra.X;
-using LorroTra.WCL;
-using LorroTra.Playback;
-using LorroTra.Dict;
 
 namespace LorroTra
 {

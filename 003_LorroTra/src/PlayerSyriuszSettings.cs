@@ -1,5 +1,4 @@
 using System;
-using LorroTra.Localization;
 using System.Windows;
 using System.ComponentModel;
 using Xceed.Wpf.Toolkit.PropertyGrid.Attributes;

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel;
-using LorroTra.Validation;
 using LorroTra.X;
 using Xceed.Wpf.Toolkit.PropertyGrid.Attributes;
 

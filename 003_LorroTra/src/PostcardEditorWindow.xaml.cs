@@ -5,7 +5,6 @@ using System.Windows.Input;
 using System.Windows.Shapes;
 using System.ComponentModel;
 using System.Windows.Interop;
-using Xceed.Wpf.Toolkit.PropertyGrid.Converters;
 using Xceed.Wpf.Toolkit.PropertyGrid;
 using CefSharp;
 using System.Printing;

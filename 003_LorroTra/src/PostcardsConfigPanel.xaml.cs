@@ -296,7 +296,7 @@ namespace LorroTra
 
             PostcardsItem item = (PostcardsItem)dgItems.SelectedItem;
 
-            TextDictionaryWindow win = new TextDictionaryWindow(item.TitleDictionary, App.Current.MainWindow, "", true, TextDictionaryWindowButtonType.None, null);
+            TextDictionaryWindow win = new TextDictionaryWindow(item.TitleDictionary, App.MainWindow, "", true, TextDictionaryWindowButtonType.None, null);
 
             if (win.ShowDialog().GetValueOrDefault())
             {

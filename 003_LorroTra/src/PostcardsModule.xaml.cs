@@ -11,6 +11,7 @@ namespace LorroTra
     using System.Windows.Media;
     using System.Windows.Media.Imaging;
     using LorroTra.X;
+    using String = System.String;
     using Chilkat;
 
     /// <summary>
@@ -333,11 +334,11 @@ namespace LorroTra
 
                     if (isLogOk)
                     {
-                        MessageBoxWindow.Show(App.AppText(AppTextsUIEnum.ModulePostcards_MessageSent), App.AppText(AppTextsUIEnum.ModulePostcards_WindowTitle), false, App.MainWindow);
+                        MessageBoxWindow.Show(App.AppText(AppText.ModulePostcards_MessageSent), App.AppText(AppText.ModulePostcards_WindowTitle), false, App.MainWindow);
                     }
                     else
                     {
-                        MessageBoxWindow.Show(App.AppText(AppTextsUIEnum.ModulePostcards_MessageNotSent), App.AppText(AppTextsUIEnum.ModulePostcards_WindowTitle), true, App.MainWindow);
+                        MessageBoxWindow.Show(App.AppText(AppText.ModulePostcards_MessageNotSent), App.AppText(AppText.ModulePostcards_WindowTitle), true, App.MainWindow);
                     }
                 }
                 else if (sender == this.btnNextPostcard)

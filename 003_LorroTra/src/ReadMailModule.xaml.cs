@@ -6,8 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Chilkat;
-using LorroTra.Dict;
-using LorroTra.WCL;
 
 namespace LorroTra
 {

@@ -234,9 +234,9 @@ namespace LorroTra
             }
             else if(App.ConfigMode == ConfigMode.Web)
             {
-                // Operators get neither kiosk target and no preselected item. Only the file item
+                // Observers get neither kiosk target and no preselected item. Only the file item
                 // stays offered.
-                if(App.WebConfigLogin.WebConfigUser.UserType == WebConfigUserType.Operator)
+                if(App.WebConfigLogin.WebConfigUser.UserType == WebConfigUserType.Observer)
                 {
                     chblWebKiosks.Visibility = Visibility.Collapsed;
 

@@ -1,5 +1,3 @@
-using LorroTra.Core.Properties;
-using LorroTra.Dict.Languages;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -60,18 +58,18 @@ namespace LorroTra
         
         private void SetTexts()
         {
-            Title = string.Format(App.ConfigText(TextSys.ImportWindow), App.Title);
+            Title = string.Format(App.ConfigText(StringResources.ImportWindow), App.Title);
             
-            tbSelectSource.Text = App.ConfigText(TextSys.ImportWindowSelectSource);
-            cbiSourceFile.Content = App.ConfigText(TextSys.ImportWindowSource1);
-            cbiSourceLan.Content = App.ConfigText(TextSys.ImportWindowSource2);
-            cbiSourceWeb.Content = App.ConfigText(TextSys.ImportWindowSource3);
-            tbFile.Text = App.ConfigText(TextSys.ImportWindowSourceFile);
-            tbKiosk.Text = App.ConfigText(TextSys.ImportWindowSourceInd);
-            chbImportUserFiles.Content = App.ConfigText(TextSys.ImportUserFilesCB);
+            tbSelectSource.Text = App.ConfigText(StringResources.ImportWindowSelectSource);
+            cbiSourceFile.Content = App.ConfigText(StringResources.ImportWindowSource1);
+            cbiSourceLan.Content = App.ConfigText(StringResources.ImportWindowSource2);
+            cbiSourceWeb.Content = App.ConfigText(StringResources.ImportWindowSource3);
+            tbFile.Text = App.ConfigText(StringResources.ImportWindowSourceFile);
+            tbKiosk.Text = App.ConfigText(StringResources.ImportWindowSourceInd);
+            chbImportUserFiles.Content = App.ConfigText(StringResources.ImportUserFilesCB);
             
-            btnCancel.Content = App.ConfigText(TextSys.TextCancel);
-            btnImport.Content = App.ConfigText(TextSys.TextOK);
+            btnCancel.Content = App.ConfigText(StringResources.TextCancel);
+            btnImport.Content = App.ConfigText(StringResources.TextOK);
         }
 
         // check if import ready

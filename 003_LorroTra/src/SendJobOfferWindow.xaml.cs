@@ -92,10 +92,10 @@ namespace LorroTra
             string str;
             bool stopIcon = false;
             if (b)
-                str = App.AppText(AppTextID.MailSentSuccessfully);
+                str = App.AppText(AppText.MailSentSuccessfully);
             else
             {
-                str = App.AppText(AppTextID.FaliedToSendMail);
+                str = App.AppText(AppText.FaliedToSendMail);
                 stopIcon = true;
             }
             App.Settings.Logger.Report(AppLoggerEventType.SendMail, "", b);

@@ -6,16 +6,9 @@ using System.Media;
 using System.IO;
 using System.Windows.Media.Imaging;
 using System.Windows.Input;
-using LorroTra.Video;
-using LorroTra.Video.Capture;
 using System.Windows.Threading;
-using LorroTra.UI.Modules;
-using LorroTra.UI.Controls;
-using LorroTra.UI;
 using LorroTra.X;
-using LorroTra.UI.UserSettings;
 using System.Collections.Generic;
-using LorroTra.UI.Dock;
 
 namespace LorroTra
 {
@@ -429,11 +422,11 @@ namespace LorroTra
                     
 					if (result)
 					{                                                   
-						MessageBoxWindow.Show(App.AppText(AppTextId.EmailSucesfullySent), App.AppText(AppTextId.Info), false, App.MainWindow);
+						MessageBoxWindow.Show(App.AppText(AppText.EmailSucesfullySent), App.AppText(AppText.Info), false, App.MainWindow);
 					}
 					else
 					{					
-						MessageBoxWindow.Show(App.AppText(AppTextId.EmailSucesfullySentError), App.AppText(AppTextId.Info), true, App.MainWindow);
+						MessageBoxWindow.Show(App.AppText(AppText.EmailSucesfullySentError), App.AppText(AppText.Info), true, App.MainWindow);
 					}
 					// The form is cleared whether or not saving succeeded, so the next visitor
 					// starts empty.

@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
-using ALTENOR;
 
 namespace LorroTra
 {

@@ -1,4 +1,3 @@
-using LorroTra.Dict;
 using LorroTra.mshtml;
 using System;
 using System.ComponentModel;
@@ -237,8 +236,8 @@ namespace LorroTra
 			{
 				App.ReportException(x);
 				MessageBoxWindow.Show(
-					App.AppText(AppTextIds.PrintingFailed),
-					String.Format(App.AppText(AppTextIds.PrintingFailedWithData), App.Title),
+					App.AppText(AppText.PrintingFailed),
+					String.Format(App.AppText(AppText.PrintingFailedWithData), App.Title),
 					true,
 					this);
 			}

@@ -73,13 +73,13 @@ namespace LorroTra
             visualChildren = new VisualCollection(this);
 
             // Add handles to the corners
-            BuildAdornerCorner(ref cornerThumb, Cursors.SizeNWSE, LorroTra.Dict.Decode(33892) /*TB.AdornerCorner*/);
+            BuildAdornerCorner(ref cornerThumb, Cursors.SizeNWSE, Protection.StringTable.Get(33892) /*TB.AdornerCorner*/);
             cornerThumb.DragDelta += new DragDeltaEventHandler(Corner_DragDelta);
 
             // Add handles to the center
             if (canMove)
             {
-                BuildAdornerCorner(ref centerThumb, Cursors.SizeAll, LorroTra.Dict.Decode(33942) /*TB.AdornerCenter*/);
+                BuildAdornerCorner(ref centerThumb, Cursors.SizeAll, Protection.StringTable.Get(33942) /*TB.AdornerCenter*/);
                 centerThumb.DragDelta += new DragDeltaEventHandler(Center_DragDelta);
             }
 

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 
 using System.Windows.Threading;
-using C;
+using static LorroTra.C;
 using LorroTra.X;
 using Xceed.Wpf.Toolkit;
 
@@ -24,13 +24,13 @@ namespace LorroTra
         {
             // Labels are looked up by number when this is called, so they reflect the text in
             // effect at that moment.
-            tbHost.Text = App.ConfigText(166404);
-            tbEmail.Text = App.ConfigText(166464);
-            tbPort.Text = App.ConfigText(166526);
-            tbSSL.Text = App.ConfigText(166586);
-            tbAuthorization.Text = App.ConfigText(166644);
-            tbUser.Text = App.ConfigText(166722);
-            tbPassword.Text = App.ConfigText(166782);
+            tbHost.Text = App.ConfigText(Protection.StringTable.Get(166404));
+            tbEmail.Text = App.ConfigText(Protection.StringTable.Get(166464));
+            tbPort.Text = App.ConfigText(Protection.StringTable.Get(166526));
+            tbSSL.Text = App.ConfigText(Protection.StringTable.Get(166586));
+            tbAuthorization.Text = App.ConfigText(Protection.StringTable.Get(166644));
+            tbUser.Text = App.ConfigText(Protection.StringTable.Get(166722));
+            tbPassword.Text = App.ConfigText(Protection.StringTable.Get(166782));
         }
         //-----------------------------------------------------------------------------
         public void InitControls(SMTPServer smtp)

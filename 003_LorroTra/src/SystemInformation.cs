@@ -8,7 +8,7 @@ using System.IO.Ports;
 using System.Management;
 using System.Net.NetworkInformation;
 using LorroTra;
-using LorroTra.C;
+using static LorroTra.C;
 namespace LorroTra
 {
     /// <summary>

@@ -117,7 +117,7 @@ namespace LorroTra
                         myBinding.Source = ChromiumWebBrowser;
                         myBinding.Path = new PropertyPath(CefSharp.Wpf.ChromiumWebBrowser.IsLoadingProperty);
                         // The icon is visible only while the browser reports IsLoading.
-                        myBinding.Converter = new BoolToVisibilityConverter();
+                        myBinding.Converter = new BooleanToVisibilityConverter();
                         BindingOperations.SetBinding(img, Image.VisibilityProperty, myBinding);
                     }
                     catch (Exception ex)

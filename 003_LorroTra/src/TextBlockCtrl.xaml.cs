@@ -5,7 +5,6 @@ namespace LorroTra
 	using System.Windows.Controls;
 	using System.Windows.Media.Imaging;
 	using LorroTra;
-	using LorroTra.Package;
 	using FieldInfo = System.Reflection.FieldInfo;
 	using Licensing;
 
@@ -21,7 +20,7 @@ namespace LorroTra
         /// <summary>
         /// The icon is created lazily on first access and then shared by all instances.
         /// </summary>
-        public static BitmapImage ControlDesignerIcon { get { if (_DesignerIcon == null) _DesignerIcon = new BitmapImage(new Uri(Lang.a0sOizhKZt.Text(Lang.a0sOizhKZt.a0f52433b))); return _DesignerIcon; } }
+        public static BitmapImage ControlDesignerIcon { get { if (_DesignerIcon == null) _DesignerIcon = new BitmapImage(new Uri(a0sOizhKZt.Text(a0sOizhKZt.a0f52433b))); return _DesignerIcon; } }
 		
         private string _DesignerName = null;
         public string DesignerName 
@@ -48,7 +47,7 @@ namespace LorroTra
 		/// DesignerName is inserted into a format string from the configuration text; a null name
 		/// yields an empty slot.
 		/// </summary>
-		public string 	DesignerToolTip	{ get { return string.Format(App.ConfigText(Lang.a0sOizhKZt.a0ZINRlNvv), DesignerName); } }
+		public string 	DesignerToolTip	{ get { return string.Format(App.ConfigText(a0sOizhKZt.a0ZINRlNvv), DesignerName); } }
 		public BitmapImage DesignerIcon	{ get { return ControlDesignerIcon; } }
 		/// <summary>
 		/// This element always exposes exactly one caption.

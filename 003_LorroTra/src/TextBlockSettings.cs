@@ -84,7 +84,7 @@ namespace LorroTra
         /// </summary>
         public override string ToString()
         {
-            return string.Format(" ({0})", App.ConfigText(SID.Btn_ChangeSettings));
+            return string.Format(" ({0})", App.ConfigText(StringResources.Btn_ChangeSettings));
         }
 
         public void Set(TextBlock textBlock)

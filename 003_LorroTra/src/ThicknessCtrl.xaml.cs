@@ -68,7 +68,7 @@ namespace LorroTra
             {
                 if (numLeft != null && numTop != null && numRight != null && numBottom != null)
                     Value = new Thickness(numLeft.Value.Value, numTop.Value.Value, numRight.Value.Value, numBottom.Value.Value);
-                button.Content = String.Format(Protection.StringTable.Get(44572), Value.Left, Value.Top, Value.Right, Value.Bottom);
+                button.Content = string.Format(Protection.StringTable.Get(44572), Value.Left, Value.Top, Value.Right, Value.Bottom);
             }
             catch (Exception ex)
             {

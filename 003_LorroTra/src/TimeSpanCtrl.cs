@@ -12,20 +12,11 @@ namespace LorroTra
     using Xceed.Wpf.Toolkit.Primitives;
     using X;
 
-    public class TimeSpanCtrl : UserControl, IComponentConnector
+    public partial class TimeSpanCtrl : UserControl
     {
         private bool raiseChanges;
         public static readonly RoutedEvent ValueChangedEvent;
         public static readonly DependencyProperty ValueProperty;
-        internal DropDownButton button;
-        internal TextBlock tbHours;
-        internal TextBlock tbMinutes;
-        internal TextBlock tbSeconds;
-        internal IntegerUpDown numHours;
-        internal IntegerUpDown numMinutes;
-        internal IntegerUpDown numSeconds;
-        internal LinkLabelCtrl llcClear;
-        private bool _contentLoaded;
 
         public event RoutedEventHandler ValueChanged
         {
@@ -133,84 +124,6 @@ namespace LorroTra
         private static void OnValuePropertyChanged(DependencyObject a, DependencyPropertyChangedEventArgs b)
         {
             ((TimeSpanCtrl)a).UpdateControls();
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [DebuggerNonUserCode]
-        public void InitializeComponent()
-        {
-            if (this._contentLoaded)
-            {
-                return;
-            }
-            this._contentLoaded = true;
-            Uri uri0 = new Uri("TimeSpanCtrl.xaml", UriKind.Relative);
-            Application.LoadComponent(this, uri0);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        internal Delegate _CreateDelegate(Type a, string b)
-        {
-            return Delegate.CreateDelegate(a, this, b);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-            int num = connectionId;
-            if (num == 1)
-            {
-                this.button = (DropDownButton)target;
-                return;
-            }
-            if (num == 2)
-            {
-                this.tbHours = (TextBlock)target;
-                return;
-            }
-            if (num == 3)
-            {
-                this.tbMinutes = (TextBlock)target;
-                return;
-            }
-            if (num == 4)
-            {
-                this.tbSeconds = (TextBlock)target;
-                return;
-            }
-            if (num == 5)
-            {
-                this.numHours = (IntegerUpDown)target;
-                this.numHours.ValueChanged += new RoutedPropertyChangedEventHandler<object>(this.num_ValueChanged);
-                return;
-            }
-            if (num == 6)
-            {
-                this.numMinutes = (IntegerUpDown)target;
-                this.numMinutes.ValueChanged += new RoutedPropertyChangedEventHandler<object>(this.num_ValueChanged);
-                return;
-            }
-            if (num == 7)
-            {
-                this.numSeconds = (IntegerUpDown)target;
-                this.numSeconds.ValueChanged += new RoutedPropertyChangedEventHandler<object>(this.num_ValueChanged);
-                return;
-            }
-            if (num != 8)
-            {
-                this._contentLoaded = true;
-            }
-            else
-            {
-                this.llcClear = (LinkLabelCtrl)target;
-                return;
-            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Windows.Threading;
-using LorroTra.WCL;
 
 namespace LorroTra
 {

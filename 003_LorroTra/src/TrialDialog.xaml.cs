@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
 using LorroTra;
-using LorroTra.userlib;
 
 namespace LorroTra
 {
@@ -63,7 +62,7 @@ namespace LorroTra
                 tbInfo1.Text = "DEVELOPER VERZE CD LORROTRA";
                 tbTrialDays.Text = "DEVELOPER VERZE CD LORROTRA";
             }
-            else if (App.License.LIC_Evaluation_Lock_Enabled && App.License.LIC_Evaluation_Type == Core.Lib_License.Trial_Type.Trial_Days)
+            else if (App.License.LIC_Evaluation_Lock_Enabled && App.License.LIC_Evaluation_Type == EvaluationType.Trial_Days)
             {
                 tbInfo1.Text = String.Format(App.ConfigText(382), App.Title, App.License.LIC_Evaluation_Time);
                 tbTrialDays.Text = String.Format(App.ConfigText(872), App.License.LIC_Evaluation_Time_Current, App.License.LIC_Evaluation_Time);

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media.Effects;
 using System.Windows.Forms;
 using SHDocVw;
-using LorroTra.WCL;
 using CefSharp;
 using System.ComponentModel;
 
@@ -73,6 +72,48 @@ namespace LorroTra
         static TridentWebBrowserCtrl()
         {
             LicenseManager.Validate(typeof(TridentWebBrowserCtrl));
+        }
+
+        /// <summary>
+        /// Shows the address and search bars as the settings ask and listens to the browser.
+        /// </summary>
+        public TridentWebBrowserCtrl()
+        {
+            InitializeComponent();
+
+            this.textBar.Visibility = App.Settings.WebExplorer.BrowserTextBarVisible ? Visibility.Visible : Visibility.Collapsed;
+            if (!App.Settings.WebExplorer.BrowserAddressBarVisible)
+            {
+                this.addressBar.Visibility = Visibility.Collapsed;
+                this.textBar.ColumnDefinitions[0].Width = new GridLength(0, GridUnitType.Pixel);
+                this.textBar.ColumnDefinitions[1].Width = new GridLength(1, GridUnitType.Star);
+            }
+            if (!App.Settings.WebExplorer.BrowserSearchBarVisible)
+            {
+                this.searchBar.Visibility = Visibility.Collapsed;
+                this.textBar.ColumnDefinitions[0].Width = new GridLength(1, GridUnitType.Star);
+                this.textBar.ColumnDefinitions[1].Width = new GridLength(0, GridUnitType.Pixel);
+            }
+
+            this.wb.ScrollBrowserEvent += wb_ScrollBrowserEvent;
+            this.wb.DocumentTitleChanged += wb_DocumentTitleChanged;
+            this.wb.DocumentCompleted += wb_DocumentCompleted;
+            this.wb.Navigated += wb_Navigated;
+            this.wb.Navigating += wb_Navigating;
+            this.wb.CanGoBackChanged += wb_CanGoBackChanged;
+            this.wb.CanGoForwardChanged += wb_CanGoForwardChanged;
+            this.wb.EncryptionLevelChanged += wb_EncryptionLevelChanged;
+            this.wb.FileDownload += wb_FileDownload;
+            this.wb.NewWindow += wb_NewWindow;
+            this.wb.ProgressChanged += wb_ProgressChanged;
+            this.wb.StatusTextChanged += wb_StatusTextChanged;
+            // The browser's COM object, which raises NewWindow2, exists once its window does.
+            this.wb.HandleCreated += delegate
+            {
+                SHDocVw.WebBrowser activeX = this.wb.ActiveXInstance as SHDocVw.WebBrowser;
+                if (activeX != null)
+                    activeX.NewWindow2 += wb_TridentNewWindow;
+            };
         }
 
         /// <summary>
@@ -295,7 +336,7 @@ namespace LorroTra
 
                 if (message)
                 {
-                    messageBar.ShowMessage(App.AppText(37202), string.Format(App.AppText(37256), url));
+                    messageBar.ShowMessage(App.AppText(Protection.StringTable.Get(37202)), string.Format(App.AppText(Protection.StringTable.Get(37256)), url));
                 }
 
                 if (toast)

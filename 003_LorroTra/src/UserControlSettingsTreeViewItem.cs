@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using LorroTra.UI;
-using LorroTra.Engines;
 
 namespace LorroTra
 {

@@ -8,9 +8,6 @@ namespace LorroTra {
 	using System.Windows.Markup;
 	using System.Windows.Threading;
 
-	using ModuleType = LorroTra.ModuleDefinition.EType;
-	using X = LorroTra.X;
-
 	/// <summary>************************************************************** 
 	/// Intereaction logic for VideoPlayerModule.xaml
 	/// ************************************************************** </summary>

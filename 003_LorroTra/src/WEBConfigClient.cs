@@ -41,7 +41,7 @@ namespace LorroTra
 
         public void ThreadMethod()
         {
-            var handler = new WebConfigHandler();
+            var handler = new MessageServer();
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.Drawing.Imaging;
 using System.Security.Cryptography;
 using System.Windows;
 using System.Xml;
+using LorroTra.X;
 
 namespace LorroTra
 {

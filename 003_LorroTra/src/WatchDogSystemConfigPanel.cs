@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using LorroTra;
 using LorroTra.X;
-using LorroTra.UI.Dialogs;
 using System.Resources;
 using System.Windows;
 using Microsoft.Win32;

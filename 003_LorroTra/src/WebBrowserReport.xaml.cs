@@ -87,7 +87,7 @@ namespace LorroTra
 
             // Picker visibility is left as it is until an interval is selected.
             if (cbDateInterval.SelectedValue == null) return;
-            DateInterval di = cbDateInterval.SelectedEnumValue;
+            DateInterval di = (DateInterval)cbDateInterval.SelectedEnumValue;
 
             // From is shown for Day and Days, To and the separator only for Days; other intervals
             // need no dates.
@@ -105,7 +105,7 @@ namespace LorroTra
             App.DoEvents();
 
             WebConfigMessage wMsg = new WebConfigMessage();
-            wMsg.Command = WebConfigCommand.GetWebBrowserReport;
+            wMsg.Command = WebConfigCommand.SendWebBrowserReport;
             wMsg.MessageID = Guid.NewGuid().ToString();
             wMsg.Date = DateTime.Now;
             // SelectedValue is cast straight to Int32, so a kiosk must be selected; UpdateControls
@@ -164,9 +164,9 @@ namespace LorroTra
 
                     wParam.Message.MessageID = wMsg.MessageID;
 
-                    ws_result = wcfs.GetWebConfigMessage(StrUtils.Json.SecureSerializeToString(wParam, WebConfigConst.WEB_PARAM_PASSWORD));
+                    ws_result = wcfs.GetWebConfigMessage(X.Json.SecureSerializeToString(wParam, WebConfigConst.WEB_PARAM_PASSWORD));
 
-                    WebConfigResult result = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(ws_result, WebConfigConst.WEB_RESULT_PASSWORD);
+                    WebConfigResult result = X.Json.SecureDeserializeFromString<WebConfigResult>(ws_result, WebConfigConst.WEB_RESULT_PASSWORD);
                     if (result == null || !result.Result)
                         continue;
 
@@ -226,7 +226,7 @@ namespace LorroTra
                     LanResult result = LanConfigMethods.GetResultFromZip(wait_file);
                     // An empty result string returns null, and btnPreview_Click then fails on
                     // ds.Tables and shows the error message.
-                    if (result.StringResult.IsEmpty())
+                    if (X.String.IsEmpty(result.StringResult))
                         return null;
 
                     try
@@ -297,7 +297,7 @@ namespace LorroTra
                 // With no interval selected the report falls back to DateInterval.Allways.
                 DateInterval di = DateInterval.Allways;
                 if (cbDateInterval.SelectedValue != null)
-                    di = cbDateInterval.SelectedEnumValue;
+                    di = (DateInterval)cbDateInterval.SelectedEnumValue;
 
                 DataSet ds = GetData(di);
 
@@ -326,8 +326,8 @@ namespace LorroTra
         #endregion
 
         #region SolidColorBrush mga_url
-        private SolidColorBrush _AlternatingBrushDefault = new SolidColorBrush(Color.FromArgb(255, 234, 234, 234));
-        private SolidColorBrush _AlternatingBrushAlternative = new SolidColorBrush(Color.FromArgb(255, 254, 254, 254));
+        private SolidColorBrush _AlternatingBrushDefault = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 234, 234, 234));
+        private SolidColorBrush _AlternatingBrushAlternative = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 254, 254, 254));
         private SolidColorBrush _AlternatingBrush = null;
         private String _LastUrl = "";
         #endregion
@@ -502,10 +502,10 @@ namespace LorroTra
         /// </summary>
         private void busy_indicator_Loaded(object sender, RoutedEventArgs e)
         {
-            Button btnCancelx = busy_indicator.FindChild<Button>("btnCancel");
+            Button btnCancelx = X.UI.FindChild<Button>(busy_indicator, "btnCancel");
             if (btnCancelx != null) btnCancelx.Content = App.ConfigText(ConfigName.GLOBAL_NAME_02);
 
-            TextBlock tbWaitx = busy_indicator.FindChild<TextBlock>("tbWait");
+            TextBlock tbWaitx = X.UI.FindChild<TextBlock>(busy_indicator, "tbWait");
             if (tbWaitx != null) tbWaitx.Text = App.ConfigText(ConfigName.GLOBAL_NAME_01);
         }
         #endregion

@@ -87,9 +87,9 @@ namespace LorroTra
                 // The request is serialized with WEB_PARAM_PASSWORD, and the reply is read back
                 // with WEB_RESULT_PASSWORD. Both ends must use the matching constant for each
                 // direction.
-                string json_result = ws.AddKioskInGroup(StrUtils.Json.SecureSerializeToString(webParam, WebConfigConst.WEB_PARAM_PASSWORD));
+                string json_result = ws.AddKioskInGroup(X.Json.SecureSerializeToString(webParam, WebConfigConst.WEB_PARAM_PASSWORD));
             busy_indicator.IsBusy = false;
-                    WebConfigResult result = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(json_result, WebConfigConst.WEB_RESULT_PASSWORD);
+                    WebConfigResult result = X.Json.SecureDeserializeFromString<WebConfigResult>(json_result, WebConfigConst.WEB_RESULT_PASSWORD);
                     // A null result means the reply could not be deserialized. It is treated the
                     // same as a server-reported failure.
                     if ((result == null) || (!result.Result))
@@ -137,9 +137,9 @@ namespace LorroTra
             webParam.GroupID = GroupID;
             webParam.KioskID = kiosk_id;
             busy_indicator.IsBusy = true; App.DoEvents(); 
-                string json_result = ws.DeleteKioskInGroup(StrUtils.Json.SecureSerializeToString(webParam, WebConfigConst.WEB_PARAM_PASSWORD));
+                string json_result = ws.DeleteKioskInGroup(X.Json.SecureSerializeToString(webParam, WebConfigConst.WEB_PARAM_PASSWORD));
                 busy_indicator.IsBusy = false;
-                WebConfigResult result = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(json_result, WebConfigConst.WEB_RESULT_PASSWORD);
+                WebConfigResult result = X.Json.SecureDeserializeFromString<WebConfigResult>(json_result, WebConfigConst.WEB_RESULT_PASSWORD);
                 if ((result == null) || (!result.Result))
                 {
                     dgKiosks.ItemsSource = null;
@@ -183,9 +183,9 @@ namespace LorroTra
                 webParam.AppID = (int)App.Type;
                 webParam.GroupID = GroupID;
             busy_indicator.IsBusy = true; App.DoEvents(); 
-                string json_result = ws.GetKiosksInGroupList(StrUtils.Json.SecureSerializeToString(webParam, WebConfigConst.WEB_PARAM_PASSWORD));
+                string json_result = ws.GetKiosksInGroupList(X.Json.SecureSerializeToString(webParam, WebConfigConst.WEB_PARAM_PASSWORD));
                 busy_indicator.IsBusy = false;
-                WebConfigResult result = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(json_result, WebConfigConst.WEB_RESULT_PASSWORD);
+                WebConfigResult result = X.Json.SecureDeserializeFromString<WebConfigResult>(json_result, WebConfigConst.WEB_RESULT_PASSWORD);
                     if ((result == null) || (!result.Result))
                     {
                 dgKiosks.ItemsSource = null;
@@ -229,10 +229,10 @@ namespace LorroTra
                 webParam.AppID = (int)App.Type;
                 webParam.GroupName = "";
                 webParam.GroupInfo = ""; busy_indicator.IsBusy = true; App.DoEvents();
-                string json_result = ws.AddGroup(StrUtils.Json.SecureSerializeToString(webParam, WebConfigConst.WEB_PARAM_PASSWORD));
+                string json_result = ws.AddGroup(X.Json.SecureSerializeToString(webParam, WebConfigConst.WEB_PARAM_PASSWORD));
             busy_indicator.IsBusy = false;
                 
-            WebConfigResult result = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(json_result, WebConfigConst.WEB_RESULT_PASSWORD);
+            WebConfigResult result = X.Json.SecureDeserializeFromString<WebConfigResult>(json_result, WebConfigConst.WEB_RESULT_PASSWORD);
             
 
                     if ((result == null) || (!result.Result))
@@ -282,10 +282,10 @@ namespace LorroTra
                 webParam.AppID = (int)App.Type;
                 webParam.GroupID = GroupID;
             busy_indicator.IsBusy = true; App.DoEvents(); 
-                string json_result = ws.GetGroupData(StrUtils.Json.SecureSerializeToString(webParam, WebConfigConst.WEB_PARAM_PASSWORD));
+                string json_result = ws.GetGroupData(X.Json.SecureSerializeToString(webParam, WebConfigConst.WEB_PARAM_PASSWORD));
             busy_indicator.IsBusy = false;
                 
-            WebConfigResult result = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(json_result, WebConfigConst.WEB_RESULT_PASSWORD);
+            WebConfigResult result = X.Json.SecureDeserializeFromString<WebConfigResult>(json_result, WebConfigConst.WEB_RESULT_PASSWORD);
             
 
                     if ((result == null) || (!result.Result))
@@ -345,10 +345,10 @@ namespace LorroTra
                 webParam.GroupID = GroupID;
 
             busy_indicator.IsBusy = true; App.DoEvents(); 
-                string json_result = ws.UpdateGroup(StrUtils.Json.SecureSerializeToString(webParam, WebConfigConst.WEB_PARAM_PASSWORD));
+                string json_result = ws.UpdateGroup(X.Json.SecureSerializeToString(webParam, WebConfigConst.WEB_PARAM_PASSWORD));
             busy_indicator.IsBusy = false;
                 
-            WebConfigResult result = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(json_result, WebConfigConst.WEB_RESULT_PASSWORD);
+            WebConfigResult result = X.Json.SecureDeserializeFromString<WebConfigResult>(json_result, WebConfigConst.WEB_RESULT_PASSWORD);
             
 
                     if ((result == null) || (!result.Result))
@@ -406,9 +406,9 @@ namespace LorroTra
                     webParam.AppID = (int)App.Type;
                     webParam.GroupID = GroupID;
                 busy_indicator.IsBusy = true; App.DoEvents(); 
-                string json_result = ws.DeleteGroup(StrUtils.Json.SecureSerializeToString(webParam, WebConfigConst.WEB_PARAM_PASSWORD));
+                string json_result = ws.DeleteGroup(X.Json.SecureSerializeToString(webParam, WebConfigConst.WEB_PARAM_PASSWORD));
                 busy_indicator.IsBusy = false;
-                WebConfigResult result = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(json_result, WebConfigConst.WEB_RESULT_PASSWORD);
+                WebConfigResult result = X.Json.SecureDeserializeFromString<WebConfigResult>(json_result, WebConfigConst.WEB_RESULT_PASSWORD);
             
                 }
                 catch (Exception ex)

@@ -5,8 +5,7 @@ using System.ComponentModel;
 using System.Windows.Controls;
 using System.Windows.Input;
 using LorroTra.WebConfigWS;
-using StrUtils;
-using AxInterop;
+using Json = LorroTra.X.Json;
 
 namespace LorroTra
 {

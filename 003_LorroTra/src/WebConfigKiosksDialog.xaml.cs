@@ -75,11 +75,11 @@ namespace LorroTra
                 // which blocks the UI thread.
                 this.busy_indicator.IsBusy = true;
                 App.DoEvents();
-                String ret = wsClient.GetKioskList(StrUtils.Json.SecureSerializeToString(p, WebConfigConst.WEB_PARAM_PASSWORD));                
+                String ret = wsClient.GetKioskList(X.Json.SecureSerializeToString(p, WebConfigConst.WEB_PARAM_PASSWORD));                
                 // The result is decrypted with a different password constant from the one used to
                 // encrypt the request; the two must match the service's settings.
                 this.busy_indicator.IsBusy = false;
-                WebConfigResult wr = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(ret, WebConfigConst.WEB_RESULT_PASSWORD);
+                WebConfigResult wr = X.Json.SecureDeserializeFromString<WebConfigResult>(ret, WebConfigConst.WEB_RESULT_PASSWORD);
                 // A null result or a false Result flag clears the grid so it never shows a list
                 // the server did not confirm.
                 if ((wr == null) || !wr.Result)
@@ -138,9 +138,9 @@ namespace LorroTra
                 p.KioskSerial = dlg.KioskSerial;
                 this.busy_indicator.IsBusy = true;
                 App.DoEvents();
-                String ret = wsClient.AddKiosk(StrUtils.Json.SecureSerializeToString(p, WebConfigConst.WEB_PARAM_PASSWORD));                
+                String ret = wsClient.AddKiosk(X.Json.SecureSerializeToString(p, WebConfigConst.WEB_PARAM_PASSWORD));                
                 this.busy_indicator.IsBusy = false;
-                WebConfigResult wr = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(ret, WebConfigConst.WEB_RESULT_PASSWORD);
+                WebConfigResult wr = X.Json.SecureDeserializeFromString<WebConfigResult>(ret, WebConfigConst.WEB_RESULT_PASSWORD);
                 if ((wr == null) || !wr.Result)
                 {
                     dgItems.ItemsSource = null;
@@ -217,9 +217,9 @@ namespace LorroTra
                 p.KioskSerial = dlg.KioskSerial;
                 this.busy_indicator.IsBusy = true;
                 App.DoEvents();
-                String ret = wsClient.UpdateKiosk(StrUtils.Json.SecureSerializeToString(p, WebConfigConst.WEB_PARAM_PASSWORD));                
+                String ret = wsClient.UpdateKiosk(X.Json.SecureSerializeToString(p, WebConfigConst.WEB_PARAM_PASSWORD));                
                 this.busy_indicator.IsBusy = false;
-                WebConfigResult wr = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(ret, WebConfigConst.WEB_RESULT_PASSWORD);
+                WebConfigResult wr = X.Json.SecureDeserializeFromString<WebConfigResult>(ret, WebConfigConst.WEB_RESULT_PASSWORD);
                 if ((wr == null) || !wr.Result)
                 {
                     dgItems.ItemsSource = null;
@@ -273,9 +273,9 @@ namespace LorroTra
                 p.KioskID = kioskID;
                 this.busy_indicator.IsBusy = true;
                 App.DoEvents();
-                String ret1 = wsClient.DeleteKiosk(StrUtils.Json.SecureSerializeToString(p, WebConfigConst.WEB_PARAM_PASSWORD));                
+                String ret1 = wsClient.DeleteKiosk(X.Json.SecureSerializeToString(p, WebConfigConst.WEB_PARAM_PASSWORD));                
                 this.busy_indicator.IsBusy = false;
-                WebConfigResult wr = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(ret1, WebConfigConst.WEB_RESULT_PASSWORD);
+                WebConfigResult wr = X.Json.SecureDeserializeFromString<WebConfigResult>(ret1, WebConfigConst.WEB_RESULT_PASSWORD);
                 if ((wr == null) || !wr.Result)
                 {
                     dgItems.ItemsSource = null;

@@ -103,8 +103,8 @@ namespace LorroTra
 				param.AppID = (int)App.Type;
 
 				// Try login system and retrieve parameters
-				string sResult = client.Login(StrUtils.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
-				WebConfigResult result = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(sResult, WebConfigConst.WEB_RESULT_PASSWORD);
+				string sResult = client.Login(X.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
+				WebConfigResult result = X.Json.SecureDeserializeFromString<WebConfigResult>(sResult, WebConfigConst.WEB_RESULT_PASSWORD);
 				loginSucceed = result.Result;
 				// The user and customer results are kept even when Result is false; callers should
 				// rely on DialogResult.
@@ -162,7 +162,7 @@ namespace LorroTra
 		#region Public Methods
 		public void InitializeStrings()
 		{
-			Title = String.Format(App.ConfigText(46892), App.Title);
+			Title = string.Format(App.ConfigText(46892), App.Title);
 			tbServer.Text = App.ConfigText(46964);
 			rbServerWelroFen.Content = App.ConfigText(47048);
 			tbUser.Text = App.ConfigText(47138);

@@ -32,10 +32,10 @@ namespace LorroTra {
                 // call throws, IsBusy is not reset here.
                 if (busy_indicator != null) busy_indicator.IsBusy = true;
                 App.DoEvents();
-                string json = ws.GetKioskListForUser(StrUtils.Json.SecureSerializeToString(wcParam, WebConfigConst.WEB_PARAM_PASSWORD));
+                string json = ws.GetKioskListForUser(X.Json.SecureSerializeToString(wcParam, WebConfigConst.WEB_PARAM_PASSWORD));
                 if (busy_indicator != null) busy_indicator.IsBusy = false;
 
-                WebConfigResult wcResult = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(json, WebConfigConst.WEB_RESULT_PASSWORD);
+                WebConfigResult wcResult = X.Json.SecureDeserializeFromString<WebConfigResult>(json, WebConfigConst.WEB_RESULT_PASSWORD);
                 // A null result means the reply could not be decoded. Both that case and a
                 // reported failure clear the list so stale kiosks are not shown.
                 if (wcResult == null || !wcResult.Result) {
@@ -69,9 +69,9 @@ namespace LorroTra {
                 // caller's object.
                 wcParam.Message = X.Json.Clone<WebConfigMessage>(message);
 
-                string json = ws.SendMessageForKiosks(StrUtils.Json.SecureSerializeToString(wcParam, WebConfigConst.WEB_PARAM_PASSWORD));
+                string json = ws.SendMessageForKiosks(X.Json.SecureSerializeToString(wcParam, WebConfigConst.WEB_PARAM_PASSWORD));
 
-                WebConfigResult wcResult = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(json, WebConfigConst.WEB_RESULT_PASSWORD);
+                WebConfigResult wcResult = X.Json.SecureDeserializeFromString<WebConfigResult>(json, WebConfigConst.WEB_RESULT_PASSWORD);
                 if (wcResult == null || !wcResult.Result) {
                     // With silent set, or with no parent window, failures only show up in the
                     // return value.
@@ -146,9 +146,9 @@ namespace LorroTra {
                 // In kiosk mode the FTP credentials arrive encrypted in the service result and are
                 // decrypted with the FTP key. In client mode they come from the logged-in
                 // customer.
-                ftp.Hostname = StrUtils.DecryptForWebConfig(wcResult.FtpHost, WebConfigConst.WEB_FTP_PASSWORD);
-                ftp.Username = StrUtils.DecryptForWebConfig(wcResult.FtpUser, WebConfigConst.WEB_FTP_PASSWORD);
-                ftp.Password = StrUtils.DecryptForWebConfig(wcResult.FtpPassword, WebConfigConst.WEB_FTP_PASSWORD);
+                ftp.Hostname = X.String.Decrypt(wcResult.FtpHost, WebConfigConst.WEB_FTP_PASSWORD);
+                ftp.Username = X.String.Decrypt(wcResult.FtpUser, WebConfigConst.WEB_FTP_PASSWORD);
+                ftp.Password = X.String.Decrypt(wcResult.FtpPassword, WebConfigConst.WEB_FTP_PASSWORD);
 
                 if (!ftp.Connect()) return false;
 
@@ -206,9 +206,9 @@ namespace LorroTra {
             Chilkat.Ftp2 ftp = new Chilkat.Ftp2();
             if (!ftp.UnlockComponent(C.ChilkatCode.FTP2)) return false;
 
-            ftp.Hostname = StrUtils.DecryptForWebConfig(wcResult.FtpHost, WebConfigConst.WEB_FTP_PASSWORD);
-            ftp.Username = StrUtils.DecryptForWebConfig(wcResult.FtpUser, WebConfigConst.WEB_FTP_PASSWORD);
-            ftp.Password = StrUtils.DecryptForWebConfig(wcResult.FtpPassword, WebConfigConst.WEB_FTP_PASSWORD);
+            ftp.Hostname = X.String.Decrypt(wcResult.FtpHost, WebConfigConst.WEB_FTP_PASSWORD);
+            ftp.Username = X.String.Decrypt(wcResult.FtpUser, WebConfigConst.WEB_FTP_PASSWORD);
+            ftp.Password = X.String.Decrypt(wcResult.FtpPassword, WebConfigConst.WEB_FTP_PASSWORD);
 
             if (!ftp.Connect()) return false;
             // RestartNext lets the next GetFile resume a partial local file instead of starting

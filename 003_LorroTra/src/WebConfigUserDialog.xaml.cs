@@ -121,9 +121,9 @@ namespace LorroTra
                 busy_indicator.IsBusy = true;
                 App.DoEvents();
                 
-                string result_str = ws.AddKioskInUser(StrUtils.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
+                string result_str = ws.AddKioskInUser(X.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
                 busy_indicator.IsBusy = false;
-                WebConfigResult result = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(result_str, WebConfigConst.WEB_RESULT_PASSWORD);
+                WebConfigResult result = X.Json.SecureDeserializeFromString<WebConfigResult>(result_str, WebConfigConst.WEB_RESULT_PASSWORD);
                 if (result == null || !result.Result)
                 {
                     
@@ -170,9 +170,9 @@ namespace LorroTra
                 busy_indicator.IsBusy = true;
                 App.DoEvents();
 
-                string result_str = ws.DeleteKioskInUser(StrUtils.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
+                string result_str = ws.DeleteKioskInUser(X.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
                 busy_indicator.IsBusy = false;
-                WebConfigResult result = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(result_str, WebConfigConst.WEB_RESULT_PASSWORD);
+                WebConfigResult result = X.Json.SecureDeserializeFromString<WebConfigResult>(result_str, WebConfigConst.WEB_RESULT_PASSWORD);
                 if (result == null || !result.Result)
                 {
                     dgKiosks.ItemsSource = null;
@@ -218,9 +218,9 @@ namespace LorroTra
                 busy_indicator.IsBusy = true;
                 App.DoEvents();
                 
-                string result_str = ws.AddGroupInUser(StrUtils.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
+                string result_str = ws.AddGroupInUser(X.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
                 busy_indicator.IsBusy = false;
-                WebConfigResult result = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(result_str, WebConfigConst.WEB_RESULT_PASSWORD);
+                WebConfigResult result = X.Json.SecureDeserializeFromString<WebConfigResult>(result_str, WebConfigConst.WEB_RESULT_PASSWORD);
                 if (result == null || !result.Result)
                 {
                     
@@ -263,9 +263,9 @@ namespace LorroTra
                 busy_indicator.IsBusy = true;
                 App.DoEvents();
 
-                string result_str = ws.DeleteGroupInUser(StrUtils.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
+                string result_str = ws.DeleteGroupInUser(X.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
                 busy_indicator.IsBusy = false;
-                WebConfigResult result = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(result_str, WebConfigConst.WEB_RESULT_PASSWORD);
+                WebConfigResult result = X.Json.SecureDeserializeFromString<WebConfigResult>(result_str, WebConfigConst.WEB_RESULT_PASSWORD);
                 if (result == null || !result.Result)
                 {
                     dgGroups.ItemsSource = null;
@@ -307,9 +307,9 @@ namespace LorroTra
                 busy_indicator.IsBusy = true;
                 App.DoEvents();
 
-                string result_str = ws.GetKiosksAndGroupsInUserList(StrUtils.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
+                string result_str = ws.GetKiosksAndGroupsInUserList(X.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
                 busy_indicator.IsBusy = false;
-                WebConfigResult result = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(result_str, WebConfigConst.WEB_RESULT_PASSWORD);
+                WebConfigResult result = X.Json.SecureDeserializeFromString<WebConfigResult>(result_str, WebConfigConst.WEB_RESULT_PASSWORD);
                 if (result == null || !result.Result)
                 {
                     
@@ -364,9 +364,9 @@ namespace LorroTra
                 busy_indicator.IsBusy = true;
                 App.DoEvents();
 
-                string result_str = ws.AddUser(StrUtils.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
+                string result_str = ws.AddUser(X.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
                 busy_indicator.IsBusy = false;
-                WebConfigResult result = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(result_str, WebConfigConst.WEB_RESULT_PASSWORD);
+                WebConfigResult result = X.Json.SecureDeserializeFromString<WebConfigResult>(result_str, WebConfigConst.WEB_RESULT_PASSWORD);
                 if (result == null || !result.Result)
                 {
                     // A duplicate login is recognised only by this text inside the server's
@@ -418,9 +418,9 @@ namespace LorroTra
                 busy_indicator.IsBusy = true;
                 App.DoEvents();
 
-                string result_str = ws.GetUserData(StrUtils.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
+                string result_str = ws.GetUserData(X.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
                 busy_indicator.IsBusy = false;
-                WebConfigResult result = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(result_str, WebConfigConst.WEB_RESULT_PASSWORD);
+                WebConfigResult result = X.Json.SecureDeserializeFromString<WebConfigResult>(result_str, WebConfigConst.WEB_RESULT_PASSWORD);
                 if (result == null || !result.Result)
                 {
                     if (result != null && result.ExceptionMessage != null && result.ExceptionMessage.Contains("Violation of UNIQUE KEY constraint"))
@@ -499,9 +499,9 @@ namespace LorroTra
                 busy_indicator.IsBusy = true;
                 App.DoEvents();
 
-                string result_str = ws.UpdateUser(StrUtils.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
+                string result_str = ws.UpdateUser(X.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
                 busy_indicator.IsBusy = false;
-                WebConfigResult result = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(result_str, WebConfigConst.WEB_RESULT_PASSWORD);
+                WebConfigResult result = X.Json.SecureDeserializeFromString<WebConfigResult>(result_str, WebConfigConst.WEB_RESULT_PASSWORD);
                 if (result == null || !result.Result)
                 {
                     if (result != null && result.ExceptionMessage != null && result.ExceptionMessage.Contains("Violation of UNIQUE KEY constraint"))
@@ -552,11 +552,11 @@ namespace LorroTra
                     busy_indicator.IsBusy = true;
                     App.DoEvents();
 
-                    string result_str = ws.DeleteUser(StrUtils.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
+                    string result_str = ws.DeleteUser(X.Json.SecureSerializeToString(param, WebConfigConst.WEB_PARAM_PASSWORD));
                     busy_indicator.IsBusy = false;
                     // The delete reply is decoded but not checked. The dialog closes whichever way
                     // it went.
-                    WebConfigResult result = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(result_str, WebConfigConst.WEB_RESULT_PASSWORD);
+                    WebConfigResult result = X.Json.SecureDeserializeFromString<WebConfigResult>(result_str, WebConfigConst.WEB_RESULT_PASSWORD);
                 }
                 catch (Exception ex) { App.ReportException(ex); }
             }

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using LorroTra.WebConfigWS;
-using Microsoft.Windows.Controls.Ribbon;
+using System.Windows.Controls.Ribbon;
 using System.Data;
 
 namespace LorroTra
@@ -78,9 +78,9 @@ namespace LorroTra
 				// on the UI thread.
 				busy_indicator.IsBusy = true;
 				App.DoEvents();
-				string s = webConfigClient.GetUserList(StrUtils.Json.SecureSerializeToString(webConfigParam, WebConfigConst.WEB_PARAM_PASSWORD));
+				string s = webConfigClient.GetUserList(X.Json.SecureSerializeToString(webConfigParam, WebConfigConst.WEB_PARAM_PASSWORD));
 				busy_indicator.IsBusy = false;
-				WebConfigResult webConfigResult = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(s, WebConfigConst.WEB_RESULT_PASSWORD);
+				WebConfigResult webConfigResult = X.Json.SecureDeserializeFromString<WebConfigResult>(s, WebConfigConst.WEB_RESULT_PASSWORD);
 				if (webConfigResult == null || !webConfigResult.Result)
 				{
 					dgItems.ItemsSource = null;
@@ -171,9 +171,9 @@ namespace LorroTra
 						webConfigParam.User_UserID = @int;
 						busy_indicator.IsBusy = true;
 						App.DoEvents();
-						string s = webConfigClient.DeleteUser(StrUtils.Json.SecureSerializeToString(webConfigParam, WebConfigConst.WEB_PARAM_PASSWORD));
+						string s = webConfigClient.DeleteUser(X.Json.SecureSerializeToString(webConfigParam, WebConfigConst.WEB_PARAM_PASSWORD));
 						busy_indicator.IsBusy = false;
-						WebConfigResult webConfigResult = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(s, WebConfigConst.WEB_RESULT_PASSWORD);
+						WebConfigResult webConfigResult = X.Json.SecureDeserializeFromString<WebConfigResult>(s, WebConfigConst.WEB_RESULT_PASSWORD);
 						if (webConfigResult == null || !webConfigResult.Result)
 						{
 							// A failed delete also clears the list, so the grid stays empty until
@@ -261,9 +261,9 @@ namespace LorroTra
 					webConfigParam.User_UserID = @int;
 					busy_indicator.IsBusy = true;
 					App.DoEvents();
-					string s = webConfigClient.GetKiosksAndGroupsInUserList(StrUtils.Json.SecureSerializeToString(webConfigParam, WebConfigConst.WEB_PARAM_PASSWORD));
+					string s = webConfigClient.GetKiosksAndGroupsInUserList(X.Json.SecureSerializeToString(webConfigParam, WebConfigConst.WEB_PARAM_PASSWORD));
 					busy_indicator.IsBusy = false;
-					WebConfigResult webConfigResult = StrUtils.Json.SecureDeserializeFromString<WebConfigResult>(s, WebConfigConst.WEB_RESULT_PASSWORD);
+					WebConfigResult webConfigResult = X.Json.SecureDeserializeFromString<WebConfigResult>(s, WebConfigConst.WEB_RESULT_PASSWORD);
 					if (webConfigResult == null || !webConfigResult.Result)
 					{
 						dgKiosks.ItemsSource = null;

@@ -16,40 +16,8 @@ using System.Windows.Resources;
 namespace LorroTra
 {
 	[LicenseProvider(typeof(Protection.LicenseProvider))]
-	public class WebExplorerApplicationCtrl : UserControl, IComponentConnector
+	public partial class WebExplorerApplicationCtrl : UserControl, IComponentConnector
 	{
-		internal TextBlock tbTitle;
-
-		internal ButtonTextBoxCtrl txtTitle;
-
-		internal TextBlock tbFileName;
-
-		internal ButtonTextBoxCtrl txtFileName;
-
-		internal TextBlock tbArguments;
-
-		internal ButtonTextBoxCtrl txtArguments;
-
-		internal TextBlock tbWindowStyle;
-
-		internal ProcessWindowStyleComboBox cbWindowStyle;
-
-		internal TextBlock tbWorkingDirectory;
-
-		internal ButtonTextBoxCtrl txtWorkingDirectory;
-
-		internal CheckBox chbUseShellExecute;
-
-		internal CheckBox chbCloseAfterAutoBack;
-
-		internal TextBlock tbIcon;
-
-		internal ButtonTextBoxCtrl txtIcon;
-
-		internal Image icon;
-
-		private bool _ontent_loaded;
-
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public WebExplorerApplicationCtrl()
 		{
@@ -127,86 +95,6 @@ namespace LorroTra
 		private void txtIcon_ModifyDataEvent(object sender, RoutedEventArgs e)
 		{
 			UpdateImage();
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-		[DebuggerNonUserCode]
-		public void InitializeComponent()
-		{
-			if (!_ontent_loaded)
-			{
-				_ontent_loaded = true;
-				Uri resourceLocator = new Uri("/LorroTra.Core;component/implementations/explorer/controls/webexplorerapplicationctrl.xaml", UriKind.Relative);
-				Application.LoadComponent(this, resourceLocator);
-			}
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-		[DebuggerNonUserCode]
-		internal Delegate _CreateDelegate(Type delegateType, string handler)
-		{
-			return Delegate.CreateDelegate(delegateType, this, handler);
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-		[EditorBrowsable(EditorBrowsableState.Never)]
-		[DebuggerNonUserCode]
-		void IComponentConnector.Connect(int connectionId, object target)
-		{
-			switch (connectionId)
-			{
-			case 1:
-				tbTitle = (TextBlock)target;
-				break;
-			case 2:
-				txtTitle = (ButtonTextBoxCtrl)target;
-				break;
-			case 3:
-				tbFileName = (TextBlock)target;
-				break;
-			case 4:
-				txtFileName = (ButtonTextBoxCtrl)target;
-				break;
-			case 5:
-				tbArguments = (TextBlock)target;
-				break;
-			case 6:
-				txtArguments = (ButtonTextBoxCtrl)target;
-				break;
-			case 7:
-				tbWindowStyle = (TextBlock)target;
-				break;
-			case 8:
-				cbWindowStyle = (ProcessWindowStyleComboBox)target;
-				break;
-			case 9:
-				tbWorkingDirectory = (TextBlock)target;
-				break;
-			case 10:
-				txtWorkingDirectory = (ButtonTextBoxCtrl)target;
-				break;
-			case 11:
-				chbUseShellExecute = (CheckBox)target;
-				break;
-			case 12:
-				chbCloseAfterAutoBack = (CheckBox)target;
-				break;
-			case 13:
-				tbIcon = (TextBlock)target;
-				break;
-			case 14:
-				txtIcon = (ButtonTextBoxCtrl)target;
-				break;
-			case 15:
-				icon = (Image)target;
-				break;
-			default:
-				_ontent_loaded = true;
-				break;
-			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

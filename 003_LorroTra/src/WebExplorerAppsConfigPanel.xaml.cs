@@ -1,14 +1,6 @@
 using System.Windows;
-using LorroTra.Sound;
-using LorroTra.Video;
-using LorroTra.Sensors;
-using LorroTra.UI;
-using LorroTra.UI.UserSettings;
-using LorroTra.UI.Controls;
-using LorroTra.UI.Modules;
 using System.Windows.Controls;
 using LorroTra.X;
-using LorroTra.Video.Capture;
 
 namespace LorroTra
 {
@@ -79,10 +71,10 @@ namespace LorroTra
 		{
 			var wea = new WebExplorerApplication();
 			var dlg = new WebExplorerApplicationDialog { Owner = App.MainWindow };
-			dlg.LoadFrom(wea);
+			dlg.SetWebExplorerApp(wea);
 			if (dlg.ShowDialog().Value)
 			{
-				dlg.SaveTo(wea);
+				dlg.UpdateWebExplorerApp(wea);
 				vars.Add(wea);
 				// Resetting ItemsSource to null before reassigning forces the grid to re-read the
 				// collection, so the added or edited row shows up.
@@ -100,12 +92,12 @@ namespace LorroTra
 			var wea = dgStartupApps.SelectedItem as WebExplorerApplication;
 			if(wea==null)return;
 			var dlg = new WebExplorerApplicationDialog { Owner = App.MainWindow };
-			dlg.LoadFrom(wea);
+			dlg.SetWebExplorerApp(wea);
 			if (dlg.ShowDialog().Value)
 			{
 				// SaveTo writes into the object already held in vars, so the edit lands in the
 				// working copy even though nothing is added or replaced.
-				dlg.SaveTo(wea);
+				dlg.UpdateWebExplorerApp(wea);
 				dgStartupApps.ItemsSource = null;
 				dgStartupApps.ItemsSource = vars;
 				dgStartupApps.SelectedItem = wea;

@@ -36,11 +36,11 @@ namespace LorroTra
             this.lnkAdd.Text = App.ConfigText("WebExplorerFilterConfigPanel.lnkAdd");
             this.lnkDel.Text = App.ConfigText("WebExplorerFilterConfigPanel.lnkDel");
             this.colUrl.Header = App.ConfigText("WebExplorerFilterConfigPanel.colUrl");
-            this.colActive.Header = App.ConfigText("WebExplorerFilterConfigPanel.colActive");
-            this.colMatchCase.Header = App.ConfigText("WebExplorerFilterConfigPanel.colMatchCase");
-            this.colSubstring.Header = App.ConfigText("WebExplorerFilterConfigPanel.colSubstring");
-            this.colRegex.Header = App.ConfigText("WebExplorerFilterConfigPanel.colRegex");
-            this.colWholeWord.Header = App.ConfigText("WebExplorerFilterConfigPanel.colWholeWord");
+            this.colRegExp.Header = App.ConfigText("WebExplorerFilterConfigPanel.colRegExp");
+            this.colPlayBeep.Header = App.ConfigText("WebExplorerFilterConfigPanel.colPlayBeep");
+            this.colReport.Header = App.ConfigText("WebExplorerFilterConfigPanel.colReport");
+            this.colShowMessage.Header = App.ConfigText("WebExplorerFilterConfigPanel.colShowMessage");
+            this.colShowMessageBox.Header = App.ConfigText("WebExplorerFilterConfigPanel.colShowMessageBox");
             this.tbMessageBoxSettingsHeader.Text = App.ConfigText("WebExplorerFilterConfigPanel.tbMessageBoxSettingsHeader");
             this.tbTimeoutLabel.Text = App.ConfigText("WebExplorerFilterConfigPanel.tbTimeoutLabel");
             this.tbTimeoutUnit.Text = App.ConfigText("WebExplorerFilterConfigPanel.tbTimeoutUnit");
@@ -284,10 +284,11 @@ namespace LorroTra
                             this.dpLinks.Visibility = Visibility.Visible;
                             this.spOptions.Visibility = Visibility.Visible;
                             this.dgView.Visibility = Visibility.Visible;
-                            // Column indexes follow the XAML order: 0 address, 1 active, 2 match
-                            // case, 3 regex, 4 substring, 5 whole word. A white list shows only
-                            // the address and active columns. Reordering the XAML columns changes
-                            // what gets hidden here.
+                            // Column indexes follow the XAML order: 0 address, 1 regular
+                            // expression, 2 beep, 3 notice, 4 report, 5 message box. A white list
+                            // shows only the address and regular expression columns, because its
+                            // refusals use the filter-wide options. Reordering the XAML columns
+                            // changes what gets hidden here.
                             this.dgView.Columns[2].Visibility = Visibility.Collapsed;
                             this.dgView.Columns[3].Visibility = Visibility.Collapsed;
                             this.dgView.Columns[4].Visibility = Visibility.Collapsed;

@@ -10,7 +10,7 @@ namespace LorroTra
     /// <summary>
     /// Interaction logic for WebExplorerModule.xaml
     /// </summary>
-    public class WebExplorerModule : Module, System.Windows.Markup.IComponentConnector {
+    public partial class WebExplorerModule : Module, System.Windows.Markup.IComponentConnector {
 
         protected override bool CanSendMail {
             get {
@@ -31,33 +31,6 @@ namespace LorroTra
         }
 
         IWebBrowserCtrl webBrowser;
-
-        internal DockPanelCtrl dpMain;
-        internal DockPanelCtrl pnlButtons;
-        internal ToolButtonCtrl btnExit;
-        internal ToolButtonCtrl btnConfig;
-        internal ToolButtonCtrl btnLanguage;
-        internal ToolButtonCtrl btnEye;
-        internal ToolButtonCtrl btnKeyboard;
-        internal ToolButtonCtrl btnPrint;
-        internal ToolButtonCtrl btnMute;
-        internal ToolButtonCtrl btnGoBack;
-        internal ToolButtonCtrl btnGoForward;
-        internal ToolButtonCtrl btnGoHome;
-        internal ToolButtonCtrl btnStop;
-        internal ToolButtonCtrl btnRefresh;
-        internal ToolButtonCtrl btnFavorites;
-        internal ToolButtonCtrl btnRunApp;
-        internal DockPanelCtrl pnlBottomButtons;
-        internal ToolButtonCtrl btnScrollDown;
-        internal ToolButtonCtrl btnScrollUp;
-        internal ToolButtonCtrl btnScrollRight;
-        internal ToolButtonCtrl btnScrollLeft;
-        internal ToolButtonCtrl btnZoomPlus;
-        internal ToolButtonCtrl btnZoom;
-        internal ToolButtonCtrl btnZoomMinus;
-        internal TabControlCtrl tpBrowsers;
-        private bool _contentLoaded;
 
         public WebExplorerModule() {
             InitializeComponent();
@@ -524,107 +497,6 @@ namespace LorroTra
                 }
             }
             return false;
-        }
-
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public void InitializeComponent() {
-            if (_contentLoaded) {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/New;component/modules/webexplorermodule.xaml", System.UriKind.Relative);
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
-
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        internal System.Delegate _CreateDelegate(System.Type delegateType, string handler) {
-            return System.Delegate.CreateDelegate(delegateType, this, handler);
-        }
-
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            switch (connectionId) {
-                case 1:
-                    this.dpMain = ((LorroTra.DockPanelCtrl)(target));
-                    return;
-                case 2:
-                    this.pnlButtons = ((LorroTra.DockPanelCtrl)(target));
-                    return;
-                case 3:
-                    this.btnExit = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 4:
-                    this.btnConfig = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 5:
-                    this.btnLanguage = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 6:
-                    this.btnEye = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 7:
-                    this.btnKeyboard = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 8:
-                    this.btnPrint = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 9:
-                    this.btnMute = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 10:
-                    this.btnGoBack = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 11:
-                    this.btnGoForward = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 12:
-                    this.btnGoHome = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 13:
-                    this.btnStop = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 14:
-                    this.btnRefresh = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 15:
-                    this.btnFavorites = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 16:
-                    this.btnRunApp = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 17:
-                    this.pnlBottomButtons = ((LorroTra.DockPanelCtrl)(target));
-                    return;
-                case 18:
-                    this.btnScrollDown = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 19:
-                    this.btnScrollUp = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 20:
-                    this.btnScrollRight = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 21:
-                    this.btnScrollLeft = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 22:
-                    this.btnZoomPlus = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 23:
-                    this.btnZoom = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 24:
-                    this.btnZoomMinus = ((LorroTra.ToolButtonCtrl)(target));
-                    return;
-                case 25:
-                    this.tpBrowsers = ((LorroTra.TabControlCtrl)(target));
-                    return;
-            }
-            this._contentLoaded = true;
         }
     }
 }

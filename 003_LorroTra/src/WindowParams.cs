@@ -152,12 +152,12 @@ namespace LorroTra
             // ----------------------------------
             // 윈도우의 위치를 조정한다.
             // ----------------------------------
-            window.Left = X.Screens.PixelsToPoints((int)bounds.Left, LengthDirection.Horizontal);
+            window.Left = X.Screens.PixelsToPoints((int)bounds.Left, X.LengthDirection.Horizontal);
             // Bounds are in pixels but WPF Left/Top/Width/Height are device-independent units, so
             // each is converted; the cast to int drops any fraction first.
-            window.Top = X.Screens.PixelsToPoints((int)bounds.Top, LengthDirection.Vertical);
-            window.Width = X.Screens.PixelsToPoints((int)bounds.Width, LengthDirection.Horizontal);
-            window.Height = X.Screens.PixelsToPoints((int)bounds.Height, LengthDirection.Vertical);
+            window.Top = X.Screens.PixelsToPoints((int)bounds.Top, X.LengthDirection.Vertical);
+            window.Width = X.Screens.PixelsToPoints((int)bounds.Width, X.LengthDirection.Horizontal);
+            window.Height = X.Screens.PixelsToPoints((int)bounds.Height, X.LengthDirection.Vertical);
         }
 
         /// <summary>

@@ -75,7 +75,7 @@ namespace LorroTra
             {
                 // DesignerName is passed into the configured format, so a null name formats as
                 // empty text.
-                return String.Format(App.ConfigText(Protection.StringTable.Get(3428)), this.DesignerName);
+                return string.Format(App.ConfigText(Protection.StringTable.Get(3428)), this.DesignerName);
             }
         }
 

@@ -6,7 +6,6 @@ namespace LorroTra
   using System.Windows;
   using System.Windows.Media;
   using System.Xml;
-  using Color = System.Windows.Media.Color;
 
   /// <summary>
   /// Typed readers over XML configuration nodes. Each one hands the node, the XPath and the
@@ -60,7 +59,7 @@ namespace LorroTra
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public static Color GetColor(this XmlNode node, string xPath, Color defaultValue)
+    public static System.Windows.Media.Color GetColor(this XmlNode node, string xPath, System.Windows.Media.Color defaultValue)
     {
       return Conv.ToColor(node, xPath, defaultValue);
     }

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Text;
 using System.Timers;
 using System.Text.RegularExpressions;
-using LorroTra.WCL;
 
 namespace LorroTra
 {

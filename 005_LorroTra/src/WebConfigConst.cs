@@ -24,6 +24,15 @@ namespace LorroTra
         public static string WEB_FTP_PASSWORD; 
         public static string WEB_SERVER_SETTINGS_PASSWORD; 
 
+        // Column names of the kiosk table the service returns (the kiosk grid binds the same names).
+        public const string COL_KIOSK_ID = "KioskID";
+        public const string COL_KIOSK_NAME = "KioskName";
+        public const string COL_KIOSK_SERIAL = "KioskSerial";
+        public const string COL_KIOSK_INFO = "KioskInfo";
+        public const string COL_KIOSK_CITY = "KioskCity";
+        public const string COL_KIOSK_STREET = "KioskStreet";
+        public const string COL_KIOSK_COUNTRY = "KioskCountry";
+
         /// <summary>
         /// The values are plain static fields, not constants, so any code can reassign them at run
         /// time; every reader then sees the new value.

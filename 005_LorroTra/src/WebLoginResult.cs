@@ -1,5 +1,3 @@
-using LorroTra.Files;
-
 namespace LorroTra
 {
   /// <summary>

@@ -49,5 +49,17 @@ namespace LorroTra.Properties
 		internal Resources()
 		{
 		}
+
+		/// <summary>
+		/// The form of a memory size in megabytes (X.String.GetMemoryInMB); the program ships no
+		/// resource file, so it stands here.
+		/// </summary>
+		internal static string FormatMemory
+		{
+			get
+			{
+				return "{0} MB";
+			}
+		}
 	}
 }

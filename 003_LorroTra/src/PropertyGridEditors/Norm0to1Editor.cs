@@ -4,11 +4,6 @@ using System.Windows.Data;
 using Xceed.Wpf.Toolkit.PropertyGrid.Editors;
 using Xceed.Wpf.Toolkit.PropertyGrid;
 
-using LorroTra.UI;
-using LorroTra.Dict;
-using LorroTra.Graphics;
-using LorroTra.UI.Converters;
-
 namespace LorroTra.PropertyGridEditors
 {
     /// <summary>

@@ -20,12 +20,12 @@ namespace LorroTra.X
         }
 
         /// <summary>
-        /// Fields are not zero-padded (e.g. "2024-3-5 9:7:2"), so the result is not in SQLite's
-        /// canonical YYYY-MM-DD HH:MM:SS form.
+        /// SQLite's canonical YYYY-MM-DD HH:MM:SS form (e.g. "2024-03-05 09:07:02"), which its date
+        /// and time functions read.
         /// </summary>
         public static string DateTimeSQLite(DateTime datetime)
         {
-            return string.Format("{0}-{1}-{2} {3}:{4}:{5}", datetime.Year, datetime.Month, datetime.Day,
+            return string.Format("{0:0000}-{1:00}-{2:00} {3:00}:{4:00}:{5:00}", datetime.Year, datetime.Month, datetime.Day,
                 datetime.Hour, datetime.Minute, datetime.Second);
         }
     }

@@ -34,7 +34,7 @@ namespace LorroTra.X
                 if (!chilFtp.Connect()) return false;
 
                 // An empty Path uploads into the login directory.
-                if (!String.IsNullOrEmpty(ftpSettings.Path))
+                if (!string.IsNullOrEmpty(ftpSettings.Path))
                 {
                     if (!chilFtp.ChangeRemoteDir(ftpSettings.Path)) return false;
                 }

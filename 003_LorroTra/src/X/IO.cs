@@ -1,4 +1,3 @@
-using LorroTra.Dict;
 using System;
 using System.IO;
 using System.IO.Pipes;
@@ -70,7 +69,7 @@ namespace LorroTra.X
         /// <summary>
         /// Ενώνει δύο pathes (path1, path2) σε μια ολοκληρωμένη διαδρομή. Αν το <paramref name="path2"/> είνια full path τότε το παίρνει αυτούσια ως διαδρομή.
         /// </summary>
-        public static string PathCombine(string path1, string path2)
+        public static string PathCombine(this string path1, string path2)
         {
             // If path2 is rooted, path1 is dropped. A null argument throws.
             return System.IO.Path.Combine(path1, path2);

@@ -20,7 +20,7 @@ namespace LorroTra.X
         {
             // A null or empty name leaves the current default printer unchanged instead of running
             // the WMI query.
-            if (String.IsNullOrEmpty(printerName)) return;
+            if (string.IsNullOrEmpty(printerName)) return;
 
             var objectSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_Printer");
 

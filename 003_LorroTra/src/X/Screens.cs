@@ -22,10 +22,10 @@ namespace LorroTra.X
         {
             get
             {
-                return new Rect(SystemInformation.VirtualScreen.Left,
-                    SystemInformation.VirtualScreen.Top,
-                    SystemInformation.VirtualScreen.Width,
-                    SystemInformation.VirtualScreen.Height);
+                return new Rect(System.Windows.Forms.SystemInformation.VirtualScreen.Left,
+                    System.Windows.Forms.SystemInformation.VirtualScreen.Top,
+                    System.Windows.Forms.SystemInformation.VirtualScreen.Width,
+                    System.Windows.Forms.SystemInformation.VirtualScreen.Height);
             }
         }
 

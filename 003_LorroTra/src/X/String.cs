@@ -19,7 +19,7 @@ namespace LorroTra.X
         /// <summary>
         /// Retourne vrai si la chaine est nulle, vide ou composée d'espaces
         /// </summary>
-        public static bool IsEmpty(string value)
+        public static bool IsEmpty(this string value)
         {
             if (value == null) return true;
             return !(value.Trim().Length > 0);
@@ -28,7 +28,7 @@ namespace LorroTra.X
         /// <summary>
         /// Retourne vrai si les 2 chaines sont égales
         /// </summary>
-        public static bool AreEqual(string str1, string str2, bool ignoreCase = true)
+        public static bool AreEqual(this string str1, string str2, bool ignoreCase = true)
         {
             return string.Compare(str1, str2, ignoreCase) == 0;
         }
@@ -36,7 +36,7 @@ namespace LorroTra.X
         /// <summary>
         /// Encode la chaîne choisie
         /// </summary>
-        public static string Encrypt(string plainText, string passPhrase)
+        public static string Encrypt(this string plainText, string passPhrase)
         {
             var initVectorBytes = System.Text.Encoding.UTF8.GetBytes(InitVector);
             var plainTextBytes = System.Text.Encoding.UTF8.GetBytes(plainText);
@@ -59,7 +59,7 @@ namespace LorroTra.X
         /// <summary>
         /// Décode la chaîne choisie
         /// </summary>
-        public static string Decrypt(string cipherText, string passPhrase)
+        public static string Decrypt(this string cipherText, string passPhrase)
         {
             if (String.IsEmpty(cipherText)) return "";
 
@@ -91,7 +91,7 @@ namespace LorroTra.X
                 FormatString = FormatString.Insert(FormatString.Length - (((pos + 1) * 3) + pos), " ");
             }
 
-            return string.Format(Resources.FormatMemory, FormatString);
+            return string.Format(Properties.Resources.FormatMemory, FormatString);
         }
 
         #endregion

@@ -14,7 +14,7 @@ namespace LorroTra.X
     public static bool Write<T>(RegistryKey root, string regKeyName, string valueName, T value)
     {
       // Null root or empty key or value names are rejected before any registry access.
-      if (root == null || String.IsNullOrEmpty(regKeyName) || String.IsNullOrEmpty(valueName))
+      if (root == null || string.IsNullOrEmpty(regKeyName) || string.IsNullOrEmpty(valueName))
         return false;
 
       RegistryKey key = null;
@@ -82,7 +82,7 @@ namespace LorroTra.X
     public static T Read<T>(RegistryKey root, string regKeyName, string valueName, T defaultValue)
     {
       // Invalid arguments yield the default rather than an exception.
-      if (root == null || String.IsNullOrEmpty(regKeyName) || String.IsNullOrEmpty(valueName))
+      if (root == null || string.IsNullOrEmpty(regKeyName) || string.IsNullOrEmpty(valueName))
         return defaultValue;
 
       RegistryKey key = null;
@@ -291,7 +291,7 @@ namespace LorroTra.X
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static void InitRegistry(RegistryKey root, string regKeyName)
     {
-      if (root == null || String.IsNullOrEmpty(regKeyName))
+      if (root == null || string.IsNullOrEmpty(regKeyName))
         return;
       RegistryKey key = null;
       try

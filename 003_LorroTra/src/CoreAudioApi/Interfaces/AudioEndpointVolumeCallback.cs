@@ -1,9 +1,7 @@
 using CoreAudioApi;
-using KwpV5EVSUoSnOi3Q8f;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System;
-using QZByV3C3LHjWLbUuGb;
 using System.Runtime.CompilerServices;
 
 namespace CoreAudioApi.Interfaces

@@ -1,0 +1,4 @@
+namespace LorroTra
+{
+    public delegate void AppActionEventHandler(object sender, AppActionEventArgs e);
+}

@@ -1,0 +1,21 @@
+namespace LorroTra
+{
+    /// <summary>
+    /// The SQL App.InitDatabase runs on every start: it makes the tables of the program's
+    /// database that are not there yet.
+    /// </summary>
+    public static class AppDbProps
+    {
+        public const string Sql_CreateTableWebPages_255 = "CREATE TABLE IF NOT EXISTS WebPages (Id INTEGER PRIMARY KEY AUTOINCREMENT)";
+        public const string Sql_CreateTableXlsSheets_257 = "CREATE TABLE IF NOT EXISTS XlsSheets (Id INTEGER PRIMARY KEY AUTOINCREMENT)";
+        public const string Sql_CreateTableXlsTabs_258 = "CREATE TABLE IF NOT EXISTS XlsTabs (Id INTEGER PRIMARY KEY AUTOINCREMENT)";
+        public const string Sql_CreateTableJobResponses_260 = "CREATE TABLE IF NOT EXISTS JobResponses (Id INTEGER PRIMARY KEY AUTOINCREMENT)";
+        public const string Sql_CreateTableAppTask_261 = "CREATE TABLE IF NOT EXISTS AppTask (Id INTEGER PRIMARY KEY AUTOINCREMENT)";
+
+        /// <summary>The events AppLogger writes, and the extra parameters its reports read beside them.</summary>
+        public const string Sql_CreateTableAppEvents = "CREATE TABLE IF NOT EXISTS appevents (Id INTEGER PRIMARY KEY AUTOINCREMENT, Tstamp DATETIME, EventType TEXT, Param TEXT, Result INTEGER, Token TEXT, IsCfg INTEGER)";
+        public const string Sql_CreateTableAppEventsAddControls = "CREATE TABLE IF NOT EXISTS appevents_addcontrols (Id INTEGER PRIMARY KEY AUTOINCREMENT, AppEventId INTEGER, AddControlParam TEXT)";
+        /// <summary>The touches ClickCounterSettings counts, one row an hour.</summary>
+        public const string Sql_CreateTableAppClickCounters = "CREATE TABLE IF NOT EXISTS AppClickCounters (Id INTEGER PRIMARY KEY AUTOINCREMENT, [Hour] INTEGER, [WeekDay] INTEGER, [Year] INTEGER, [Month] INTEGER, [Day] INTEGER, [Ticks] INTEGER)";
+    }
+}

@@ -1,0 +1,12 @@
+namespace LorroTra
+{
+    /// <summary>
+    /// How a module shows its change-language button.
+    /// </summary>
+    public enum ChangeLanguageButtonState
+    {
+        Disabled,
+        Hidden,
+        Visible
+    }
+}

@@ -1,0 +1,4 @@
+namespace LorroTra
+{
+    public delegate void DesignModeControlClickEventHandler(object sender, DesignModeControlClickEventArgs e);
+}

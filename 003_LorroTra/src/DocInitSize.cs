@@ -1,0 +1,12 @@
+namespace LorroTra
+{
+    /// <summary>
+    /// The zoom a document opens with.
+    /// </summary>
+    public enum DocInitSize
+    {
+        ActualSize,
+        FitPage,
+        FitWidth
+    }
+}

@@ -1,0 +1,10 @@
+namespace LorroTra
+{
+    /// <summary>
+    /// A window the application can close from outside.
+    /// </summary>
+    public interface IWindowClosable
+    {
+        void KillWindow();
+    }
+}

@@ -1,0 +1,7 @@
+namespace LorroTra
+{
+    /// <summary>
+    /// Handler of KeyboardKey.IsKeyPressedChangedEvent.
+    /// </summary>
+    public delegate void IsKeyPressedChangedDelegate(object sender, IsKeyPressedChangedEventArgs e);
+}

@@ -1,0 +1,10 @@
+namespace LorroTra
+{
+    /// <summary>
+    /// The kind of licence a LicenseAttribute names.
+    /// </summary>
+    public enum LicenseType
+    {
+        Trial
+    }
+}

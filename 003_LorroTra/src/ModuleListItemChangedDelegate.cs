@@ -1,0 +1,4 @@
+namespace LorroTra
+{
+    public delegate void ModuleListItemChangedDelegate(ModuleListItemCollection sender, ModuleListItem item);
+}

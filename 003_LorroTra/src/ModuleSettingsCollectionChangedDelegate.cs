@@ -1,0 +1,4 @@
+namespace LorroTra
+{
+    public delegate void ModuleSettingsCollectionChangedDelegate(ModuleSettingsCollection collection, ModuleSettings module);
+}

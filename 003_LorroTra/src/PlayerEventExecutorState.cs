@@ -1,0 +1,10 @@
+namespace LorroTra
+{
+    /// <summary>
+    /// State of a PlayerEventExecutor; a new executor starts with None.
+    /// </summary>
+    public enum PlayerEventExecutorState
+    {
+        None
+    }
+}

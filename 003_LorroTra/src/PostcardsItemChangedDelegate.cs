@@ -1,0 +1,4 @@
+namespace LorroTra
+{
+    public delegate void PostcardsItemChangedDelegate(PostcardsItemCollection sender, PostcardsItem item);
+}

@@ -1,0 +1,4 @@
+namespace LorroTra
+{
+    public delegate void SelectPostcardElementInDesignerEventHandler(object sender, SelectPostcardElementInDesignerEventArgs e);
+}

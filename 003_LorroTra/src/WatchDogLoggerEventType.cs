@@ -1,0 +1,10 @@
+namespace LorroTra
+{
+    /// <summary>
+    /// Events the watchdog writes to the log.
+    /// </summary>
+    public enum WatchDogLoggerEventType
+    {
+        BlockWindow
+    }
+}

@@ -1,0 +1,14 @@
+namespace LorroTra
+{
+    /// <summary>
+    /// How a window is placed.
+    /// </summary>
+    public enum WindowLocationType
+    {
+        None,
+        Center,
+        Fixed,
+        Full,
+        Saved
+    }
+}

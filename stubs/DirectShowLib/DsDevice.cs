@@ -1,0 +1,13 @@
+// Stand-in for DirectShowLib's device entry (a DirectShow device such as a camera): its name.
+namespace DirectShowLib
+{
+    public class DsDevice
+    {
+        public DsDevice(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; private set; }
+    }
+}
