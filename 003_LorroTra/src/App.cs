@@ -651,6 +651,9 @@ namespace LorroTra
 
             CommandLine.Parse();
 
+            // The edition and the mode named on the command line take the place of the start's own.
+            type = CommandLine.GetEnumParam(C.CommandLine.AppType, type);
+            configMode = CommandLine.GetEnumParam(C.CommandLine.ConfigMode, configMode);
             App.ConfigMode = configMode;
             App.Type = type;
             if (type == AppType.None)
@@ -702,13 +705,12 @@ namespace LorroTra
 
                         if (isFromRunApp && CommandLine.ConfigfromApp)
                         {
-                            string exeRelFilePath = string.Format(C.RunApps.FilePathTemplate, App.Type);
                             Process proc = new Process()
                             {
                                 StartInfo = new ProcessStartInfo()
                                 {
-                                    FileName = App.GetBinFilePath(exeRelFilePath),
-                                    Arguments = string.Format(C.CommandLine.ConfigFromAppPattern, C.CommandLine.AppFromConfig),
+                                    FileName = App.ExeFilePath,
+                                    Arguments = GetRunArguments(ConfigMode.None) + string.Format(C.CommandLine.ConfigFromAppPattern, C.CommandLine.AppFromConfig),
                                 }
                             };
                             proc.Start();
@@ -1187,6 +1189,10 @@ namespace LorroTra
                             cmd.CommandText = AppDbProps.Sql_CreateTableAppClickCounters;
 
                             cmd.ExecuteNonQuery();
+
+                            cmd.CommandText = AppDbProps.Sql_CreateTableMessages;
+
+                            cmd.ExecuteNonQuery();
                         }
                         tran.Commit();
                     }
@@ -1612,8 +1618,8 @@ namespace LorroTra
                 {
                     StartInfo = new ProcessStartInfo()
                     {
-                        FileName = App.GetBinFilePath(string.Format(AppProps.ConfigAs_299, App.Type)),
-                        Arguments = string.Format(C.CommandLine.ConfigFromAppPattern, C.CommandLine.ConfigFromApp),
+                        FileName = App.ExeFilePath,
+                        Arguments = GetRunArguments(ConfigMode.Local) + string.Format(C.CommandLine.ConfigFromAppPattern, C.CommandLine.ConfigFromApp),
                     }
                 };
                 proc.Start();
@@ -1806,11 +1812,21 @@ namespace LorroTra
         {
             Process proc = new Process();
             proc.StartInfo.FileName = App.ExeFilePath;
+            proc.StartInfo.Arguments = GetRunArguments(App.ConfigMode);
             if (CommandLine.ConfigfromApp)
-                proc.StartInfo.Arguments = string.Format(C.CommandLine.ConfigFromAppPattern, C.CommandLine.ConfigFromApp);
+                proc.StartInfo.Arguments += string.Format(C.CommandLine.ConfigFromAppPattern, C.CommandLine.ConfigFromApp);
             proc.Start();
 
             Application.Current.Shutdown();
+        }
+
+        /// <summary>
+        /// The command line that starts this one program again as this edition in the given mode.
+        /// </summary>
+        [DebuggerStepThrough]
+        public static string GetRunArguments(ConfigMode configMode)
+        {
+            return string.Format(C.RunApps.ArgumentsTemplate, C.CommandLine.AppType, App.Type, C.CommandLine.ConfigMode, configMode);
         }
 
         [DebuggerStepThrough]

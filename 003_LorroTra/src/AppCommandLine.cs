@@ -141,5 +141,10 @@ namespace LorroTra
 		{
             return Conv.ToBool(this.GetStringParam(paramName, ""), defaultValue);
 		}
+
+		public T GetEnumParam<T>(string paramName, T defaultValue)
+		{
+            return Conv.ToEnum<T>(this.GetStringParam(paramName, ""), defaultValue);
+		}
 	}
 }

@@ -17,5 +17,7 @@ namespace LorroTra
         public const string Sql_CreateTableAppEventsAddControls = "CREATE TABLE IF NOT EXISTS appevents_addcontrols (Id INTEGER PRIMARY KEY AUTOINCREMENT, AppEventId INTEGER, AddControlParam TEXT)";
         /// <summary>The touches ClickCounterSettings counts, one row an hour.</summary>
         public const string Sql_CreateTableAppClickCounters = "CREATE TABLE IF NOT EXISTS AppClickCounters (Id INTEGER PRIMARY KEY AUTOINCREMENT, [Hour] INTEGER, [WeekDay] INTEGER, [Year] INTEGER, [Month] INTEGER, [Day] INTEGER, [Ticks] INTEGER)";
+        /// <summary>The LAN and web commands LanConfigWatcher and MessageServer ran, each with its result.</summary>
+        public const string Sql_CreateTableMessages = "CREATE TABLE IF NOT EXISTS messages (Id INTEGER PRIMARY KEY AUTOINCREMENT, Date DATETIME, MessageID TEXT, Command INTEGER, AfterExecutionAction INTEGER, IntParam INTEGER, BoolParam INTEGER, StringParam TEXT, Result INTEGER, AppToken TEXT)";
     }
 }

@@ -1426,15 +1426,13 @@ namespace LorroTra
             // was started from it. A log-off, restart or shutdown exit leaves it closed.
             if ((ExitType == ExitConfigType.None) && App.CommandLine.ConfigfromApp)
             {
-                // The relaunched executable is named after App.Type, for example "Player.exe", and
-                // is looked up in the bin folder.
-                string strFile = String.Format(@"{0}.exe", App.Type);
+                // The relaunched executable is this same program, as the kiosk of App.Type.
                 Process process = new Process
                 {
                     StartInfo =
                     {
-                        FileName = App.GetBinFilePath(strFile),
-                        Arguments = String.Format(" {0}", C.CommandLine.AppFromConfig)
+                        FileName = App.ExeFilePath,
+                        Arguments = App.GetRunArguments(ConfigMode.None) + String.Format(C.CommandLine.ConfigFromAppPattern, C.CommandLine.AppFromConfig)
                     }
                 };
                 process.Start();

@@ -39,7 +39,7 @@ namespace LorroTra {
 			if (node == null) return false;
 			try {
 				Name = node.GetString("name");
-				if (Name.EndsWith("_job")) Name = Name.Substring(0, Name.Length - 1);
+				if (Name.EndsWith("_job")) Name = Name.Substring(0, Name.Length - 4);
 				Description = node.GetString("description").Replace(Environment.NewLine, "\r\n");
 				// Reads from the same node because the job offer's fields sit beside name and
 				// description.

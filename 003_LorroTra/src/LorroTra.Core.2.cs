@@ -176,6 +176,14 @@ namespace LorroTra {
             
             public static string ConfigFromAppPattern;
             
+            /// <summary>
+            /// The edition (AppType) and the mode (ConfigMode) the one program runs as; App.Run
+            /// reads them and takes its start's own when they are absent.
+            /// </summary>
+            public static string AppType;
+            
+            public static string ConfigMode;
+            
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             static CommandLine() {
                 global::System.ComponentModel.LicenseManager.Validate(typeof(C.CommandLine));
@@ -210,6 +218,8 @@ namespace LorroTra {
                 AM_AppToken = Protection.StringTable.Get(79502);
                 AM_AppProcessId = Protection.StringTable.Get(79524);
                 ConfigFromAppPattern = "/{0}=true";
+                AppType = "AppType";
+                ConfigMode = "ConfigMode";
             }
         }
         
@@ -701,11 +711,12 @@ namespace LorroTra {
         }
         
         /// <summary>
-        /// The program file of an edition, by its type, as the configurator starts it.
+        /// One program runs every edition and mode: the kiosk and its configurator start it again
+        /// with these switches, {0}/{2} the names C.CommandLine.AppType/ConfigMode, {1}/{3} the values.
         /// </summary>
         public static class RunApps {
             
-            public static string FilePathTemplate = "{0}App.exe";
+            public static string ArgumentsTemplate = "/{0}={1} /{2}={3} ";
         }
         
         /// <summary>

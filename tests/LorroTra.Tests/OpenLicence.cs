@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.CompilerServices;
 
 namespace System.Runtime.CompilerServices
@@ -20,6 +21,23 @@ namespace LorroTra.Tests
         internal static void Open()
         {
             Protection.LicenseProvider.OpenForTests = true;
+            TouchApp();
+        }
+
+        /// <summary>
+        /// Mono has no WPF, so App (whose fields are WPF types) cannot load. The first method Mono
+        /// compiles that names App fails for that once, even where App stands only in a catch
+        /// block; later ones compile. This takes that one failure here, before any test.
+        /// </summary>
+        private static void TouchApp()
+        {
+            try
+            {
+                X.IO.FileExists(string.Empty);
+            }
+            catch (TypeLoadException)
+            {
+            }
         }
     }
 }

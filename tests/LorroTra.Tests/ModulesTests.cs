@@ -1,0 +1,204 @@
+using System;
+using System.Xml;
+using Xunit;
+
+namespace LorroTra.Tests
+{
+    public class ModulesTests
+    {
+        static TextDictionary Text(string common)
+        {
+            var td = new TextDictionary();
+            td.Add(Lang.common, common);
+            return td;
+        }
+
+        /// <summary>
+        /// Writes the definition with the settings serializer (Json.NET) and reads it back, as
+        /// the program copies definitions between its settings and its editors (X.Json.Clone).
+        /// </summary>
+        static ModuleDefinition RoundTrip(ModuleDefinition md)
+        {
+            return X.Json.Clone(md);
+        }
+
+        [Fact]
+        public void EveryModuleTypeSurvivesTheSettingsFile()
+        {
+            foreach (ModuleType type in Enum.GetValues(typeof(ModuleType)))
+            {
+                var back = RoundTrip(new ModuleDefinition(type, "id-" + type));
+                Assert.Equal(type, back.Type);
+                Assert.Equal("id-" + type, back.ModuleID);
+            }
+        }
+
+        [Fact]
+        public void EachModuleBlockSurvivesTheSettingsFile()
+        {
+            var md = new ModuleDefinition(ModuleType.JobOffers, "all");
+            md.Printer.Enabled = true;
+            md.Printer.Printer = "P1";
+            md.Printer.FitToPage = true;
+            md.VideoPlayer.FilePath = Text("movie.mp4");
+            md.VideoPlayer.AutoHideInterval = 7.5;
+            md.VideoPlayer.ExitOnMediaEnded = true;
+            md.DocViewer.FilePath = Text("doc.pdf");
+            md.DocViewer.InitSize = DocInitSize.FitWidth;
+            md.PhotoGallery.Folder = Text("photos");
+            md.WebExplorer.HomeUrl = new WebUrl("http://127.0.0.1/home", 1.5);
+            md.WebExplorer.WebBrowserEngine = WebBrowserEngine.Chromium;
+            md.SendMail.Address = Text("a@b.c");
+            md.SendMail.DisabledEditMailAddress = true;
+            md.Postcards.CameraEnabled = false;
+            md.List.Title = Text("list");
+            md.List.Items.Add(new ModuleListItem { ActionType = ModuleListActionType.GoModule, ModuleDefinition = new ModuleDefinition(ModuleType.WebPage, "inner") });
+            md.JobOffers.Url = Text("offers.xml");
+            md.JobOffers.ShowSalaryOnButton = true;
+            md.SendJobOffer.Email = "jobs@b.c";
+
+            var back = RoundTrip(md);
+
+            Assert.True(back.Printer.Enabled);
+            Assert.Equal("P1", back.Printer.Printer);
+            Assert.True(back.Printer.FitToPage);
+            Assert.Equal("movie.mp4", back.VideoPlayer.FilePath.GetValue(Lang.pl, null));
+            Assert.Equal(7.5, back.VideoPlayer.AutoHideInterval);
+            Assert.True(back.VideoPlayer.ExitOnMediaEnded);
+            Assert.Equal("doc.pdf", back.DocViewer.FilePath.GetValue(Lang.pl, null));
+            Assert.Equal(DocInitSize.FitWidth, back.DocViewer.InitSize);
+            Assert.Equal("photos", back.PhotoGallery.Folder.GetValue(Lang.pl, null));
+            Assert.Equal("http://127.0.0.1/home", back.WebExplorer.HomeUrl.Online.GetValue(Lang.en, null));
+            Assert.Equal(1.5, back.WebExplorer.HomeUrl.Zoom);
+            Assert.Equal(WebBrowserEngine.Chromium, back.WebExplorer.WebBrowserEngine);
+            Assert.Equal("a@b.c", back.SendMail.Address.GetValue(Lang.pl, null));
+            Assert.True(back.SendMail.DisabledEditMailAddress);
+            Assert.False(back.Postcards.CameraEnabled);
+            Assert.Equal("list", back.List.Title.GetValue(Lang.pl, null));
+            Assert.Single(back.List.Items);
+            Assert.Equal(ModuleListActionType.GoModule, back.List.Items[0].ActionType);
+            Assert.Equal(ModuleType.WebPage, back.List.Items[0].ModuleDefinition.Type);
+            Assert.Equal("inner", back.List.Items[0].ModuleDefinition.ModuleID);
+            Assert.Equal("offers.xml", back.JobOffers.Url.GetValue(Lang.pl, null));
+            Assert.True(back.JobOffers.ShowSalaryOnButton);
+            Assert.Equal("jobs@b.c", back.SendJobOffer.Email);
+        }
+
+        [Fact]
+        public void ModuleIsShownWithTheSettingsOfItsTypeAndID()
+        {
+            var settings = new AppSettings();
+            var first = new ModuleSettings { Type = ModuleType.Menu, ID = "a" };
+            var second = new ModuleSettings { Type = ModuleType.Menu, ID = "b" };
+            settings.Modules.Add(new ModuleSettings { Type = ModuleType.List, ID = "b" });
+            settings.Modules.Add(first);
+            settings.Modules.Add(second);
+
+            Assert.Same(second, settings.GetModuleSettings(new ModuleDefinition(ModuleType.Menu, "b")));
+            Assert.Same(first, settings.GetModuleSettings(new ModuleDefinition(ModuleType.Menu, " ")));
+            Assert.Null(settings.GetModuleSettings(new ModuleDefinition(ModuleType.Menu, "c")));
+            Assert.Null(settings.GetModuleSettings(new ModuleDefinition(ModuleType.GridMenu, "")));
+            Assert.Null(settings.GetModuleSettings(new ModuleDefinition()));
+        }
+
+        [Fact]
+        public void TextDictionaryGivesTheLanguageThenTheCommonTextThenTheDefault()
+        {
+            var td = new TextDictionary();
+            td.Add(Lang.pl, "tak");
+            td.Add(Lang.en, "");
+            td.Add(Lang.common, "ok");
+            td.Add(Lang.pl, "tak2");
+
+            Assert.Equal(3, td.Count);
+            Assert.Equal("tak2", td.GetValue(Lang.pl, "d"));
+            Assert.Equal("ok", td.GetValue(Lang.en, "d"));
+            Assert.Equal("ok", td.GetValue(Lang.fr, "d"));
+            Assert.Equal("d", new TextDictionary().GetValue(Lang.pl, "d"));
+        }
+
+        [Fact]
+        public void TextDictionaryCopyIsIndependentOfItsSource()
+        {
+            var source = Text("ok");
+            var copy = new TextDictionary(source);
+            copy.Add(Lang.common, "changed");
+            copy.Add(Lang.en, "yes");
+            Assert.Equal("ok", source.GetValue(Lang.en, null));
+            Assert.Single(source);
+            Assert.Empty(new TextDictionary(null));
+        }
+
+        [Fact]
+        public void TextDictionaryEmptinessAndClearKeepTheCommonText()
+        {
+            var td = new TextDictionary();
+            td.Add(Lang.pl, "");
+            Assert.True(td.IsEmpty);
+            td.Add(Lang.en, "yes");
+            td.Add(Lang.common, "ok");
+            Assert.False(td.IsEmpty);
+            td.ClearWithoutCommon();
+            Assert.False(td.ContainsLanguage(Lang.en));
+            Assert.True(td.ContainsLanguage(Lang.common));
+        }
+
+        const string Offers =
+            "<Pages><Page><name>Kierowca_job</name><description>Prawo jazdy</description>" +
+            "<Identyfikator>17</Identyfikator><StanowiskoOferowane>Kierowca</StanowiskoOferowane>" +
+            "<Trade>Transport</Trade><RodzajZatrudnienia>umowa</RodzajZatrudnienia>" +
+            "<ZawodWykonywany><KodZawodu>832201</KodZawodu><OpisZawodu>kierowca</OpisZawodu></ZawodWykonywany>" +
+            "<Wynagrodzenie><KwotaWynagrodzeniaOd>4000</KwotaWynagrodzeniaOd><SystemWynagrodzenia>czasowy</SystemWynagrodzenia></Wynagrodzenie>" +
+            "<Pracodawca><NazwaPracodawcy>Firma</NazwaPracodawcy><NIP>123</NIP></Pracodawca>" +
+            "<Wymagania><WymaganeWyksztalcenie><PoziomWyksztalcenia>srednie</PoziomWyksztalcenia></WymaganeWyksztalcenie>" +
+            "<WymaganeWyksztalcenie><PoziomWyksztalcenia>zawodowe</PoziomWyksztalcenia></WymaganeWyksztalcenie></Wymagania>" +
+            "<KontaktPracodawca><Nazwisko>Nowak</Nazwisko><Telefon>555</Telefon></KontaktPracodawca>" +
+            "</Page><Page><name>Bez opisu</name></Page></Pages>";
+
+        [Fact]
+        public void JobOfferIsReadFromItsXmlAsTheModuleReadsTheFeed()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml(Offers);
+            XmlNode page = doc.DocumentElement.SelectNodes("Page")[0];
+
+            JobOfferXmlDefinition offer = JobOfferXmlDefinition.CreateObject(page, null);
+            Assert.NotNull(offer);
+            Assert.Equal("Kierowca", offer.Name);
+            Assert.Equal("Prawo jazdy", offer.Description);
+            Assert.Equal(page.OuterXml, offer.Xml);
+
+            JobOfferDefinition jo = offer.JobOffer;
+            Assert.Equal("17", jo.Identyfikator);
+            Assert.Equal("Kierowca", jo.StanowiskoOferowane);
+            Assert.True(jo.IsTradeDefined);
+            Assert.Equal("Transport", jo.Trade);
+            Assert.Equal("umowa", jo.RodzajZatrudnienia);
+            Assert.Equal("832201", jo.ZawodWykonywany.KodZawodu);
+            Assert.Equal("kierowca", jo.ZawodWykonywany.OpisZawodu);
+            Assert.Equal("4000", jo.Wynagrodzenie.KwotaWynagrodzeniaOd);
+            Assert.Equal("czasowy", jo.Wynagrodzenie.SystemWynagrodzenia);
+            Assert.Equal("Firma", jo.Pracodawca.NazwaPracodawcy);
+            Assert.Equal("123", jo.Pracodawca.NIP);
+            Assert.Equal(new[] { "srednie", "zawodowe" }, jo.Wymagania.WymaganeWyksztalcenieList.ConvertAll(w => w.PoziomWyksztalcenia));
+            Assert.Equal("Nowak", jo.KontaktPracodawca.Nazwisko);
+            Assert.Equal("555", jo.KontaktPracodawca.Telefon);
+        }
+
+        [Fact]
+        public void JobOfferWithoutTradeOrNodeKeepsItsDefaults()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml(Offers);
+            var jo = new JobOfferDefinition();
+            jo.ReadFromXml(doc.DocumentElement, "Page[2]");
+            Assert.False(jo.IsTradeDefined);
+            Assert.Null(jo.Trade);
+
+            var missing = new JobOfferDefinition();
+            missing.ReadFromXml(doc.DocumentElement, "Nothing");
+            Assert.Equal("", missing.Identyfikator);
+            Assert.Empty(missing.Wymagania.WymaganeWyksztalcenieList);
+        }
+    }
+}

@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Xunit;
+
+namespace LorroTra.Tests
+{
+    /// <summary>
+    /// The player's schedule and event order. PlayerControl (a WPF UserControl) asks
+    /// PlayerSchedule.VerifyDate every second whether to play, and sorts the events with
+    /// PlayerEvent.CompareTo before it pushes them on its stack; those two run here.
+    /// </summary>
+    public class PlayerTests
+    {
+        // 2024-01-01 is a Monday.
+        static readonly DateTime Monday = new DateTime(2024, 1, 1);
+
+        [Fact]
+        public void ADefaultSchedulePlaysAtAnyTime()
+        {
+            // Its dates (now) are there but not enabled; no day or hour is chosen.
+            var schedule = new PlayerSchedule();
+            Assert.True(schedule.VerifyDate(new DateTime(2001, 6, 3, 3, 0, 0)));
+            Assert.True(schedule.VerifyDate(DateTime.Now.AddYears(5)));
+        }
+
+        [Theory]
+        [InlineData(-1, false)]
+        [InlineData(0, true)]
+        [InlineData(120, true)]
+        [InlineData(121, false)]
+        public void ScheduleKeepsToItsDatesBoundsIncluded(int minutesAfterStart, bool plays)
+        {
+            var schedule = new PlayerSchedule
+            {
+                StartDateEnabled = true, StartDate = Monday.AddHours(10),
+                EndDateEnabled = true, EndDate = Monday.AddHours(12)
+            };
+            Assert.Equal(plays, schedule.VerifyDate(Monday.AddHours(10).AddMinutes(minutesAfterStart)));
+        }
+
+        [Theory]
+        [InlineData(0, 8, 30, true)]    // Monday 8:30
+        [InlineData(4, 9, 59, true)]    // Friday 9:59
+        [InlineData(1, 8, 30, false)]   // Tuesday: not a chosen day
+        [InlineData(6, 9, 0, false)]    // Sunday: not a chosen day
+        [InlineData(0, 10, 0, false)]   // Monday 10:00: not a chosen hour
+        [InlineData(4, 7, 59, false)]   // Friday 7:59: not a chosen hour
+        public void ScheduleKeepsToItsDaysAndHours(int daysAfterMonday, int hour, int minute, bool plays)
+        {
+            var schedule = new PlayerSchedule
+            {
+                DaysOfWeek = DaysOfWeek.Monday | DaysOfWeek.Friday,
+                HoursOfDay = HoursOfDay.Hour8 | HoursOfDay.Hour9
+            };
+            Assert.Equal(plays, schedule.VerifyDate(Monday.AddDays(daysAfterMonday).AddHours(hour).AddMinutes(minute)));
+        }
+
+        [Fact]
+        public void EventsPlayInTheOrderOfTheirStartTimes()
+        {
+            var settings = new PlayerSettings();
+            foreach (int s in new[] { 30, 0, 10, 20 })
+                settings.Events.Add(new PlayerEvent { Title = "e" + s, StartTime = TimeSpan.FromSeconds(s) });
+
+            // As PlayerControl does: its constructor sorts and reverses, Play pushes every event,
+            // eventTimer_Tick pops the top event once its start time has passed.
+            settings.Events.Sort();
+            settings.Events.Reverse();
+            var stack = new Stack<PlayerEvent>();
+            foreach (PlayerEvent e in settings.Events) stack.Push(e);
+
+            var order = new List<string>();
+            while (stack.Count > 0) order.Add(stack.Pop().Title);
+            Assert.Equal(new[] { "e0", "e10", "e20", "e30" }, order);
+        }
+
+        [Fact]
+        public void ScheduleSurvivesTheSettingsFile()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "lorrotra-player-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                var schedule = new PlayerSchedule
+                {
+                    StartDateEnabled = true, StartDate = Monday,
+                    EndDateEnabled = false, EndDate = Monday.AddDays(1),
+                    DaysOfWeek = DaysOfWeek.Monday | DaysOfWeek.Friday,
+                    HoursOfDay = HoursOfDay.Hour0 | HoursOfDay.Hour23
+                };
+                string file = Path.Combine(dir, "settings.json");
+                Assert.True(X.Json.Serialize(schedule, file));
+                // Days are written by name.
+                Assert.Contains("\"Monday, Friday\"", File.ReadAllText(file));
+
+                PlayerSchedule read;
+                // The path overload first asks App (WPF) for the absolute path; the reader
+                // overload does the same reading.
+                using (var reader = new Newtonsoft.Json.JsonTextReader(File.OpenText(file)))
+                    read = X.Json.Deserialize<PlayerSchedule>(reader);
+                Assert.True(read.StartDateEnabled);
+                Assert.Equal(Monday, read.StartDate);
+                Assert.False(read.EndDateEnabled);
+                Assert.Equal(schedule.DaysOfWeek, read.DaysOfWeek);
+                Assert.Equal(schedule.HoursOfDay, read.HoursOfDay);
+                Assert.True(read.VerifyDate(Monday.AddDays(4).AddHours(23)));
+                Assert.False(read.VerifyDate(Monday.AddDays(4).AddHours(22)));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void PlayerListReportsChangesOfThePlayersItHolds()
+        {
+            // PlayerConfigPanel listens to this event to know the settings were edited.
+            var players = new PlayerSettingsCollection();
+            var changed = new List<PlayerSettings>();
+            players.PlayerSettingsChangedEvent += (sender, element) => changed.Add(element);
+
+            var kept = new PlayerSettings();
+            var removed = new PlayerSettings();
+            players.Add(kept);
+            players.Add(removed);
+            players.Remove(removed);
+
+            kept.Name = "hall";
+            removed.Name = "gone";
+            kept.PlayMode = PlayerPlayMode.Repeat;
+
+            Assert.Equal(new[] { kept, kept }, changed);
+        }
+    }
+}
