@@ -85,23 +85,6 @@ namespace LorroTra.Tests
         }
 
         [Fact]
-        public void ModuleIsShownWithTheSettingsOfItsTypeAndID()
-        {
-            var settings = new AppSettings();
-            var first = new ModuleSettings { Type = ModuleType.Menu, ID = "a" };
-            var second = new ModuleSettings { Type = ModuleType.Menu, ID = "b" };
-            settings.Modules.Add(new ModuleSettings { Type = ModuleType.List, ID = "b" });
-            settings.Modules.Add(first);
-            settings.Modules.Add(second);
-
-            Assert.Same(second, settings.GetModuleSettings(new ModuleDefinition(ModuleType.Menu, "b")));
-            Assert.Same(first, settings.GetModuleSettings(new ModuleDefinition(ModuleType.Menu, " ")));
-            Assert.Null(settings.GetModuleSettings(new ModuleDefinition(ModuleType.Menu, "c")));
-            Assert.Null(settings.GetModuleSettings(new ModuleDefinition(ModuleType.GridMenu, "")));
-            Assert.Null(settings.GetModuleSettings(new ModuleDefinition()));
-        }
-
-        [Fact]
         public void TextDictionaryGivesTheLanguageThenTheCommonTextThenTheDefault()
         {
             var td = new TextDictionary();

@@ -6,9 +6,9 @@ using Xunit;
 namespace LorroTra.Tests
 {
     /// <summary>
-    /// The player's schedule and event order. PlayerControl (a WPF UserControl) asks
-    /// PlayerSchedule.VerifyDate every second whether to play, and sorts the events with
-    /// PlayerEvent.CompareTo before it pushes them on its stack; those two run here.
+    /// The player's schedule. PlayerControl (a WPF UserControl) asks PlayerSchedule.VerifyDate
+    /// every second whether to play; that runs here. The events (PlayerEvent holds a Background,
+    /// a WPF type) do not load under Mono: their order is followed in code.
     /// </summary>
     public class PlayerTests
     {
@@ -54,25 +54,6 @@ namespace LorroTra.Tests
                 HoursOfDay = HoursOfDay.Hour8 | HoursOfDay.Hour9
             };
             Assert.Equal(plays, schedule.VerifyDate(Monday.AddDays(daysAfterMonday).AddHours(hour).AddMinutes(minute)));
-        }
-
-        [Fact]
-        public void EventsPlayInTheOrderOfTheirStartTimes()
-        {
-            var settings = new PlayerSettings();
-            foreach (int s in new[] { 30, 0, 10, 20 })
-                settings.Events.Add(new PlayerEvent { Title = "e" + s, StartTime = TimeSpan.FromSeconds(s) });
-
-            // As PlayerControl does: its constructor sorts and reverses, Play pushes every event,
-            // eventTimer_Tick pops the top event once its start time has passed.
-            settings.Events.Sort();
-            settings.Events.Reverse();
-            var stack = new Stack<PlayerEvent>();
-            foreach (PlayerEvent e in settings.Events) stack.Push(e);
-
-            var order = new List<string>();
-            while (stack.Count > 0) order.Add(stack.Pop().Title);
-            Assert.Equal(new[] { "e0", "e10", "e20", "e30" }, order);
         }
 
         [Fact]
