@@ -81,7 +81,7 @@ namespace LorroTra
 		/// The first enabled combination that matches the key and the Alt, Shift and Ctrl states,
 		/// or null.
 		/// </summary>
-		public KeyCombination Find(KeyCodes keyCode, bool alt, bool shift, bool ctrl)
+		public KeyCombination Find(VirtualKeys keyCode, bool alt, bool shift, bool ctrl)
 		{
 			foreach (KeyCombination kc in KeyCombinations)
 				if (kc != null && kc.Match(keyCode, alt, shift, ctrl)) return kc;
@@ -92,7 +92,7 @@ namespace LorroTra
 		{
 			if (nCode >= 0 && (wParam == (IntPtr)WM_KEYDOWN || wParam == (IntPtr)WM_SYSKEYDOWN))
 			{
-				KeyCodes key = (KeyCodes)Marshal.ReadInt32(lParam);
+				VirtualKeys key = (VirtualKeys)Marshal.ReadInt32(lParam);
 				KeyCombination kc = Find(key, IsDown(VK_MENU), IsDown(VK_SHIFT), IsDown(VK_CONTROL));
 				if (kc != null)
 				{

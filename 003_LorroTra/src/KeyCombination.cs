@@ -12,14 +12,14 @@ namespace LorroTra
     {
         #region Clone
         /// <summary>
-        /// Defaults are disabled, KeyCodes.None and no modifiers. Fields are set directly, so no
+        /// Defaults are disabled, VirtualKeys.None and no modifiers. Fields are set directly, so no
         /// PropertyChanged is raised.
         /// </summary>
         public KeyCombination()
         {
             #region --- ver 1.3.2 ---
             #region --- Common Properties ---
-            this._KeyCode = KeyCodes.None;
+            this._KeyCode = VirtualKeys.None;
             this._Alt = false;
             this._Shift = false;
             this._Ctrl = false;
@@ -29,7 +29,7 @@ namespace LorroTra
 
 
 
-        public KeyCombination(bool enabled, KeyCodes keyCode, bool alt, bool shift, bool ctrl)
+        public KeyCombination(bool enabled, VirtualKeys keyCode, bool alt, bool shift, bool ctrl)
         {
             this.Enabled = enabled;
             this.KeyCode = keyCode;
@@ -61,7 +61,7 @@ namespace LorroTra
         /// Modifiers must match exactly: a Ctrl+K shortcut does not match Ctrl+Shift+K. A disabled
         /// combination never matches.
         /// </summary>
-        public bool Match(KeyCodes keyCode, bool alt, bool shift, bool ctrl)
+        public bool Match(VirtualKeys keyCode, bool alt, bool shift, bool ctrl)
         {
             if (this.Enabled == false)
                 return false;
@@ -95,10 +95,10 @@ namespace LorroTra
 
         #region KeyCode
         /// <summary>
-        /// Serialized by member name, not number, so saved shortcuts depend on KeyCodes names
+        /// Serialized by member name, not number, so saved shortcuts depend on VirtualKeys names
         /// staying the same.
         /// </summary>
-        private KeyCodes _KeyCode = KeyCodes.None; [JsonConverter(typeof(StringEnumConverter))] public KeyCodes KeyCode
+        private VirtualKeys _KeyCode = VirtualKeys.None; [JsonConverter(typeof(StringEnumConverter))] public VirtualKeys KeyCode
         {
             get { return _KeyCode; }
             set { _KeyCode = value; OnPropertyChanged("KeyCode"); }

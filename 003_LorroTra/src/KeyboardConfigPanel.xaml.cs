@@ -65,7 +65,7 @@ namespace LorroTra
             lnkDel.Text = App.ConfigText("Del");
             colPower.Header = App.ConfigText("Power");
             colKey.Header = App.ConfigText("Key");
-            colKey.ItemsSource = System.Enum.GetValues(typeof(KeyCodes));
+            colKey.ItemsSource = System.Enum.GetValues(typeof(VirtualKeys));
         }
 
         /// <summary>

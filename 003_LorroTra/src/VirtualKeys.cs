@@ -1,7 +1,8 @@
 namespace LorroTra
 {
     /// <summary>
-    /// Windows virtual-key codes of the keys a hot key can use (the wParam of WM_KEYUP).
+    /// Windows virtual-key codes of the keys a hot key or a blocked key combination can use (the
+    /// wParam of WM_KEYUP); saved by name.
     /// </summary>
     public enum VirtualKeys : ushort
     {

@@ -34,29 +34,29 @@ namespace LorroTra.Tests
         }
 
         [Theory]
-        [InlineData(true, (int)KeyCodes.Tab, true, false, false, true)]
-        [InlineData(true, (int)KeyCodes.Tab, true, true, false, false)]   // an extra Shift
-        [InlineData(true, (int)KeyCodes.Tab, false, false, false, false)] // Alt missing
-        [InlineData(true, (int)KeyCodes.Escape, true, false, false, false)]
-        [InlineData(false, (int)KeyCodes.Tab, true, false, false, false)] // disabled
+        [InlineData(true, (int)VirtualKeys.Tab, true, false, false, true)]
+        [InlineData(true, (int)VirtualKeys.Tab, true, true, false, false)]   // an extra Shift
+        [InlineData(true, (int)VirtualKeys.Tab, false, false, false, false)] // Alt missing
+        [InlineData(true, (int)VirtualKeys.Escape, true, false, false, false)]
+        [InlineData(false, (int)VirtualKeys.Tab, true, false, false, false)] // disabled
         public void KeyCombinationMatchesOnlyItsExactKeysWhenEnabled(bool enabled, int key, bool alt, bool shift, bool ctrl, bool matches)
         {
-            var altTab = new KeyCombination(enabled, KeyCodes.Tab, true, false, false);
-            Assert.Equal(matches, altTab.Match((KeyCodes)key, alt, shift, ctrl));
+            var altTab = new KeyCombination(enabled, VirtualKeys.Tab, true, false, false);
+            Assert.Equal(matches, altTab.Match((VirtualKeys)key, alt, shift, ctrl));
         }
 
         [Fact]
         public void KeyBlockingFindsTheFirstEnabledMatchingCombination()
         {
-            var wanted = new KeyCombination(true, KeyCodes.Tab, true, false, false);
+            var wanted = new KeyCombination(true, VirtualKeys.Tab, true, false, false);
             var blocking = new KeyBlockingManager();
-            blocking.KeyCombinations.Add(new KeyCombination(false, KeyCodes.Tab, true, false, false));
+            blocking.KeyCombinations.Add(new KeyCombination(false, VirtualKeys.Tab, true, false, false));
             blocking.KeyCombinations.Add(null);
             blocking.KeyCombinations.Add(wanted);
-            blocking.KeyCombinations.Add(new KeyCombination(true, KeyCodes.Tab, true, false, false));
+            blocking.KeyCombinations.Add(new KeyCombination(true, VirtualKeys.Tab, true, false, false));
 
-            Assert.Same(wanted, blocking.Find(KeyCodes.Tab, true, false, false));
-            Assert.Null(blocking.Find(KeyCodes.F4, true, false, false));
+            Assert.Same(wanted, blocking.Find(VirtualKeys.Tab, true, false, false));
+            Assert.Null(blocking.Find(VirtualKeys.F4, true, false, false));
         }
 
         [Fact]
@@ -64,7 +64,7 @@ namespace LorroTra.Tests
         {
             var watchDog = new WatchDogSettings();
             watchDog.KeyBlockingManager.Enabled = true;
-            watchDog.KeyBlockingManager.KeyCombinations.Add(new KeyCombination(true, KeyCodes.Escape, false, false, true));
+            watchDog.KeyBlockingManager.KeyCombinations.Add(new KeyCombination(true, VirtualKeys.Escape, false, false, true));
             watchDog.WinBlockingManager.Enabled = true;
             watchDog.WinBlockingManager.Windows.Add(new WinBlockingItem { Title = "Task Manager", Class = "#32770" });
 
@@ -72,7 +72,7 @@ namespace LorroTra.Tests
 
             Assert.True(read.KeyBlockingManager.Enabled);
             KeyCombination kc = Assert.Single(read.KeyBlockingManager.KeyCombinations);
-            Assert.Same(kc, read.KeyBlockingManager.Find(KeyCodes.Escape, false, false, true));
+            Assert.Same(kc, read.KeyBlockingManager.Find(VirtualKeys.Escape, false, false, true));
             Assert.True(read.WinBlockingManager.Enabled);
             WinBlockingItem window = Assert.Single(read.WinBlockingManager.Windows);
             Assert.True(window.Enabled);
@@ -136,12 +136,12 @@ namespace LorroTra.Tests
             var combinations = new KeyCombinationCollection();
             var changedCombinations = new List<KeyCombination>();
             combinations.KeyCombinationChangedEvent += (s, k) => changedCombinations.Add(k);
-            var source = new KeyCombination(true, KeyCodes.Tab, true, false, false);
+            var source = new KeyCombination(true, VirtualKeys.Tab, true, false, false);
             combinations.Read(new List<KeyCombination> { source });
             combinations[0].Ctrl = true;
             Assert.Equal(new[] { combinations[0] }, changedCombinations);
             Assert.False(source.Ctrl);
-            Assert.True(combinations.ToList()[0].Match(KeyCodes.Tab, true, false, true));
+            Assert.True(combinations.ToList()[0].Match(VirtualKeys.Tab, true, false, true));
 
             var windows = new WinBlockingItemCollection();
             var changedWindows = new List<WinBlockingItem>();
