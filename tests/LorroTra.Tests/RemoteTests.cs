@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -17,10 +16,10 @@ using Xunit;
 namespace LorroTra.Tests
 {
     /// <summary>
-    /// Remote configuration (area I-remote). Under Mono every method of X.Json fails to compile
-    /// (its catch blocks call App.ReportException, and App holds WPF fields), so these tests take
-    /// the one line X.Json would run (JsonConvert, JsonSerializer, X.String.Encrypt) in its place
-    /// and keep everything else the program's own.
+    /// Remote configuration (area I-remote), through the program's own methods. What reads App
+    /// under Mono (X.IO.FileExists goes through App.GetAbsoluteFilePath, so X.Json.Deserialize(path)
+    /// and X.Json.DeserializeFromZip do; the kiosk's watcher and answer read App.Folders) is left
+    /// out, not re-done here.
     /// </summary>
     public class RemoteTests : IDisposable
     {
@@ -31,45 +30,24 @@ namespace LorroTra.Tests
         public void Dispose() { Directory.Delete(root, true); }
 
         [Fact]
-        public void LanMessageReachesTheKioskWatcherAndItsResultComesBack()
+        public void LanMessageIsPackedWhereTheKioskLooksForIt()
         {
-            // The configuration side (LanConfigMethods.SendFromLanConfigToKioskMessage) writes the
-            // package into <kiosk path>\LanUpdatesIn, named by the message id.
+            // The configuration side sends to the kiosk's folder; the kiosk (LanConfigWatcher)
+            // looks in its own AppFolders.LanUpdatesIn for a package named by the message id.
             var kiosk = new LanKiosk { Path = root, Name = "hall" };
             var message = new LanMessage { MessageId = Guid.NewGuid().ToString(), Command = LanCommand.SendSettings, Date = new DateTime(2026, 5, 4, 3, 2, 1), IntParam = 7, BoolParam = true };
-            string lanUpdateInPath = Path.Combine(kiosk.Path, C.Folders.LanUpdatesIn);
-            Directory.CreateDirectory(lanUpdateInPath);
-            using (var zip = new ZipFile())
-            {
-                zip.AddEntry(C.Files.LANConfig.Message, JsonConvert.SerializeObject(message, Formatting.Indented));
-                zip.Save(Path.Combine(lanUpdateInPath, message.MessageId));
-            }
+            Assert.True(LanConfigMethods.SendFromLanConfigToKioskMessage(kiosk, message, null, null));
 
-            // The kiosk (LanConfigWatcher, App.UpdateSettingsFromLAN) looks in its own folders.
-            var folders = new AppFolders { Root = root };
-            string[] files = Directory.GetFiles(folders.LanUpdatesIn);
-            string picked = files.FirstOrDefault(f => Path.GetExtension(f).ToLower() != KioskLocalized.Kiosk_LanUpdateFileExtension);
-            Assert.Equal(folders.GetLanUpdateInFilePath(message.MessageId), picked);
-            LanMessage received = ReadFromZip<LanMessage>(picked, C.Files.LANConfig.Message);
-            Assert.Equal(message.MessageId, received.MessageId);
-            Assert.Equal(LanCommand.SendSettings, received.Command);
-            Assert.Equal(message.Date, received.Date);
-            Assert.Equal(7, received.IntParam);
-            Assert.True(received.BoolParam);
-
-            // The kiosk answers (LanConfigMethods.SendFromKioskToLanConfigResult) into its
-            // LanUpdatesOut; the configuration side waits for <kiosk path>\LanUpdatesOut\<id>.
-            Directory.CreateDirectory(folders.LanUpdatesOut);
-            using (var zip = new ZipFile())
+            string package = new AppFolders { Root = root }.GetLanUpdateInFilePath(message.MessageId);
+            Assert.True(File.Exists(package));
+            using (ZipFile zip = ZipFile.Read(package))
             {
-                zip.AddEntry(C.Files.LANConfig.Result, JsonConvert.SerializeObject(new LanResult { Result = true, IntResult = 3, StringResult = "{}" }, Formatting.Indented));
-                zip.Save(folders.GetLanUpdateOutFilePath(received.MessageId));
+                Assert.Equal(new[] { C.Files.LANConfig.Message }, zip.EntryFileNames);
+                var ms = new MemoryStream();
+                zip[C.Files.LANConfig.Message].Extract(ms);
+                // The entry is the program's own JSON of the message (Mono's Encoding.Default adds a BOM).
+                Assert.Equal(X.Json.SerializeToString(message), Encoding.Default.GetString(ms.ToArray()).TrimStart('\uFEFF'));
             }
-            string awaited = Path.Combine(Path.Combine(kiosk.Path, C.Folders.LanUpdatesOut), message.MessageId);
-            LanResult result = ReadFromZip<LanResult>(awaited, C.Files.LANConfig.Result);
-            Assert.True(result.Result);
-            Assert.Equal(3, result.IntResult);
-            Assert.Equal("{}", result.StringResult);
         }
 
         [Fact]
@@ -80,12 +58,12 @@ namespace LorroTra.Tests
             kiosks.Add(new LanKiosk { ID = "2", Name = "shop", Path = @"\\shop\kiosk" });
             string file = new AppFolders { Root = root }.GetSettingsFilePath("kiosks.json");
             Directory.CreateDirectory(Path.GetDirectoryName(file));
-            // As X.Json.Serialize and X.Json.Deserialize (LanKiosksDialog saving and loading).
-            using (StreamWriter output = File.CreateText(file))
-                new JsonSerializer { Formatting = Formatting.Indented }.Serialize(output, kiosks);
+            // LanKiosksDialog saves with X.Json.Serialize and loads with X.Json.Deserialize(path),
+            // whose file check reads App; its reader overload does the same reading.
+            Assert.True(X.Json.Serialize(kiosks, file));
             LanKioskCollection loaded;
-            using (StreamReader reader = File.OpenText(file))
-                loaded = (LanKioskCollection)new JsonSerializer().Deserialize(reader, typeof(LanKioskCollection));
+            using (var reader = new JsonTextReader(File.OpenText(file)))
+                loaded = X.Json.Deserialize<LanKioskCollection>(reader);
 
             Assert.Equal(new[] { "1|hall|\\\\hall\\kiosk|entry|False", "2|shop|\\\\shop\\kiosk||True" },
                 loaded.Select(k => string.Join("|", k.ID, k.Name, k.Path, k.Description, k.Enabled)));
@@ -100,52 +78,6 @@ namespace LorroTra.Tests
             changed = null;
             removed.Name = "gone";
             Assert.Null(changed);
-        }
-
-        [Fact]
-        public void EachCommandOutcomeIsRecordedInTheMessagesTable()
-        {
-            // The tables App.InitDatabase makes, then the record LanConfigWatcher.AddToBase and
-            // MessageServer.SendMessageConfirmation write after each command.
-            string db = Path.Combine(root, "app.db");
-            SQLiteConnection.CreateFile(db);
-            using (var connection = new SQLiteConnection(string.Format("Data Source={0};", db)))
-            {
-                connection.Open();
-                foreach (FieldInfo sql in typeof(AppDbProps).GetFields().Where(f => f.Name.StartsWith("Sql_CreateTable")))
-                    Exec(connection, (string)sql.GetValue(null));
-
-                var lan = new LanMessage { MessageId = "lan-1", Command = LanCommand.SendSettingsWithUserFiles, Date = new DateTime(2026, 1, 2, 3, 4, 5), StringParam = "it's" };
-                using (SQLiteCommand command = connection.CreateCommand())
-                {
-                    command.CommandText = string.Format(KioskLocalized.LanConfigClientSQLExecuteReaderText,
-                        X.DateTimeUtils.DateTimeSQLite(lan.Date), lan.MessageId, (int)lan.Command, (int)lan.AfterExecutionAction,
-                        lan.IntParam, lan.BoolParam ? 1 : 0, lan.StringParam.Replace("'", "''"), 1, "token");
-                    command.Parameters.AddWithValue("@Date", X.DateTimeUtils.DateTimeSQLite(lan.Date));
-                    command.Parameters.AddWithValue("@MessageID", lan.MessageId);
-                    command.Parameters.AddWithValue("@StringParam", lan.StringParam);
-                    command.Parameters.AddWithValue("@AppToken", "token");
-                    command.ExecuteNonQuery();
-                }
-
-                var web = new WebConfigMessage { MessageID = "web-1", Command = WebConfigCommand.SendSettings, IntParam = 2, BoolParam = true };
-                using (SQLiteCommand command = connection.CreateCommand())
-                {
-                    command.CommandText = string.Format(
-                        "INSERT INTO [messages] (Date, MessageID, Command, AfterExecutionAction, IntParam, BoolParam, StringParam, Result, AppToken) values('{0}', @MessageID, {1}, {2}, {3}, {4}, @StringParam, {5}, @AppToken)",
-                        X.DateTimeUtils.DateTimeSQLite(web.Date), (int)web.Command, (int)web.AfterExecutionAction, web.IntParam, web.BoolParam ? 1 : 0, 0);
-                    command.Parameters.AddWithValue("@MessageID", web.MessageID);
-                    command.Parameters.AddWithValue("@StringParam", web.StringParam);
-                    command.Parameters.AddWithValue("@AppToken", "token");
-                    command.ExecuteNonQuery();
-                }
-
-                var rows = new DataTable();
-                using (var adapter = new SQLiteDataAdapter("SELECT MessageID, Command, StringParam, Result, Date FROM messages ORDER BY MessageID", connection))
-                    adapter.Fill(rows);
-                Assert.Equal(new[] { "lan-1|2|it's|1|2026-01-02 03:04:05", "web-1|" + (int)WebConfigCommand.SendSettings + "||0|0001-01-01 00:00:00" },
-                    rows.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray.Select(v => v is DateTime d ? X.DateTimeUtils.DateTimeSQLite(d) : Convert.ToString(v)))));
-            }
         }
 
         [Fact]
@@ -225,15 +157,16 @@ namespace LorroTra.Tests
         }
 
         /// <summary>
-        /// One service call as the program makes it (X.Json.SecureSerializeToString and
-        /// SecureDeserializeFromString). Mono cannot serialize OperatingSystem, so
-        /// WebConfigParam.System_OSVersion alone is left out here.
+        /// One service call as the program makes it: the answer is read with
+        /// X.Json.SecureDeserializeFromString. The parameters are sent as
+        /// X.Json.SecureSerializeToString does, but with WebConfigParam.System_OSVersion left out,
+        /// as Mono cannot serialize OperatingSystem (X.Json's own call fails on it there).
         /// </summary>
         static WebConfigResult Call(Func<string, string> method, WebConfigParam param)
         {
             var settings = new JsonSerializerSettings { ContractResolver = new WithoutOSVersion() };
             string sent = X.String.Encrypt(JsonConvert.SerializeObject(param, Formatting.Indented, settings), WebConfigConst.WEB_PARAM_PASSWORD);
-            return JsonConvert.DeserializeObject<WebConfigResult>(X.String.Decrypt(method(sent), WebConfigConst.WEB_RESULT_PASSWORD));
+            return X.Json.SecureDeserializeFromString<WebConfigResult>(method(sent), WebConfigConst.WEB_RESULT_PASSWORD);
         }
 
         class WithoutOSVersion : DefaultContractResolver
@@ -243,30 +176,6 @@ namespace LorroTra.Tests
                 JsonProperty property = base.CreateProperty(member, memberSerialization);
                 property.Ignored |= property.PropertyName == nameof(WebConfigParam.System_OSVersion);
                 return property;
-            }
-        }
-
-        /// <summary>
-        /// As X.Json.DeserializeFromZip (LanConfigMethods.GetMessageFromZip, GetResultFromZip). The
-        /// entry is written and read in Encoding.Default, Windows' ANSI code page; Mono's default
-        /// is UTF-8 and writes a byte order mark that GetString keeps, so it is dropped here.
-        /// </summary>
-        static T ReadFromZip<T>(string zipFilePath, string fileName)
-        {
-            using (ZipFile zip = ZipFile.Read(zipFilePath))
-            {
-                var ms = new MemoryStream();
-                zip[fileName].Extract(ms);
-                return JsonConvert.DeserializeObject<T>(Encoding.Default.GetString(ms.ToArray()).TrimStart('\uFEFF'));
-            }
-        }
-
-        static void Exec(SQLiteConnection connection, string sql)
-        {
-            using (SQLiteCommand command = connection.CreateCommand())
-            {
-                command.CommandText = sql;
-                command.ExecuteNonQuery();
             }
         }
     }
