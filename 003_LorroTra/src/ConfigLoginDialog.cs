@@ -26,13 +26,7 @@ namespace LorroTra
             pbPassword = new PasswordBox() { MinWidth = 220, Password = password };
             panel.Children.Add(pbPassword);
 
-            StackPanel buttons = new StackPanel() { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(0, 12, 0, 0) };
-            Button btnOK = new Button() { Content = App.ConfigText("OK"), MinWidth = 80, IsDefault = true };
-            btnOK.Click += (s, e) => DialogResult = true;
-            Button btnCancel = new Button() { Content = App.ConfigText("Cancel"), MinWidth = 80, IsCancel = true, Margin = new Thickness(6, 0, 0, 0) };
-            buttons.Children.Add(btnOK);
-            buttons.Children.Add(btnCancel);
-            panel.Children.Add(buttons);
+            panel.Children.Add(LoginDialog.OKCancelButtons(this));
 
             Content = panel;
         }
