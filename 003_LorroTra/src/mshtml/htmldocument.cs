@@ -14,6 +14,7 @@ namespace LorroTra.mshtml
     [ComImport]
     [Guid("3050F485-98B5-11CF-BB82-00AA00BDCE0B")]
     [TypeIdentifier]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface IHTMLDocument3
     {
         //
@@ -34,6 +35,7 @@ namespace LorroTra.mshtml
     [TypeIdentifier]
     [ComImport]
     [Guid("3050F434-98B5-11CF-BB82-00AA00BDCE0B")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface IHTMLElement2
     {
         //
