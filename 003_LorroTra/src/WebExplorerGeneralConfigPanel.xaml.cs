@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -9,6 +10,10 @@ namespace LorroTra
     /// </summary>
     public partial class WebExplorerGeneralConfigPanel : ConfigPanel
     {
+        List<string> newWindowPolicyExceptions;
+        BrowsingHistoryOptions browsingHistoryOptions;
+        BrowsingHistorySelectedElements browsingHistoryElements;
+
         public WebExplorerGeneralConfigPanel()
         {
             InitializeComponent();
@@ -22,6 +27,7 @@ namespace LorroTra
             chbHideTabs.Content = App.ConfigText("WebExplorer_HideTabs");
             chbLastTabClose.Content = App.ConfigText("WebExplorer_LastTabClose");
             tbNewWindowPolicy.Text = App.ConfigText("WebExplorer_NewWindowPolicy");
+            btnNewWindowPolicyExceptions.Content = App.ConfigText("WebExplorerGeneralConfigPanel__btnNewWindowPolicyExceptions");
             tbSearchProvider.Text = App.ConfigText("WebExplorer_SearchProvider");
             chbBrowserAddressBarVisible.Content = App.ConfigText("WebExplorer_BrowserAddressBarVisible");
             chbBrowserSearchBarVisible.Content = App.ConfigText("WebExplorer_BrowserSearchBarVisible");
@@ -32,6 +38,9 @@ namespace LorroTra
             chbShowPdfPopup.Content = App.ConfigText("WebExplorer_ShowPdfPopup");
             chbCanSendMail.Content = App.ConfigText("WebExplorer_CanSendMail");
             chbDisableEditMailAddress.Content = App.ConfigText("WebExplorer_DisableEditMailAddress");
+            chbDeleteStartApp.Content = App.ConfigText("WebExplorerGeneralConfigPanel__chbDeleteStartApp");
+            chbDeleteAutoback.Content = App.ConfigText("WebExplorerGeneralConfigPanel__chbDeleteAutoback");
+            btnBrowsingHistoryOptions.Content = App.ConfigText("WebExplorerGeneralConfigPanel__btnBrowsingHistoryOptions");
         }
 
         public override void InitializeControls()
@@ -43,6 +52,7 @@ namespace LorroTra
             chbHideTabs.IsChecked = settings.HideTabs;
             chbLastTabClose.IsChecked = settings.LastTabClose;
             cbNewWindowPolicy.SelectedEnumValue = settings.NewWindowPolicy;
+            newWindowPolicyExceptions = new List<string>(settings.NewWindowPolicyExceptions);
             cbSearchProvider.SelectedEnumValue = settings.SearchProvider;
             chbBrowserAddressBarVisible.IsChecked = settings.BrowserAddressBarVisible;
             chbBrowserSearchBarVisible.IsChecked = settings.BrowserSearchBarVisible;
@@ -53,6 +63,11 @@ namespace LorroTra
             chbShowPdfPopup.IsChecked = settings.ShowPdfPopup;
             chbCanSendMail.IsChecked = settings.CanSendMail;
             chbDisableEditMailAddress.IsChecked = settings.DisableEditMailAddress;
+            BrowsingHistorySettings history = App.Settings.BrowsingHistory;
+            chbDeleteStartApp.IsChecked = history.DeleteStartApp;
+            chbDeleteAutoback.IsChecked = history.DeleteAutoback;
+            browsingHistoryOptions = history.Options;
+            browsingHistoryElements = history.Elements;
             CanRaiseModifySettingsEvent = true;
         }
 
@@ -65,6 +80,7 @@ namespace LorroTra
             settings.HideTabs = chbHideTabs.IsChecked == true;
             settings.LastTabClose = chbLastTabClose.IsChecked == true;
             settings.NewWindowPolicy = cbNewWindowPolicy.SelectedEnumValue;
+            settings.NewWindowPolicyExceptions = new List<string>(newWindowPolicyExceptions);
             settings.SearchProvider = cbSearchProvider.SelectedEnumValue;
             settings.BrowserAddressBarVisible = chbBrowserAddressBarVisible.IsChecked == true;
             settings.BrowserSearchBarVisible = chbBrowserSearchBarVisible.IsChecked == true;
@@ -75,6 +91,11 @@ namespace LorroTra
             settings.ShowPdfPopup = chbShowPdfPopup.IsChecked == true;
             settings.CanSendMail = chbCanSendMail.IsChecked == true;
             settings.DisableEditMailAddress = chbDisableEditMailAddress.IsChecked == true;
+            BrowsingHistorySettings history = App.Settings.BrowsingHistory;
+            history.DeleteStartApp = chbDeleteStartApp.IsChecked == true;
+            history.DeleteAutoback = chbDeleteAutoback.IsChecked == true;
+            history.Options = browsingHistoryOptions;
+            history.Elements = browsingHistoryElements;
         }
 
         void OnClick(object sender, RoutedEventArgs e)
@@ -89,6 +110,26 @@ namespace LorroTra
 
         void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            RaiseModifySettingsEvent();
+        }
+
+        void OnNewWindowPolicyExceptionsClick(object sender, RoutedEventArgs e)
+        {
+            NewWindowPolicyExceptionsDialog dlg = new NewWindowPolicyExceptionsDialog() { Owner = App.MainWindow };
+            dlg.SetExceptions(newWindowPolicyExceptions);
+            if (dlg.ShowDialog() != true) return;
+            dlg.GetExceptions(newWindowPolicyExceptions);
+            RaiseModifySettingsEvent();
+        }
+
+        void OnBrowsingHistoryOptionsClick(object sender, RoutedEventArgs e)
+        {
+            BrowsingHistoryOptionsDialog dlg = new BrowsingHistoryOptionsDialog() { Owner = App.MainWindow };
+            dlg.BN_Options = browsingHistoryOptions;
+            dlg.BN_Elements = browsingHistoryElements;
+            if (dlg.ShowDialog() != true) return;
+            browsingHistoryOptions = dlg.BN_Options;
+            browsingHistoryElements = dlg.BN_Elements;
             RaiseModifySettingsEvent();
         }
     }
