@@ -27,7 +27,7 @@ namespace LorroTra
             chbHideTabs.Content = App.ConfigText("WebExplorer_HideTabs");
             chbLastTabClose.Content = App.ConfigText("WebExplorer_LastTabClose");
             tbNewWindowPolicy.Text = App.ConfigText("WebExplorer_NewWindowPolicy");
-            btnNewWindowPolicyExceptions.Content = App.ConfigText("WebExplorerGeneralConfigPanel__btnNewWindowPolicyExceptions");
+            btnNewWindowPolicyExceptions.Content = App.ConfigText("WebExplorer_NewWindowPolicyExceptions");
             tbSearchProvider.Text = App.ConfigText("WebExplorer_SearchProvider");
             chbBrowserAddressBarVisible.Content = App.ConfigText("WebExplorer_BrowserAddressBarVisible");
             chbBrowserSearchBarVisible.Content = App.ConfigText("WebExplorer_BrowserSearchBarVisible");
@@ -38,9 +38,9 @@ namespace LorroTra
             chbShowPdfPopup.Content = App.ConfigText("WebExplorer_ShowPdfPopup");
             chbCanSendMail.Content = App.ConfigText("WebExplorer_CanSendMail");
             chbDisableEditMailAddress.Content = App.ConfigText("WebExplorer_DisableEditMailAddress");
-            chbDeleteStartApp.Content = App.ConfigText("WebExplorerGeneralConfigPanel__chbDeleteStartApp");
-            chbDeleteAutoback.Content = App.ConfigText("WebExplorerGeneralConfigPanel__chbDeleteAutoback");
-            btnBrowsingHistoryOptions.Content = App.ConfigText("WebExplorerGeneralConfigPanel__btnBrowsingHistoryOptions");
+            chbDeleteStartApp.Content = App.ConfigText("WebExplorer_DeleteStartApp");
+            chbDeleteAutoback.Content = App.ConfigText("WebExplorer_DeleteAutoback");
+            btnBrowsingHistoryOptions.Content = App.ConfigText("WebExplorer_BrowsingHistoryOptions");
         }
 
         public override void InitializeControls()
