@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Xunit;
 
 namespace LorroTra.Tests
@@ -34,6 +36,29 @@ namespace LorroTra.Tests
             Assert.Null(Dict.GetText("dict.unknown", "pl"));
             Assert.Null(Dict.GetText(" ", "pl"));
             Assert.Null(Dict.GetText(null, "pl"));
+        }
+
+        /// <summary>
+        /// App.Run loads Texts.txt from beside the program; App.GetTitle formats each configurator
+        /// mode's title from it: TitleLW with the edition and the mode's prefix, TitleTemplate_LW
+        /// (Jobs) and TitleZALTATRO_LW with the prefix.
+        /// </summary>
+        [Fact]
+        public void TheShippedTextsGiveEachConfiguratorTitleTheArgumentsItTakes()
+        {
+            Assert.True(Dict.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, AppProps.TextsFileName)));
+            string type = AppType.Basic.ToString();
+            foreach (Lang lang in Enum.GetValues(typeof(Lang)))
+            {
+                foreach (string prefix in new[] { "", C.App.LANPrefix, C.App.WEBPrefix })
+                {
+                    string title = string.Format(Dict.GetText(T.App.TitleLW, lang.ToString()), type, prefix);
+                    Assert.Contains(type, title);
+                    Assert.Contains(prefix, title);
+                    Assert.Contains(prefix, string.Format(Dict.GetText(T.App.TitleTemplate_LW, lang.ToString()), prefix));
+                    Assert.Contains(prefix, string.Format(Dict.GetText(T.App.TitleZALTATRO_LW, lang.ToString()), prefix));
+                }
+            }
         }
     }
 }
