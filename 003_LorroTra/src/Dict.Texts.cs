@@ -6,7 +6,7 @@ namespace LorroTra {
         /// <summary>
         /// Loads the program's texts file into the table: one text a line, its id and then its
         /// variants separated by tabs in the order AddItem takes them (pl, en, ge, fr, es, it, ru,
-        /// sk, cs, ua, by, hu, ro, common). Blank lines and lines starting with '#' are skipped;
+        /// sk, cs, ua, by, hu, ro, common). Blank lines are skipped (an id may start with '#');
         /// a missing file leaves the table as it is. False when the file cannot be read.
         /// </summary>
         public static bool Load(string filePath) {
@@ -16,7 +16,7 @@ namespace LorroTra {
 
             try {
                 foreach (string line in File.ReadAllLines(filePath, Encoding.UTF8)) {
-                    if (string.IsNullOrWhiteSpace(line) || line.StartsWith("#")) {
+                    if (string.IsNullOrWhiteSpace(line)) {
                         continue;
                     }
 
