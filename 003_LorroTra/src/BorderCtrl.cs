@@ -18,7 +18,7 @@ namespace LorroTra
 			get {
 				// Loaded once on first access and shared by every instance.
 				if (controlDesignerIcon == null)
-					controlDesignerIcon = new BitmapImage(new Uri("/LorroTra.Core;component/Images/Controls/BorderCtrl.png", UriKind.RelativeOrAbsolute));
+					controlDesignerIcon = new BitmapImage(new Uri("/LorroTra;component/Images/Controls/BorderCtrl.png", UriKind.RelativeOrAbsolute));
 				return controlDesignerIcon;
 			}
 		}

@@ -30,7 +30,7 @@ namespace LorroTra
             {
                 // Shares the dock panel's icon path, but DesignerIcon below never returns it, so
                 // only direct callers of this static property see it.
-                if (_ControlDesignerIcon == null) _ControlDesignerIcon = new BitmapImage(new Uri("/Core;component/designer/images/dockpanel_16.png", UriKind.Relative));
+                if (_ControlDesignerIcon == null) _ControlDesignerIcon = new BitmapImage(new Uri("/LorroTra;component/designer/images/dockpanel_16.png", UriKind.Relative));
 
                 return _ControlDesignerIcon;
             }

@@ -34,7 +34,7 @@ namespace LorroTra
             {
                 // Loaded lazily and shared by every instance; the check is not locked, so two
                 // threads could each build an image, which only wastes one load.
-                if (_ControlDesignerIcon == null) _ControlDesignerIcon = new BitmapImage(new Uri("/Core;component/designer/images/dockpanel_16.png", UriKind.Relative));
+                if (_ControlDesignerIcon == null) _ControlDesignerIcon = new BitmapImage(new Uri("/LorroTra;component/designer/images/dockpanel_16.png", UriKind.Relative));
 
                 return _ControlDesignerIcon;
             }

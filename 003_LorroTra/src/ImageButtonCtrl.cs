@@ -28,7 +28,7 @@ namespace LorroTra {
     /// </summary>
     public static BitmapImage ControlDesignerIcon {
       get {
-        if (controlDesignerIcon == null) controlDesignerIcon = new BitmapImage(new Uri("pack://application:,,,/LorroTra.WCL;component/Controls/Buttons/ImageButton.ico"));
+        if (controlDesignerIcon == null) controlDesignerIcon = new BitmapImage(new Uri("pack://application:,,,/LorroTra;component/Controls/Buttons/ImageButton.ico"));
         return controlDesignerIcon;
       }
     }

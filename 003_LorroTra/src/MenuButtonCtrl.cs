@@ -40,7 +40,7 @@ namespace LorroTra
       get
       {
         if (control_designer_icon == null)
-          control_designer_icon = new System.Windows.Media.Imaging.BitmapImage(new Uri("/LorroTra.Core;component/resources/images/controls/MenuButtonCtrl.png", UriKind.Relative));
+          control_designer_icon = new System.Windows.Media.Imaging.BitmapImage(new Uri("/LorroTra;component/resources/images/controls/MenuButtonCtrl.png", UriKind.Relative));
 
         return control_designer_icon;
       }

@@ -20,7 +20,7 @@ namespace LorroTra
         // The icon is created once on first access and shared by every instance; this lazy check
         // has no locking, so it assumes use from the UI thread.
         if (ControlDesignerIconValue is null)
-          ControlDesignerIconValue = new BitmapImage(new Uri("/LorroTra.Core;component/Img/NumericTextBox32.png", UriKind.Relative));
+          ControlDesignerIconValue = new BitmapImage(new Uri("/LorroTra;component/Img/NumericTextBox32.png", UriKind.Relative));
         return ControlDesignerIconValue;
       }
     }

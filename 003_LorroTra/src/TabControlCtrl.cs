@@ -27,7 +27,7 @@ namespace LorroTra
             get {
                 // The icon is loaded once on first request and shared by every tab control
                 // instance.
-                if (_controlImage == null) _controlImage = new BitmapImage(new Uri(@"pack://application:,,,/IconResources;component/tabcontrol_12.png"));
+                if (_controlImage == null) _controlImage = new BitmapImage(new Uri(@"pack://application:,,,/LorroTra;component/tabcontrol_12.png"));
                 return _controlImage;
             }
         }

@@ -22,7 +22,7 @@ namespace LorroTra
             get 
             {
                 if (_ControlDesignerIcon == null)
-                    _ControlDesignerIcon = new BitmapImage(new Uri("/LorroTra.Core;component/Resources/TextOpaqueIconSmall.png",UriKind.Relative));
+                    _ControlDesignerIcon = new BitmapImage(new Uri("/LorroTra;component/Resources/TextOpaqueIconSmall.png",UriKind.Relative));
                 return _ControlDesignerIcon;
             }
         }
