@@ -58,6 +58,12 @@ namespace LorroTra {
             chbWymaganiaDosw.Content = App.AppText("51474");
             chbWymaganiaJezykBiegle.Content = App.AppText("51476");
             chbWymaganiaJezykSlabo.Content = App.AppText("51478");
+            chbOswiadczenie1.Content = App.AppText("51480");
+            chbOswiadczenie2.Content = App.AppText("51481");
+            chbOswiadczenie3.Content = App.AppText("51482");
+            rbFormaOferty1.Content = App.AppText("51485");
+            rbFormaOferty2.Content = App.AppText("51486");
+            btnSend.Caption = App.AppText("51490");
         }
 
         public override bool CreateModule(ModuleDefinition moduleDefinition, ModuleSettings moduleSettings, bool canGoBack) {
