@@ -1193,6 +1193,10 @@ namespace LorroTra
                             cmd.CommandText = AppDbProps.Sql_CreateTableMessages;
 
                             cmd.ExecuteNonQuery();
+
+                            cmd.CommandText = AppDbProps.Sql_CreateTableErrorLog;
+
+                            cmd.ExecuteNonQuery();
                         }
                         tran.Commit();
                     }

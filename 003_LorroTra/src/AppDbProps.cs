@@ -19,5 +19,7 @@ namespace LorroTra
         public const string Sql_CreateTableAppClickCounters = "CREATE TABLE IF NOT EXISTS AppClickCounters (Id INTEGER PRIMARY KEY AUTOINCREMENT, [Hour] INTEGER, [WeekDay] INTEGER, [Year] INTEGER, [Month] INTEGER, [Day] INTEGER, [Ticks] INTEGER)";
         /// <summary>The LAN and web commands LanConfigWatcher and MessageServer ran, each with its result.</summary>
         public const string Sql_CreateTableMessages = "CREATE TABLE IF NOT EXISTS messages (Id INTEGER PRIMARY KEY AUTOINCREMENT, Date DATETIME, MessageID TEXT, Command INTEGER, AfterExecutionAction INTEGER, IntParam INTEGER, BoolParam INTEGER, StringParam TEXT, Result INTEGER, AppToken TEXT)";
+        /// <summary>The exceptions AppExceptions records, each with the machine's token and whether the configurator ran.</summary>
+        public const string Sql_CreateTableErrorLog = "CREATE TABLE IF NOT EXISTS errorlog (Id INTEGER PRIMARY KEY AUTOINCREMENT, errdate DATETIME, errtext TEXT, errstack TEXT, errmachine TEXT, errconfig INTEGER)";
     }
 }
