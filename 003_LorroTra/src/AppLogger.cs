@@ -299,6 +299,12 @@ namespace LorroTra
         /// </summary>
         public static DataSet GetAppEventsDataSet(DateInterval di, DateTime dtFrom, DateTime dtTo, List<AppLoggerEventType> items)
         {
+            return GetAppEventsDataSet(App.AppDBConnectionString, di, dtFrom, dtTo, items);
+        }
+
+        /// <summary>The events query on the database the connection string opens.</summary>
+        public static DataSet GetAppEventsDataSet(string connectionString, DateInterval di, DateTime dtFrom, DateTime dtTo, List<AppLoggerEventType> items)
+        {
             string conditiondate = "";
             if (di == DateInterval.Today)
             {
@@ -348,10 +354,10 @@ namespace LorroTra
 
             // If a row in appevents_addcontrols is linked to the event, its addcontrolparam
             // replaces param in the output. The columns are named as AppEventsReport's grid reads
-            // them; security_id, the time stamp, bands the rows of one second together.
-            string q = String.Format(@"select date(tstamp) as day, time(tstamp) as time, eventtype as event, ifnull((select addcontrolparam from appevents_addcontrols where appevents_addcontrols.appeventid = appevents.Id),param) as params, result, iscfg, tstamp as security_id from appevents {0} order by tstamp desc", conditiondate);
+            // them; security_id, the time stamp as text, bands the rows of one second together.
+            string q = String.Format(@"select date(tstamp) as day, time(tstamp) as time, eventtype as event, ifnull((select addcontrolparam from appevents_addcontrols where appevents_addcontrols.appeventid = appevents.Id),param) as params, result, iscfg, cast(tstamp as text) as security_id from appevents {0} order by tstamp desc", conditiondate);
 
-            SQLiteConnection conn = new SQLiteConnection(App.AppDBConnectionString);
+            SQLiteConnection conn = new SQLiteConnection(connectionString);
             conn.Open();
 
             SQLiteCommand cmd = new SQLiteCommand();

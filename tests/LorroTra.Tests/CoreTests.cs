@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Data;
+using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -250,6 +252,42 @@ namespace LorroTra.Tests
         public void ConvToIntGivesTheDefaultForTextThatIsNoInt(string text, int expected)
         {
             Assert.Equal(expected, Conv.ToInt(text, -1));
+        }
+
+        /// <summary>
+        /// The events report (AppEventsReport, and the LAN and web answers) shows AppLogger's events
+        /// query; its grid bands the rows by (string)row["security_id"]. The database is made with
+        /// the program's own create statements; the report opens App's, which needs WPF.
+        /// </summary>
+        [Fact]
+        public void TheEventsQueryGivesEachEventsStampAsTextForTheReportsBands()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "lorrotra-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string connection = string.Format("Data Source={0};", Path.Combine(dir, "app.db"));
+            try
+            {
+                using (SQLiteConnection conn = new SQLiteConnection(connection))
+                {
+                    conn.Open();
+                    new SQLiteCommand(AppDbProps.Sql_CreateTableAppEvents, conn).ExecuteNonQuery();
+                    new SQLiteCommand(AppDbProps.Sql_CreateTableAppEventsAddControls, conn).ExecuteNonQuery();
+                    foreach (int second in new[] { 2, 3 })
+                    {
+                        SQLiteCommand insert = new SQLiteCommand("insert into appevents (Tstamp, EventType, Param) values (@Tstamp, 'Navigate', 'http://example.org/')", conn);
+                        insert.Parameters.AddWithValue("@Tstamp", X.DateTimeUtils.DateTimeSQLite(new DateTime(2024, 3, 5, 9, 7, second)));
+                        insert.ExecuteNonQuery();
+                    }
+                }
+                DateTime day = new DateTime(2024, 3, 5);
+                DataTable rows = AppLogger.GetAppEventsDataSet(connection, DateInterval.Days, day, day, new List<AppLoggerEventType> { AppLoggerEventType.Navigate }).Tables[0];
+                Assert.Equal(new[] { "2024-03-05 09:07:03", "2024-03-05 09:07:02" }, rows.Rows.Cast<DataRow>().Select(r => (string)r["security_id"]));
+            }
+            finally
+            {
+                SQLiteConnection.ClearAllPools();
+                Directory.Delete(dir, true);
+            }
         }
     }
 }
