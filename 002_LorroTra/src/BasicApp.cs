@@ -16,6 +16,8 @@ namespace LorroTra
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
+            // App.Run shows its dialogs before any main window; the program ends itself explicitly.
+            ShutdownMode = ShutdownMode.OnExplicitShutdown;
 
             AppResult result = App.Run(AppType.Basic, ConfigMode.Default, BuildStartupParameters());
             if (result == AppResult.Success)
