@@ -11,6 +11,14 @@ namespace LorroTra
         public AppMailConfigPanel()
         {
             InitializeComponent();
+            // Each change of the SMTP server's fields is offered for saving.
+            smtpServer.txtHost.TextChanged += ModifySettings;
+            smtpServer.txtEmail.TextChanged += ModifySettings;
+            smtpServer.numPort.ValueChanged += ModifySettings;
+            smtpServer.chbSSL.Click += ModifySettings;
+            smtpServer.chbAuthorization.Click += ModifySettings;
+            smtpServer.txtUser.TextChanged += ModifySettings;
+            smtpServer.txtPassword.PasswordChanged += ModifySettings;
         }
 
         public override void InitializeStrings()
@@ -35,6 +43,11 @@ namespace LorroTra
         {
             base.UpdateSettings();
             smtpServer.UpdateSmtpServer(App.Settings.Mail.SMTPServer);
+        }
+
+        void ModifySettings(object sender, RoutedEventArgs e)
+        {
+            RaiseModifySettingsEvent();
         }
 
         void lnkSendMail_LinkClicked(object sender, RoutedEventArgs e)
