@@ -3,11 +3,15 @@ using System.Windows;
 namespace LorroTra
 {
     /// <summary>
-    /// The mail page of the configurator: the SMTP server the kiosk sends with, and links to its
-    /// sub-pages (write mail, read mail, postcards), which ConfigWindow shows on ShowPanel.
+    /// The mail page of the configurator: the SMTP server the kiosk sends with, the camera and
+    /// countdown of the photos in send mail and postcards, and links to its sub-pages (write
+    /// mail, read mail, postcards), which ConfigWindow shows on ShowPanel.
     /// </summary>
     public partial class AppMailConfigPanel : ConfigPanel
     {
+        /// <summary>The camera chosen in SelectCameraDialog, written on UpdateSettings.</summary>
+        int cameraDeviceIndex = 0;
+
         public AppMailConfigPanel()
         {
             InitializeComponent();
@@ -26,6 +30,11 @@ namespace LorroTra
             base.InitializeStrings();
             tbTitle.Text = App.ConfigText("ConfigWindow__MenuItem_Mail");
             smtpServer.InitializeStrings();
+            chbCameraEnabled.Content = App.ConfigText("AppMailConfigPanel.chbCameraEnabled");
+            lnkSelectCamera.Text = App.ConfigText("AppMailConfigPanel.lnkSelectCamera");
+            chbCountdownEnabled.Content = App.ConfigText("AppMailConfigPanel.chbCountdownEnabled");
+            tbCountdownSeconds.Text = App.ConfigText("AppMailConfigPanel.tbCountdownSeconds");
+            chbCountdownBeep.Content = App.ConfigText("AppMailConfigPanel.chbCountdownBeep");
             lnkSendMail.Text = App.ConfigText("ConfigWindow__MenuItem_WriteMail");
             lnkReadMail.Text = App.ConfigText("ConfigWindow__MenuItem_ReadMail");
             lnkPostcards.Text = App.ConfigText("ConfigWindow__MenuItem_Postcards");
@@ -36,6 +45,11 @@ namespace LorroTra
             base.InitializeControls();
             CanRaiseModifySettingsEvent = false;
             smtpServer.InitControls(App.Settings.Mail.SMTPServer);
+            chbCameraEnabled.IsChecked = App.Settings.Mail.CameraEnabled;
+            cameraDeviceIndex = App.Settings.Mail.CameraDeviceIndex;
+            chbCountdownEnabled.IsChecked = App.Settings.Mail.CountdownEnabled;
+            numCountdownSeconds.Value = App.Settings.Mail.CountdownSeconds;
+            chbCountdownBeep.IsChecked = App.Settings.Mail.CountdownBeep;
             CanRaiseModifySettingsEvent = true;
         }
 
@@ -43,10 +57,23 @@ namespace LorroTra
         {
             base.UpdateSettings();
             smtpServer.UpdateSmtpServer(App.Settings.Mail.SMTPServer);
+            App.Settings.Mail.CameraEnabled = chbCameraEnabled.IsChecked.Value;
+            App.Settings.Mail.CameraDeviceIndex = cameraDeviceIndex;
+            App.Settings.Mail.CountdownEnabled = chbCountdownEnabled.IsChecked.Value;
+            App.Settings.Mail.CountdownSeconds = numCountdownSeconds.Value.GetValueOrDefault();
+            App.Settings.Mail.CountdownBeep = chbCountdownBeep.IsChecked.Value;
         }
 
         void ModifySettings(object sender, RoutedEventArgs e)
         {
+            RaiseModifySettingsEvent();
+        }
+
+        void lnkSelectCamera_LinkClicked(object sender, RoutedEventArgs e)
+        {
+            int index = SelectCameraDialog.GetCameraIndex(App.MainWindow, cameraDeviceIndex);
+            if (index == cameraDeviceIndex) return;
+            cameraDeviceIndex = index;
             RaiseModifySettingsEvent();
         }
 
