@@ -1513,6 +1513,10 @@ namespace LorroTra
             {
                 return Path.Combine(Folders.Root, filePath.Trim().Replace(AppProps.AboutAppPrefix, "")).Replace(AppProps.BackSlash, AppProps.Slash);
             }
+            if (filePath.Trim().StartsWith(AppProps.AboutUserPrefix, true, System.Globalization.CultureInfo.InvariantCulture))
+            {
+                return Path.Combine(Folders.User, filePath.Trim().Replace(AppProps.AboutUserPrefix, "")).Replace(AppProps.BackSlash, AppProps.Slash);
+            }
             return filePath;
         }
 
@@ -1522,8 +1526,8 @@ namespace LorroTra
             if (string.IsNullOrWhiteSpace(filePath)) return false;
             if (filePath.Trim().ToLower().StartsWith(AppProps.AboutUserPrefix)) return true;
 
-            string s = GetAbsoluteFilePath(filePath).Trim().ToLower();
-            return s.StartsWith(Folders.User.Trim().ToLower());
+            string s = GetAbsoluteFilePath(filePath).Trim().ToLower().Replace(AppProps.BackSlash, AppProps.Slash);
+            return s.StartsWith(Folders.User.Trim().ToLower().Replace(AppProps.BackSlash, AppProps.Slash));
         }
         [DebuggerStepThrough]
         public static void ShowAppInfo()

@@ -140,11 +140,11 @@ namespace LorroTra
 									// instead of failing the whole zip.
 									if (File.Exists(userFile))
 									{
-										string fileNameLC = userFile.ToLower();
+										string fileNameLC = userFile.ToLower().Replace(AppProps.BackSlash, AppProps.Slash);
 										// Entries are stored by their path relative to the
 										// application root, compared in lower case; for example
 										// Root\Media\a.jpg goes into the folder "media".
-										zip.AddFile(userFile, Path.GetDirectoryName(fileNameLC.Replace(App.Folders.Root.ToLower() + @"\", "")));
+										zip.AddFile(userFile, Path.GetDirectoryName(fileNameLC.Replace(App.Folders.Root.ToLower().Replace(AppProps.BackSlash, AppProps.Slash) + AppProps.Slash, "")));
 									}
 								}
 								zip.Save(fileName1);

@@ -46,11 +46,11 @@ namespace LorroTra {
                                 // The path is lowercased before the root prefix is stripped,
                                 // because Replace is case-sensitive. A file outside the root keeps
                                 // its full directory as the entry folder.
-                                var fp = userFile.ToLower();
+                                var fp = userFile.ToLower().Replace(AppProps.BackSlash, AppProps.Slash);
                                 // The root prefix is removed so entries keep their path relative
                                 // to the root. For example, root\media\a.jpg becomes an entry
                                 // under the folder media.
-                                zip.AddFile(userFile, System.IO.Path.GetDirectoryName(fp.Replace(App.Folders.Root.ToLower() + @"\", "")));
+                                zip.AddFile(userFile, System.IO.Path.GetDirectoryName(fp.Replace(App.Folders.Root.ToLower().Replace(AppProps.BackSlash, AppProps.Slash) + AppProps.Slash, "")));
                             }
                         }
                     }
@@ -78,8 +78,8 @@ namespace LorroTra {
                 if (userFiles != null) {
                     foreach (string userFile in userFiles) {
                         if (File.Exists(userFile)) {
-                            var fp = userFile.ToLower();
-                            zip.AddFile(userFile, System.IO.Path.GetDirectoryName(fp.Replace(App.Folders.Root.ToLower() + @"\", "")));
+                            var fp = userFile.ToLower().Replace(AppProps.BackSlash, AppProps.Slash);
+                            zip.AddFile(userFile, System.IO.Path.GetDirectoryName(fp.Replace(App.Folders.Root.ToLower().Replace(AppProps.BackSlash, AppProps.Slash) + AppProps.Slash, "")));
                         }
                     }
                 }
