@@ -163,13 +163,12 @@ namespace LorroTra
                             {
                                 if (File.Exists(path))
                                 {
-                                    string path2 = path.ToLower();
-                                    // Each entry goes into the folder left after removing
-                                    // "<root>\Settings" from the lower-cased path, e.g.
-                                    // "c:\app\settings\img\a.png" with root "C:\App" goes into
-                                    // "\img". Paths not under that prefix keep their full
-                                    // directory.
-                                    zip.AddFile(path, System.IO.Path.GetDirectoryName(path2.Replace(App.Folders.Root.ToLower() + @"\Settings", "")));
+                                    string path2 = path.ToLower().Replace(AppProps.BackSlash, AppProps.Slash);
+                                    // Each entry goes into its folder relative to the root
+                                    // (where ImportSettingsFromWebKioskDialog extracts), e.g.
+                                    // "c:\app\user\a.png" with root "C:\App" goes into "user".
+                                    // Paths not under the root keep their full directory.
+                                    zip.AddFile(path, System.IO.Path.GetDirectoryName(path2.Replace(App.Folders.Root.ToLower().Replace(AppProps.BackSlash, AppProps.Slash) + AppProps.Slash, "")));
                                 }
                             }
                             zip.Save(ms);
