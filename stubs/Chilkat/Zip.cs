@@ -27,7 +27,7 @@ namespace Chilkat
         public long FileSize { get; private set; }
     }
 
-    public class Zip : IDisposable
+    public class Zip
     {
         public delegate void PercentDoneEventHandler(object source, PercentDoneEventArgs args);
         public delegate void WriteZipEndEventHandler(object source, EventArgs args);
@@ -206,11 +206,6 @@ namespace Chilkat
             if (zip != null)
                 zip.Dispose();
             zip = null;
-        }
-
-        public void Dispose()
-        {
-            CloseZip();
         }
     }
 }

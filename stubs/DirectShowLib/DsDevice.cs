@@ -3,11 +3,6 @@ namespace DirectShowLib
 {
     public class DsDevice
     {
-        public DsDevice(string name)
-        {
-            Name = name;
-        }
-
         public string Name { get; private set; }
     }
 }

@@ -17,19 +17,9 @@ namespace WpfAnimatedGif
             DependencyProperty.RegisterAttached("RepeatBehavior", typeof(RepeatBehavior), typeof(ImageBehavior),
                 new PropertyMetadata(default(RepeatBehavior)));
 
-        public static ImageSource GetAnimatedSource(Image image)
-        {
-            return (ImageSource)image.GetValue(AnimatedSourceProperty);
-        }
-
         public static void SetAnimatedSource(Image image, ImageSource value)
         {
             image.SetValue(AnimatedSourceProperty, value);
-        }
-
-        public static RepeatBehavior GetRepeatBehavior(Image image)
-        {
-            return (RepeatBehavior)image.GetValue(RepeatBehaviorProperty);
         }
 
         public static void SetRepeatBehavior(Image image, RepeatBehavior value)

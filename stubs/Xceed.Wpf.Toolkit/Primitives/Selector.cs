@@ -16,15 +16,10 @@ namespace Xceed.Wpf.Toolkit.Primitives
 
 	public class ItemSelectionChangedEventArgs : RoutedEventArgs
 	{
-		public ItemSelectionChangedEventArgs(RoutedEvent routedEvent, object source, object item, bool isSelected)
+		public ItemSelectionChangedEventArgs(RoutedEvent routedEvent, object source)
 			: base(routedEvent, source)
 		{
-			Item = item;
-			IsSelected = isSelected;
 		}
-
-		public object Item { get; private set; }
-		public bool IsSelected { get; private set; }
 	}
 
 	public class Selector : ItemsControl
@@ -187,10 +182,10 @@ namespace Xceed.Wpf.Toolkit.Primitives
 			UpdateSelectedValue();
 			if (e.OldItems != null)
 				foreach (object item in e.OldItems)
-					RaiseEvent(new ItemSelectionChangedEventArgs(ItemSelectionChangedEvent, this, item, false));
+					RaiseEvent(new ItemSelectionChangedEventArgs(ItemSelectionChangedEvent, this));
 			if (e.NewItems != null)
 				foreach (object item in e.NewItems)
-					RaiseEvent(new ItemSelectionChangedEventArgs(ItemSelectionChangedEvent, this, item, true));
+					RaiseEvent(new ItemSelectionChangedEventArgs(ItemSelectionChangedEvent, this));
 		}
 
 		private void SyncContainers()

@@ -86,14 +86,14 @@ namespace Xceed.Wpf.Toolkit.PropertyGrid
 				handler(this, new PropertyChangedEventArgs(name));
 		}
 
-		internal void OnPropertyValueChanged(PropertyItem item, object oldValue, object newValue)
+		internal void OnPropertyValueChanged(PropertyItem item)
 		{
 			SelectedProperty = item.PropertyName;
 			// Other rows may show values that depend on the one just written.
 			foreach (PropertyItem other in _items)
 				if (other != item && other.Instance == item.Instance)
 					other.ReadValue();
-			RaiseEvent(new PropertyValueChangedEventArgs(PropertyValueChangedEvent, this, oldValue, newValue));
+			RaiseEvent(new PropertyValueChangedEventArgs(PropertyValueChangedEvent, this));
 		}
 
 		private static void OnSelectedObjectChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

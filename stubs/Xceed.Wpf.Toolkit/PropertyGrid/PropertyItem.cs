@@ -75,10 +75,10 @@ namespace Xceed.Wpf.Toolkit.PropertyGrid
 		{
 			var item = (PropertyItem)d;
 			if (!item._reading)
-				item.WriteValue(e.OldValue, e.NewValue);
+				item.WriteValue(e.NewValue);
 		}
 
-		private void WriteValue(object oldValue, object newValue)
+		private void WriteValue(object newValue)
 		{
 			if (IsReadOnly)
 				return;
@@ -91,7 +91,7 @@ namespace Xceed.Wpf.Toolkit.PropertyGrid
 			}
 			PropertyDescriptor.SetValue(Instance, value);
 			ReadValue();
-			_grid.OnPropertyValueChanged(this, oldValue, Value);
+			_grid.OnPropertyValueChanged(this);
 		}
 
 		private object ConvertToPropertyType(object value)

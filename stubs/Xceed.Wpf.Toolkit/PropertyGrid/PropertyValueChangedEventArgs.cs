@@ -8,14 +8,9 @@ namespace Xceed.Wpf.Toolkit.PropertyGrid
 
 	public class PropertyValueChangedEventArgs : RoutedEventArgs
 	{
-		public PropertyValueChangedEventArgs(RoutedEvent routedEvent, object source, object oldValue, object newValue)
+		public PropertyValueChangedEventArgs(RoutedEvent routedEvent, object source)
 			: base(routedEvent, source)
 		{
-			OldValue = oldValue;
-			NewValue = newValue;
 		}
-
-		public object OldValue { get; private set; }
-		public object NewValue { get; private set; }
 	}
 }
