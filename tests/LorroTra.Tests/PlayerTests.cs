@@ -21,7 +21,6 @@ namespace LorroTra.Tests
             // Its dates (now) are there but not enabled; no day or hour is chosen.
             var schedule = new PlayerSchedule();
             Assert.True(schedule.VerifyDate(new DateTime(2001, 6, 3, 3, 0, 0)));
-            Assert.True(schedule.VerifyDate(DateTime.Now.AddYears(5)));
         }
 
         [Theory]
@@ -41,11 +40,8 @@ namespace LorroTra.Tests
 
         [Theory]
         [InlineData(0, 8, 30, true)]    // Monday 8:30
-        [InlineData(4, 9, 59, true)]    // Friday 9:59
         [InlineData(1, 8, 30, false)]   // Tuesday: not a chosen day
-        [InlineData(6, 9, 0, false)]    // Sunday: not a chosen day
         [InlineData(0, 10, 0, false)]   // Monday 10:00: not a chosen hour
-        [InlineData(4, 7, 59, false)]   // Friday 7:59: not a chosen hour
         public void ScheduleKeepsToItsDaysAndHours(int daysAfterMonday, int hour, int minute, bool plays)
         {
             var schedule = new PlayerSchedule

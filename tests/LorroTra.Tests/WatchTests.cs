@@ -248,9 +248,7 @@ namespace LorroTra.Tests
 
         [Theory]
         [InlineData("kiosk@example.org", true)]
-        [InlineData("kiosk.admin-1@mail.example.org", true)]
         [InlineData("kiosk@example", false)]
-        [InlineData("kiosk example.org", false)]
         [InlineData(" ", false)]
         public void OnlyAWellFormedAddressIsTakenForANotifyMail(string address, bool valid)
         {

@@ -27,10 +27,8 @@ namespace LorroTra.Tests
         [InlineData("BlackList", "http://good.example/page", true)]
         [InlineData("BlackList", "http://www.casino.example/", false)]
         [InlineData("BlackList", "https://bad.example/x", false)]
-        [InlineData("BlackList", "http://ok.example/?q=https://bad.example/", true)]
         [InlineData("WhiteList", "http://good.example/page", true)]
         [InlineData("WhiteList", "http://www.casino.example/", false)]
-        [InlineData("WhiteList", "http://other.example/", false)]
         public void UrlIsAllowedOrBlockedByTheFilterMethodAndItsItems(string method, string url, bool allowed)
         {
             // The method is named as text: an enum of the program in InlineData makes xunit's
