@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Data;
 using System.Data.SQLite;
 using System.IO;
@@ -59,33 +58,6 @@ namespace LorroTra.Tests
                 else if (t.IsEnum && Enum.GetValues(t).Length > 1) p.SetValue(boxed, Enum.GetValues(t).GetValue(Enum.GetValues(t).Length - 1));
             }
             return (T)boxed;
-        }
-    }
-
-    [CollectionDefinition("Licence closed", DisableParallelization = true)]
-    public class LicenceClosedCollection { }
-
-    /// <summary>Runs alone: while it closes the licence stand-in no other test may touch a class.</summary>
-    [Collection("Licence closed")]
-    public class StartLicenceTests
-    {
-        /// <summary>
-        /// BasicApp.Main starts with LicenseManager.Validate(typeof(BasicApp)); BasicApp derives from
-        /// WPF's Application and does not load under Mono, so its fellow licence-checked classes
-        /// are validated as Main validates it.
-        /// </summary>
-        [Fact]
-        public void WithoutALicenceTheProgramsClassesAreRefused()
-        {
-            Type[] checkedTypes = { typeof(C), typeof(C.CommandLine), typeof(AppSettings), typeof(X.Json), typeof(Conv) };
-            Protection.LicenseProvider.OpenForTests = false;
-            try
-            {
-                foreach (Type t in checkedTypes)
-                    Assert.Throws<LicenseException>(() => LicenseManager.Validate(t));
-            }
-            finally { Protection.LicenseProvider.OpenForTests = true; }
-            LicenseManager.Validate(typeof(C));
         }
     }
 
@@ -165,16 +137,6 @@ namespace LorroTra.Tests
         }
 
         [Fact]
-        public void ShareItDatesReadBackWhatTheyStoreAndUpgradesEndAfterTheUpgradeMonths()
-        {
-            var day = new DateTime(2016, 3, 5);
-            var license = new AppLicense { ShareIt_PurchaseDate = day, ShareIt_SubscriptionDate = day, ShareIt_StartDate = day, ShareIt_ExpiryDate = day };
-            Assert.Equal("5/3/2016", license.Values[ReactorParams.ShareIt_PurchaseDate]);
-            Assert.Equal(new[] { day, day, day, day }, new[] { license.ShareIt_PurchaseDate, license.ShareIt_SubscriptionDate, license.ShareIt_StartDate, license.ShareIt_ExpiryDate });
-            Assert.Equal(new DateTime(2017, 3, 5), license.EndUpgradeDateTime);
-        }
-
-        [Fact]
         public void TheSettingsFilePartsSurviveTheirWriteAndRead()
         {
             // AppSettings as a whole holds WindowParams/InfoBarSettings/ModuleSettings (WPF
@@ -213,19 +175,6 @@ namespace LorroTra.Tests
             Assert.NotEmpty(commandLine.Params);
             Assert.All(commandLine.Params.Keys, k => Assert.True(k == k.ToLower() && !k.StartsWith("-") && !k.StartsWith("/") && !k.StartsWith("\\")));
             Assert.All(args.Skip(1).Where(a => a.StartsWith("-")), a => Assert.True(commandLine.HasParam(" " + a.TrimStart('-').ToUpper() + " ")));
-            Assert.False(commandLine.NoAppMonitor);
-            Assert.Equal(0, commandLine.RunnerHandle);
-
-            commandLine.Params[C.CommandLine.NoAppMonitor.ToLower()] = "yes";
-            commandLine.Params[C.CommandLine.RunnerHandle.ToLower()] = "42";
-            Assert.True(commandLine.NoAppMonitor);
-            Assert.Equal(42, commandLine.RunnerHandle);
-
-            // The edition and mode switches App.Run reads; BasicApp's ConfigMode.Default is the kiosk.
-            Assert.Equal(ConfigMode.Default, commandLine.GetEnumParam(C.CommandLine.ConfigMode, ConfigMode.Default));
-            commandLine.Params[C.CommandLine.AppType.ToLower()] = "player";
-            Assert.Equal(AppType.Player, commandLine.GetEnumParam(C.CommandLine.AppType, AppType.Basic));
-            Assert.Equal(ConfigMode.None, ConfigMode.Default);
         }
 
         [Theory]

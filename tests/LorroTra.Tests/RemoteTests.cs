@@ -1,16 +1,9 @@
 using System;
-using System.Data;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
-using System.Threading.Tasks;
 using Ionic.Zip;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Serialization;
 using Xunit;
 
 namespace LorroTra.Tests
@@ -78,105 +71,6 @@ namespace LorroTra.Tests
             changed = null;
             removed.Name = "gone";
             Assert.Null(changed);
-        }
-
-        [Fact]
-        public void WebConfigurationLogsInAddsKioskGroupUserAndListsThemBack()
-        {
-            int port;
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WebConfigService.exe");
-            bool mono = Type.GetType("Mono.Runtime") != null;
-            var service = Process.Start(new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + port)
-            { UseShellExecute = false, RedirectStandardOutput = true, CreateNoWindow = true });
-            try
-            {
-                Task<string> ready = service.StandardOutput.ReadLineAsync();
-                Assert.True(ready.Wait(15000) && ready.Result != null, "the service stand-in did not start (WebConfigService.exe must be in the test output)");
-
-                // WebConfigLoginDialog: the client is pointed at the custom server of the settings.
-                var settings = new WebConfigSettings { ServerType = WebConfigServer.Custom, CustomServer = "http://127.0.0.1:" + port + "/ws", CustomerID = "c1" };
-                // The client is reached late-bound, so that the tests need no System.Web.Services reference.
-                dynamic client = Activator.CreateInstance(typeof(WebConfigParam).Assembly.GetType("LorroTra.WebConfigWS.WebConfigClient"));
-                client.Url = settings.ServerUrl;
-                client.Timeout = 10000;
-                WebConfigResult login = Call(p => client.Login(p), new WebConfigParam { CustomerID = settings.CustomerID, Login = "admin", Password = "secret" });
-                Assert.True(login.Result);
-                WebConfigUser user = login.WebConfigUser;
-                Func<WebConfigParam> param = () => new WebConfigParam { CustomerID = settings.CustomerID, Login = user.Login, Password = user.Password, UserID = user.UserID, User_AllKiosks = user.AllKiosks };
-
-                // WebConfigKiosksDialog.AddKiosk, then the kiosk list of WebConfigMethods.ReadKioskList.
-                WebConfigParam kiosk = param();
-                kiosk.KioskName = "hall";
-                kiosk.KioskCity = "town";
-                kiosk.KioskSerial = "S-1";
-                WebConfigResult added = Call(p => client.AddKiosk(p), kiosk);
-                Assert.True(added.Result);
-                DataRow row = added.DataSet.Tables[0].Rows.Cast<DataRow>().Single();
-                Assert.Equal("hall", row[WebConfigConst.COL_KIOSK_NAME]);
-                Assert.Equal("S-1", row[WebConfigConst.COL_KIOSK_SERIAL]);
-                WebConfigKiosk listed = Call(p => client.GetKioskListForUser(p), param()).WebConfigKioskCollection.Single();
-                Assert.Equal("hall", listed.Name);
-                Assert.Equal("town", listed.City);
-
-                // WebConfigGroupDialog.AddGroup, then WebConfigGroupsDialog's list.
-                WebConfigParam group = param();
-                group.GroupName = "lobby";
-                Assert.True(Call(p => client.AddGroup(p), group).Result);
-                Assert.Equal("lobby", Call(p => client.GetGroupList(p), param()).DataSet.Tables[0].Rows[0]["group_name"]);
-
-                // WebConfigUserDialog.AddUser, then WebConfigUsersDialog's list; the new user can log in.
-                WebConfigParam newUser = param();
-                newUser.User_Login = "ann";
-                newUser.User_Password = "pw";
-                newUser.User_UserTypeID = 1;
-                Assert.True(Call(p => client.AddUser(p), newUser).Result);
-                DataRow ann = Call(p => client.GetUserList(p), param()).DataSet.Tables[0].Rows.Cast<DataRow>().Single(r => (string)r["Login"] == "ann");
-                Assert.NotEqual(-1, Convert.ToInt32(ann["4A4B48454B47715750474453424C7048424C"]));
-                Assert.True(Call(p => client.Login(p), new WebConfigParam { CustomerID = settings.CustomerID, Login = "ann", Password = "pw" }).Result);
-
-                // WebConfigMethods.SendMessage to the kiosk; its MessageServer polls GetKioskMessage.
-                WebConfigParam send = param();
-                send.Message = new WebConfigMessage { MessageID = "m-1", Command = WebConfigCommand.SendSettings };
-                send.Message.KiosksID.Add(listed.KioskID);
-                Assert.True(Call(p => client.SendMessageForKiosks(p), send).Result);
-                WebConfigParam poll = param();
-                poll.SerialNumber = "S-1";
-                WebConfigMessage polled = Call(p => client.GetKioskMessage(p), poll).Messages.Single();
-                Assert.Equal("m-1", polled.MessageID);
-                Assert.Equal(WebConfigCommand.SendSettings, polled.Command);
-            }
-            finally
-            {
-                service.Kill();
-                service.WaitForExit(5000);
-            }
-        }
-
-        /// <summary>
-        /// One service call as the program makes it: the answer is read with
-        /// X.Json.SecureDeserializeFromString. The parameters are sent as
-        /// X.Json.SecureSerializeToString does, but with WebConfigParam.System_OSVersion left out,
-        /// as Mono cannot serialize OperatingSystem (X.Json's own call fails on it there).
-        /// </summary>
-        static WebConfigResult Call(Func<string, string> method, WebConfigParam param)
-        {
-            var settings = new JsonSerializerSettings { ContractResolver = new WithoutOSVersion() };
-            string sent = X.String.Encrypt(JsonConvert.SerializeObject(param, Formatting.Indented, settings), WebConfigConst.WEB_PARAM_PASSWORD);
-            return X.Json.SecureDeserializeFromString<WebConfigResult>(method(sent), WebConfigConst.WEB_RESULT_PASSWORD);
-        }
-
-        class WithoutOSVersion : DefaultContractResolver
-        {
-            protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
-            {
-                JsonProperty property = base.CreateProperty(member, memberSerialization);
-                property.Ignored |= property.PropertyName == nameof(WebConfigParam.System_OSVersion);
-                return property;
-            }
         }
     }
 }

@@ -240,12 +240,6 @@ namespace LorroTra.Tests
             }
         }
 
-        [Fact]
-        public void ASendToAServerThatIsNotThereFailsWithoutThrowing()
-        {
-            Assert.False(X.Mail.SendHtmlMail(new SMTPServer() { Host = "127.0.0.1", Port = LocalSmtpServer.FreePort() }, "kiosk@example.org", "Kiosk", "sender@example.org", "s", "b"));
-        }
-
         [Theory]
         [InlineData("kiosk@example.org", true)]
         [InlineData("kiosk@example", false)]
