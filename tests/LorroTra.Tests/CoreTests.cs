@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
@@ -10,54 +11,69 @@ using Xunit;
 
 namespace LorroTra.Tests
 {
-    /// <summary>The settings file's write and read, as the program does them.</summary>
+    /// <summary>The settings a section holds, walked as the settings file writes and reads them.</summary>
     internal static class SettingsFile
     {
-        /// <summary>Writes value with the settings file's writer and reads the file back as text.</summary>
-        internal static string WriteSettingsFile<T>(T value, out string dir)
+        static bool Plain(Type t)
         {
-            dir = Path.Combine(Path.GetTempPath(), "lorrotra-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string file = Path.Combine(dir, "settings.json");
-            Assert.True(X.Json.Serialize(value, file));
-            return File.ReadAllText(file);
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(DateTime);
+        }
+
+        /// <summary>The program's own objects a section holds, and its lists.</summary>
+        static bool Nested(Type t)
+        {
+            return t.Assembly == typeof(AppSettings).Assembly || typeof(IList).IsAssignableFrom(t);
         }
 
         /// <summary>
-        /// The settings file survives when what it reads back writes the same text again.
-        /// App.ReadAppSettings reads with X.Json.Deserialize(path), which checks the path through
-        /// App; the same serializer reads the file's text here.
+        /// The public properties of value the program reads: plain settable ones and nested objects
+        /// (WebUrl.IsInternetConnection is found at run time and left out of the file).
         /// </summary>
-        internal static void AssertSurvivesSettingsFile(object value)
+        static IEnumerable<PropertyInfo> Settings(object value)
         {
-            MethodInfo write = typeof(SettingsFile).GetMethod("WriteSettingsFile", BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(value.GetType());
-            object[] args = { value, null };
-            string text = (string)write.Invoke(null, args);
-            try
-            {
-                MethodInfo read = typeof(X.Json).GetMethod("DeserializeFromString").MakeGenericMethod(value.GetType());
-                object back = read.Invoke(null, new object[] { text });
-                Assert.Equal(text, JsonConvert.SerializeObject(back, Formatting.Indented));
-            }
-            finally { Directory.Delete((string)args[1], true); }
+            return value.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p =>
+                p.GetIndexParameters().Length == 0 && p.GetGetMethod() != null && !(value is WebUrl && p.Name == nameof(WebUrl.IsInternetConnection)) &&
+                (Plain(p.PropertyType) ? p.GetSetMethod() != null : Nested(p.PropertyType)));
         }
 
-        /// <summary>Gives every plain writable property a value other than its default.</summary>
-        internal static T Changed<T>(T value)
+        /// <summary>Gives every plain setting of value, and of the objects and list items it holds, a value other than its default.</summary>
+        internal static T Changed<T>(T value, int depth = 0)
         {
-            object boxed = value;
-            foreach (PropertyInfo p in boxed.GetType().GetProperties())
+            if (value is IList list)
+                foreach (object item in list) if (item != null && !Plain(item.GetType())) Changed(item, depth + 1);
+            if (value is IList || depth > 5) return value;
+            foreach (PropertyInfo p in Settings(value))
             {
-                if (!p.CanWrite || !p.CanRead || p.GetIndexParameters().Length > 0) continue;
+                object v = p.GetValue(value);
                 Type t = p.PropertyType;
-                if (t == typeof(bool)) p.SetValue(boxed, !(bool)p.GetValue(boxed));
-                else if (t == typeof(int)) p.SetValue(boxed, (int)p.GetValue(boxed) + 7);
-                else if (t == typeof(double)) p.SetValue(boxed, (double)p.GetValue(boxed) + 0.25);
-                else if (t == typeof(float)) p.SetValue(boxed, (float)p.GetValue(boxed) + 0.25f);
-                else if (t == typeof(string)) p.SetValue(boxed, "v-" + p.Name);
-                else if (t.IsEnum && Enum.GetValues(t).Length > 1) p.SetValue(boxed, Enum.GetValues(t).GetValue(Enum.GetValues(t).Length - 1));
+                if (!Plain(t)) { if (v != null && Changed(v, depth + 1) is ValueType && p.GetSetMethod() != null) p.SetValue(value, v); }
+                else if (t == typeof(bool)) p.SetValue(value, !(bool)v);
+                else if (t == typeof(int)) p.SetValue(value, (int)v + 7);
+                else if (t == typeof(double)) p.SetValue(value, (double)v + 0.25);
+                else if (t == typeof(float)) p.SetValue(value, (float)v + 0.25f);
+                else if (t == typeof(string)) p.SetValue(value, "v-" + p.Name);
+                else if (t == typeof(DateTime)) p.SetValue(value, ((DateTime)v).AddDays(1));
+                else if (t.IsEnum) p.SetValue(value, Enum.GetValues(t).Cast<object>().FirstOrDefault(e => !e.Equals(v)) ?? v);
             }
-            return (T)boxed;
+            return value;
+        }
+
+        /// <summary>Lists every setting of written, nested ones included, that did not come back in read.</summary>
+        internal static void Compare(object written, object read, string path, List<string> lost, int depth = 0)
+        {
+            if (written == null || Plain(written.GetType()))
+            {
+                if (!Equals(written, read)) lost.Add(path + ": " + written + " written, " + read + " read");
+            }
+            else if (read == null) lost.Add(path + ": read as null");
+            else if (written is IList list)
+            {
+                if (list.Count != ((IList)read).Count) lost.Add(path + ": " + list.Count + " items written, " + ((IList)read).Count + " read");
+                else for (int i = 0; i < list.Count; i++) Compare(list[i], ((IList)read)[i], path + "[" + i + "]", lost, depth + 1);
+            }
+            else if (depth <= 5)
+                foreach (PropertyInfo p in Settings(written))
+                    Compare(p.GetValue(written), p.GetValue(read), path + "." + p.Name, lost, depth + 1);
         }
     }
 
@@ -136,22 +152,46 @@ namespace LorroTra.Tests
             Assert.Equal(want, dates[key]());
         }
 
+        /// <summary>
+        /// App.ReadAppSettings reads the settings file that X.Json.Serialize wrote, with the path
+        /// overload of X.Json.Deserialize, which first asks App (WPF) for the file; the reader
+        /// overload does the same reading. AppSettings as a whole holds WPF types (WindowParams,
+        /// InfoBarSettings, ModuleSettings), so its other sections go through the file one by one,
+        /// each setting off its default, with the kiosk list LanKiosksDialog keeps in its own file.
+        /// </summary>
         [Fact]
-        public void TheSettingsFilePartsSurviveTheirWriteAndRead()
+        public void EverySettingTheProgramReadsComesBackFromTheSettingsFile()
         {
-            // AppSettings as a whole holds WindowParams/InfoBarSettings/ModuleSettings (WPF
-            // Thickness, brushes): those parts are followed in code.
-            object[] parts =
+            var watchDog = new WatchDogSettings();
+            watchDog.KeyBlockingManager.KeyCombinations.Add(new KeyCombination());
+            watchDog.WinBlockingManager.Windows.Add(new WinBlockingItem());
+            var web = new WebExplorerSettings();
+            web.Filter.BlackList.Add(new WebFilterItem());
+            web.Favorites.Items.Add(new WebFavoriteItem());
+            web.Apps.Applications.Add(new WebExplorerApplication());
+            object[] sections =
             {
                 new AppLanguages { Languages = { Lang.pl, Lang.en } }, new AppHotKeys(), new TimerDefinition(), new AppLogger(), new KeyboardSettings(),
-                new WatchDogSettings(), new ClickCounterSettings(), new PlayerManagerSettings(), new BrowsingHistorySettings(),
-                new AppCursor(), new AppMouse(), new ModuleDefinition(), new RunAppParams(),
+                watchDog, new ClickCounterSettings(), new PlayerManagerSettings(), new PlayerSchedule(), new BrowsingHistorySettings(), new AppCursor(), new AppMouse(),
+                new ModuleDefinition(), new RunAppParams(), web, new SkinSettings(), new LanKioskCollection { new LanKiosk() },
             };
-            foreach (object part in parts)
+            var lost = new List<string>();
+            string dir = Path.Combine(Path.GetTempPath(), "lorrotra-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
             {
-                SettingsFile.AssertSurvivesSettingsFile(part);
-                SettingsFile.AssertSurvivesSettingsFile(SettingsFile.Changed(part));
+                foreach (object section in sections)
+                {
+                    string file = Path.Combine(dir, section.GetType().Name + ".json");
+                    Assert.True(X.Json.Serialize(SettingsFile.Changed(section), file));
+                    object read;
+                    using (var reader = new JsonTextReader(File.OpenText(file)))
+                        read = typeof(X.Json).GetMethod("Deserialize", new[] { typeof(JsonTextReader) }).MakeGenericMethod(section.GetType()).Invoke(null, new object[] { reader });
+                    SettingsFile.Compare(section, read, section.GetType().Name, lost);
+                }
             }
+            finally { Directory.Delete(dir, true); }
+            Assert.True(lost.Count == 0, string.Join("\n", lost));
             // A settings file without languages reads back with English alone.
             Assert.Equal(new List<Lang> { Lang.en }, X.Json.DeserializeFromString<AppLanguages>("{\"Languages\":[]}").Languages);
         }

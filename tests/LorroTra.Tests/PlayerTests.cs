@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Xunit;
 
 namespace LorroTra.Tests
@@ -50,44 +49,6 @@ namespace LorroTra.Tests
                 HoursOfDay = HoursOfDay.Hour8 | HoursOfDay.Hour9
             };
             Assert.Equal(plays, schedule.VerifyDate(Monday.AddDays(daysAfterMonday).AddHours(hour).AddMinutes(minute)));
-        }
-
-        [Fact]
-        public void ScheduleSurvivesTheSettingsFile()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "lorrotra-player-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            try
-            {
-                var schedule = new PlayerSchedule
-                {
-                    StartDateEnabled = true, StartDate = Monday,
-                    EndDateEnabled = false, EndDate = Monday.AddDays(1),
-                    DaysOfWeek = DaysOfWeek.Monday | DaysOfWeek.Friday,
-                    HoursOfDay = HoursOfDay.Hour0 | HoursOfDay.Hour23
-                };
-                string file = Path.Combine(dir, "settings.json");
-                Assert.True(X.Json.Serialize(schedule, file));
-                // Days are written by name.
-                Assert.Contains("\"Monday, Friday\"", File.ReadAllText(file));
-
-                PlayerSchedule read;
-                // The path overload first asks App (WPF) for the absolute path; the reader
-                // overload does the same reading.
-                using (var reader = new Newtonsoft.Json.JsonTextReader(File.OpenText(file)))
-                    read = X.Json.Deserialize<PlayerSchedule>(reader);
-                Assert.True(read.StartDateEnabled);
-                Assert.Equal(Monday, read.StartDate);
-                Assert.False(read.EndDateEnabled);
-                Assert.Equal(schedule.DaysOfWeek, read.DaysOfWeek);
-                Assert.Equal(schedule.HoursOfDay, read.HoursOfDay);
-                Assert.True(read.VerifyDate(Monday.AddDays(4).AddHours(23)));
-                Assert.False(read.VerifyDate(Monday.AddDays(4).AddHours(22)));
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
-            }
         }
 
         [Fact]

@@ -1,9 +1,7 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Text;
 using Ionic.Zip;
-using Newtonsoft.Json;
 using Xunit;
 
 namespace LorroTra.Tests
@@ -41,36 +39,6 @@ namespace LorroTra.Tests
                 // The entry is the program's own JSON of the message (Mono's Encoding.Default adds a BOM).
                 Assert.Equal(X.Json.SerializeToString(message), Encoding.Default.GetString(ms.ToArray()).TrimStart('\uFEFF'));
             }
-        }
-
-        [Fact]
-        public void LanKiosksSurviveTheirFileAndReportChangesAfterLoading()
-        {
-            var kiosks = new LanKioskCollection();
-            kiosks.Add(new LanKiosk { ID = "1", Name = "hall", Path = @"\\hall\kiosk", Description = "entry", Enabled = false });
-            kiosks.Add(new LanKiosk { ID = "2", Name = "shop", Path = @"\\shop\kiosk" });
-            string file = new AppFolders { Root = root }.GetSettingsFilePath("kiosks.json");
-            Directory.CreateDirectory(Path.GetDirectoryName(file));
-            // LanKiosksDialog saves with X.Json.Serialize and loads with X.Json.Deserialize(path),
-            // whose file check reads App; its reader overload does the same reading.
-            Assert.True(X.Json.Serialize(kiosks, file));
-            LanKioskCollection loaded;
-            using (var reader = new JsonTextReader(File.OpenText(file)))
-                loaded = X.Json.Deserialize<LanKioskCollection>(reader);
-
-            Assert.Equal(new[] { "1|hall|\\\\hall\\kiosk|entry|False", "2|shop|\\\\shop\\kiosk||True" },
-                loaded.Select(k => string.Join("|", k.ID, k.Name, k.Path, k.Description, k.Enabled)));
-
-            // Each kiosk loaded is watched: a change to it is reported, and no more once removed.
-            LanKiosk changed = null;
-            loaded.LanKioskCollectionChangedEvent += (sender, kiosk) => changed = kiosk;
-            loaded[1].Enabled = false;
-            Assert.Same(loaded[1], changed);
-            LanKiosk removed = loaded[0];
-            loaded.RemoveAt(0);
-            changed = null;
-            removed.Name = "gone";
-            Assert.Null(changed);
         }
     }
 }

@@ -89,34 +89,6 @@ namespace LorroTra.Tests
         }
 
         [Fact]
-        public void WebExplorerSettingsSurviveTheSettingsFile()
-        {
-            var settings = new WebExplorerSettings { Filter = Filter(WebFilterMethod.WhiteList), NewWindowPolicy = WebExplorerNewWindowPolicy.Replace, SearchProvider = WebSearchProvider.Bing };
-            settings.NewWindowPolicyExceptions.Add("http://127.0.0.1/popup");
-            settings.Favorites.Enabled = true;
-            settings.Favorites.Items.Add(new WebFavoriteItem { Enabled = true, WebUrl = new WebUrl("http://127.0.0.1/fav", 1.25) });
-            settings.Apps.Enabled = true;
-            settings.Apps.Applications.Add(new WebExplorerApplication { Enabled = true });
-
-            // X.Json.Clone writes and reads the settings with Json.NET, as the settings file is.
-            WebExplorerSettings back = X.Json.Clone(settings);
-
-            Assert.Equal(WebFilterMethod.WhiteList, back.Filter.Method);
-            Assert.Equal(2, back.Filter.BlackList.Count);
-            Assert.True(back.Filter.BlackList[1].IsRegExp);
-            Assert.True(Verify(back.Filter, "http://good.example/page", out _));
-            Assert.False(Verify(back.Filter, "http://other.example/", out _));
-            Assert.Equal(WebExplorerNewWindowPolicy.Replace, back.NewWindowPolicy);
-            Assert.Equal(WebSearchProvider.Bing, back.SearchProvider);
-            Assert.Equal(new[] { "http://127.0.0.1/popup" }, back.NewWindowPolicyExceptions);
-            Assert.True(back.Favorites.HasActiveItems);
-            Assert.Equal("http://127.0.0.1/fav", back.Favorites.Items[0].WebUrl.Online.GetValue(Lang.en, null));
-            Assert.Equal(1.25, back.Favorites.Items[0].WebUrl.Zoom);
-            Assert.True(back.Apps.Enabled);
-            Assert.True(back.Apps.Applications[0].Enabled);
-        }
-
-        [Fact]
         public void FavouritesAreActiveOnlyWhenEnabledWithAnEnabledItem()
         {
             var favourites = new WebFavorites();
