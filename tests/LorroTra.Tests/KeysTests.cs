@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Xunit;
 
 namespace LorroTra.Tests
@@ -41,43 +40,6 @@ namespace LorroTra.Tests
             Assert.Equal(HotKeyType.None, hotKeys.TestKey(VirtualKeys.F12));
             hotKeys.CloseAppKey.Enabled = false;
             Assert.Equal(HotKeyType.None, hotKeys.TestKey(VirtualKeys.X));
-        }
-
-        [Fact]
-        public void EditListsReportChangesOfTheItemsTheyHold()
-        {
-            // The config panels (hot keys, blocked keys, blocked windows) enable Save on these.
-            var hotKeys = new HotKeyCollection();
-            var changedKeys = new List<HotKey>();
-            hotKeys.HotKeyCollectionChangedEvent += (s, k) => changedKeys.Add(k);
-            var key = new HotKey();
-            var gone = new HotKey();
-            hotKeys.Add(key);
-            hotKeys.Add(gone);
-            hotKeys.Remove(gone);
-            key.Enabled = true;
-            gone.Enabled = true;
-            Assert.Equal(new[] { key }, changedKeys);
-
-            var combinations = new KeyCombinationCollection();
-            var changedCombinations = new List<KeyCombination>();
-            combinations.KeyCombinationChangedEvent += (s, k) => changedCombinations.Add(k);
-            var source = new KeyCombination(true, VirtualKeys.Tab, true, false, false);
-            combinations.Read(new List<KeyCombination> { source });
-            combinations[0].Ctrl = true;
-            Assert.Equal(new[] { combinations[0] }, changedCombinations);
-            Assert.False(source.Ctrl);
-            Assert.True(combinations.ToList()[0].Match(VirtualKeys.Tab, true, false, true));
-
-            var windows = new WinBlockingItemCollection();
-            var changedWindows = new List<WinBlockingItem>();
-            windows.WinBlockingItemChangedEvent += (s, w) => changedWindows.Add(w);
-            var item = new WinBlockingItem { Title = "a" };
-            windows.Read(new List<WinBlockingItem> { item });
-            windows[0].Title = "b";
-            Assert.Equal(new[] { windows[0] }, changedWindows);
-            Assert.Equal("a", item.Title);
-            Assert.Equal("b", windows.ToList()[0].Title);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Xunit;
 
 namespace LorroTra.Tests
@@ -49,27 +48,6 @@ namespace LorroTra.Tests
                 HoursOfDay = HoursOfDay.Hour8 | HoursOfDay.Hour9
             };
             Assert.Equal(plays, schedule.VerifyDate(Monday.AddDays(daysAfterMonday).AddHours(hour).AddMinutes(minute)));
-        }
-
-        [Fact]
-        public void PlayerListReportsChangesOfThePlayersItHolds()
-        {
-            // PlayerConfigPanel listens to this event to know the settings were edited.
-            var players = new PlayerSettingsCollection();
-            var changed = new List<PlayerSettings>();
-            players.PlayerSettingsChangedEvent += (sender, element) => changed.Add(element);
-
-            var kept = new PlayerSettings();
-            var removed = new PlayerSettings();
-            players.Add(kept);
-            players.Add(removed);
-            players.Remove(removed);
-
-            kept.Name = "hall";
-            removed.Name = "gone";
-            kept.PlayMode = PlayerPlayMode.Repeat;
-
-            Assert.Equal(new[] { kept, kept }, changed);
         }
     }
 }

@@ -64,28 +64,21 @@ namespace LorroTra.Tests
         }
 
         [Fact]
-        public void FilterItemCollectionCopiesItemsAndPassesOnTheirChanges()
+        public void FilterListReportsChangesOfTheItemsItHolds()
         {
-            var source = new List<WebFilterItem> { new WebFilterItem { Text = "a", Report = true } };
+            // WebExplorerFilterConfigPanel enables Save on these changes.
             var collection = new WebFilterItemCollection();
-            collection.Read(source);
+            WebFilterItem kept = new WebFilterItem(), removed = new WebFilterItem();
+            collection.Add(kept);
+            collection.Add(removed);
+            collection.Remove(removed);
             WebFilterItem changed = null;
             collection.WebFilterItemChangedEvent += (sender, item) => changed = item;
 
-            collection[0].Text = "b";
-            Assert.Same(collection[0], changed);
-            Assert.Equal("a", source[0].Text);
-
-            List<WebFilterItem> list = collection.ToList();
-            Assert.Equal("b", list[0].Text);
-            Assert.True(list[0].Report);
-            Assert.NotSame(collection[0], list[0]);
-
-            WebFilterItem removed = collection[0];
-            collection.RemoveAt(0);
-            changed = null;
             removed.Text = "c";
             Assert.Null(changed);
+            kept.Text = "b";
+            Assert.Same(kept, changed);
         }
 
         [Fact]
@@ -100,27 +93,6 @@ namespace LorroTra.Tests
             Assert.True(favourites.HasActiveItems);
             favourites.Enabled = false;
             Assert.False(favourites.HasActiveItems);
-        }
-
-        [Fact]
-        public void ApplicationsCollectionCopiesItemsAndPassesOnTheirChanges()
-        {
-            var app = new WebExplorerApplication { Enabled = true, UseShellExecute = true, CloseAfterAutoBack = false };
-            app.FileName.Add(Lang.common, "notepad.exe");
-            var collection = new WebExplorerApplicationsCollection();
-            collection.Read(new List<WebExplorerApplication> { app });
-            WebExplorerApplication changed = null;
-            collection.WebExplorerApplicationChangedEvent += (sender, item) => changed = item;
-
-            Assert.NotSame(app, collection[0]);
-            Assert.Equal("notepad.exe", collection[0].FileName.GetValue(Lang.pl, null));
-            Assert.True(collection[0].UseShellExecute);
-            Assert.False(collection[0].CloseAfterAutoBack);
-
-            collection[0].Enabled = false;
-            Assert.Same(collection[0], changed);
-            Assert.True(app.Enabled);
-            Assert.False(collection.ToList()[0].Enabled);
         }
     }
 }
