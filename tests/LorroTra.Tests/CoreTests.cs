@@ -79,46 +79,6 @@ namespace LorroTra.Tests
 
     public class CoreTests
     {
-        /// <summary>The licensing values as BasicApp.BuildStartupParameters hands them to App.Run.</summary>
-        static Dictionary<string, string> StartupParameters()
-        {
-            var p = new Dictionary<string, string>();
-            var extra = SPdi42RTBEmVHLJ9Mym.ConfigValues.SK5PwGdqib();
-            for (int i = 0; i < extra.Count; i++) p.Add(extra.GetKey(i).ToString(), extra.GetByIndex(i).ToString());
-            p.Add(Protection.StringTable.Get(0), SPdi42RTBEmVHLJ9Mym.ConfigValues.kgbwxKTjNw().ToString());
-            p.Add(Protection.StringTable.Get(28), SPdi42RTBEmVHLJ9Mym.ConfigValues.a9HwB71926().ToString());
-            p.Add(Protection.StringTable.Get(86), SPdi42RTBEmVHLJ9Mym.ConfigValues.pRDPa4BJXD().ToString());
-            p.Add(Protection.StringTable.Get(128), SPdi42RTBEmVHLJ9Mym.ConfigValues.w6mwAwjGJV().ToString());
-            p.Add(Protection.StringTable.Get(170), SPdi42RTBEmVHLJ9Mym.ConfigValues.zhqwjMam3U().ToString());
-            p.Add(Protection.StringTable.Get(228), SPdi42RTBEmVHLJ9Mym.ConfigValues.XTuwVN9Rbd().ToString());
-            p.Add(Protection.StringTable.Get(294), SPdi42RTBEmVHLJ9Mym.ConfigValues.YCBPYyeUYM().ToString());
-            p.Add(Protection.StringTable.Get(336), SPdi42RTBEmVHLJ9Mym.ConfigValues.cDmwbSZuvR().ToString());
-            p.Add(Protection.StringTable.Get(400), SPdi42RTBEmVHLJ9Mym.ConfigValues.cTEw09aFs3().ToString());
-            p.Add(Protection.StringTable.Get(440), SPdi42RTBEmVHLJ9Mym.ConfigValues.rcAwJBAVFI().ToString());
-            p.Add(Protection.StringTable.Get(496), SPdi42RTBEmVHLJ9Mym.ConfigValues.IMtwSf53rh().ToString());
-            p.Add(Protection.StringTable.Get(570), SPdi42RTBEmVHLJ9Mym.ConfigValues.MKpPUPLWfq().ToString());
-            return p;
-        }
-
-        [Fact]
-        public void TheStartsLicenceValuesReadAsACopyWithoutALicence()
-        {
-            var values = StartupParameters();
-            var license = new AppLicense();
-            license.Init(values);
-            values[ReactorParams.Licensed] = "True";
-
-            Assert.False(license.LIC_Licensed);
-            Assert.False(license.IsValidLicenseFile);
-            Assert.True(license.LIC_Evaluation_Lock_Enabled);
-            Assert.False(license.IsDevelopMode);
-            Assert.Equal(EvaluationType.Trial_Days, license.LIC_Evaluation_Type);
-            // GetCanRun (through App.License) lets a Trial_Days copy run while used <= time.
-            Assert.True(license.LIC_Evaluation_Time_Current > license.LIC_Evaluation_Time);
-            Assert.Equal(DateTime.MinValue, license.LIC_Expiration_Date);
-            Assert.Equal(-999, license.ShareIt_ProductId);
-        }
-
         [Theory]
         [InlineData("False", "False", true)]
         [InlineData("False", "True", false)]

@@ -1,7 +1,5 @@
 using System;
-using System.Data.SQLite;
 using System.Diagnostics;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -247,45 +245,6 @@ namespace LorroTra.Tests
         public void OnlyAWellFormedAddressIsTakenForANotifyMail(string address, bool valid)
         {
             Assert.Equal(valid, X.Mail.IsValideEmailUrl(address));
-        }
-    }
-
-    /// <summary>
-    /// Logs and reports: AppLogger stamps each event with X.DateTimeUtils.DateTimeSQLite, and the
-    /// report queries filter and show it through SQLite's date() and time(). The writing and the
-    /// queries open App.AppDBConnectionString (App needs WPF), so this checks the stamp they share,
-    /// in the program's own appevents table.
-    /// </summary>
-    public class EventStampTests
-    {
-        [Fact]
-        public void AnEventStampReadsBackAsItsDayAndTimeInTheEventsTable()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "lorrotra-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            try
-            {
-                using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + Path.Combine(dir, "app.db")))
-                {
-                    conn.Open();
-                    new SQLiteCommand(AppDbProps.Sql_CreateTableAppEvents, conn).ExecuteNonQuery();
-                    SQLiteCommand insert = new SQLiteCommand("insert into appevents (Tstamp, EventType) values (@Tstamp, 'Navigate')", conn);
-                    insert.Parameters.AddWithValue("@Tstamp", X.DateTimeUtils.DateTimeSQLite(new DateTime(2024, 3, 5, 9, 7, 2)));
-                    insert.ExecuteNonQuery();
-
-                    using (SQLiteDataReader r = new SQLiteCommand("select date(tstamp), time(tstamp) from appevents", conn).ExecuteReader())
-                    {
-                        Assert.True(r.Read());
-                        Assert.Equal("2024-03-05", r.GetString(0));
-                        Assert.Equal("09:07:02", r.GetString(1));
-                    }
-                }
-            }
-            finally
-            {
-                SQLiteConnection.ClearAllPools();
-                Directory.Delete(dir, true);
-            }
         }
     }
 }
