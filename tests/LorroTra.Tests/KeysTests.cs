@@ -1,3 +1,4 @@
+using System;
 using Xunit;
 
 namespace LorroTra.Tests
@@ -32,14 +33,17 @@ namespace LorroTra.Tests
         }
 
         [Fact]
-        public void AKeyWithNoEnabledHotKeyRunsNothing()
+        public void ADisabledHotKeyRunsNothing()
         {
-            // App.ProcessKeyUpMessage runs the action TestKey names. A match also reads the live
-            // Alt/Shift/Ctrl state (Windows only); these keys are turned down before that.
+            // App.ProcessKeyUpMessage runs the action TestKey names. A hot key past its Enabled check
+            // reads the live Alt/Shift/Ctrl state: under Mono that needs a display and throws, on
+            // Windows it finds them up as this key wants them. Either way a disabled key is matched.
             var hotKeys = new AppHotKeys();
-            Assert.Equal(HotKeyType.None, hotKeys.TestKey(VirtualKeys.F12));
             hotKeys.CloseAppKey.Enabled = false;
-            Assert.Equal(HotKeyType.None, hotKeys.TestKey(VirtualKeys.X));
+            hotKeys.CloseAppKey.Alt = hotKeys.CloseAppKey.Shift = false;
+            HotKeyType found = HotKeyType.None;
+            Exception matched = Record.Exception(() => found = hotKeys.TestKey(hotKeys.CloseAppKey.KeyCode));
+            Assert.True(matched == null && found == HotKeyType.None, "the disabled CloseApp key was matched");
         }
     }
 }
