@@ -75,6 +75,8 @@ namespace LorroTra
             this.tiBlockApps.Header = App.ConfigText("BlockedApps");
             this.colBlockAppName.Header = App.ConfigText("BlockedAppName");
             this.llAddBlockApp.Text = App.ConfigText("AddBlockedApp");
+            // The delete column's buttons read their caption from the grid's Tag.
+            this.dgBlockApps.Tag = App.ConfigText("MenuItemRemove");
         }
         public override void InitializeControls()
         {
