@@ -41,7 +41,8 @@ namespace LorroTra.Tests
         /// <summary>
         /// App.Run loads Texts.txt from beside the program; App.GetTitle formats each configurator
         /// mode's title from it: TitleLW with the edition and the mode's prefix, TitleTemplate_LW
-        /// (Jobs) and TitleZALTATRO_LW with the prefix.
+        /// (Jobs) and TitleZALTATRO_LW with the prefix. A failed web export formats its details into
+        /// a text whose id holds a line break.
         /// </summary>
         [Fact]
         public void TheShippedTextsGiveEachConfiguratorTitleTheArgumentsItTakes()
@@ -59,6 +60,8 @@ namespace LorroTra.Tests
                     Assert.Contains(prefix, string.Format(Dict.GetText(T.App.TitleZALTATRO_LW, lang.ToString()), prefix));
                 }
             }
+            string failed = string.Format(Dict.GetText("Eksport do internetowych kioskow zakonczony niepowodzeniem!\nSzczegoly: {0}", "pl"), "timeout");
+            Assert.EndsWith("!\nSzczegoly: timeout", failed);
         }
     }
 }
