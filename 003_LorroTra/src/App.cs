@@ -2099,7 +2099,8 @@ namespace LorroTra
                         {
                             if (entry.FileName == C.Files.LANConfig.Message ||
                                 entry.FileName == C.Files.LANConfig.Settings ||
-                                entry.FileName == C.Files.LANConfig.Result)
+                                entry.FileName == C.Files.LANConfig.Result ||
+                                !IsEntryInsideFolder(Folders.Root, entry.FileName))
                                 continue;
 
                             try
@@ -2160,7 +2161,8 @@ namespace LorroTra
                         {
                             if (entry.FileName == C.Files.LANConfig.Message ||
                                 entry.FileName == C.Files.LANConfig.Settings ||
-                                entry.FileName == C.Files.LANConfig.Result)
+                                entry.FileName == C.Files.LANConfig.Result ||
+                                !IsEntryInsideFolder(Folders.Root, entry.FileName))
                                 continue;
 
                             entry.Extract(Folders.Root, Ionic.Zip.ExtractExistingFileAction.OverwriteSilently);
@@ -2175,6 +2177,20 @@ namespace LorroTra
             catch (Exception ex)
             {
                 ReportException(ex);
+                return false;
+            }
+        }
+
+        private static bool IsEntryInsideFolder(string folder, string entryName)
+        {
+            try
+            {
+                string root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                string target = Path.GetFullPath(Path.Combine(folder, entryName));
+                return target.StartsWith(root, StringComparison.OrdinalIgnoreCase);
+            }
+            catch
+            {
                 return false;
             }
         }
