@@ -33,8 +33,22 @@ namespace LorroTra
             {
                 this.SelectedIndex = 0;
             }
-            App.AppLangChanged += new LanguageChangedDelegate(this.App_AppLangChanged);
+            this.Loaded += new RoutedEventHandler(this.AppEnumComboBox_Loaded);
+            this.Unloaded += new RoutedEventHandler(this.AppEnumComboBox_Unloaded);
             this.handleSelection = true;
+        }
+
+        private void AppEnumComboBox_Loaded(object sender, RoutedEventArgs e)
+        {
+            App.AppLangChanged -= new LanguageChangedDelegate(this.App_AppLangChanged);
+            App.AppLangChanged += new LanguageChangedDelegate(this.App_AppLangChanged);
+            // Re-read the item texts in case the language changed while unloaded.
+            this.App_AppLangChanged(default(Lang));
+        }
+
+        private void AppEnumComboBox_Unloaded(object sender, RoutedEventArgs e)
+        {
+            App.AppLangChanged -= new LanguageChangedDelegate(this.App_AppLangChanged);
         }
 
         private void SelectEnumValueItem()
@@ -74,8 +88,9 @@ namespace LorroTra
                     this.Items.Add(item1);
                 }
                 // This sets the property back to the value it already had. It may raise no change
-                // callback, and so may not reselect the item.
+                // callback, so the item is reselected explicitly.
                 this.SelectedEnumValue = selectedEnumValue;
+                this.SelectEnumValueItem();
             }
         }
 
