@@ -54,23 +54,27 @@ namespace LorroTra
                 try
                 {
                     // create a new database connection:
-                    SQLiteConnection sqlite_conn = new SQLiteConnection(App.AppDBConnectionString);
-                    // open the connection:
-                    sqlite_conn.Open();
-                    // Begin transaction
-                    using (SQLiteTransaction tr = sqlite_conn.BeginTransaction())
+                    using (SQLiteConnection sqlite_conn = new SQLiteConnection(App.AppDBConnectionString))
                     {
-                        // create a new SQL command:
-                        SQLiteCommand sqlite_cmd = sqlite_conn.CreateCommand();
-                        // Let the SQLiteCommand object know our SQL-Query:
-                        sqlite_cmd.CommandText = "INSERT INTO errorlog (errdate, errtext, errstack, errmachine, errconfig) VALUES (@errdate, @errtext, @errstack, @errmachine, @errconfig)";
-                        sqlite_cmd.Parameters.AddWithValue("@errdate", LorroTra.X.DateTimeUtils.DateTimeSQLite(System.DateTime.Now));
-                        sqlite_cmd.Parameters.AddWithValue("@errtext", (object)ex.Message ?? string.Empty);
-                        sqlite_cmd.Parameters.AddWithValue("@errstack", (object)ex.StackTrace ?? string.Empty);
-                        sqlite_cmd.Parameters.AddWithValue("@errmachine", (object)App.Token ?? string.Empty);
-                        sqlite_cmd.Parameters.AddWithValue("@errconfig", App.IsConfig ? 1 : 0);
-                        sqlite_cmd.ExecuteNonQuery();
-                        tr.Commit(); // Commit transaction
+                        // open the connection:
+                        sqlite_conn.Open();
+                        // Begin transaction
+                        using (SQLiteTransaction tr = sqlite_conn.BeginTransaction())
+                        {
+                            // create a new SQL command:
+                            using (SQLiteCommand sqlite_cmd = sqlite_conn.CreateCommand())
+                            {
+                                // Let the SQLiteCommand object know our SQL-Query:
+                                sqlite_cmd.CommandText = "INSERT INTO errorlog (errdate, errtext, errstack, errmachine, errconfig) VALUES (@errdate, @errtext, @errstack, @errmachine, @errconfig)";
+                                sqlite_cmd.Parameters.AddWithValue("@errdate", LorroTra.X.DateTimeUtils.DateTimeSQLite(System.DateTime.Now));
+                                sqlite_cmd.Parameters.AddWithValue("@errtext", (object)ex.Message ?? string.Empty);
+                                sqlite_cmd.Parameters.AddWithValue("@errstack", (object)ex.StackTrace ?? string.Empty);
+                                sqlite_cmd.Parameters.AddWithValue("@errmachine", (object)App.Token ?? string.Empty);
+                                sqlite_cmd.Parameters.AddWithValue("@errconfig", App.IsConfig ? 1 : 0);
+                                sqlite_cmd.ExecuteNonQuery();
+                            }
+                            tr.Commit(); // Commit transaction
+                        }
                     }
                 }
                 catch (System.Exception e)
@@ -97,23 +101,27 @@ namespace LorroTra
             try
             {
                 // create a new database connection:
-                SQLiteConnection sqlite_conn = new SQLiteConnection(App.AppDBConnectionString);
-                // open the connection:
-                sqlite_conn.Open();
-                // Begin transaction
-                using (SQLiteTransaction tr = sqlite_conn.BeginTransaction())
+                using (SQLiteConnection sqlite_conn = new SQLiteConnection(App.AppDBConnectionString))
                 {
-                    // create a new SQL command:
-                    SQLiteCommand sqlite_cmd = sqlite_conn.CreateCommand();
-                    // Let the SQLiteCommand object know our SQL-Query:
-                    sqlite_cmd.CommandText = "INSERT INTO errorlog (errdate, errtext, errstack, errmachine, errconfig) VALUES (@errdate, @errtext, @errstack, @errmachine, @errconfig)";
-                    sqlite_cmd.Parameters.AddWithValue("@errdate", LorroTra.X.DateTimeUtils.DateTimeSQLite(System.DateTime.Now));
-                    sqlite_cmd.Parameters.AddWithValue("@errtext", (object)ex.Message ?? string.Empty);
-                    sqlite_cmd.Parameters.AddWithValue("@errstack", (object)ex.StackTrace ?? string.Empty);
-                    sqlite_cmd.Parameters.AddWithValue("@errmachine", (object)App.Token ?? string.Empty);
-                    sqlite_cmd.Parameters.AddWithValue("@errconfig", App.IsConfig ? 1 : 0);
-                    sqlite_cmd.ExecuteNonQuery();
-                    tr.Commit(); // Commit transaction
+                    // open the connection:
+                    sqlite_conn.Open();
+                    // Begin transaction
+                    using (SQLiteTransaction tr = sqlite_conn.BeginTransaction())
+                    {
+                        // create a new SQL command:
+                        using (SQLiteCommand sqlite_cmd = sqlite_conn.CreateCommand())
+                        {
+                            // Let the SQLiteCommand object know our SQL-Query:
+                            sqlite_cmd.CommandText = "INSERT INTO errorlog (errdate, errtext, errstack, errmachine, errconfig) VALUES (@errdate, @errtext, @errstack, @errmachine, @errconfig)";
+                            sqlite_cmd.Parameters.AddWithValue("@errdate", LorroTra.X.DateTimeUtils.DateTimeSQLite(System.DateTime.Now));
+                            sqlite_cmd.Parameters.AddWithValue("@errtext", (object)ex.Message ?? string.Empty);
+                            sqlite_cmd.Parameters.AddWithValue("@errstack", (object)ex.StackTrace ?? string.Empty);
+                            sqlite_cmd.Parameters.AddWithValue("@errmachine", (object)App.Token ?? string.Empty);
+                            sqlite_cmd.Parameters.AddWithValue("@errconfig", App.IsConfig ? 1 : 0);
+                            sqlite_cmd.ExecuteNonQuery();
+                        }
+                        tr.Commit(); // Commit transaction
+                    }
                 }
             }
             catch (System.Exception e)
