@@ -83,8 +83,8 @@ namespace LorroTra
             App.Settings.WindowParams.Location = pcLocation.Value;
             App.Settings.WindowParams.Size = scSize.Value;
             App.Settings.WindowParams.Margins = tcMargins.Value;
-            // Throws if the screen index box has been cleared to null.
-            App.Settings.WindowParams.ScreenIndex = numScreenIndex.Value.Value;
+            // Keeps the stored screen index if the box has been cleared to null.
+            App.Settings.WindowParams.ScreenIndex = numScreenIndex.Value ?? App.Settings.WindowParams.ScreenIndex;
             App.Settings.WindowParams.LocationBase = cbLocationBase.SelectedEnumValue;
             App.Settings.WindowParams.LocationType = cbLocationType.SelectedEnumValue;
             App.Settings.WindowParams.IsCustomBackground = chbCustomBackground.IsChecked.Value;
