@@ -327,7 +327,6 @@ namespace LorroTra
             this.isPlayingVideo = true;
             if (!Background.CanPlayVideo)
             {
-                this.isPlayingVideo = false;
                 this.video.Pause();
             }
         }
