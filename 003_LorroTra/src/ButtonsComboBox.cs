@@ -176,9 +176,14 @@ namespace LorroTra
 		{
 			base.OnApplyTemplate();
 
-			// Subscribes each time the template is applied and never unsubscribes. Applying the
-			// template more than once therefore adds more handlers.
+			// Subscribes while the control is loaded and unsubscribes when it is unloaded. Applying
+			// the template more than once keeps a single handler.
+			App.ConfigLangChanged -= new LanguageChangedDelegate(App_OnLanguageChanged);
 			App.ConfigLangChanged += new LanguageChangedDelegate(App_OnLanguageChanged);
+			this.Loaded -= new RoutedEventHandler(ButtonsComboBox_Loaded);
+			this.Loaded += new RoutedEventHandler(ButtonsComboBox_Loaded);
+			this.Unloaded -= new RoutedEventHandler(ButtonsComboBox_Unloaded);
+			this.Unloaded += new RoutedEventHandler(ButtonsComboBox_Unloaded);
 
 			// The first Grid found in the template is taken to be the drop-down box area. If no
 			// Grid is found, no buttons are created and the calls at the end do nothing.
@@ -305,6 +310,19 @@ namespace LorroTra
 		private void btnClear_Click(object sender, RoutedEventArgs e)
 		{
 			RaiseClearButton();
+		}
+
+		private void ButtonsComboBox_Loaded(object sender, RoutedEventArgs e)
+		{
+			App.ConfigLangChanged -= new LanguageChangedDelegate(App_OnLanguageChanged);
+			App.ConfigLangChanged += new LanguageChangedDelegate(App_OnLanguageChanged);
+			ReTranslateClearButton();
+			ReTranslateEditButton();
+		}
+
+		private void ButtonsComboBox_Unloaded(object sender, RoutedEventArgs e)
+		{
+			App.ConfigLangChanged -= new LanguageChangedDelegate(App_OnLanguageChanged);
 		}
 
 		private void App_OnLanguageChanged(Lang newLang)
