@@ -56,7 +56,7 @@ namespace LorroTra
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool GetAuthCredentials(IWebBrowser browserControl, IBrowser browser, IFrame frame, bool isProxy, string host, int port, string realm, string scheme, IAuthCallback callback)
 		{
-			return true;
+			return false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -74,7 +74,7 @@ namespace LorroTra
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool OnCertificateError(IWebBrowser browserControl, IBrowser browser, CefErrorCode errorCode, string requestUrl, ISslInfo sslInfo, IRequestCallback callback)
 		{
-			return true;
+			return false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
