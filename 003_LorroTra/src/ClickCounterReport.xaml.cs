@@ -224,6 +224,8 @@ public partial class ClickCounterReport : BaseWindow
         catch (Exception ee)
         {
           App.ReportException(ee);
+          resultCount = 0;
+          return null;
         }
       }
       if (abortRequest)
