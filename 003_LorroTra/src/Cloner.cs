@@ -25,9 +25,10 @@ namespace LorroTra
     public static T Clone<T>(T myObject)
     {
       Delegate cloner = null;
-      // Cached per static type T, but the IL is built from the runtime type of the first object
-      // seen; a later object of a different runtime type reuses that first cloner.
-      if (!Cloners.TryGetValue(typeof(T), out cloner))
+      // Cached per pair of static type T and runtime type of the object, since the IL is built
+      // from the runtime type.
+      Type key = typeof(Func<,>).MakeGenericType(typeof(T), myObject.GetType());
+      if (!Cloners.TryGetValue(key, out cloner))
       {
         DynamicMethod dynMethod = new DynamicMethod("GeneratedCloner", typeof(T), new Type[] { typeof(T) }, true);
         // Requires a public parameterless constructor, and a null myObject throws here; the
@@ -37,9 +38,9 @@ namespace LorroTra
         LocalBuilder lbf = generator.DeclareLocal(typeof(T));
         generator.Emit(OpCodes.Newobj, cinfo);
         generator.Emit(OpCodes.Stloc_0);
-        // Only fields declared on the runtime type are returned here, so private fields of base
-        // classes are not copied.
-        foreach (FieldInfo field in myObject.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
+        // Fields declared on the runtime type and on each of its base classes are copied.
+        for (Type t = myObject.GetType(); t != null; t = t.BaseType)
+        foreach (FieldInfo field in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
         {
           generator.Emit(OpCodes.Ldloc_0);
           generator.Emit(OpCodes.Ldarg_0);
@@ -49,7 +50,7 @@ namespace LorroTra
         generator.Emit(OpCodes.Ldloc_0);
         generator.Emit(OpCodes.Ret);
         cloner = dynMethod.CreateDelegate(typeof(Func<T, T>));
-        Cloners.Add(typeof(T), cloner);
+        Cloners.Add(key, cloner);
       }
       return ((Func<T, T>)cloner)(myObject);
     }
