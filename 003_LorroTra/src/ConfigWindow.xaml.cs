@@ -1053,6 +1053,8 @@ namespace LorroTra
                 // caller once the window closes.
                 if (Json.Serialize<AppSettings>(App.Settings, saveFileName))
                     SettingsSaved = true;
+                else
+                    return false;
             }
             catch (Exception ex)
             {
@@ -1061,7 +1063,7 @@ namespace LorroTra
             }
 
             // The language and any pending web-config settings are stored in user settings on
-            // every successful save path, including when Serialize returns false.
+            // every successful save path.
             SaveLanguageSetting();
 
             if (type != SaveType.SaveCopyAs)
