@@ -104,9 +104,10 @@ namespace LorroTra
             if (null == regKey || string.IsNullOrEmpty(valueName)) return defaultValue;
             try
             {
-                // The cast only works for string values (REG_SZ). A DWORD or binary value throws
-                // on the cast, is logged, and gives the default.
-                return (string)regKey.GetValue(valueName, defaultValue);
+                // String values (REG_SZ) are returned as stored and a DWORD or QWORD as its number's
+                // text. A binary value throws on the cast, is logged, and gives the default.
+                object value = regKey.GetValue(valueName, defaultValue);
+                return (value is int || value is long) ? value.ToString() : (string)value;
             }
             catch (Exception ex)
             {
@@ -401,12 +402,11 @@ namespace LorroTra
 		[MethodImpl(MethodImplOptions.NoInlining)]public static System.Windows.Thickness ToThickness(string strValue, System.Windows.Thickness defaultValue)
         {
             if (string.IsNullOrWhiteSpace(strValue)) return defaultValue;
-            strValue = strValue.Replace(".", ",");
             
             try
             {
                 var cvtThickness = new System.Windows.ThicknessConverter();
-                return (System.Windows.Thickness)cvtThickness.ConvertFromString(strValue);
+                return (System.Windows.Thickness)cvtThickness.ConvertFromInvariantString(strValue);
             }
             catch(Exception ex)
             {
@@ -450,12 +450,11 @@ namespace LorroTra
 		[MethodImpl(MethodImplOptions.NoInlining)]public static System.Windows.CornerRadius ToCornerRadius(string strValue, System.Windows.CornerRadius defaultValue)
         {
             if (string.IsNullOrWhiteSpace(strValue)) return defaultValue;
-            strValue = strValue.Replace(".", ",");
 
             try
             {
                 var cvtCornerRadius = new System.Windows.CornerRadiusConverter();
-                return (System.Windows.CornerRadius)cvtCornerRadius.ConvertFromString(strValue);
+                return (System.Windows.CornerRadius)cvtCornerRadius.ConvertFromInvariantString(strValue);
             }
             catch(Exception ex)
             {
@@ -804,10 +803,9 @@ namespace LorroTra
             try
             {
                 System.Windows.SizeConverter converter = new System.Windows.SizeConverter();
-                // This is the reverse of the thickness rule: commas become dots and the invariant
-                // culture is used. Example: "1,5" becomes "1.5", which has a single part and may
-                // not parse as a width and height.
-                return (Size)converter.ConvertFromInvariantString(strValue.Replace(",","."));
+                // The invariant culture is used, so '.' is the decimal mark and ',' separates
+                // width and height. Example: "100,50.5".
+                return (Size)converter.ConvertFromInvariantString(strValue);
             }
             catch(Exception ex)
             {
@@ -841,9 +839,8 @@ namespace LorroTra
 		[MethodImpl(MethodImplOptions.NoInlining)]public static string ToString(Size size)
         {
             System.Windows.SizeConverter converter = new System.Windows.SizeConverter();
-            // Commas in the converter output become dots, so the text is in the dotted form that
-            // ToSize reads.
-            return converter.ConvertToString(size).Replace(",",".");
+            // The invariant form is written, the same form that ToSize reads.
+            return converter.ConvertToInvariantString(size);
         }
 
         #endregion
@@ -858,9 +855,9 @@ namespace LorroTra
         {
             if (string.IsNullOrWhiteSpace(strValue)) return defaultValue;
 
-            // Reuses the Size parser, so text that ToSize rejects is logged and read as (0,0). The
-            // Point default is only used for blank input, never for text that fails to parse.
-            Size pt = ToSize(strValue.Replace(",", "."), new Size(0, 0));
+            // Reuses the Size parser, so text that ToSize rejects is logged and gives defaultValue.
+            Size pt = ToSize(strValue, Size.Empty);
+            if (pt.IsEmpty) return defaultValue;
             // Width maps to X and Height to Y.
             return new Point(pt.Width, pt.Height);
         }
@@ -890,8 +887,8 @@ namespace LorroTra
 		[MethodImpl(MethodImplOptions.NoInlining)]public static string ToString(System.Windows.Point point)
         {
             System.Windows.PointConverter converter = new System.Windows.PointConverter();
-            // Output uses dots in place of commas, the same form ToPoint reads.
-            return converter.ConvertToString(point).Replace(",", ".");
+            // Output uses the invariant form, the same form ToPoint reads.
+            return converter.ConvertToInvariantString(point);
         }
 
         #endregion
@@ -909,8 +906,8 @@ namespace LorroTra
             try
             {
                 System.Windows.RectConverter converter = new System.Windows.RectConverter();
-                // Commas become dots before parsing, the same convention as ToSize and ToPoint.
-                return (Rect)converter.ConvertFromString(strValue.Replace(",",".")); 
+                // The invariant culture is used, the same convention as ToSize and ToPoint.
+                return (Rect)converter.ConvertFromInvariantString(strValue); 
             }
             catch(Exception ex)
             {
@@ -944,8 +941,8 @@ namespace LorroTra
 		[MethodImpl(MethodImplOptions.NoInlining)]public static string ToString(System.Windows.Rect rect)
         {
             System.Windows.RectConverter converter = new System.Windows.RectConverter();
-            // Output uses dots in place of commas, matching what ToRect reads.
-            return converter.ConvertToString(rect).Replace(",",".");
+            // Output uses the invariant form, matching what ToRect reads.
+            return converter.ConvertToInvariantString(rect);
         }
 
         #endregion

@@ -197,6 +197,18 @@ namespace LorroTra.Tests
         }
 
         /// <summary>
+        /// UserSettings.Read restores the keyboard's place from the registry text "x,y" through
+        /// Conv.ToPoint (text it cannot read is reported through App, which needs WPF).
+        /// </summary>
+        [Theory]
+        [InlineData("100,200", 100, 200)]
+        [InlineData("12.5,40", 12.5, 40)]
+        public void ConvToPointReadsXAndY(string text, double x, double y)
+        {
+            Assert.Equal(new System.Windows.Point(x, y), Conv.ToPoint(text, new System.Windows.Point(5, 7)));
+        }
+
+        /// <summary>
         /// The events report (AppEventsReport, and the LAN and web answers) shows AppLogger's events
         /// query; its grid bands the rows by (string)row["security_id"]. The database is made with
         /// the program's own create statements; the report opens App's, which needs WPF.
