@@ -225,9 +225,11 @@ namespace LorroTra
 					stream.CopyTo(stream2);
 
 					var package = Package.Open(stream2, System.IO.FileMode.Open, System.IO.FileAccess.Read);											
-					// The same URI is reused for each load, so a second remote XPS load registers
-					// under a URI that is already present in PackageStore.
-					PackageStore.AddPackage(new Uri(@"memorystream://LorroTraMemoryStream"), package);
+					// The same URI is reused for each load, so any package left from an earlier
+					// remote XPS load is removed from PackageStore before registering.
+					var packageUri = new Uri(@"memorystream://LorroTraMemoryStream");
+					if (PackageStore.GetPackage(packageUri) != null) PackageStore.RemovePackage(packageUri);
+					PackageStore.AddPackage(packageUri, package);
 					xpsDocument = new XpsDocument(package, System.IO.Packaging.CompressionOption.Maximum, @"memorystream://LorroTraMemoryStream");				
 				}
 				else
