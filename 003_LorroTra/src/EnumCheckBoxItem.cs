@@ -44,6 +44,7 @@ namespace LorroTra
         public EnumCheckBoxItem()
         {
             App.ConfigLangChanged += new LanguageChangedDelegate(App_LanguageChanged);
+            UpdateCaption();
         }
 
         public EnumCheckBoxItem(T eValue, bool isChecked)
