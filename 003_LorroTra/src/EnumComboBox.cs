@@ -144,6 +144,7 @@ namespace LorroTra
             foreach (EnumComboBoxItem<T> item in items)
                 Items.Add(item);
             SelectedEnumValue = selectedEnumValue;
+            SyncItemBySelectedEnumValue();
         }
 
         protected override void OnSelectionChanged(SelectionChangedEventArgs e)
