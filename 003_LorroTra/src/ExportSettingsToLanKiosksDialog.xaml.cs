@@ -12,6 +12,7 @@ namespace LorroTra {
   public partial class ExportSettingsToLanKiosksDialog : System.Windows.Window {
     List<LanKiosk> kiosks = null;
     bool isLoaded = false;
+    bool cancelled = false;
     bool showMessageBar;
     int messageBarTimeout;
 
@@ -48,6 +49,7 @@ namespace LorroTra {
 
 
     private void btnCancel_Click(object sender, RoutedEventArgs e) {
+      cancelled = true;
       Close();
     }
 
@@ -59,9 +61,11 @@ namespace LorroTra {
         List<string> filenames = App.Settings.GetUserFiles();
 
         foreach(LanKiosk kiosk in kiosks) {
+          if(cancelled) return;
           ExportSettingsToLanKiosk(kiosk, filenames);
         }
       }
+      if(cancelled) return;
 
       tbMessage.Text = App.ConfigText(DText.ExportSettingsFinished);
       // The export runs on the UI thread, so DoEvents lets the text repaint before the blocking
