@@ -83,9 +83,9 @@ namespace LorroTra
             {
                 bitmap.BeginInit();
                 if (string.IsNullOrWhiteSpace(assembly))
-                    bitmap.UriSource = new Uri(string.Format(@"/{0};component/{0}", filePath.Trim()), UriKind.Absolute);
+                    bitmap.UriSource = new Uri(string.Format(@"pack://application:,,,/{0}", filePath.Trim().TrimStart('/')), UriKind.Absolute);
                 else
-                    bitmap.UriSource = new Uri(string.Format(@"/{1};component/{0}", filePath.Trim(), assembly.Trim()), UriKind.Absolute);
+                    bitmap.UriSource = new Uri(string.Format(@"pack://application:,,,/{1};component/{0}", filePath.Trim().TrimStart('/'), assembly.Trim()), UriKind.Absolute);
 
                 bitmap.CacheOption = BitmapCacheOption.OnLoad;
                 bitmap.EndInit();
