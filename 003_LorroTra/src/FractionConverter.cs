@@ -10,6 +10,8 @@ namespace LorroTra
     {
         public static string Convert(decimal value)
         {
+            bool negative = value < new decimal(0);
+            value = Math.Abs(value);
             decimal num = decimal.Truncate(value);
             decimal num2 = value - num;
             uint num3 = 0;
@@ -19,6 +21,10 @@ namespace LorroTra
                 // Strips the leading "0." so the digits form the numerator. For 0.75 this gives
                 // "75", a denominator of 100, a GCD of 25, and finally 3/4.
                 string str = num2.ToString().Remove(0, 2);
+                if (str.Length > 9)
+                {
+                    str = str.Substring(0, 9);
+                }
                 num3 = (uint) Math.Pow(10.0, str.Length);
                 uint.TryParse(str, out num4);
                 uint num1 = FractionConverter.GCD(num4, num3);
@@ -41,6 +47,10 @@ namespace LorroTra
                 builder.Append(num4);
                 builder.Append("/");
                 builder.Append(num3);
+            }
+            if (negative && (builder.Length > 0))
+            {
+                builder.Insert(0, "-");
             }
             return builder.ToString();
         }
