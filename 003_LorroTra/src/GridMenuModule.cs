@@ -269,6 +269,8 @@ namespace LorroTra
 
                 if (this.ResizeAdorner.AdornedElement is IControl)
                     (this.ResizeAdorner.AdornedElement as IControl).DesignerIsSelected = false;
+
+                this.ResizeAdorner = null;
             }
 
             // A null control clears the selection without adding a new handle.
