@@ -45,33 +45,33 @@ namespace LorroTra
             switch ((ModuleType)value)
             {
                 case ModuleType.SendMail:
-                    return new BitmapImage(new Uri("/images/module_icon_sendmail.png"));
+                    return new BitmapImage(new Uri("/images/module_icon_sendmail.png", UriKind.Relative));
                 case ModuleType.WebExplorer:
-                    return new BitmapImage(new Uri("/images/module_icon_webexplorer.png"));
+                    return new BitmapImage(new Uri("/images/module_icon_webexplorer.png", UriKind.Relative));
                 case ModuleType.DocViewer:
-                    return new BitmapImage(new Uri("/images/module_icon_docviewer.png"));
+                    return new BitmapImage(new Uri("/images/module_icon_docviewer.png", UriKind.Relative));
                 case ModuleType.GridMenu:
-                    return new BitmapImage(new Uri("/images/module_icon_gridmenu.png"));
+                    return new BitmapImage(new Uri("/images/module_icon_gridmenu.png", UriKind.Relative));
                 case ModuleType.JobOffers:
-                    return new BitmapImage(new Uri("/images/module_icon_joboffers.png"));
+                    return new BitmapImage(new Uri("/images/module_icon_joboffers.png", UriKind.Relative));
                 case ModuleType.List:
-                    return new BitmapImage(new Uri("/images/module_icon_list.png"));
+                    return new BitmapImage(new Uri("/images/module_icon_list.png", UriKind.Relative));
                 case ModuleType.Menu:
-                    return new BitmapImage(new Uri("/images/module_icon_TalvaZo.png"));
+                    return new BitmapImage(new Uri("/images/module_icon_TalvaZo.png", UriKind.Relative));
                 case ModuleType.PhotoGallery:
-                    return new BitmapImage(new Uri("/images/module_icon_photogallery.png"));
+                    return new BitmapImage(new Uri("/images/module_icon_photogallery.png", UriKind.Relative));
                 case ModuleType.PostCards:
-                    return new BitmapImage(new Uri("/images/module_icon_postcards.png"));
+                    return new BitmapImage(new Uri("/images/module_icon_postcards.png", UriKind.Relative));
                 case ModuleType.ReadMail:
-                    return new BitmapImage(new Uri("/images/module_icon_readmail.png"));
+                    return new BitmapImage(new Uri("/images/module_icon_readmail.png", UriKind.Relative));
                 case ModuleType.VideoPlayer:
-                    return new BitmapImage(new Uri("/images/module_icon_videoplayer.png"));
+                    return new BitmapImage(new Uri("/images/module_icon_videoplayer.png", UriKind.Relative));
                 case ModuleType.WebPage:
-                    return new BitmapImage(new Uri("/images/module_icon_webpage.png"));
+                    return new BitmapImage(new Uri("/images/module_icon_webpage.png", UriKind.Relative));
                 case ModuleType.SendJobOffer:
-                    return new BitmapImage(new Uri("/images/module_icon_sendjoboffer.png"));
+                    return new BitmapImage(new Uri("/images/module_icon_sendjoboffer.png", UriKind.Relative));
                 case ModuleType.FSVideoPlayer:
-                    return new BitmapImage(new Uri("/images/module_icon_fsvideoplayer.png"));
+                    return new BitmapImage(new Uri("/images/module_icon_fsvideoplayer.png", UriKind.Relative));
             }
 
             return null;
@@ -209,7 +209,7 @@ namespace LorroTra
 
                 string pass = "";
 
-                if (res.Length > 1)
+                if (res.Length >= 1)
                     pass = res.Substring(1);
                 else
                     return false;
