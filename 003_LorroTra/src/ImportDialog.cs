@@ -75,6 +75,13 @@
  												                using (var zip1 = Ionic.Zip.ZipFile.Read(this.FilePath))
  												                {
  												                    zip1.ExtractProgress += new EventHandler<Ionic.Zip.ExtractProgressEventArgs>(zip1_ExtractProgress);
+ 												                    string rootPath = Path.GetFullPath(App.Folders.Root).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+ 												                    foreach (Ionic.Zip.ZipEntry entry in zip1)
+ 												                    {
+ 												                        string targetPath = Path.GetFullPath(Path.Combine(rootPath, entry.FileName));
+ 												                        if (!targetPath.StartsWith(rootPath, StringComparison.OrdinalIgnoreCase))
+ 												                            throw new InvalidDataException(entry.FileName);
+ 												                    }
  												                    zip1.ExtractAll(App.Folders.Root, Ionic.Zip.ExtractExistingFileAction.OverwriteSilently);
  												                }
  												
