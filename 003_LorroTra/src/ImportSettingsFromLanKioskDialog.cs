@@ -36,6 +36,7 @@ public ImportSettingsFromLanKioskDialog ( LanKiosk kiosk ) : this() {
 // Works on a JSON clone, so the caller's kiosk object is never changed by this dialog.
 lanKiosk = X.Json.Clone(kiosk);
 backgroundWorker.WorkerReportsProgress = true;
+backgroundWorker.WorkerSupportsCancellation = true;
 backgroundWorker.DoWork += backgroundWorker_DoWork;
 backgroundWorker.RunWorkerCompleted += backgroundWorker_RunWorkerCompleted;
 backgroundWorker.ProgressChanged += backgroundWorker_ProgressChanged;
@@ -79,6 +80,8 @@ return dialog.ShowDialog().Value;
  * ---------------------------------------------------------------- */
 void btnCancel_Click ( object sender, RoutedEventArgs e ) {
 
+// While the request is running, the completion handler reports the cancellation and closes.
+if (backgroundWorker.IsBusy) { backgroundWorker.CancelAsync(); return; }
 this.Close();
 }
 
@@ -178,9 +181,10 @@ string messageId = (e.Argument as LanMessage).MessageId;
 string filepath = System.IO.Path.Combine(lanKiosk.Path,C.Folders.LanUpdatesOut);    
 filepath = System.IO.Path.Combine(filepath,messageId); 
 // Polls with no delay until the kiosk drops a file named after this request's MessageId into its
-// LanUpdatesOut folder. The loop has no timeout and does not check CancellationPending, so it ends
-// only when that file appears.
+// LanUpdatesOut folder. The loop has no timeout, so it ends only when that file appears or
+// cancellation is requested.
 while (true) {
+    if (backgroundWorker.CancellationPending) { e.Cancel = true; break; }
     if (File.Exists(filepath)) { e.Result = filepath; break; }
     }    
 }
