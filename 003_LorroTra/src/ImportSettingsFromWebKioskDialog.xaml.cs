@@ -41,6 +41,7 @@ namespace LorroTra
             this.InitWindow();
 
             this._asyncLoader.WorkerReportsProgress = true;
+            this._asyncLoader.WorkerSupportsCancellation = true;
             this._asyncLoader.DoWork += new DoWorkEventHandler(_asyncLoader_DoWork);
             this._asyncLoader.RunWorkerCompleted += new RunWorkerCompletedEventHandler(_asyncLoader_RunWorkerCompleted);
             this._asyncLoader.ProgressChanged += new ProgressChangedEventHandler(_asyncLoader_ProgressChanged);
@@ -59,6 +60,12 @@ namespace LorroTra
 
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
+            if (this._asyncLoader.IsBusy)
+            {
+                this._asyncLoader.CancelAsync();
+                return;
+            }
+
             this.Close();
         }
 
@@ -123,6 +130,12 @@ namespace LorroTra
             while (true)
             {
                 Dictionary<string, string> r = this._DownloadSettingsFromWebConfig(e.Argument as WebConfigMessage);
+                if (this._asyncLoader.CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+
                 if (r.Count == 0)
                     continue;
 
