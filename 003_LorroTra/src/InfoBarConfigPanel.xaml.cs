@@ -136,6 +136,7 @@ namespace LorroTra
 
         private void chbEnabled_Click(object sender, RoutedEventArgs e)
         {
+            SetButtonsState();
             RaiseModifySettingsEvent();
         }
 
