@@ -460,7 +460,7 @@ namespace LorroTra
 			{
 				// The footer is placed from metka rather than from where the items ended, so it
 				// sits at the same spot on every page.
-				this.top = this.metka - this.footerHeight;
+				this.top = this.metka;
 				e.Graphics.DrawLine( System.Drawing.Pens.Black, new System.Drawing.PointF( this.left, this.top ), new System.Drawing.PointF( (float)e.PageSettings.PrintableArea.Right - this.ModuleDefinition.Printing.Margins.Right, this.top ) );
 				this.top += 1f;
 				string s = this.ModuleDefinition.Printing.FooterText.Value.Replace( "{printDate}", System.DateTime.Now.ToShortDateString() );
