@@ -53,7 +53,7 @@ namespace LorroTra
         }
 
         public static readonly DependencyProperty IsTradeEnabledProperty =
-            DependencyProperty.Register("IsTradeEnabled", typeof(Boolean), typeof(JobOffersModule), new PropertyMetadata(null));
+            DependencyProperty.Register("IsTradeEnabled", typeof(Boolean), typeof(JobOffersModule), new PropertyMetadata(false));
         
         #endregion
 
@@ -424,6 +424,7 @@ namespace LorroTra
                 return;
 
             XmlNodeList nodes = doc.Root.SelectNodes("Page");
+            List<JobOfferXmlDefinition> loaded = new List<JobOfferXmlDefinition>(JobOfferCollection);
             foreach (XmlNode node in nodes)
             {
                 Boolean found;
@@ -432,7 +433,7 @@ namespace LorroTra
 
                 if (offer != null)
                 {
-                    JobOfferCollection.Add(offer);
+                    loaded.Add(offer);
 
                     // Distinct non-blank values are gathered into each combo list, compared
                     // without regard to case. The first spelling seen is the one shown.
@@ -520,7 +521,8 @@ namespace LorroTra
             // The sort happens last on the worker thread, but before the list refresh is queued,
             // so the first listing is already ordered by name. The comparison uses the current
             // culture.
-            JobOfferCollection.Sort(delegate(JobOfferXmlDefinition o1, JobOfferXmlDefinition o2) { return string.Compare(o1.Name, o2.Name); });
+            loaded.Sort(delegate(JobOfferXmlDefinition o1, JobOfferXmlDefinition o2) { return string.Compare(o1.Name, o2.Name); });
+            this.Dispatcher.BeginInvoke(new Action(() => { JobOfferCollection = loaded; }));
         }
 
         private void txt_PreviewMouseDown(object sender, MouseButtonEventArgs e)
