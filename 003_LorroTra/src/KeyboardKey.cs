@@ -423,6 +423,11 @@ namespace LorroTra {
             // Before initialization the template parts may not exist yet. OnApplyTemplate calls
             // this again later.
             if (!this.IsInitialized) return;
+            // Optional parts the template omits get a detached stand-in, so the switch below can
+            // write to them.
+            TextBlock captionA = this.captionA ?? new TextBlock();
+            TextBlock captionB = this.captionB ?? new TextBlock();
+            TextBlock captionE = this.captionE ?? new TextBlock();
             // captionD is not cleared, so any text a template gives it stays in place.
             if (captionA != null) captionA.Text = "";
             if (captionB != null) captionB.Text = "";
