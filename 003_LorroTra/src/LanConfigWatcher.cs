@@ -141,6 +141,7 @@ namespace LorroTra
                catch (Exception ex)
                {
                   App.ReportException(ex);
+                  try { File.Delete(fileName); } catch (Exception) { }
                }
             }
          }
