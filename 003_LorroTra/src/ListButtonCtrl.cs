@@ -373,7 +373,7 @@ namespace LorroTra
                 else if (this.SubCaptionTexts != null)
                     this.txtSubCaption.Text = this.SubCaptionTexts.Value;
 
-                this.txtSubCaption.Visibility = this.txtSubCaption.Text.IsEmpty() ? Visibility.Collapsed : Visibility.Visible;
+                this.txtSubCaption.Visibility = (this.txtSubCaption.Text.IsEmpty() || !this.SubCaptionVisible) ? Visibility.Collapsed : Visibility.Visible;
 
                 if (this.JobOffer != null && this.module_ != null)
                 {
