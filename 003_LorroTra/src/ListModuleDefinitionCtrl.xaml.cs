@@ -142,6 +142,7 @@ namespace LorroTra
             listItems.Remove(item);
             listItems.Insert(intIndex - 1, item);
             dgItems.ItemsSource = listItems;
+            dgItems.SelectedItem = item;
         }
         private void btnDown_Click(object sender, RoutedEventArgs e)
         {
@@ -156,6 +157,7 @@ namespace LorroTra
             listItems.Remove(item);
             listItems.Insert(intIndex + 1, item);
             dgItems.ItemsSource = listItems;
+            dgItems.SelectedItem = item;
         }
     }   
 }
