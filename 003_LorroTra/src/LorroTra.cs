@@ -278,6 +278,7 @@ namespace LorroTra
         //_______________________________________________________________________________________
         private void btnGo_Click(object sender, RoutedEventArgs e)
         {
+            this.btnGo.IsEnabled = false;
             Int32 count = 0;
             foreach (KioskItem item in Items)
             {
@@ -315,6 +316,7 @@ namespace LorroTra
                     m.StringParam = X.Json.SerializeToString(cpar);
                     if (!WebConfigMethods.SendMessage(m, this, true))
                     {
+                        item.IsWaiting = false;
                         item.Status = App.ConfigText("MainWindowSendStatusError");
                     }
                     else
@@ -341,6 +343,7 @@ namespace LorroTra
             // No kiosk was selected, so nothing was sent and the waiting phase is skipped.
             if (count == 0)
             {
+                this.btnGo.IsEnabled = true;
                 MessageBox.Show(App.ConfigText("BroadcastWindowNoCanell"), App.Title, MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
@@ -428,6 +431,8 @@ namespace LorroTra
                 it.IsSelected = false;
                 it.Status = "";
             }
+
+            this.btnGo.IsEnabled = true;
 
             this.btnCancel.Visibility = System.Windows.Visibility.Collapsed;
             this.btnGo.Visibility = System.Windows.Visibility.Visible;
