@@ -37,7 +37,7 @@ namespace LorroTra
                 string subject = "";
                 string body = "";
 
-                if (!LorroTra.X.Mail.GetMailParts(url, ref from, ref to, ref subject, ref body))
+                if (LorroTra.X.Mail.GetMailParts(url, ref from, ref to, ref subject, ref body))
                 {
                     txtBody.Text = body;
                     txtFrom.Text = from;
