@@ -21,6 +21,8 @@ namespace LorroTra
             // Stopped during the pass so a slow send can't overlap the next tick. The 5 s interval
             // counts from the restart below.
             m_timer.Stop();
+            try
+            {
             if (LorroTra.X.Internet.IsInternetConnection == true)
             {
                 if (Directory.Exists(App.Folders.Mails))
@@ -46,7 +48,11 @@ namespace LorroTra
                     }
                 }
             }
-            m_timer.Start();
+            }
+            finally
+            {
+                m_timer.Start();
+            }
         }
     }
 }
