@@ -603,6 +603,7 @@ namespace LorroTra
             System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(App.GetAbsoluteFilePath(this.UserSettings.Image.Value));
             //save image
             bitmap.Save(this.stream, System.Drawing.Imaging.ImageFormat.Gif);
+            this.stream.Position = 0;
             //dispose bitmap
             bitmap.Dispose();
 
