@@ -44,7 +44,7 @@ namespace LorroTra
 
             Settings = settings;
 
-            if (Settings != null)
+            if (settings != null)
             {
                 // The grid and preview edit a clone, so cancelling leaves the caller's object
                 // untouched; OK returns a fresh clone of the edited copy.
