@@ -610,6 +610,7 @@ namespace LorroTra
         protected System.Windows.Threading.DispatcherTimer audioTimer = new System.Windows.Threading.DispatcherTimer();
         protected System.Windows.Media.MediaPlayer audioPlayer = new MediaPlayer();
         protected int audio_repetitions = 0, audio_delay = 0, audio_volume = -1;
+        private DispatcherTimer audioRepeatTimer = null;
 
         public virtual void PlayAudio()
         {
@@ -645,6 +646,7 @@ namespace LorroTra
         {
             audioTimer.Stop();
             audioTimer.Tick -= audioTimer_Tick;
+            if (audioRepeatTimer != null) audioRepeatTimer.Stop();
             audioPlayer.Stop();
             audioPlayer.MediaEnded -= mediaPlayer_MediaEnded;
             if (MuteButton != null) MuteButton.Visibility = Visibility.Hidden;
@@ -734,6 +736,7 @@ namespace LorroTra
             {
                 Interval = TimeSpan.FromMilliseconds(audio_delay)
             };
+            audioRepeatTimer = timer;
             timer.Start();
             timer.Tick += delegate(object sender, EventArgs args)
             {
