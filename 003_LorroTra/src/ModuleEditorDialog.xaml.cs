@@ -915,7 +915,7 @@ namespace LorroTra
                             if (!keepSize)
                                 mbc.UserSettings.MenuButton.Size = size;
                             mbc.UpdateUserSettings();
-
+                            IsModify = true;
                         }
                     }
                 }
