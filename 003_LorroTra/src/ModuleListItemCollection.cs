@@ -17,7 +17,7 @@ namespace LorroTra
         }
 
         /// <summary>
-        /// Subscribing here and unsubscribing in RemoveItem keeps exactly one handler per item
+        /// Subscribing here and unsubscribing in RemoveItem, SetItem and ClearItems keeps exactly one handler per item
         /// while it is in the collection.
         /// </summary>
         protected override void InsertItem(int index, ModuleListItem item)
@@ -30,6 +30,22 @@ namespace LorroTra
         {
             this[index].PropertyChanged -= new PropertyChangedEventHandler(this.ItemPropertyChanged);
             base.RemoveItem(index);
+        }
+
+        protected override void SetItem(int index, ModuleListItem item)
+        {
+            this[index].PropertyChanged -= new PropertyChangedEventHandler(this.ItemPropertyChanged);
+            base.SetItem(index, item);
+            item.PropertyChanged += new PropertyChangedEventHandler(this.ItemPropertyChanged);
+        }
+
+        protected override void ClearItems()
+        {
+            foreach (ModuleListItem item in this)
+            {
+                item.PropertyChanged -= new PropertyChangedEventHandler(this.ItemPropertyChanged);
+            }
+            base.ClearItems();
         }
 
         /// <summary>
