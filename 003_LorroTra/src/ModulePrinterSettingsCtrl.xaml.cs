@@ -71,9 +71,10 @@ namespace LorroTra
          // Stores null when no printer is selected.
          moduleDefinition.Printer.Printer = (string)this.cbPrinters.SelectedValue;
          moduleDefinition.Printer.TextPrintingFontName = this.cbTextPrintingFonts.Value;
-         // The size is narrowed back to float, and .Value throws when the up-down box is empty
-         // (null).
-         moduleDefinition.Printer.TextPrintingFontSize = (float)this.numTextPrintingFontSize.Value.Value;
+         // The size is narrowed back to float; when the up-down box is empty (null) the stored
+         // size is kept.
+         if (this.numTextPrintingFontSize.Value.HasValue)
+            moduleDefinition.Printer.TextPrintingFontSize = (float)this.numTextPrintingFontSize.Value.Value;
          moduleDefinition.Printer.Autorotate = this.chbAutorotate.IsChecked.Value; 
          moduleDefinition.Printer.FitToPage = this.chbFitToPage.IsChecked.Value; 
       }
