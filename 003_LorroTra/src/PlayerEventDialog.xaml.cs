@@ -330,7 +330,7 @@ namespace LorroTra
 
     public static bool Execute(WebUrl webUrl, Window ownerWindow, string title)
     {
-      WebUrlWindow dialog = new WebUrlWindow(webUrl, ownerWindow, title);
+      PlayerEventDialog dialog = new PlayerEventDialog(webUrl, ownerWindow, title);
       return dialog.ShowDialog().Value;
     }
 
