@@ -161,8 +161,8 @@ namespace LorroTra
             else if (this.PlayerEvent.Type == PlayerEventType.PlaySound)
             {
 
-                // If the file does not exist, nothing plays but the timer below still starts. The
-                // event can then end only through the FixedTime duration check.
+                // If the file does not exist, nothing plays. In FixedTime mode the timer below still
+                // starts and ends the event; in MediaDuration mode the event completes at once.
                 if (X.IO.FileExists(this.PlayerEvent.FilePath.Value))
                 {
                     this.soundPlayer.Open(
@@ -177,6 +177,12 @@ namespace LorroTra
                     // RepetitionsNumber 3 the sound plays three times in total.
                     this.curRepetitionsNb = 1;
                     this.soundPlayer.Play();
+                }
+                else if (this.PlayerEvent.DurationMode == PlayerEventDurationMode.MediaDuration)
+                {
+                    if (this.ExitPlayerEventExecutor != null)
+                        this.ExitPlayerEventExecutor(this);
+                    return;
                 }
             }
             else if (this.PlayerEvent.Type == PlayerEventType.PlayVideo)
@@ -203,6 +209,12 @@ namespace LorroTra
                     // Counts as the first of RepetitionsNumber plays, matching the sound branch.
                     this.curRepetitionsNb = 1;
                     this.videoPlayer.Play();
+                }
+                else if (this.PlayerEvent.DurationMode == PlayerEventDurationMode.MediaDuration)
+                {
+                    if (this.ExitPlayerEventExecutor != null)
+                        this.ExitPlayerEventExecutor(this);
+                    return;
                 }
             }
             else if (this.PlayerEvent.Type == PlayerEventType.ShowImage)
@@ -288,6 +300,8 @@ namespace LorroTra
         /// </summary>
         public void Stop()
         {
+            this.playTimer.Stop();
+
             if (this.PlayerEvent.Type == PlayerEventType.PlaySound)
             {
 
