@@ -23,10 +23,10 @@ namespace LorroTra
                 border.Background = settings.ItemStrokeBrush.GetBrush();
                 border.CornerRadius = settings.ItemCornerRadius;
                 // The else clears a shadow left by an earlier call once the shadow is disabled.
-                if (settings.PanelDropShadow.Enabled == true)
+                if (settings.ItemDropShadow.Enabled == true)
                 {
                     DropShadowEffect effect = new DropShadowEffect();
-                    effect.Set(settings.PanelDropShadow);
+                    effect.Set(settings.ItemDropShadow);
                     border.Effect = effect;
                 }
                 else
