@@ -56,13 +56,13 @@ namespace LorroTra
 			this.Border = Json.Clone<BorderSettings>(borderSettings);
 
 			// Leaves a 5% margin on each side of the owner's monitor. For example, a width of 1920
-			// gives Left 96 and Width 1728. Without an owner, the XAML size and position stay.
+			// gives Left 96 past the monitor's left edge and Width 1728. Without an owner, the XAML size and position stay.
 			if(this.Owner != null)
 			{
 				var screenWorkArea = Screens.GetMonitorBounds(this.Owner);
 
-				this.Left = screenWorkArea.Width * 0.05;
-				this.Top = screenWorkArea.Height * 0.05;
+				this.Left = screenWorkArea.Left + screenWorkArea.Width * 0.05;
+				this.Top = screenWorkArea.Top + screenWorkArea.Height * 0.05;
 				this.Width = screenWorkArea.Width * 0.9;
 				this.Height = screenWorkArea.Height * 0.9;
 			}
