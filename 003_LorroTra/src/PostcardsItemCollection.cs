@@ -50,6 +50,12 @@ namespace LorroTra
             this[index].PropertyChanged -= OnPostcardsItemChanged;
             base.RemoveItem(index);            
         }        
+        protected override void SetItem(int index, PostcardsItem item)
+        {
+            this[index].PropertyChanged -= OnPostcardsItemChanged;
+            base.SetItem(index, item);
+            item.PropertyChanged += OnPostcardsItemChanged;
+        }
         /// <summary>
         /// Called when an item is changed.
         /// </summary>
