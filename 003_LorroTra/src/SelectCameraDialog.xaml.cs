@@ -84,12 +84,12 @@ namespace LorroTra
       SelectCameraDialog dlg = new SelectCameraDialog(cam_index);
       dlg.Owner = owner;
       bool? dr = dlg.ShowDialog();
-      // Cancel, closing the window and a null result all return zero, the same as choosing the
-      // first camera.
+      // Cancel, closing the window and a null result all return the camera passed in, or zero
+      // when none was passed.
       if (dr ?? false)
         return dlg.SelectedCameraIndex;
       else
-        return 0;
+        return cam_index >= 0 ? cam_index : 0;
     }
 
   }
