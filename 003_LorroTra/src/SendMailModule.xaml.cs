@@ -302,7 +302,7 @@ namespace LorroTra
 			string emlfn = string.Format(@"{0}.eml", timeStamp);
 			string emlmessage = IO.PathCombine(App.Folders.Mails, emlfn);
 			// The message is only stored as an .eml file in the mails folder; if the folder cannot
-			// be created, nothing is saved yet true is still returned.
+			// be created, nothing is saved and false is returned.
 			if (IO.CreateDirectoryForFile(App.Folders.Mails, emlfn, false))
 			{
 				try
@@ -315,6 +315,8 @@ namespace LorroTra
 					return false;
 				}
 			}
+			else
+				return false;
 			
 			return true;
 		}
