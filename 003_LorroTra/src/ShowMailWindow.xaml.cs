@@ -26,6 +26,7 @@ namespace LorroTra
 		System.Windows.Forms.WebBrowser htmlBrowser = new System.Windows.Forms.WebBrowser();
 		
 		int ScrollOffset = 100;
+		int printCharIndex = 0;
 		bool IsTextEnabled = false;
 		bool IsHtmlEnabled = false;
 		ModuleDefinition _ModuleDefinition = null;
@@ -138,7 +139,7 @@ namespace LorroTra
 				this.wfHost.Child = htmlBrowser;
 				htmlBrowser.Navigate("about:blank");
 				while (htmlBrowser.Document == null)
-				{ }
+				{ System.Windows.Forms.Application.DoEvents(); }
 				htmlBrowser.Document.Write(HtmlBody);
 				htmlBrowser.DocumentCompleted += htmlBrowser_DocumentCompleted;
 				htmlBrowser.Navigating += htmlBrowser_Navigating;
@@ -208,6 +209,7 @@ namespace LorroTra
 
 					PrintDocument p = new PrintDocument();
 					p.PrintPage += new PrintPageEventHandler(p_PrintPage);
+					printCharIndex = 0;
 					p.Print();
 
 					if (wasChanged)
@@ -250,8 +252,15 @@ namespace LorroTra
 
 			yPos = e.MarginBounds.Y;
 
-			e.Graphics.DrawString(this.TextBody, printFont, System.Drawing.Brushes.Black,
-			   e.MarginBounds.X, yPos);
+			string remaining = this.TextBody.Substring(printCharIndex);
+			RectangleF area = new RectangleF(e.MarginBounds.X, yPos, e.MarginBounds.Width, e.MarginBounds.Height);
+			StringFormat format = new StringFormat();
+			int chars, lines;
+			e.Graphics.MeasureString(remaining, printFont, area.Size, format, out chars, out lines);
+			e.Graphics.DrawString(remaining, printFont, System.Drawing.Brushes.Black,
+			   area, format);
+			printCharIndex += chars;
+			e.HasMorePages = chars > 0 && printCharIndex < this.TextBody.Length;
 
 		}
 
