@@ -107,7 +107,7 @@ namespace LorroTra
 			numHeight.Value = (int)Value.Height;
 			IsEvent = true;
 
-			Update2Property(); // Refresh button only!
+			button.Content = String.Format("{0} x {1}", Value.Width, Value.Height); // Refresh button only!
         }
 
 		// ---
