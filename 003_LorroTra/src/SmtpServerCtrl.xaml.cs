@@ -56,7 +56,7 @@ namespace LorroTra
             smtp.User = txtUser.Text;
             smtp.Password = X.String.Encrypt(txtPassword.Password, A1.SMTPServer);
             // The XAML limits numPort to 0..65535.
-            smtp.Port = numPort.Value.Value;
+            smtp.Port = numPort.Value ?? smtp.Port;
             smtp.LoginRequired = chbAuthorization.IsChecked.Value;
             smtp.SSL = chbSSL.IsChecked.Value;
         }
