@@ -137,6 +137,9 @@ namespace LorroTra
 				// and method compare equal.
 				this.mediaPlayer.MediaEnded -= new EventHandler(mediaPlayer_MediaEnded);
 				this.mediaPlayer.MediaFailed -= new EventHandler<ExceptionEventArgs>(mediaPlayer_MediaFailed);
+				this.mediaPlayer.Stop();
+				this.mediaPlayer.Close();
+				this.isPlaying = false;
 				this.mediaPlayer = null;
 			}
 		}
