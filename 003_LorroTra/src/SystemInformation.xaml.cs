@@ -316,7 +316,7 @@ namespace LorroTra
 				bd.SetValue(Grid.ColumnProperty, 2);
 				TextBlock tbPercent = new System.Windows.Controls.TextBlock();
 				// Integer division truncates, so 333 used of 1000 shows as 33%, not 33.3%.
-				tbPercent.Text = string.Format("{0}%", (int)((nUsed * 100 / nTotal)));
+				tbPercent.Text = string.Format("{0}%", (int)(nTotal == 0 ? 0 : (nUsed * 100 / nTotal)));
 				tbPercent.Margin = new System.Windows.Thickness(5, 3, 5, 3);
 				tbPercent.HorizontalAlignment = HorizontalAlignment.Right;
 				tbPercent.VerticalAlignment = VerticalAlignment.Center;
