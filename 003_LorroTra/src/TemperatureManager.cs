@@ -14,6 +14,7 @@ namespace LorroTra
 
         private System.Windows.Forms.Timer Timer;
         private bool disposed;
+        private bool running;
         private Computer computer;
         private int failedTimesCPU;
         private OverTemperatureDelegate _CPUOverTemperatureHandler;
@@ -118,6 +119,7 @@ namespace LorroTra
                 computer.CPUEnabled = true;
 
             Timer.Interval = Interval;
+            running = true;
             Timer.Start();
         }
 
@@ -126,6 +128,7 @@ namespace LorroTra
         /// </summary>
         public void Stop()
         {
+            running = false;
             if (Timer != null)
                 Timer.Stop();
 
@@ -205,6 +208,9 @@ namespace LorroTra
 
                                 this.failedTimesCPU = 0;
                                 temperature = 0;
+
+                                if (!running || Timer == null)
+                                    break;
                             }
                         }
                         else
@@ -220,7 +226,8 @@ namespace LorroTra
 
             // Restarted after every reading, so Interval is the gap between the end of one reading
             // and the next.
-            Timer.Start();
+            if (running && Timer != null)
+                Timer.Start();
         }
 
         #endregion "Event Handlers"
