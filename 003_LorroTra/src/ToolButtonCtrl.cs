@@ -472,8 +472,9 @@ namespace LorroTra
         }
 
         /// <summary>
-        /// The height reaches the template image only when the property changes. The default of 0
-        /// is never pushed, so the template's own size applies until a value is set.
+        /// The height reaches the template image when the property changes or the template is
+        /// applied. The default of 0 is never pushed, so the template's own size applies until a
+        /// value is set.
         /// </summary>
         private void ResetImageHeight()
         {
@@ -545,6 +546,13 @@ namespace LorroTra
             UpdateImageUp();
             UpdateImageDisabled();
 
+            // Sizes set before the template existed were dropped, because image was null then.
+            // Only values that were actually set are pushed, so the default of 0 is not applied.
+            if (DependencyPropertyHelper.GetValueSource(this, ImageWidthProperty).BaseValueSource != BaseValueSource.Default)
+                ResetImageWidth();
+            if (DependencyPropertyHelper.GetValueSource(this, ImageHeightProperty).BaseValueSource != BaseValueSource.Default)
+                ResetImageHeight();
+
             // Text set before the template existed was dropped, because caption was null then. It
             // is applied here.
             UpdateTextValue();
@@ -582,6 +590,13 @@ namespace LorroTra
         /// </summary>
         void OnRepeatTimerTick1(object sender, EventArgs e)
         {
+            if (!IsEnabled)
+            {
+                repeatTimer2.Stop();
+                repeatTimer1.Stop();
+                return;
+            }
+
             var peer = new ButtonAutomationPeer(this);
             IInvokeProvider provider = peer.GetPattern(PatternInterface.Invoke) as IInvokeProvider;
             provider.Invoke();
