@@ -248,14 +248,15 @@ namespace LorroTra
 
       foreach (AppLang appLangItem in App.Settings.Languages.AppLangList)
       {
-        if (appLangItem.Lang == m_AppAction.Language)
+        if (m_AppAction != null && appLangItem.Lang == m_AppAction.Language)
         {
           cbLanguages.SelectedItem = appLangItem;
           break;
         }
       }
 
-      cbLanguageButtonState.SelectedEnumValue = m_AppAction.ChangeLanguageButtonState;
+      if (m_AppAction != null)
+        cbLanguageButtonState.SelectedEnumValue = m_AppAction.ChangeLanguageButtonState;
 
       // For a GoModule action without a matching module, the first module is preselected so the
       // action always names one when modules exist.
