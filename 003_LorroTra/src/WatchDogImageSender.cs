@@ -162,9 +162,9 @@ namespace LorroTra
         {
             if (!Enabled) return;
             if (bitmap == null) return;
-            // Empty here means Size was never set; a size of zero width is not empty and would
-            // fail in the Bitmap constructor below.
-            if (Size.IsEmpty) return;
+            // A Size that was never set is zero by zero, which is not Empty; any size whose
+            // truncated width or height is zero would fail in the Bitmap constructor below.
+            if (Size.IsEmpty || (int)Size.Width <= 0 || (int)Size.Height <= 0) return;
 
             // ---------------------------------
             // 출력 시간

@@ -145,6 +145,30 @@ namespace LorroTra.Tests
     }
 
     /// <summary>
+    /// Watch dog pictures: a sender (WatchDogImageSender, called by WatchDogImagesManager.Tick)
+    /// scales the picture to its Size and hands it on to be sent.
+    /// </summary>
+    public class WatchDogImageTests
+    {
+        sealed class Sender : WatchDogImageSender
+        {
+            public bool Sent;
+            protected override void SendImageImpl(System.Drawing.Bitmap bitmap) { Sent = true; }
+        }
+
+        [Fact]
+        public void AnEnabledSenderWhoseSizeWasNeverSetSendsNothing()
+        {
+            Sender sender = new Sender() { Enabled = true };
+
+            using (System.Drawing.Bitmap picture = new System.Drawing.Bitmap(8, 8))
+                sender.SendImage(picture);
+
+            Assert.False(sender.Sent);
+        }
+    }
+
+    /// <summary>
     /// Mail: a message sent through the SMTP server of the settings (SMTPServer, X.Mail, on
     /// Chilkat's MailMan) reaches Python 3.11's smtpd DebuggingServer started on 127.0.0.1.
     /// </summary>
