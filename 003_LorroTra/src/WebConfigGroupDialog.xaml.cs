@@ -82,7 +82,7 @@ namespace LorroTra
                 // itself.
                 webParam.KiosksID= Json.Clone( dlg.SelectedKiosks);
             // IsBusy is set before the blocking web call, and DoEvents is called in between so the
-            // indicator can appear. The flag is reset only when the call returns normally.
+            // indicator can appear. The flag is reset when the call returns or throws.
             busy_indicator.IsBusy = true; App.DoEvents(); 
                 // The request is serialized with WEB_PARAM_PASSWORD, and the reply is read back
                 // with WEB_RESULT_PASSWORD. Both ends must use the matching constant for each
@@ -106,6 +106,7 @@ namespace LorroTra
             }
             catch (Exception ex)
             {
+            busy_indicator.IsBusy = false;
             App.ReportException(ex);
             }
 
@@ -158,6 +159,7 @@ namespace LorroTra
             }
             catch (Exception ex)
             {
+            busy_indicator.IsBusy = false;
             App.ReportException(ex);
             }
 
@@ -202,6 +204,7 @@ namespace LorroTra
             }
             catch (Exception ex)
             {
+            busy_indicator.IsBusy = false;
             App.ReportException(ex);
             }
 
@@ -252,6 +255,7 @@ namespace LorroTra
             }
             catch (Exception ex)
             {
+            busy_indicator.IsBusy = false;
             App.ReportException(ex);  return -1;
             }
 
@@ -314,6 +318,7 @@ namespace LorroTra
             }
             catch (Exception ex)
             {
+            busy_indicator.IsBusy = false;
             App.ReportException(ex);
             }
 
@@ -365,6 +370,7 @@ namespace LorroTra
             }
             catch (Exception ex)
             {
+            busy_indicator.IsBusy = false;
             App.ReportException(ex);
             }
 
