@@ -29,7 +29,7 @@ namespace LorroTra {
                 wcParam.User_AllKiosks = App.WebConfigLogin.WebConfigUser.AllKiosks;
 
                 // DoEvents lets the busy indicator draw before the blocking service call. If the
-                // call throws, IsBusy is not reset here.
+                // call throws, IsBusy is reset in the catch block.
                 if (busy_indicator != null) busy_indicator.IsBusy = true;
                 App.DoEvents();
                 string json = ws.GetKioskListForUser(X.Json.SecureSerializeToString(wcParam, WebConfigConst.WEB_PARAM_PASSWORD));
@@ -45,6 +45,7 @@ namespace LorroTra {
                 }
                 if (list != null) list.ItemsSource = wcResult.WebConfigKioskCollection;
             } catch (Exception ex) {
+                if (busy_indicator != null) busy_indicator.IsBusy = false;
                 App.ReportException(ex);
             }
         }
