@@ -22,6 +22,7 @@ namespace LorroTra
         /// userId, which is what lets Cancel find and delete that fresh record.
         /// </summary>
         private bool isNewUser = false;
+        private bool userSaved = false;
         public int UserID {get { return userId;}}
         [MethodImpl(MethodImplOptions.NoInlining)]
         public WebConfigUserDialog()
@@ -137,7 +138,7 @@ namespace LorroTra
                 dgKiosks.ItemsSource = result.DataSet.Tables[0].DefaultView;
                 return;
             }
-            catch (Exception ex) { App.ReportException(ex); return; }
+            catch (Exception ex) { busy_indicator.IsBusy = false; App.ReportException(ex); return; }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DeleteKiosk()
@@ -188,7 +189,7 @@ namespace LorroTra
                 }
 
             }
-            catch (Exception ex) { App.ReportException(ex); return; }
+            catch (Exception ex) { busy_indicator.IsBusy = false; App.ReportException(ex); return; }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddGroups()
@@ -232,7 +233,7 @@ namespace LorroTra
                 dgGroups.ItemsSource = result.DataSet.Tables[0].DefaultView;
                 return;
             }
-            catch (Exception ex) { App.ReportException(ex); return; }
+            catch (Exception ex) { busy_indicator.IsBusy = false; App.ReportException(ex); return; }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DeleteGroup()
@@ -281,7 +282,7 @@ namespace LorroTra
                 }
 
             }
-            catch (Exception ex) { App.ReportException(ex); return; }
+            catch (Exception ex) { busy_indicator.IsBusy = false; App.ReportException(ex); return; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -325,7 +326,7 @@ namespace LorroTra
 
                 return;
             }
-            catch (Exception ex) { App.ReportException(ex); return; }
+            catch (Exception ex) { busy_indicator.IsBusy = false; App.ReportException(ex); return; }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private int CreateUser()
@@ -381,7 +382,7 @@ namespace LorroTra
                 return result.UserID;
 
             }
-            catch (Exception ex) { App.ReportException(ex); return -1; }
+            catch (Exception ex) { busy_indicator.IsBusy = false; App.ReportException(ex); return -1; }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void LoadUserData()
@@ -457,7 +458,7 @@ namespace LorroTra
 
 
             }
-            catch (Exception ex) { App.ReportException(ex); return; }
+            catch (Exception ex) { busy_indicator.IsBusy = false; App.ReportException(ex); return; }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SaveUser()
@@ -512,14 +513,16 @@ namespace LorroTra
                 }
 
 
+                userSaved = true;
             }
-            catch (Exception ex) { App.ReportException(ex); return; }
+            catch (Exception ex) { busy_indicator.IsBusy = false; App.ReportException(ex); return; }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnOK_Click(object sender, RoutedEventArgs e)
         {
 
             SaveUser();
+            if (!userSaved) return;
             // Setting DialogResult closes the dialog.
             DialogResult = true;
             
