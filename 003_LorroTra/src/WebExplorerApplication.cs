@@ -356,11 +356,18 @@ namespace LorroTra
         // Process so the next Execute starts a fresh one.
         if (result)
           Process.Exited += new EventHandler(Process_Exited);
+        else
+        {
+          Process.Dispose();
+          Process = null;
+        }
         return result;
       }
       catch (Exception e)
       {
         App.ReportException(e);
+        Process?.Dispose();
+        Process = null;
         return false;
       }
     }
