@@ -138,6 +138,10 @@ namespace LorroTra
 			{
 				mediaPlayer.Stop();
 			}
+			if (closeTimer != null)
+			{
+				closeTimer.Stop();
+			}
 		}
 	}
 }
