@@ -67,8 +67,8 @@ namespace LorroTra {
         txtOfflineUrl.TextDictionary = new TextDictionary(this.webUrl.Offline);
         chbUseOffline.IsChecked = this.webUrl.UseOffline;
         // Zoom is stored as a factor and shown as a percent, e.g. 1.25 becomes 125. The cast
-        // truncates, so 1.257 becomes 125.
-        numZoom.Value = (int)(this.webUrl.Zoom * 100);
+        // rounds to the nearest percent, so 1.257 becomes 126.
+        numZoom.Value = (int)Math.Round(this.webUrl.Zoom * 100);
       }
 
       // When the keyboard is disabled, the show button is collapsed so it takes no space.
