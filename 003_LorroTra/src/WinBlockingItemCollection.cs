@@ -57,6 +57,14 @@ namespace LorroTra
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		protected override void ClearItems()
+		{
+			foreach (WinBlockingItem item in this)
+				item.PropertyChanged -= new PropertyChangedEventHandler(OnItemPropertyChanged);
+			base.ClearItems();
+		}
+
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void OnItemPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
 			if (WinBlockingItemChangedEvent != null)
