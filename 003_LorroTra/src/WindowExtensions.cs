@@ -66,9 +66,14 @@ namespace LorroTra
                     windowScreen = System.Windows.Forms.Screen.AllScreens[0];
                 }
 
-                return new Rect(windowScreen.Bounds.Left, windowScreen.Bounds.Top,
-                    windowScreen.Bounds.Width,
-                    windowScreen.Bounds.Height);
+                // Screen bounds are in device pixels and are converted to device-independent units.
+                PresentationSource presentationSource = PresentationSource.FromVisual(window);
+                double dpiScaleX = presentationSource != null ? presentationSource.CompositionTarget.TransformFromDevice.M11 : 1.0;
+                double dpiScaleY = presentationSource != null ? presentationSource.CompositionTarget.TransformFromDevice.M22 : 1.0;
+
+                return new Rect(windowScreen.Bounds.Left*dpiScaleX, windowScreen.Bounds.Top*dpiScaleY,
+                    windowScreen.Bounds.Width*dpiScaleX,
+                    windowScreen.Bounds.Height*dpiScaleY);
             }
 
             // A minimized window reports an empty rectangle.
