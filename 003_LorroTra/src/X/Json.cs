@@ -45,6 +45,7 @@ namespace LorroTra.X
             MemoryStream ms = new MemoryStream();
             using (BsonWriter writer = new BsonWriter(ms))
             {
+                writer.CloseOutput = false;
                 JsonSerializer serializer = new JsonSerializer();
                 serializer.Serialize(writer, obj);
             }
