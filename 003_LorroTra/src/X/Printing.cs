@@ -100,12 +100,12 @@ namespace LorroTra.X
                     Thickness t = doc.PagePadding;
                     // Each side keeps whichever is larger, the document's own padding or the
                     // printer offset. For example, with OriginWidth 20 and ExtentWidth 800, the
-                    // right side becomes at least 800 - 40 = 760.
+                    // right side becomes at least 20.
                     doc.PagePadding = new Thickness(
                         Math.Max(ia.OriginWidth, t.Left),
                         Math.Max(ia.OriginHeight, t.Top),
-                        Math.Max(ia.ExtentWidth - (ia.OriginWidth + ia.OriginWidth), t.Right),
-                        Math.Max(ia.ExtentHeight - (ia.OriginHeight + ia.OriginHeight), t.Bottom));
+                        Math.Max(ia.OriginWidth, t.Right),
+                        Math.Max(ia.OriginHeight, t.Bottom));
                     // An infinite column width makes the flow document use one column across the
                     // page instead of splitting into several.
                     doc.ColumnWidth = double.PositiveInfinity;
@@ -180,8 +180,8 @@ namespace LorroTra.X
                     doc.PagePadding = new Thickness(
                         Math.Max(ia.OriginWidth, t.Left),
                         Math.Max(ia.OriginHeight, t.Top),
-                        Math.Max(ia.ExtentWidth - (ia.OriginWidth + ia.OriginWidth), t.Right),
-                        Math.Max(ia.ExtentHeight - (ia.OriginHeight + ia.OriginHeight), t.Bottom));
+                        Math.Max(ia.OriginWidth, t.Right),
+                        Math.Max(ia.OriginHeight, t.Bottom));
                     doc.ColumnWidth = double.PositiveInfinity;
                     writer.Write(paginator);
                 }
