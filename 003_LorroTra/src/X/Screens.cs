@@ -54,8 +54,8 @@ namespace LorroTra.X
                 return new Rect();
             // The window centre decides which monitor owns the window; a window straddling two
             // screens belongs to the one holding its midpoint.
-            double num = window.Left + window.ActualWidth / 2;
-            double num1 = window.Top + window.ActualHeight / 2;
+            double num = PointsToPixels(window.Left + window.ActualWidth / 2, LengthDirection.Horizontal);
+            double num1 = PointsToPixels(window.Top + window.ActualHeight / 2, LengthDirection.Vertical);
             foreach (var screen in Screen.AllScreens)
             {
                 if (screen.Bounds.Contains(((int)num),((int)num1)))
