@@ -407,7 +407,7 @@ namespace LorroTra.X
         // True only when every one of the six values reads as set; a single cleared value makes
         // the whole property false.
         return WinRegistry.HKCU_WindowsPolicy_ReadBool("DisableTaskMgr", WindowsPolicyFolder.Explorer)
-          && WinRegistry.HKCU_WindowsPolicy_ReadBool("DisableRegistryTools", WindowsPolicyFolder.Explorer)
+          && WinRegistry.HKCU_WindowsPolicy_ReadBool("DisableRegistryTools", WindowsPolicyFolder.System)
           && WinRegistry.HKCU_WindowsPolicy_ReadBool("DisableChangePassword", WindowsPolicyFolder.System)
           && WinRegistry.HKCU_WindowsPolicy_ReadBool("DisableLockWorkstation", WindowsPolicyFolder.System)
           && WinRegistry.HKCU_WindowsPolicy_ReadBool("DisableTaskMgr", WindowsPolicyFolder.System)
@@ -421,11 +421,11 @@ namespace LorroTra.X
         try
         {
           WinRegistry.HKCU_WindowsPolicy_WriteBool("DisableTaskMgr", value, WindowsPolicyFolder.Explorer);
-          WinRegistry.HKCU_WindowsPolicy_WriteBool("DisableRegistryTools", value, WindowsPolicyFolder.Explorer);
+          WinRegistry.HKCU_WindowsPolicy_WriteBool("DisableRegistryTools", value, WindowsPolicyFolder.System);
           WinRegistry.HKCU_WindowsPolicy_WriteBool("DisableChangePassword", value, WindowsPolicyFolder.System);
           WinRegistry.HKCU_WindowsPolicy_WriteBool("DisableLockWorkstation", value, WindowsPolicyFolder.System);
           WinRegistry.HKCU_WindowsPolicy_WriteBool("DisableTaskMgr", value, WindowsPolicyFolder.System);
-          WinRegistry.WriteBool(Registry.LocalMachine, @"Software\Policies\Microsoft\Windows\Personalization", "NoLockScreen", false);
+          WinRegistry.WriteBool(Registry.LocalMachine, @"Software\Policies\Microsoft\Windows\Personalization", "NoLockScreen", value);
         }
         catch (Exception ex)
         {
@@ -585,11 +585,11 @@ namespace LorroTra.X
             // A null or empty list leaves the key with no entries.
             if(value==null || value.Count==0)
             {
-              HKCU_WindowsPolicy_WriteInt(@"Explorer", 0, WindowsPolicyFolder.Explorer);
+              HKCU_WindowsPolicy_WriteInt(@"DisallowRun", 0, WindowsPolicyFolder.Explorer);
             }
             else
             {
-              HKCU_WindowsPolicy_WriteInt(@"Explorer", 1, WindowsPolicyFolder.Explorer);
+              HKCU_WindowsPolicy_WriteInt(@"DisallowRun", 1, WindowsPolicyFolder.Explorer);
               // Entries are named "1", "2", "3" and so on in list order. For example, a three-item
               // list produces the values 1, 2 and 3.
               int count = 1;
