@@ -47,11 +47,11 @@ namespace LorroTra.X
         public static void KillProcessByExeFileName(string exeFilePath)
         {
             // Process.GetProcessesByName matches on the process name without path or extension, so
-            // only a bare name finds anything here.
+            // both are stripped from the given path first.
             if (String.IsEmpty(exeFilePath)) return;
             try
             {
-                foreach (Process p in Process.GetProcessesByName(exeFilePath))
+                foreach (Process p in Process.GetProcessesByName(System.IO.Path.GetFileNameWithoutExtension(exeFilePath)))
                     p.Kill();
             }
             catch (Exception z)
