@@ -51,7 +51,7 @@ namespace LorroTra.X
                 if (string.IsNullOrWhiteSpace(assembly))
                     source.UriSource = new Uri(string.Format("pack://application:,,,{0}", filePath.Trim()), UriKind.Absolute);
                 else
-                    source.UriSource = new Uri(string.Format("pack://application:,,,{0};component/{1}", filePath.Trim(), assembly.Trim()), UriKind.Absolute);
+                    source.UriSource = new Uri(string.Format("pack://application:,,,{0};component/{1}", assembly.Trim(), filePath.Trim()), UriKind.Absolute);
 
                 source.CacheOption = App.BitmapChached;
                 source.EndInit();
@@ -98,7 +98,10 @@ namespace LorroTra.X
                 source.StreamSource = fs;
 
                 if (noCache)
-                    source.CacheOption = BitmapCacheOption.None;
+                {
+                    source.CacheOption = BitmapCacheOption.OnLoad;
+                    source.CreateOptions = BitmapCreateOptions.IgnoreImageCache;
+                }
                 else
                     source.CacheOption = App.BitmapChached;
                 
@@ -434,14 +437,15 @@ namespace LorroTra.X
                 Bitmap bmpScreen = Imaging.CreateScreenCaptureBitmap(left, top, width, height);
                 if (bmpScreen == null) return null;
 
+                using (bmpScreen)
                 using (MemoryStream stream = new MemoryStream())
                 {
                     if (resize)
                     {
                         // The callback and callback data are unused here, so null and IntPtr.Zero
                         // are passed. The result is stretched to exactly dest_width x dest_height.
-                        Bitmap thumb = (Bitmap)bmpScreen.GetThumbnailImage(dest_width, dest_height, null, IntPtr.Zero);
-                        thumb.Save(stream, ImageFormat.Png);
+                        using (Bitmap thumb = (Bitmap)bmpScreen.GetThumbnailImage(dest_width, dest_height, null, IntPtr.Zero))
+                            thumb.Save(stream, ImageFormat.Png);
                     }
                     else
                     {
@@ -465,13 +469,14 @@ namespace LorroTra.X
                 Bitmap bmpScreen = Imaging.CreateScreenCaptureBitmap(left, top, width, height);
                 if (bmpScreen == null) return null;
 
+                using (bmpScreen)
                 using (MemoryStream stream = new MemoryStream())
                 {
                     // Scale is a percentage. At 100 the capture is encoded unchanged.
                     if (scale != 100)
                     {
-                        Bitmap thumb = Imaging.ResizeEx(bmpScreen, scale);
-                        thumb.Save(stream, ImageFormat.Png);
+                        using (Bitmap thumb = Imaging.ResizeEx(bmpScreen, scale))
+                            thumb.Save(stream, ImageFormat.Png);
                     }
                     else
                     {
@@ -598,7 +603,8 @@ namespace LorroTra.X
         {
             try
             {
-                using (MemoryStream stream = new MemoryStream(buffer))
+                // The stream stays open for the lifetime of the returned Bitmap, as GDI+ requires.
+                MemoryStream stream = new MemoryStream(buffer);
                 {
                     if (stream.CanSeek) stream.Seek(0, SeekOrigin.Begin);
                     return new Bitmap(stream);
@@ -725,6 +731,9 @@ namespace LorroTra.X
             return Imaging.ResizeEx(image, newWidth, newHeight);
         }
 
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static Icon GetFileSystemIcon(string filePath, bool largeIcon = false)
         {
@@ -739,9 +748,11 @@ namespace LorroTra.X
 
                 imageList = Win32Api.SHGetFileInfo(filePath, 0, ref shfi, (uint)System.Runtime.InteropServices.Marshal.SizeOf(shfi), flags);
 
-                // Icon.FromHandle does not take ownership of hIcon. The native handle stays valid
-                // only as long as it is not destroyed elsewhere.
-                return System.Drawing.Icon.FromHandle(shfi.hIcon);
+                // Icon.FromHandle does not take ownership of hIcon, so an owned copy is made and
+                // the shell handle is then destroyed.
+                Icon icon = (Icon)System.Drawing.Icon.FromHandle(shfi.hIcon).Clone();
+                DestroyIcon(shfi.hIcon);
+                return icon;
             }
             catch (System.Exception e)
             {
@@ -774,12 +785,14 @@ namespace LorroTra.X
             if (!IO.FileExists(filePath)) return false;
             try
             {
-                System.Drawing.Image img = System.Drawing.Image.FromFile(filePath);
+                using (System.Drawing.Image img = System.Drawing.Image.FromFile(filePath))
+                {
                 // Counts frames along the image's first frame dimension. Any file with more than
                 // one frame there returns true, not only GIFs.
                 System.Drawing.Imaging.FrameDimension f = new System.Drawing.Imaging.FrameDimension(img.FrameDimensionsList[0]);
                 int frameCount = img.GetFrameCount(f);
                 return frameCount > 1;
+                }
             }
             catch (System.Exception e)
             {
