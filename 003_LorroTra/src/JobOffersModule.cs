@@ -147,6 +147,7 @@ namespace LorroTra
         public override void DestroyModule()
         {
             base.DestroyModule();
+            App.AppLangChanged -= AppLangChanged;
         }
 
         public override void DesignerSelectUserControl(IControl control)
