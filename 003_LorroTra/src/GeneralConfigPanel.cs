@@ -155,8 +155,8 @@ namespace LorroTra
 
             // záchranný systém
             App.Settings.AutoBack.Enabled = chbAutobackEnabled.IsChecked.Value;
-            // Throws if the IntegerUpDown has been cleared, because Value is a nullable int.
-            App.Settings.AutoBack.Interval = numAutoBackInterval.Value.Value;
+            // Keeps the stored interval if the IntegerUpDown has been cleared to null.
+            App.Settings.AutoBack.Interval = numAutoBackInterval.Value ?? App.Settings.AutoBack.Interval;
 
             // jazyková podpora
             App.Settings.Languages.Languages.Clear();

@@ -105,16 +105,16 @@ namespace LorroTra
             App.Settings.InfoBar.Enabled = (bool)chbEnabled.IsChecked;
             App.Settings.InfoBar.Location = cbLocation.SelectedEnumValue;
             App.Settings.InfoBar.FontName = cbFontName.Value;
-            App.Settings.InfoBar.FontSize = (int)numFontSize.Value;
+            App.Settings.InfoBar.FontSize = numFontSize.Value ?? App.Settings.InfoBar.FontSize;
             // The colour properties are filled in place through FromWpfColor, not replaced.
             // SelectedColor.Value throws if a picker has no colour.
             App.Settings.InfoBar.FontColor.FromWpfColor(pFontColor.SelectedColor.Value);
             App.Settings.InfoBar.BackgroundColor.FromWpfColor(pBackgroundColor.SelectedColor.Value);
             App.Settings.InfoBar.Items = infoBarItems.ToList();
-            App.Settings.InfoBar.Height = (int)numHeight.Value;
-            App.Settings.InfoBar.Interval = (int)numInterval.Value;
-            App.Settings.InfoBar.Spacing = (int)numSpacing.Value;
-            App.Settings.InfoBar.LoopSpacing = (int)numLoopSpacing.Value;
+            App.Settings.InfoBar.Height = numHeight.Value ?? App.Settings.InfoBar.Height;
+            App.Settings.InfoBar.Interval = numInterval.Value ?? App.Settings.InfoBar.Interval;
+            App.Settings.InfoBar.Spacing = numSpacing.Value ?? App.Settings.InfoBar.Spacing;
+            App.Settings.InfoBar.LoopSpacing = numLoopSpacing.Value ?? App.Settings.InfoBar.LoopSpacing;
             App.Settings.InfoBar.FontBold = (bool)chbFontBold.IsChecked;
             App.Settings.InfoBar.FontItalic = (bool)chbFontItalic.IsChecked;
             App.Settings.InfoBar.FontUnderline = (bool)chbFontUnderline.IsChecked;

@@ -123,8 +123,8 @@ namespace LorroTra
          App.Settings.Keyboard.Scale.Enabled = chbScaleEnabled.IsChecked.Value;
          // Converts the percent back to a factor, for example 125 becomes 1.25. The cast to double
          // keeps the division from being integer division, which would give 1.
-         App.Settings.Keyboard.Scale.ScaleX = (double)numScaleX.Value / 100;
-         App.Settings.Keyboard.Scale.ScaleY = (double)numScaleY.Value / 100;
+         App.Settings.Keyboard.Scale.ScaleX = (double?)numScaleX.Value / 100 ?? App.Settings.Keyboard.Scale.ScaleX;
+         App.Settings.Keyboard.Scale.ScaleY = (double?)numScaleY.Value / 100 ?? App.Settings.Keyboard.Scale.ScaleY;
          App.Settings.Keyboard.KeySimpleMode = chbKeySimpleMode.IsChecked.Value;
          App.Settings.Keyboard.HideLWinKey = chbHideLWinKey.IsChecked.Value;
          App.Settings.Keyboard.HideRWinKey = chbHideRWinKey.IsChecked.Value;

@@ -117,9 +117,8 @@ namespace LorroTra
             App.Settings.Keyboard.ContextMenuEnabled = this.chbContextMenu.IsChecked.Value;
             App.Settings.Keyboard.NotifyIconVisible = this.chbShowNotifyIcon.IsChecked.Value;
             App.Settings.Keyboard.AutoHideTimer.Enabled = this.chbAutohide.IsChecked.Value;
-            // The double Value unwraps the nullable IntegerUpDown value and throws if the field
-            // was cleared.
-            App.Settings.Keyboard.AutoHideTimer.Interval = this.numAutohideInterval.Value.Value;
+            // Keeps the stored interval if the field was cleared.
+            App.Settings.Keyboard.AutoHideTimer.Interval = this.numAutohideInterval.Value ?? App.Settings.Keyboard.AutoHideTimer.Interval;
 
             App.Settings.Keyboard.Enabled = this.chbEnabled.IsChecked.Value;
             App.Settings.Keyboard.AutoOpen = this.chbAutoOpen.IsChecked.Value;

@@ -72,7 +72,7 @@ namespace LorroTra
             base.UpdateSettings();
             // Written even in centered mode, so the fixed position is kept when the user switches
             // back.
-            App.Settings.Keyboard.WindowParams.Location = new Point((int)numX.Value, (int)numY.Value);
+            App.Settings.Keyboard.WindowParams.Location = new Point(numX.Value ?? App.Settings.Keyboard.WindowParams.Location.X, numY.Value ?? App.Settings.Keyboard.WindowParams.Location.Y);
             App.Settings.Keyboard.WindowParams.MoveEnabled = (bool) chbMoveEnabled.IsChecked;
             App.Settings.Keyboard.WindowParams.Opacity = new WindowOpacity(opacity);
 

@@ -62,8 +62,8 @@ namespace LorroTra
 
             App.Settings.WatchDog.HideTaskBar = this.chbHideTaskBar.IsChecked.Value;
             App.Settings.WatchDog.MemoryManager.Enabled = this.chbFreeMemoryEnabled.IsChecked.Value;
-            // The up-down must hold a value here, because Value on an empty int? throws.
-            App.Settings.WatchDog.MemoryManager.FreeMemory = this.numFreeMemory.Value.Value;
+            // Keeps the stored value if the up-down has been cleared.
+            App.Settings.WatchDog.MemoryManager.FreeMemory = this.numFreeMemory.Value ?? App.Settings.WatchDog.MemoryManager.FreeMemory;
             // The registry is written only when the user changed the box.
             if (WinRegistry.NoDesktop != this.chbNoDesktop.IsChecked.Value) WinRegistry.NoDesktop = this.chbNoDesktop.IsChecked.Value;
         }

@@ -82,10 +82,10 @@ namespace LorroTra
             // Reads back the same fields that InitializeControls loaded. Both path dictionaries
             // are cloned again, so the settings never share an instance with the controls.
             App.Settings.ScreenSaver.Type = this.cbType.SelectedEnumValue;
-            App.Settings.ScreenSaver.Interval = this.numInterval.Value.Value;
+            App.Settings.ScreenSaver.Interval = this.numInterval.Value ?? App.Settings.ScreenSaver.Interval;
             App.Settings.ScreenSaver.RunScrFile.FilePath = X.Json.Clone<TextDictionary>(this.txtScrFilePath.TextDictionary);
             App.Settings.ScreenSaver.ImagesFromDirectory.Dir = X.Json.Clone<TextDictionary>(this.txtImagesDir.TextDictionary);
-            App.Settings.ScreenSaver.ImagesFromDirectory.DisplayTime = this.numDisplayTime.Value.Value;
+            App.Settings.ScreenSaver.ImagesFromDirectory.DisplayTime = this.numDisplayTime.Value ?? App.Settings.ScreenSaver.ImagesFromDirectory.DisplayTime;
 
         }
 
