@@ -40,6 +40,8 @@ namespace LorroTra
       private void Timer_Elapsed(object sender, ElapsedEventArgs e)
       {
          _timer.Stop();
+         try
+         {
          if (Directory.Exists(App.Folders.LanUpdatesIn))
          {
             string[] files = Directory.GetFiles(App.Folders.LanUpdatesIn);
@@ -145,7 +147,11 @@ namespace LorroTra
                }
             }
          }
-         _timer.Start();
+         }
+         finally
+         {
+            _timer.Start();
+         }
       }
 
 
