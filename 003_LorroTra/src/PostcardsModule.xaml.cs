@@ -546,8 +546,7 @@ namespace LorroTra
             string newEmlName = String.Format("{0}.eml", tempName);
             string emlPath = X.IO.PathCombine(App.Folders.Mails, newEmlName);
 
-            // If the mail folder cannot be made, nothing is saved, yet the method still returns
-            // true.
+            // If the mail folder cannot be made, nothing is saved and false is returned.
             if (X.IO.CreateDirectoryForFile(App.Folders.Mails, newEmlName, false))
             {
                 try
@@ -562,6 +561,8 @@ namespace LorroTra
                     return false;
                 }
             }
+            else
+                return false;
 
             return true;
         }

@@ -198,8 +198,7 @@ namespace LorroTra.X
 
         /// <summary>
         /// Writes the mail as an .eml file in the mails folder for later sending by SendEml, rather
-        /// than sending it now. It returns true when the folder could not be created, even though
-        /// nothing was saved.
+        /// than sending it now. It returns false when the folder could not be created.
         /// </summary>
         public static bool SaveMail(string address, string fromName, string fromAddress, string subject, string message)
         {
@@ -264,6 +263,8 @@ namespace LorroTra.X
                     return false;
                 }
             }
+            else
+                return false;
 
             return true;
         }
@@ -314,6 +315,8 @@ namespace LorroTra.X
                     return false;
                 }
             }
+            else
+                return false;
 
             return true;
         }
