@@ -324,9 +324,10 @@ namespace LorroTra
 
         }
 
+        bool groupSaved = false;
         /// <summary>
         /// Sends the current text boxes as the group's name and info. Empty strings are sent as
-        /// they are. Failures are shown to the user, but the caller is not told.
+        /// they are. Failures are shown to the user, and groupSaved stays false.
         /// </summary>
         void SaveGroup()
         {
@@ -366,7 +367,7 @@ namespace LorroTra
 
                     }
             
-            
+            groupSaved = true;
             }
             catch (Exception ex)
             {
@@ -377,12 +378,13 @@ namespace LorroTra
         }
 
       /// <summary>
-      /// Setting DialogResult closes the dialog. This happens even if SaveGroup showed a failure,
-      /// because SaveGroup reports errors itself and returns nothing.
+      /// Setting DialogResult closes the dialog. After a failed SaveGroup it stays open, so the
+      /// user can try again or cancel.
       /// </summary>
       private void btnOK_Click(object sender, RoutedEventArgs e)
         {
             SaveGroup();
+            if (!groupSaved) return;
             DialogResult = true;
         }
 
