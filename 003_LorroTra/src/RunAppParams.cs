@@ -147,12 +147,19 @@ namespace LorroTra
                 // The handler is attached only after Start succeeds; EnableRaisingEvents above is
                 // needed for Exited to fire at all.
                 if (started) mProcess.Exited += new System.EventHandler(OnExit);
+                else
+                {
+                    mProcess.Dispose();
+                    mProcess = null;
+                }
 
                 return started;
             }
             catch (Exception e)
             {
                 App.ReportException(e);
+                mProcess?.Dispose();
+                mProcess = null;
             }
             return false;
         }
