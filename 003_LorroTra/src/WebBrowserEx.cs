@@ -78,7 +78,7 @@ namespace LorroTra
         {
             // The factor becomes a whole percent clamped to 10..1000; 0.05 becomes 10 and 12.0
             // becomes 1000.
-            int zoomValue = (int)(zoom*100);
+            int zoomValue = (int)Math.Round(zoom*100);
             if (zoomValue < 10)
                 zoomValue = 10;
             if (zoomValue > 1000)
