@@ -87,9 +87,9 @@ namespace LorroTra
          chbRow1.IsChecked = (App.Settings.Keyboard.Panels & KeyboardPanels.Row1) == KeyboardPanels.Row1;
          chbScaleEnabled.IsChecked = App.Settings.Keyboard.Scale.Enabled;
          // The stored factor is shown as an integer percent. For example, 1.25 shows as 125, and
-         // the cast truncates, so 1.257 also shows as 125.
-         numScaleX.Value = (int)(App.Settings.Keyboard.Scale.ScaleX * 100);
-         numScaleY.Value = (int)(App.Settings.Keyboard.Scale.ScaleY * 100);
+         // it is rounded, so 1.257 shows as 126.
+         numScaleX.Value = (int)Math.Round(App.Settings.Keyboard.Scale.ScaleX * 100);
+         numScaleY.Value = (int)Math.Round(App.Settings.Keyboard.Scale.ScaleY * 100);
          chbKeySimpleMode.IsChecked = App.Settings.Keyboard.KeySimpleMode;
          chbHideLWinKey.IsChecked = App.Settings.Keyboard.HideLWinKey;
          chbHideRWinKey.IsChecked = App.Settings.Keyboard.HideRWinKey;
