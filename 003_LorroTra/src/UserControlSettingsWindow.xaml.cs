@@ -97,7 +97,7 @@ namespace LorroTra
         txtTitle.TextDictionary = new TextDictionary(m_AppAction.Title);
 
         // AudioVolume is stored as a fraction and edited as a percentage: 0.75 shows as 75.
-        numAudioVolume.Value = (Int32)(m_AppAction.AudioVolume * 100);
+        numAudioVolume.Value = (Int32)Math.Round(m_AppAction.AudioVolume * 100);
         chbNotShowPlayerWindow.IsChecked = m_AppAction.NotShowPlayerWindow;
 
         txtSendMailMessageSubject.TextDictionary = new TextDictionary(m_AppAction.SendMailMessage.Subject);
