@@ -48,8 +48,8 @@ namespace LorroTra
             // screen is found from the centre of the restored window.
             if (window.WindowState == WindowState.Maximized)
             {
-                var windowCenterX = (int) (window.Left + window.Width/2);
-                var windowCenterY = (int) (window.Top + window.Height/2);
+                var windowCenterX = (int) X.Screens.PointsToPixels(window.Left + window.Width/2, X.LengthDirection.Horizontal);
+                var windowCenterY = (int) X.Screens.PointsToPixels(window.Top + window.Height/2, X.LengthDirection.Vertical);
 
                 System.Windows.Forms.Screen windowScreen = null;
                 if (System.Windows.Forms.SystemInformation.MonitorCount != 1)
