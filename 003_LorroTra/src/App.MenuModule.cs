@@ -241,6 +241,7 @@ namespace LorroTra
                 _AdornerLayer.Remove(_ResizingAdorner);
                 if (_ResizingAdorner.AdornedElement is IControl)
                     (_ResizingAdorner.AdornedElement as IControl).DesignerIsSelected = false;
+                _ResizingAdorner = null;
             }
 
             // A null control only clears the current selection.
