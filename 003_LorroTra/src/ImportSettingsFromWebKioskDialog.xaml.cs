@@ -105,9 +105,13 @@ namespace LorroTra
             if (xx.ContainsKey("files"))
             {
                 ZipFile f = ZipFile.Read(xx["files"]);
+                string root = System.IO.Path.GetFullPath(App.Folders.Root).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
                 foreach(ZipEntry i in f)
                 {
                     if(i.FileName == C.Files.LANConfig.Message || i.FileName == C.Files.LANConfig.Settings || i.FileName == C.Files.LANConfig.Result)
+                        continue;
+                    // Skips any entry whose name resolves outside the root folder.
+                    if(!System.IO.Path.GetFullPath(System.IO.Path.Combine(root, i.FileName)).StartsWith(root, StringComparison.OrdinalIgnoreCase))
                         continue;
 
                     i.Extract(App.Folders.Root, ExtractExistingFileAction.OverwriteSilently);
