@@ -135,8 +135,8 @@ namespace LorroTra
                 if (chbBold.IsChecked == true) style |= System.Drawing.FontStyle.Bold;
                 if (chbItalic.IsChecked == true) style |= System.Drawing.FontStyle.Italic;
                 if (chbUnderline.IsChecked == true) style |= System.Drawing.FontStyle.Underline;
-                // A null numFontSize.Value makes the cast throw.
-                Value = new System.Drawing.Font(cbFonts.Value, (float)numFontSize.Value, style);
+                // A cleared (null) numFontSize keeps the current size.
+                Value = new System.Drawing.Font(cbFonts.Value, (float)(numFontSize.Value ?? Value.Size), style);
 
                 SetText();
                 OnFontChanged();
@@ -151,7 +151,7 @@ namespace LorroTra
                 if (chbBold.IsChecked == true) style |= System.Drawing.FontStyle.Bold;
                 if (chbItalic.IsChecked == true) style |= System.Drawing.FontStyle.Italic;
                 if (chbUnderline.IsChecked == true) style |= System.Drawing.FontStyle.Underline;
-                Value = new System.Drawing.Font(cbFonts.Value, (float)numFontSize.Value, style);
+                Value = new System.Drawing.Font(cbFonts.Value, (float)(numFontSize.Value ?? Value.Size), style);
 
                 SetText();
                 OnFontChanged();
@@ -166,7 +166,7 @@ namespace LorroTra
                 if (chbBold.IsChecked == true) style |= System.Drawing.FontStyle.Bold;
                 if (chbItalic.IsChecked == true) style |= System.Drawing.FontStyle.Italic;
                 if (chbUnderline.IsChecked == true) style |= System.Drawing.FontStyle.Underline;
-                Value = new System.Drawing.Font(cbFonts.Value, (float)numFontSize.Value, style);
+                Value = new System.Drawing.Font(cbFonts.Value, (float)(numFontSize.Value ?? Value.Size), style);
 
                 SetText();
                 OnFontChanged();

@@ -158,12 +158,12 @@ namespace LorroTra {
         /// </summary>
         void GetModuleDefinitionValues() {
 
-            // Value.Value assumes each up-down holds a number. The double is narrowed to the float
-            // the margins store.
-            Moduledefinition.Printing.Margins.Bottom = (float)numMarginBottom.Value.Value;
-            Moduledefinition.Printing.Margins.Left = (float)numMarginLeft.Value.Value;
-            Moduledefinition.Printing.Margins.Right = (float)numMarginRight.Value.Value;
-            Moduledefinition.Printing.Margins.Top = (float)numMarginTop.Value.Value;                                  
+            // An up-down cleared to empty keeps the stored margin. The double is narrowed to the
+            // float the margins store.
+            Moduledefinition.Printing.Margins.Bottom = (float)(numMarginBottom.Value ?? Moduledefinition.Printing.Margins.Bottom);
+            Moduledefinition.Printing.Margins.Left = (float)(numMarginLeft.Value ?? Moduledefinition.Printing.Margins.Left);
+            Moduledefinition.Printing.Margins.Right = (float)(numMarginRight.Value ?? Moduledefinition.Printing.Margins.Right);
+            Moduledefinition.Printing.Margins.Top = (float)(numMarginTop.Value ?? Moduledefinition.Printing.Margins.Top);                                  
 
             // Copying back again means the definition shares no objects with the controls after
             // the dialog closes.

@@ -140,11 +140,10 @@ namespace LorroTra
 		{
 			this.Settings.Enabled = this.chbEnabled.IsChecked.Value;
 			this.Settings.Files = X.Json.Clone(this.txtFiles.TextDictionary);
-			// Value.Value throws if an up-down box is cleared to empty, so OK requires both
-			// numbers.
-			this.Settings.Delay = this.numDelay.Value.Value;
+			// An up-down box cleared to empty keeps the stored number.
+			this.Settings.Delay = this.numDelay.Value ?? this.Settings.Delay;
 			this.Settings.RepeatMode = this.cbRepeatMode.SelectedEnumValue;
-			this.Settings.RepeatNumber = this.numRepeatNumber.Value.Value;
+			this.Settings.RepeatNumber = this.numRepeatNumber.Value ?? this.Settings.RepeatNumber;
 			this.Settings.ShowCloseButton = this.chbShowCloseButton.IsChecked.Value;
 			this.Settings.Volume = this.slVolume.Value;
 			this.Settings.ChangeVolume = this.tbVolume.IsChecked.Value;

@@ -130,9 +130,8 @@ namespace LorroTra
                 // Only hours, minutes and seconds are kept; days and fractions of a second are
                 // dropped.
                 this.PlayerSettings.PlaybackTime = new TimeSpan(this.dtPlayTime.Value.Hours, this.dtPlayTime.Value.Minutes, this.dtPlayTime.Value.Seconds);
-                // Value.Value throws when the box is empty, so this assumes Window_Loaded filled
-                // it.
-                this.PlayerSettings.RepetitionsNumber = this.numRepeatNumber.Value.Value;
+                // A box cleared to empty keeps the stored number.
+                this.PlayerSettings.RepetitionsNumber = this.numRepeatNumber.Value ?? this.PlayerSettings.RepetitionsNumber;
 
                 this.PlayerSettings.Schedule.StartDateEnabled = this.chbDateStart.IsChecked.Value;
                 // Dates are saved even when their checkbox is off; the Enabled flags decide

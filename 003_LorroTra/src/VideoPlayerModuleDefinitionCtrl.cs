@@ -45,7 +45,7 @@
  												            moduleDefinition.VideoPlayer.FilePath = X.Json.Clone<TextDictionary>(this.btxtFilePath.TextDictionary);
  												            moduleDefinition.VideoPlayer.Title = X.Json.Clone<TextDictionary>(this.btxtVideoTitle.TextDictionary);
  												            moduleDefinition.VideoPlayer.AutoHidePanels = this.chbAutoHidePanels.IsChecked.Value;
- 												            moduleDefinition.VideoPlayer.AutoHideInterval = this.numAutoHideInterval.Value.Value;
+ 												            moduleDefinition.VideoPlayer.AutoHideInterval = this.numAutoHideInterval.Value ?? moduleDefinition.VideoPlayer.AutoHideInterval;
  												            moduleDefinition.VideoPlayer.ExitOnMediaEnded = this.chbExitOnMediaEnded.IsChecked.Value;
  												
  												

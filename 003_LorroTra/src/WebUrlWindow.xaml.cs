@@ -91,8 +91,8 @@ namespace LorroTra {
       // With no WebUrl, OK still returns true but stores nothing.
       if(this.webUrl != null) {
         // Dividing by 100.0 keeps the fraction, e.g. 125 becomes 1.25, where integer division
-        // would give 1.
-        this.webUrl.Zoom = numZoom.Value.Value / 100.0;
+        // would give 1. A cleared box keeps the stored zoom.
+        this.webUrl.Zoom = numZoom.Value / 100.0 ?? this.webUrl.Zoom;
         this.webUrl.UseOffline = chbUseOffline.IsChecked.Value;
         this.webUrl.Online = new TextDictionary(txtOnlineUrl.TextDictionary);
         this.webUrl.Offline = new TextDictionary(txtOfflineUrl.TextDictionary);
