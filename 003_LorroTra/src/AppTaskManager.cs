@@ -163,6 +163,8 @@ namespace LorroTra
 			// The timer is stopped while the list is processed so a long handler cannot cause
 			// re-entrant ticks; it restarts at the end.
 			_timer.Stop();
+			try
+			{
 
 			// Mark time
 			DateTime now = DateTime.Now;
@@ -212,9 +214,12 @@ namespace LorroTra
 				if (TaskExecuteEvent != null) TaskExecuteEvent(this, task);
 			}
 
-			// The restart runs only if no handler throws; an exception above leaves the timer
-			// stopped.
-			_timer.Start();
+			}
+			finally
+			{
+				// Restarted even if a task handler throws, so later tasks still run.
+				_timer.Start();
+			}
 		}
 		#endregion
 	}
