@@ -38,7 +38,7 @@ namespace CoreAudioApi
             }
         }
 
-        internal void DsgTvBVYAH(AudioVolumeNotificationData data)
+        internal void FireNotification(AudioVolumeNotificationData data)
         {
             if (OnVolumeNotification != null)
                 OnVolumeNotification(data);

@@ -12,9 +12,9 @@ namespace CoreAudioApi
     internal interface IAudioEndpointVolume
     {
         [PreserveSig]
-        int RegisterControlChangeNotify(z1RXMHs4R5DlFynLrv pNotify);
+        int RegisterControlChangeNotify(IAudioEndpointVolumeCallback pNotify);
         [PreserveSig]
-        int UnregisterControlChangeNotify(z1RXMHs4R5DlFynLrv pNotify);
+        int UnregisterControlChangeNotify(IAudioEndpointVolumeCallback pNotify);
         [PreserveSig]
         int GetChannelCount(out int pnChannelCount);
         [PreserveSig]

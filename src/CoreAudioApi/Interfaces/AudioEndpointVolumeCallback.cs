@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 namespace CoreAudioApi.Interfaces
 {
     [LicenseProvider(typeof(Protection.LicenseProvider))]
-    internal class AudioEndpointVolumeCallback : z1RXMHs4R5DlFynLrv
+    internal class AudioEndpointVolumeCallback : IAudioEndpointVolumeCallback
     {
         private AudioEndpointVolume _parent;
 
@@ -19,27 +19,27 @@ namespace CoreAudioApi.Interfaces
         }
 
         [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.PreserveSig)]
-        public int U8HaUKve8Fr(IntPtr notifyData)
+        public int OnNotify(IntPtr notifyData)
         {
             // Copies only the fixed header of the notification block. The variable-length channel
             // list is read separately below.
-            B97yGMg4FkD5nhsf1E data = (B97yGMg4FkD5nhsf1E)Marshal.PtrToStructure(notifyData, typeof(B97yGMg4FkD5nhsf1E));
+            AUDIO_VOLUME_NOTIFICATION_DATA data = (AUDIO_VOLUME_NOTIFICATION_DATA)Marshal.PtrToStructure(notifyData, typeof(AUDIO_VOLUME_NOTIFICATION_DATA));
             // Offset of the field where the per-channel volume values begin. The channel values
             // are read as consecutive floats from that address, past the end of the fixed struct.
-            IntPtr offset = Marshal.OffsetOf(typeof(B97yGMg4FkD5nhsf1E), Protection.StringTable.Get(153472));
+            IntPtr offset = Marshal.OffsetOf(typeof(AUDIO_VOLUME_NOTIFICATION_DATA), Protection.StringTable.Get(153472));
             IntPtr firstVolumePtr = (IntPtr)((long)notifyData + (long)offset);
             // Array length comes from the channel count in the header. A count of zero gives an
             // empty array and skips the loop.
-            float[] volumes = new float[(long)data.XwHEJbtymy];
-            for (int index = 0; (long)index < (long)(ulong)data.XwHEJbtymy; index++)
+            float[] volumes = new float[(long)data.nChannels];
+            for (int index = 0; (long)index < (long)(ulong)data.nChannels; index++)
             {
                 // Each channel takes sizeof(float) = 4 bytes, so channel 2 is read at
                 // firstVolumePtr + 8.
                 IntPtr volumePtr = (IntPtr)((long)firstVolumePtr + (long)index * sizeof(float));
                 volumes[index] = (float)Marshal.PtrToStructure(volumePtr, typeof(float));
             }
-            AudioVolumeNotificationData notificationData = new AudioVolumeNotificationData(data.VaJEPxgCy2, data.DmJEWk6u68, data.Kk9Ev3q9Ou, volumes);
-            _parent.DsgTvBVYAH(notificationData);
+            AudioVolumeNotificationData notificationData = new AudioVolumeNotificationData(data.guidEventContext, data.bMuted, data.fMasterVolume, volumes);
+            _parent.FireNotification(notificationData);
             // Returns 0 (S_OK) to the native caller whatever the parent does with the data.
             return 0;
         }
