@@ -11,33 +11,33 @@ namespace LorroTra
 	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public class ChromiumRequestHandler : IRequestHandler
 	{
-		private ChromiumBeforeBrowseDelegate _ate_before_browse;
+		private ChromiumBeforeBrowseDelegate _beforeBrowse;
 
 		public event ChromiumBeforeBrowseDelegate ChromiumBeforeBrowseEvent
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			add
 			{
-			ChromiumBeforeBrowseDelegate val = _ate_before_browse;
+			ChromiumBeforeBrowseDelegate val = _beforeBrowse;
 			ChromiumBeforeBrowseDelegate val2;
 			do
 			{
 				val2 = val;
 				ChromiumBeforeBrowseDelegate value2 = (ChromiumBeforeBrowseDelegate)Delegate.Combine(val2, value);
-				val = System.Threading.Interlocked.CompareExchange<ChromiumBeforeBrowseDelegate>(ref _ate_before_browse, value2, val2);
+				val = System.Threading.Interlocked.CompareExchange<ChromiumBeforeBrowseDelegate>(ref _beforeBrowse, value2, val2);
 			}
 			while ((object)val != (object)val2);
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			remove
 			{
-			ChromiumBeforeBrowseDelegate val = _ate_before_browse;
+			ChromiumBeforeBrowseDelegate val = _beforeBrowse;
 			ChromiumBeforeBrowseDelegate val2;
 			do
 			{
 				val2 = val;
 				ChromiumBeforeBrowseDelegate value2 = (ChromiumBeforeBrowseDelegate)Delegate.Remove(val2, value);
-				val = System.Threading.Interlocked.CompareExchange<ChromiumBeforeBrowseDelegate>(ref _ate_before_browse, value2, val2);
+				val = System.Threading.Interlocked.CompareExchange<ChromiumBeforeBrowseDelegate>(ref _beforeBrowse, value2, val2);
 			}
 			while ((object)val != (object)val2);
 			}
@@ -46,9 +46,9 @@ namespace LorroTra
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool OnBeforeBrowse(IWebBrowser browserControl, IBrowser browser, IFrame frame, IRequest request, bool isRedirect)
 		{
-			if (_ate_before_browse != null)
+			if (_beforeBrowse != null)
 			{
-				return !_ate_before_browse(request.Url);
+				return !_beforeBrowse(request.Url);
 			}
 			return false;
 		}
@@ -118,7 +118,7 @@ namespace LorroTra
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ChromiumRequestHandler()
 		{
-			_ate_before_browse = null;
+			_beforeBrowse = null;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

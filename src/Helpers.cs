@@ -193,7 +193,7 @@ namespace LorroTra
         /// <param name="password">Ověřovací heslo</param>
         /// <param name="loginRequired">true pokud je potřeba ověření heslem</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static bool ReadLoginParamsFromRegistry1(ref string password, ref bool loginRequired)
+        public static bool ReadLoginParamsFromRegistry(ref string password, ref bool loginRequired)
         {
             Microsoft.Win32.RegistryKey loginKey = null;
             try
@@ -238,7 +238,7 @@ namespace LorroTra
         /// <param name="password">Ověřovací heslo</param>
         /// <param name="loginRequired">true pokud je potřeba ověření heslem</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static bool WriteLoginParamsToRegistry1(string password, bool loginRequired)
+        public static bool WriteLoginParamsToRegistry(string password, bool loginRequired)
         {
             Microsoft.Win32.RegistryKey loginKey = null;
             try
@@ -267,19 +267,19 @@ namespace LorroTra
         /// Ověření hesla podle údajů uložených v registrech
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static bool LoginFromRegistry1()
+        public static bool LoginFromRegistry()
         {
             string password = "";
             bool loginRequired = true;
             bool passwordDefaultSet = false;
-            bool res = ReadLoginParamsFromRegistry1(ref password, ref loginRequired);
+            bool res = ReadLoginParamsFromRegistry(ref password, ref loginRequired);
 
             if (!res)
             {
                 passwordDefaultSet = true;
-                res = WriteLoginParamsToRegistry1(C.App.DefaultLoginPassword, true);
+                res = WriteLoginParamsToRegistry(C.App.DefaultLoginPassword, true);
                 if (!res) return false;
-                res = ReadLoginParamsFromRegistry1(ref password, ref loginRequired);
+                res = ReadLoginParamsFromRegistry(ref password, ref loginRequired);
                 if (!res) return false;
             }
 

@@ -57,10 +57,10 @@ namespace LorroTra
                     try
                         {
 
-                        this.KodZawodu = XmlNode.GetString(xKKod_zawodu, null);
+                        this.KodZawodu = XmlNode.GetString(xKodZawodu, null);
 
 
-                        this.OpisZawodu = XmlNode.GetString(xOpis_zawodu, null);
+                        this.OpisZawodu = XmlNode.GetString(xOpisZawodu, null);
                         }
                     catch (Exception EE)
                         { App.ReportException(EE); }
@@ -113,13 +113,13 @@ namespace LorroTra
                     try
                         {
 
-                        this.KwotaWynagrodzeniaOd = XmlNode.GetString(xKwota_wynagrodzeniaOd, null);
+                        this.KwotaWynagrodzeniaOd = XmlNode.GetString(xKwotaWynagrodzeniaOd, null);
 
 
-                        this.KwotaWynagrodzeniaDo = XmlNode.GetString(xKwota_wynagrodzeniaDo, null);
+                        this.KwotaWynagrodzeniaDo = XmlNode.GetString(xKwotaWynagrodzeniaDo, null);
 
 
-                        this.SystemWynagrodzenia = XmlNode.GetString(xSystem_wynagrodzeniaSpecified, null);
+                        this.SystemWynagrodzenia = XmlNode.GetString(xSystemWynagrodzenia, null);
                         }
                     catch (Exception EE)
                         { App.ReportException(EE); }
@@ -173,13 +173,13 @@ namespace LorroTra
                     try
                         {
 
-                        this.NazwaPracodawcy = XmlNode.GetString(xNazwa_pracodawcyOrCore_App, null);
+                        this.NazwaPracodawcy = XmlNode.GetString(xNazwaPracodawcy, null);
 
 
-                        this.NIP = XmlNode.GetString(xNIPSpecified, null);
+                        this.NIP = XmlNode.GetString(xNIP, null);
 
 
-                        this.AdresPracodawcy = XmlNode.GetString(xAdres_pracodawcy, null);
+                        this.AdresPracodawcy = XmlNode.GetString(xAdresPracodawcy, null);
                         }
                     catch (Exception EE)
                         { App.ReportException(EE); }
@@ -238,16 +238,16 @@ namespace LorroTra
                     try
                         {
 
-                        this.KodZawodu = XmlNode.GetString(xKKod_zawodu, null);
+                        this.KodZawodu = XmlNode.GetString(xKodZawodu, null);
 
 
-                        this.OpisZawodu = XmlNode.GetString(xOpis_zawodu, null);
+                        this.OpisZawodu = XmlNode.GetString(xOpisZawodu, null);
 
 
-                        this.Staz = XmlNode.GetString(xStazSpecified, null);
+                        this.Staz = XmlNode.GetString(xStaz, null);
 
 
-                        this.WagaWymagania = XmlNode.GetString(xWaga_wymaga, null);
+                        this.WagaWymagania = XmlNode.GetString(xWagaWymagania, null);
                         }
                     catch (Exception EE)
                         { App.ReportException(EE); }

@@ -8,30 +8,30 @@ namespace LorroTra
     // XML, each element is named after its property.
     public partial class JobOfferDefinition_ZawodWykonywany
     {
-        const string xKKod_zawodu = "KodZawodu";
-        const string xOpis_zawodu = "OpisZawodu";
+        const string xKodZawodu = "KodZawodu";
+        const string xOpisZawodu = "OpisZawodu";
     }
 
     public partial class JobOfferDefinition_Wynagrodzenie
     {
-        const string xKwota_wynagrodzeniaOd = "KwotaWynagrodzeniaOd";
-        const string xKwota_wynagrodzeniaDo = "KwotaWynagrodzeniaDo";
-        const string xSystem_wynagrodzeniaSpecified = "SystemWynagrodzenia";
+        const string xKwotaWynagrodzeniaOd = "KwotaWynagrodzeniaOd";
+        const string xKwotaWynagrodzeniaDo = "KwotaWynagrodzeniaDo";
+        const string xSystemWynagrodzenia = "SystemWynagrodzenia";
     }
 
     public partial class JobOfferDefinition_Pracodawca
     {
-        const string xNazwa_pracodawcyOrCore_App = "NazwaPracodawcy";
-        const string xNIPSpecified = "NIP";
-        const string xAdres_pracodawcy = "AdresPracodawcy";
+        const string xNazwaPracodawcy = "NazwaPracodawcy";
+        const string xNIP = "NIP";
+        const string xAdresPracodawcy = "AdresPracodawcy";
     }
 
     public partial class JobOfferDefinition_Wymagania_WymaganyZawod
     {
-        const string xKKod_zawodu = "KodZawodu";
-        const string xOpis_zawodu = "OpisZawodu";
-        const string xStazSpecified = "Staz";
-        const string xWaga_wymaga = "WagaWymagania";
+        const string xKodZawodu = "KodZawodu";
+        const string xOpisZawodu = "OpisZawodu";
+        const string xStaz = "Staz";
+        const string xWagaWymagania = "WagaWymagania";
     }
 
     /// <summary>

@@ -39,10 +39,10 @@ namespace LorroTra
                 // above the content.
                 border.Padding = new System.Windows.Thickness(0, settings.ItemHeaderHeight, 0, 0);
 
-                tbTitle.Text = LorroTra.Language.Enums.Hold(LorroTra.Language.Enums.PlayerSyriusz.Player_Uklad_Rzutnik_tytul);
+                tbTitle.Text = LorroTra.Language.Enums.Text(LorroTra.Language.Enums.PlayerSyriusz.Player_Uklad_Rzutnik_tytul);
                 settings.TitleTextBlock.Set(tbTitle);
 
-                tbSubTitle.Text = LorroTra.Language.Enums.Hold(LorroTra.Language.Enums.PlayerSyriusz.Player_Uklad_Rzutnik_podtytul);
+                tbSubTitle.Text = LorroTra.Language.Enums.Text(LorroTra.Language.Enums.PlayerSyriusz.Player_Uklad_Rzutnik_podtytul);
                 settings.SubTitleTextBlock.Set(tbSubTitle);
             }
         }

@@ -15,7 +15,7 @@ namespace LorroTra
 		private const int WS_SYSMENU = 0x80000;
 
 		private TextDictionary td = null;
-		private TextDictionaryWindowButtonType TDWBT = TextDictionaryWindowButtonType.None;
+		private TextDictionaryWindowButtonType buttonType = TextDictionaryWindowButtonType.None;
 		private string FilterID = null;
 		private bool EditCommon = false;
 
@@ -37,7 +37,7 @@ namespace LorroTra
 			this.SizeToContent = System.Windows.SizeToContent.Height;
 		}
 
-		public TextDictionaryWindow(TextDictionary textDict, Window ownerWindow, string title, bool editCommon, TextDictionaryWindowButtonType tdwbt = TextDictionaryWindowButtonType.None, string filter_id = null)
+		public TextDictionaryWindow(TextDictionary textDict, Window ownerWindow, string title, bool editCommon, TextDictionaryWindowButtonType buttonType = TextDictionaryWindowButtonType.None, string filter_id = null)
 			: this()
 		{
 			this.Owner = ownerWindow;
@@ -50,7 +50,7 @@ namespace LorroTra
 			else
 				this.Title = title;
 
-			this.TDWBT = tdwbt;
+			this.buttonType = buttonType;
 			this.FilterID = filter_id;
 			this.EditCommon = editCommon;
 		}
@@ -110,7 +110,7 @@ namespace LorroTra
 
 			// Only None also hides the browse buttons; for File and Folder their visibility is
 			// left to the control's default.
-			if (TDWBT == TextDictionaryWindowButtonType.None)
+			if (buttonType == TextDictionaryWindowButtonType.None)
 			{
 				this.txtCommon.BrowseButtonVisible = false;
 				this.txtCs.BrowseButtonVisible = false;
@@ -134,7 +134,7 @@ namespace LorroTra
 				this.txtRu.BrowseMode = ButtonTextBoxCtrlBrowseMode.None;
 				this.txtSk.BrowseMode = ButtonTextBoxCtrlBrowseMode.None;
 			}
-			else if (TDWBT == TextDictionaryWindowButtonType.File)
+			else if (buttonType == TextDictionaryWindowButtonType.File)
 			{
 				this.txtCommon.BrowseMode = ButtonTextBoxCtrlBrowseMode.File;
 				this.txtCs.BrowseMode = ButtonTextBoxCtrlBrowseMode.File;
@@ -147,7 +147,7 @@ namespace LorroTra
 				this.txtRu.BrowseMode = ButtonTextBoxCtrlBrowseMode.File;
 				this.txtSk.BrowseMode = ButtonTextBoxCtrlBrowseMode.File;
 			}
-			else if (TDWBT == TextDictionaryWindowButtonType.Folder)
+			else if (buttonType == TextDictionaryWindowButtonType.Folder)
 			{
 				this.txtCommon.BrowseMode = ButtonTextBoxCtrlBrowseMode.Folder;
 				this.txtCs.BrowseMode = ButtonTextBoxCtrlBrowseMode.Folder;
@@ -308,9 +308,9 @@ namespace LorroTra
 		/// <param name="ownerWindow">Rodicovske dialogove okno</param>
 		/// <param name="editCommon">Priznak, ze se edituje element s common slovnikem</param>
 		/// <returns>Priznak, ze se zvoleni jazykove mutace je uspesne provedeno</returns>
-		public static bool Execute(TextDictionary textDict, Window ownerWindow, string title, bool editCommon, TextDictionaryWindowButtonType tdwbt = TextDictionaryWindowButtonType.None, string filter_id = null)
+		public static bool Execute(TextDictionary textDict, Window ownerWindow, string title, bool editCommon, TextDictionaryWindowButtonType buttonType = TextDictionaryWindowButtonType.None, string filter_id = null)
 		{
-			TextDictionaryWindow win = new TextDictionaryWindow(textDict, ownerWindow, title, editCommon, tdwbt, filter_id);
+			TextDictionaryWindow win = new TextDictionaryWindow(textDict, ownerWindow, title, editCommon, buttonType, filter_id);
 
 			// ShowDialog returns a nullable bool; closing without setting DialogResult yields
 			// false here, so the cast does not throw.

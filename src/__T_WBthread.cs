@@ -24,13 +24,13 @@ namespace LorroTra
             LicenseManager.Validate(typeof(__T_WBthread));
             list = null;
         }
-        public __T_WBthread(List<WinBlockingItem> wndItems, int tmrIntercal)
+        public __T_WBthread(List<WinBlockingItem> wndItems, int timerInterval)
         {
             this.timer = new System.Timers.Timer();
             // With a null list no timer starts and nothing is watched.
             if (wndItems == null) return;
             list = wndItems;
-            this.timer.Interval = tmrIntercal;
+            this.timer.Interval = timerInterval;
             this.timer.Elapsed += new ElapsedEventHandler(OnTimerEvent);
             this.timer.Start();
         }

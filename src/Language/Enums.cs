@@ -1,7 +1,7 @@
 namespace LorroTra.Language
 {
     /// <summary>
-    /// Texts named by enum values: Hold gives the text of a value in the kiosk's language (its
+    /// Texts named by enum values: Text gives the text of a value in the kiosk's language (its
     /// name when there is none).
     /// </summary>
     public static class Enums
@@ -15,7 +15,7 @@ namespace LorroTra.Language
             Player_Uklad_Rzutnik_podtytul
         }
 
-        public static string Hold<TEnum>(TEnum value)
+        public static string Text<TEnum>(TEnum value)
         {
             return App.AppEnumText(value);
         }
