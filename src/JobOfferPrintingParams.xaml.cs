@@ -12,11 +12,11 @@ namespace LorroTra {
     public partial class JobOfferPrintingParamsDialog : Window {
 
         /// <summary>
-        /// These are the Win32 index for the extended window style and the layered-window flag used
-        /// in Window_SourceInitialized.
+        /// These are the Win32 index for the window style and the system-menu flag used in
+        /// Window_SourceInitialized.
         /// </summary>
-        const int GWL_EXSTYLE = -16;
-        const int WS_EX_LAYERED = 0x80000;
+        const int GWL_STYLE = -16;
+        const int WS_SYSMENU = 0x80000;
 
         #region PROPERTIES
 
@@ -246,13 +246,13 @@ namespace LorroTra {
 
         /// <summary>
         /// Runs on SourceInitialized because the native window handle exists only from that point
-        /// on. Clearing WS_EX_LAYERED with exStyle &amp; ~0x80000 removes just that one bit and
-        /// keeps every other extended style. For example, 0x80100 becomes 0x00100.
+        /// on. Clearing WS_SYSMENU with style &amp; ~0x80000 removes just that one bit and
+        /// keeps every other window style. For example, 0x80100 becomes 0x00100.
         /// </summary>
         void Window_SourceInitialized(object sender, EventArgs e){
             var wndHelper = new WindowInteropHelper(this);
-            int exStyle = Win32Api.GetWindowLong(wndHelper.Handle, GWL_EXSTYLE);
-            Win32Api.SetWindowLong(wndHelper.Handle, GWL_EXSTYLE, exStyle & ~WS_EX_LAYERED);
+            int style = Win32Api.GetWindowLong(wndHelper.Handle, GWL_STYLE);
+            Win32Api.SetWindowLong(wndHelper.Handle, GWL_STYLE, style & ~WS_SYSMENU);
         }
 
         void Window_Closed(object sender, EventArgs e) {

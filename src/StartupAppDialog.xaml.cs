@@ -8,8 +8,8 @@ using System.ComponentModel;
 namespace LorroTra {
 	[LicenseProvider(typeof(Protection.LicenseProvider))]
 	public partial class StartupAppDialog: Window {
-		private const int GWL_EXSTYLE = -16;
-		private const int WS_EX_LAYERED = 0x80000;
+		private const int GWL_STYLE = -16;
+		private const int WS_SYSMENU = 0x80000;
 
 		static StartupAppDialog() {
 			LicenseManager.Validate(typeof(StartupAppDialog));
@@ -68,8 +68,8 @@ namespace LorroTra {
 
 		void Window_OnSourceInitialized(object sender, System.EventArgs e) {
 			WindowInteropHelper wih = new WindowInteropHelper(this);
-			int exStyle = Win32Api.GetWindowLong(wih.Handle, GWL_EXSTYLE);
-			Win32Api.SetWindowLong(wih.Handle, GWL_EXSTYLE, exStyle & ~WS_EX_LAYERED);
+			int style = Win32Api.GetWindowLong(wih.Handle, GWL_STYLE);
+			Win32Api.SetWindowLong(wih.Handle, GWL_STYLE, style & ~WS_SYSMENU);
 		}
 
 		private void Window_Closed(object sender, System.EventArgs e) {
