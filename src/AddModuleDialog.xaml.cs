@@ -137,7 +137,7 @@ namespace LorroTra
             // Clearing bit 0x80000 in the style removes the system menu, and with it the caption
             // close button.
             int value = Win32Api.GetWindowLong(helper.Handle, Win32Api.GWL_STYLE);
-            Win32Api.SetWindowLong(helper.Handle, Win32Api.GWL_STYLE, (value & ~0x80000));
+            Win32Api.SetWindowLong(helper.Handle, Win32Api.GWL_STYLE, (value & ~Win32Api.WS_SYSMENU));
         }
 
         private void Window_Closed(object sender, EventArgs e)

@@ -55,20 +55,20 @@ namespace LorroTra
 			// For example, ActiveEvents = 6 checks AutoBack (2) and StartApp (4) and leaves the
 			// rest cleared. Bit 8192 has no checkbox here, so UpdateSettings drops it when the
 			// panel saves.
-			chbAutoBack.IsChecked = ((2 & (int)App.Settings.Logger.ActiveEvents) == 2);
-			chbBlockUrl.IsChecked = ((1024 & (int)App.Settings.Logger.ActiveEvents) == 1024);
-			chbCloseApp.IsChecked = ((8 & (int)App.Settings.Logger.ActiveEvents) == 8);
-			chbCreatePhoto.IsChecked = ((256 & (int)App.Settings.Logger.ActiveEvents) == 256);
-			chbNavigate.IsChecked = ((512 & (int)App.Settings.Logger.ActiveEvents) == 512);
-			chbPrint.IsChecked = ((2048 & (int)App.Settings.Logger.ActiveEvents) == 2048);
-			chbRunConfigurator.IsChecked = ((32 & (int)App.Settings.Logger.ActiveEvents) == 32);
-			chbSelectLanguage.IsChecked = ((16 & (int)App.Settings.Logger.ActiveEvents) == 16);
-			chbSendMail.IsChecked = ((64 & (int)App.Settings.Logger.ActiveEvents) == 64);
-			chbSendPostcard.IsChecked = ((128 & (int)App.Settings.Logger.ActiveEvents) == 128);
-			chbShowModule.IsChecked = ((1 & (int)App.Settings.Logger.ActiveEvents) == 1);
-			chbStartApp.IsChecked = ((4 & (int)App.Settings.Logger.ActiveEvents) == 4);
-			chbRunApp.IsChecked = ((4096 & (int)App.Settings.Logger.ActiveEvents) == 4096);
-			chbScreenSaver.IsChecked = ((16384 & (int)App.Settings.Logger.ActiveEvents) == 16384);
+			chbAutoBack.IsChecked = (((int)AppLoggerEventType.AutoBack & (int)App.Settings.Logger.ActiveEvents) == (int)AppLoggerEventType.AutoBack);
+			chbBlockUrl.IsChecked = (((int)AppLoggerEventType.BlockUrl & (int)App.Settings.Logger.ActiveEvents) == (int)AppLoggerEventType.BlockUrl);
+			chbCloseApp.IsChecked = (((int)AppLoggerEventType.CloseApp & (int)App.Settings.Logger.ActiveEvents) == (int)AppLoggerEventType.CloseApp);
+			chbCreatePhoto.IsChecked = (((int)AppLoggerEventType.CreatePhoto & (int)App.Settings.Logger.ActiveEvents) == (int)AppLoggerEventType.CreatePhoto);
+			chbNavigate.IsChecked = (((int)AppLoggerEventType.Navigate & (int)App.Settings.Logger.ActiveEvents) == (int)AppLoggerEventType.Navigate);
+			chbPrint.IsChecked = (((int)AppLoggerEventType.Print & (int)App.Settings.Logger.ActiveEvents) == (int)AppLoggerEventType.Print);
+			chbRunConfigurator.IsChecked = (((int)AppLoggerEventType.RunConfigurator & (int)App.Settings.Logger.ActiveEvents) == (int)AppLoggerEventType.RunConfigurator);
+			chbSelectLanguage.IsChecked = (((int)AppLoggerEventType.SelectLanguage & (int)App.Settings.Logger.ActiveEvents) == (int)AppLoggerEventType.SelectLanguage);
+			chbSendMail.IsChecked = (((int)AppLoggerEventType.SendMail & (int)App.Settings.Logger.ActiveEvents) == (int)AppLoggerEventType.SendMail);
+			chbSendPostcard.IsChecked = (((int)AppLoggerEventType.SendPostcard & (int)App.Settings.Logger.ActiveEvents) == (int)AppLoggerEventType.SendPostcard);
+			chbShowModule.IsChecked = (((int)AppLoggerEventType.ShowModule & (int)App.Settings.Logger.ActiveEvents) == (int)AppLoggerEventType.ShowModule);
+			chbStartApp.IsChecked = (((int)AppLoggerEventType.StartApp & (int)App.Settings.Logger.ActiveEvents) == (int)AppLoggerEventType.StartApp);
+			chbRunApp.IsChecked = (((int)AppLoggerEventType.RunApp & (int)App.Settings.Logger.ActiveEvents) == (int)AppLoggerEventType.RunApp);
+			chbScreenSaver.IsChecked = (((int)AppLoggerEventType.ScreenSaver & (int)App.Settings.Logger.ActiveEvents) == (int)AppLoggerEventType.ScreenSaver);
 			// Hiding a checkbox does not clear it. A collapsed box keeps the state it was loaded
 			// with, and UpdateSettings still saves that bit, so events hidden for this edition
 			// keep whatever setting they already had.

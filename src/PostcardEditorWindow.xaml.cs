@@ -338,8 +338,8 @@ namespace LorroTra
         private void BaseWindow_SourceInitialized(object sender, EventArgs e)
         {
             WindowInteropHelper helper = new WindowInteropHelper(this);
-            int value = Win32Api.GetWindowLong(helper.Handle, -16);
-            Win32Api.SetWindowLong(helper.Handle, -16, value & ~0x00080000);
+            int value = Win32Api.GetWindowLong(helper.Handle, Win32Api.GWL_STYLE);
+            Win32Api.SetWindowLong(helper.Handle, Win32Api.GWL_STYLE, value & ~Win32Api.WS_SYSMENU);
         }
 
         /// <summary>
