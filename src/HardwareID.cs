@@ -75,8 +75,8 @@ namespace LorroTra
             for (int i = 0; i < data.Length; i++)
             {
                 byte b = data[i];
-                int low = (int)(b & 0x0F);
-                int high = (int)((b >> 4) & 0x0F);
+                int low = b & 0x0F;
+                int high = (b >> 4) & 0x0F;
                 // 65 is 'A', so nibbles 10 to 15 become 'A' to 'F'.
                 if (high > 9) hash += ((char)(high - 10 + 65)).ToString(); else hash += high.ToString();
                 if (low > 9) hash += ((char)(low - 10 + 65)).ToString(); else hash += low.ToString();

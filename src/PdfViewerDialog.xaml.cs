@@ -67,7 +67,7 @@ namespace LorroTra
 		private void btnPrint_Click(object sender, RoutedEventArgs e)
 		{
 			if(moduleDefinition.Printer.Enabled)
-				  docsCtrl.Print((ModuleDefinition) moduleDefinition);
+				  docsCtrl.Print(moduleDefinition);
 		}
 		private void btnExit_Click(object sender, RoutedEventArgs e)
 		{

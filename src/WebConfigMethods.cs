@@ -182,7 +182,7 @@ namespace LorroTra {
                 return false;
             }
             while (!ftp.AsyncFinished) {
-                if (tbReceive != null) tbReceive.Text = X.IO.GetFileSizeInfo((long)ftp.AsyncBytesReceived);
+                if (tbReceive != null) tbReceive.Text = X.IO.GetFileSizeInfo(ftp.AsyncBytesReceived);
                 if (tbRate != null) tbRate.Text = string.Format("{0} KB/s", ftp.DownloadTransferRate / 1024);
                 App.DoEvents();
                 ftp.SleepMs(500);
@@ -190,7 +190,7 @@ namespace LorroTra {
 
             // The counters are set once more after the loop, so the final byte count and rate are
             // shown.
-            if (tbReceive != null) tbReceive.Text = X.IO.GetFileSizeInfo((long)ftp.AsyncBytesReceived);
+            if (tbReceive != null) tbReceive.Text = X.IO.GetFileSizeInfo(ftp.AsyncBytesReceived);
             if (tbRate != null) tbRate.Text = string.Format("{0} KB/s", ftp.DownloadTransferRate / 1024);
 
             var fag = ftp.AsyncSuccess;

@@ -494,7 +494,7 @@ namespace LorroTra
                 param.User_UnlimitedTime = (bool)chbUnlimitedTime.IsChecked;
                 // Index 0 is Administrator, 1 is Manager and 2 is Observer, the same mapping
                 // LoadUserData reads back.
-                param.User_UserTypeID = (int)cbUserType.SelectedIndex;
+                param.User_UserTypeID = cbUserType.SelectedIndex;
                 param.User_AllKiosks = (bool)chbAllKiosks.IsChecked;
                 param.User_UserID = userId;
                 busy_indicator.IsBusy = true;

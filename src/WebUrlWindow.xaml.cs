@@ -20,8 +20,8 @@ namespace LorroTra {
       // The window handle exists only from SourceInitialized on, so the extended-style bit is
       // cleared here, before the window is first shown.
       SourceInitialized += (x, y) =>{
-        WindowInteropHelper helper = new WindowInteropHelper((Window)this);
-        int exStyle = (int) Win32Api.GetWindowLong(helper.Handle, (int)Win32Api.GetWindowLongParam.GWL_EXSTYLE);
+        WindowInteropHelper helper = new WindowInteropHelper(this);
+        int exStyle = Win32Api.GetWindowLong(helper.Handle, (int)Win32Api.GetWindowLongParam.GWL_EXSTYLE);
         exStyle &= ~0x80000;
         Win32Api.SetWindowLong(helper.Handle, (int)Win32Api.GetWindowLongParam.GWL_EXSTYLE, exStyle);
       };

@@ -93,7 +93,7 @@ namespace LorroTra
                                     // fails, sends a close command straight to the matched window.
                                     if (!process.CloseMainWindow())
                                     { 
-                                        Win32Api.SendMessage(hWnd, Win32Api.WM_SYSCOMMAND, (int)Win32Api.SC_CLOSE, 0);                                        
+                                        Win32Api.SendMessage(hWnd, Win32Api.WM_SYSCOMMAND, Win32Api.SC_CLOSE, 0);                                        
                                     }
                                     App.Logger.Report(WatchDogLoggerEventType.BlockWindow, msg, true);
                                 }
