@@ -22,8 +22,7 @@ namespace LorroTra
             {
                 // The name is trimmed first, so " Id " finds "Id". Fractions round to even, so 2.5
                 // gives 2; a DBNull cell throws and yields the default.
-                var temp = Convert.ToInt32(row[col_name.Trim()]);
-                return temp;
+                return Convert.ToInt32(row[col_name.Trim()]);
             }
             catch { return default_value; }
         }
@@ -35,8 +34,7 @@ namespace LorroTra
             var row = data_grid.SelectedItem as DataRowView;
             try
             {
-                var temp = Convert.ToInt32(row[col_index]);
-                return temp;
+                return Convert.ToInt32(row[col_index]);
             }
             catch { return default_value; }
         }

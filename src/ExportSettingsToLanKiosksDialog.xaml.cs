@@ -31,8 +31,7 @@ namespace LorroTra {
       ExportSettingsToLanKiosksDialog dialog = new ExportSettingsToLanKiosksDialog(kiosks, showMessageBar, messageBarTimeout) {
         Owner = owner
       };
-      bool result = dialog.ShowDialog().Value;
-      return result;
+      return dialog.ShowDialog().Value;
    }
 
 

@@ -50,8 +50,7 @@ namespace LorroTra
             {
                 // All three switches must be on: the application, the mail settings and this
                 // module's definition.
-                bool result = App.CameraEnabled && App.Settings.Mail.CameraEnabled && this.ModuleDefinition.Postcards.CameraEnabled;
-                return result;
+                return App.CameraEnabled && App.Settings.Mail.CameraEnabled && this.ModuleDefinition.Postcards.CameraEnabled;
             }
         }
 

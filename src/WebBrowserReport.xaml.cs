@@ -170,9 +170,7 @@ namespace LorroTra
                     if (result == null || !result.Result)
                         continue;
 
-                    DataSet ds = X.Json.DeserializeFromString<DataSet>(result.WebConfigMessage.StringParam);
-                    
-                    return ds;
+                    return X.Json.DeserializeFromString<DataSet>(result.WebConfigMessage.StringParam);
                 }
                 catch (Exception exc)
                 {
@@ -231,9 +229,7 @@ namespace LorroTra
 
                     try
                     {
-                        DataSet ds = X.Json.DeserializeFromString<DataSet>(result.StringResult);
-
-                        return ds;
+                        return X.Json.DeserializeFromString<DataSet>(result.StringResult);
                     }
                     catch (Exception exc)
                     {

@@ -107,14 +107,12 @@ namespace LorroTra
             App.Settings.WebExplorer.Filter.BlackList.Clear();
             foreach (WebFilterItem item in this.BlackList)
             {
-                WebFilterItem item2 = item;
-                App.Settings.WebExplorer.Filter.BlackList.Add(new WebFilterItem(item2));
+                App.Settings.WebExplorer.Filter.BlackList.Add(new WebFilterItem(item));
             }
             App.Settings.WebExplorer.Filter.WhiteList.Clear();
             foreach (WebFilterItem item3 in this.WhiteList)
             {
-                WebFilterItem item4 = item3;
-                App.Settings.WebExplorer.Filter.WhiteList.Add(new WebFilterItem(item4));
+                App.Settings.WebExplorer.Filter.WhiteList.Add(new WebFilterItem(item3));
             }
             // An empty timeout box yields null; the stored timeout is then kept rather than
             // overwritten.

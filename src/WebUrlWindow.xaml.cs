@@ -56,8 +56,7 @@ namespace LorroTra {
 
     public static bool Execute(WebUrl webUrl, Window ownerWindow, string title) {
       WebUrlWindow dlg = new WebUrlWindow(webUrl, ownerWindow, title);
-      bool result = dlg.ShowDialog().Value;
-      return result;
+      return dlg.ShowDialog().Value;
     }
 
     private void Window_Loaded(object sender, RoutedEventArgs e) {

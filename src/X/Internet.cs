@@ -63,8 +63,7 @@ namespace LorroTra.X
     public static string GetIEVersionAsString()
     {
       string s = (string) null;
-      RegistryKey registryKey = Registry.LocalMachine;
-      RegistryKey key = registryKey.OpenSubKey("SOFTWARE\\Microsoft\\Internet Explorer");
+      RegistryKey key = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Internet Explorer");
       if (key != null)
       {
         // The svcVersion value is read, so an install that lacks it yields an empty string and a

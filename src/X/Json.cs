@@ -32,9 +32,7 @@ namespace LorroTra.X
             // Cloning round-trips through JSON text, so only members the serializer writes and
             // reads survive; the copy shares no references with the source.
             string serialized = JsonConvert.SerializeObject(source, Formatting.Indented);
-            T clone = JsonConvert.DeserializeObject<T>(serialized);
-
-            return clone;
+            return JsonConvert.DeserializeObject<T>(serialized);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -75,9 +73,7 @@ namespace LorroTra.X
                 try
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    T serialized = (T)serializer.Deserialize(reader, typeof(T));
-
-                    return serialized;
+                    return (T)serializer.Deserialize(reader, typeof(T));
                 }
                 catch (Exception ex)
                 {
@@ -157,9 +153,7 @@ namespace LorroTra.X
             try
             {
                 JsonSerializer serializer = new JsonSerializer();
-                T serialized = (T)serializer.Deserialize(reader, typeof(T));
-
-                return serialized;
+                return (T)serializer.Deserialize(reader, typeof(T));
             }
             catch (Exception ex)
             {

@@ -74,8 +74,7 @@ namespace LorroTra.X
             try
             {
                 // Uniform stretch scales the picture to fit while keeping its aspect ratio.
-                System.Windows.Controls.Image image = new System.Windows.Controls.Image() { Source = img, Stretch = System.Windows.Media.Stretch.Uniform };
-                return image;
+                return new System.Windows.Controls.Image() { Source = img, Stretch = System.Windows.Media.Stretch.Uniform };
             }
             catch
             {
