@@ -10,13 +10,13 @@ namespace LorroTra
     public partial class BorderSettingsCtrl : UserControl
     {
         /// <summary>Ustawienia obramowania.</summary>
-        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof (BorderSettings), typeof (BorderSettingsCtrl), (PropertyMetadata) new FrameworkPropertyMetadata((object) new BorderSettings(), FrameworkPropertyMetadataOptions.AffectsArrange, new PropertyChangedCallback(OnValueChanged)));
+        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof (BorderSettings), typeof (BorderSettingsCtrl), new FrameworkPropertyMetadata(new BorderSettings(), FrameworkPropertyMetadataOptions.AffectsArrange, new PropertyChangedCallback(OnValueChanged)));
 
         /// <summary>Ustawienia obramowania.</summary>
         public BorderSettings Value
         {
             get => (BorderSettings)GetValue(ValueProperty);
-            set => SetValue(ValueProperty, (object)value);
+            set => SetValue(ValueProperty, value);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -29,10 +29,10 @@ namespace LorroTra
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void InitializeStrings()
         {
-            btnCopy.ToolTip= (object) App.ConfigText("clipboard.copy-border-settings");
-            btnPaste.ToolTip = (object) App.ConfigText("clipboard.paste-border-settings");
+            btnCopy.ToolTip= App.ConfigText("clipboard.copy-border-settings");
+            btnPaste.ToolTip = App.ConfigText("clipboard.paste-border-settings");
             tbName.Text = App.ConfigText("border.Name");
-            chbEnabled.ToolTip = (object) App.ConfigText("border.Enabled");
+            chbEnabled.ToolTip = App.ConfigText("border.Enabled");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

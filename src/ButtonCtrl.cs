@@ -20,73 +20,73 @@ namespace LorroTra
         private Border mcBorder;
             
         /// <summary>Tekst przycisku.</summary>
-        public static readonly DependencyProperty CaptionProperty = DependencyProperty.Register("Caption", typeof (string), typeof (ButtonCtrl), new FrameworkPropertyMetadata((object) null, FrameworkPropertyMetadataOptions.AffectsArrange, new PropertyChangedCallback(OnCaptionChanged)));
+        public static readonly DependencyProperty CaptionProperty = DependencyProperty.Register("Caption", typeof (string), typeof (ButtonCtrl), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsArrange, new PropertyChangedCallback(OnCaptionChanged)));
 
         /// <summary>Identyfikator w słowniku tekstów powiązanym Button_Caption.</summary>
-        public static readonly DependencyProperty CaptionDictionaryIDProperty = DependencyProperty.Register("CaptionDictionaryID", typeof (string), typeof (ButtonCtrl), new FrameworkPropertyMetadata((object) null, FrameworkPropertyMetadataOptions.AffectsArrange, new PropertyChangedCallback(OnCaptionDictionaryIDChanged)));
+        public static readonly DependencyProperty CaptionDictionaryIDProperty = DependencyProperty.Register("CaptionDictionaryID", typeof (string), typeof (ButtonCtrl), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsArrange, new PropertyChangedCallback(OnCaptionDictionaryIDChanged)));
 
         /// <summary>Słownik tekstów przycisku.</summary>
-        public static readonly DependencyProperty CaptionDictionaryProperty = DependencyProperty.Register("CaptionDictionary", typeof (TextDictionary), typeof (ButtonCtrl), new FrameworkPropertyMetadata((object) null, FrameworkPropertyMetadataOptions.AffectsArrange, new PropertyChangedCallback(OnCaptionDictionaryChanged)));
+        public static readonly DependencyProperty CaptionDictionaryProperty = DependencyProperty.Register("CaptionDictionary", typeof (TextDictionary), typeof (ButtonCtrl), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsArrange, new PropertyChangedCallback(OnCaptionDictionaryChanged)));
         
         /// <summary>Obraz przycisku.</summary>
-        public static readonly DependencyProperty ImageProperty = DependencyProperty.Register("Image", typeof(ImageSource), typeof(ButtonCtrl), new FrameworkPropertyMetadata((object)null, FrameworkPropertyMetadataOptions.AffectsArrange, new PropertyChangedCallback(OnImageChanged)));
+        public static readonly DependencyProperty ImageProperty = DependencyProperty.Register("Image", typeof(ImageSource), typeof(ButtonCtrl), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsArrange, new PropertyChangedCallback(OnImageChanged)));
 
         /// <summary>Szerokość obrazu w pikselach.</summary>
-        public static readonly DependencyProperty ImageWidthProperty = DependencyProperty.Register("ImageWidth", typeof(double), typeof(ButtonCtrl), new FrameworkPropertyMetadata((object)0.0, FrameworkPropertyMetadataOptions.AffectsArrange, new PropertyChangedCallback(OnImageWidthChanged), (CoerceValueCallback)null));
+        public static readonly DependencyProperty ImageWidthProperty = DependencyProperty.Register("ImageWidth", typeof(double), typeof(ButtonCtrl), new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsArrange, new PropertyChangedCallback(OnImageWidthChanged), (CoerceValueCallback)null));
 
         /// <summary>Wysokość obrazu w pikselach.</summary>
-        public static readonly DependencyProperty ImageHeightProperty = DependencyProperty.Register("ImageHeight", typeof(double), typeof(ButtonCtrl), new FrameworkPropertyMetadata((object)0.0, FrameworkPropertyMetadataOptions.AffectsArrange, new PropertyChangedCallback(OnImageHeightChanged), (CoerceValueCallback)null));
+        public static readonly DependencyProperty ImageHeightProperty = DependencyProperty.Register("ImageHeight", typeof(double), typeof(ButtonCtrl), new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsArrange, new PropertyChangedCallback(OnImageHeightChanged), (CoerceValueCallback)null));
 
         /// <summary>Margines od krawędzi obrazu do krawędzi przycisku.</summary>
-        public static readonly DependencyProperty ImageMarginProperty = DependencyProperty.Register("ImageMargin",typeof (Thickness), typeof (ButtonCtrl), new PropertyMetadata((object) new Thickness()));
+        public static readonly DependencyProperty ImageMarginProperty = DependencyProperty.Register("ImageMargin",typeof (Thickness), typeof (ButtonCtrl), new PropertyMetadata(new Thickness()));
 
         /// <summary>Tekst przycisku.</summary>
         public string Caption
         {
             get => (string)GetValue(CaptionProperty);
-            set => SetValue(CaptionProperty, (object)value);
+            set => SetValue(CaptionProperty, value);
         }
         
         /// <summary>Identyfikator w słowniku tekstów powiązanym Button_Caption.</summary>
         public string CaptionDictionaryID
         {
             get => (string)GetValue(CaptionDictionaryIDProperty);
-            set => SetValue(CaptionDictionaryIDProperty, (object)value);
+            set => SetValue(CaptionDictionaryIDProperty, value);
         }
         
         /// <summary>Słownik tekstów przycisku.</summary>
         public TextDictionary CaptionDictionary
         {
             get => (TextDictionary)GetValue(CaptionDictionaryProperty);
-            set => SetValue(CaptionDictionaryProperty, (object)value);
+            set => SetValue(CaptionDictionaryProperty, value);
         }
     
         /// <summary>Obraz przycisku.</summary>
         public ImageSource Image
         {
             get => (ImageSource)GetValue(ImageProperty);
-            set => SetValue(ImageProperty, (object)value);
+            set => SetValue(ImageProperty, value);
         }
         
         /// <summary>Szerokość obrazu w pikselach.</summary>
         public double ImageWidth
         {
             get => (double)GetValue(ImageWidthProperty);
-            set => SetValue(ImageWidthProperty, (object)value);
+            set => SetValue(ImageWidthProperty, value);
         }
         
         /// <summary>Wysokość obrazu w pikselach.</summary>
         public double ImageHeight
         {
             get => (double)GetValue(ImageHeightProperty);
-            set => SetValue(ImageHeightProperty, (object)value);
+            set => SetValue(ImageHeightProperty, value);
         }
         
         /// <summary>Margines od krawędzi obrazu do krawędzi przycisku.</summary>
         public Thickness ImageMargin
         {
             get => (Thickness)GetValue(ImageMarginProperty);
-            set => SetValue(ImageMarginProperty, (object)value);
+            set => SetValue(ImageMarginProperty, value);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -96,15 +96,15 @@ namespace LorroTra
             LicenseManager.Validate(typeof(ButtonCtrl));
             // The look comes from the theme style keyed on this type, which must supply the PART_
             // elements.
-            DefaultStyleKeyProperty.OverrideMetadata(typeof(ButtonCtrl), (PropertyMetadata)new FrameworkPropertyMetadata((object)typeof(ButtonCtrl)));
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(ButtonCtrl), new FrameworkPropertyMetadata(typeof(ButtonCtrl)));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ButtonCtrl()
         {
-            mcImage = (Image)null;
-            mcText = (TextBlock)null;
-            mcBorder = (Border)null;
+            mcImage = null;
+            mcText = null;
+            mcBorder = null;
             // Every instance gets its own dictionary; putting it in the property default would
             // share one dictionary across all buttons.
             CaptionDictionary = new TextDictionary();

@@ -24,7 +24,7 @@ namespace LorroTra
 
 		private Path _path_led_bottom;
 
-		public static readonly DependencyProperty DigitProperty = DependencyProperty.Register("Digit", typeof(int), typeof(LcdDigitCtrl), (PropertyMetadata)new FrameworkPropertyMetadata((object)0, FrameworkPropertyMetadataOptions.AffectsArrange, (PropertyChangedCallback)OnDigitChangedCallback, (CoerceValueCallback)null));
+		public static readonly DependencyProperty DigitProperty = DependencyProperty.Register("Digit", typeof(int), typeof(LcdDigitCtrl), new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.AffectsArrange, (PropertyChangedCallback)OnDigitChangedCallback, (CoerceValueCallback)null));
 
 		public int Digit
 		{
@@ -36,7 +36,7 @@ namespace LorroTra
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				SetValue(DigitProperty, (object)value);
+				SetValue(DigitProperty, value);
 			}
 		}
 

@@ -35,16 +35,16 @@ namespace LorroTra.X
         num = 10001;
       else if (iemajorVersion == 11)
         num = 11001;
-      RegistryKey registryKey = (RegistryKey) null;
+      RegistryKey registryKey = null;
       try
       {
         registryKey = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_BROWSER_EMULATION");
         // The value name is the executable file name, so it must match the running process name,
         // e.g. IeControl.exe.
-        registryKey.SetValue(appFileName, (object) num, RegistryValueKind.DWord);
+        registryKey.SetValue(appFileName, num, RegistryValueKind.DWord);
         registryKey.Close();
         registryKey = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_AJAX_CONNECTIONEVENTS");
-        registryKey.SetValue(appFileName, (object) 1, RegistryValueKind.DWord);
+        registryKey.SetValue(appFileName, 1, RegistryValueKind.DWord);
         registryKey.Close();
       }
       catch (Exception ex)
@@ -62,13 +62,13 @@ namespace LorroTra.X
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static string GetIEVersionAsString()
     {
-      string s = (string) null;
+      string s = null;
       RegistryKey key = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Internet Explorer");
       if (key != null)
       {
         // The svcVersion value is read, so an install that lacks it yields an empty string and a
         // major version of 0.
-        s = (string) key.GetValue("svcVersion", (object) "");
+        s = (string) key.GetValue("svcVersion", "");
         key.Close();
       }
       return s;
@@ -122,19 +122,19 @@ namespace LorroTra.X
     public static string GetSearchUrl(string phrase, WebSearchProvider searchEngine)
     {
       if (String.IsEmpty(phrase))
-        return (string) null;
+        return null;
       switch (searchEngine)
       {
         case WebSearchProvider.Bing:
           // Each template gets the phrase escaped as one data component, so spaces and ampersands
           // cannot split the query.
-          return string.Format(C.SearchEngine.Bing, (object) Uri.EscapeDataString(phrase));
+          return string.Format(C.SearchEngine.Bing, Uri.EscapeDataString(phrase));
         case WebSearchProvider.Google:
-          return string.Format(C.SearchEngine.Google, (object) Uri.EscapeDataString(phrase));
+          return string.Format(C.SearchEngine.Google, Uri.EscapeDataString(phrase));
         case WebSearchProvider.Yahoo:
-          return string.Format(C.SearchEngine.Yahoo, (object) Uri.EscapeDataString(phrase));
+          return string.Format(C.SearchEngine.Yahoo, Uri.EscapeDataString(phrase));
         default:
-          return (string) null;
+          return null;
       }
     }
 
@@ -164,7 +164,7 @@ namespace LorroTra.X
             num += (int) settings.Elements;
           else
             return;
-          Process.Start("RunDll32.exe", string.Format("InetCpl.cpl,ClearMyTracksByProcess {0}", (object) num));
+          Process.Start("RunDll32.exe", string.Format("InetCpl.cpl,ClearMyTracksByProcess {0}", num));
         }
         catch (Exception ex)
         {
@@ -198,7 +198,7 @@ namespace LorroTra.X
         // Active mode is used, so the server opens the data connection back to this machine.
         request.UsePassive = false;
         request.UseBinary = true;
-        request.Credentials = (ICredentials) new NetworkCredential(user, password);
+        request.Credentials = new NetworkCredential(user, password);
         FtpWebResponse response = (FtpWebResponse) request.GetResponse();
         Stream responseStream = response.GetResponseStream();
         // FileMode.Create overwrites an existing local file, and a failed download can leave a
