@@ -14,6 +14,7 @@ namespace LorroTra
     {
         Boolean disposed;
         Thread thread;
+        __T_WBthread watcher;
         bool enabled;
         public bool Enabled { get { return this.enabled; } set { this.enabled = value; } }                
         List<WinBlockingItem> windows;
@@ -54,9 +55,9 @@ namespace LorroTra
         /// </summary>
         public void Stop()
         {            
-            // Aborts the starter thread only; timers already created by ThreadMethod are not
-            // stopped here.
+            // The starter thread has usually ended already, so the watcher it made is stopped too.
             if (this.thread != null) this.thread.Abort();            
+            if (this.watcher != null) this.watcher.Stop();
         }
         /// <summary>
         /// Dispose method
@@ -72,8 +73,8 @@ namespace LorroTra
         public void ThreadMethod()
         {
             // Creates the timer-driven watcher; the thread ends right after, while the timer keeps
-            // running on pool threads.
-            __T_WBthread tmr = new __T_WBthread(this.Windows, this.Interval);
+            // running on pool threads until Stop.
+            this.watcher = new __T_WBthread(this.Windows, this.Interval);
         }
         protected virtual void Dispose(bool disposing)
         {
@@ -82,6 +83,7 @@ namespace LorroTra
                 if (disposing)
                 {
                     if (this.thread != null) this.thread.Abort();
+                    if (this.watcher != null) this.watcher.Stop();
                 }
                 this.thread = null;
                 this.disposed = true;

@@ -43,6 +43,13 @@ namespace LorroTra
             this.timer.Start();
         }
         /// <summary>
+        /// Ends the scans for good: a scan under way can no longer restart the disposed timer.
+        /// </summary>
+        public void Stop()
+        {
+            this.timer.Dispose();
+        }
+        /// <summary>
         /// EnumWindows callback; returning true always continues to the next window.
         /// </summary>
         public static bool EnumRedCardToHwnd(IntPtr hWnd, IntPtr lParam)
