@@ -41,6 +41,7 @@ namespace LorroTra
 
       private bool _disposed;
       private System.Threading.Thread _thread;
+      private LanConfigWatcher _watcher;
 
       #endregion
 
@@ -71,6 +72,7 @@ namespace LorroTra
       public void Stop()
       {
          if (_thread != null) _thread.Abort();
+         if (_watcher != null) _watcher.Stop();
       }
 
       /// <summary>
@@ -78,7 +80,7 @@ namespace LorroTra
       /// </summary>
       public void ThreadMethod()
       {
-         LanConfigWatcher watcher = new LanConfigWatcher();
+         _watcher = new LanConfigWatcher();
       }
 
       #endregion
@@ -98,6 +100,7 @@ namespace LorroTra
                // Free other state (managed objects) here
                //
                if (_thread != null) _thread.Abort();
+               if (_watcher != null) _watcher.Stop();
             }
             
             _thread = null;

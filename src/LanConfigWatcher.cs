@@ -33,6 +33,14 @@ namespace LorroTra
          _timer.Elapsed += Timer_Elapsed;
          _timer.Start(); //Start the timer.
       }
+
+      /// <summary>
+      /// Ends the watching for good: a pass under way can no longer restart the disposed timer.
+      /// </summary>
+      public void Stop()
+      {
+         _timer.Dispose();
+      }
       #endregion
 
       #region Private Methods
