@@ -9,6 +9,7 @@ namespace LorroTra
         bool disposed = false;
 
         Thread thSender;
+        MailSenderThread mailSenderThread;
 
         /// <summary>
         /// Implement IDisposable
@@ -34,25 +35,27 @@ namespace LorroTra
         {
             if (thSender != null)
                 thSender.Abort();
+            if (mailSenderThread != null)
+                mailSenderThread.Stop();
         }
 
 
 
         /// <summary>
-        /// Only builds MailSenderThread. Its timer raises ticks on thread-pool threads, so this
-        /// thread returns at once.
+        /// Only builds MailSenderThread. Its timer raises ticks on thread-pool threads until Stop,
+        /// so this thread returns at once.
         /// </summary>
         public void ThreadMethod()
         {
-            MailSenderThread mailSenderThread = new MailSenderThread();
+            mailSenderThread = new MailSenderThread();
         }
 
 
 
 
         /// <summary>
-        /// The disposed flag makes repeat calls do nothing. The thread is aborted only when
-        /// disposing is true.
+        /// The disposed flag makes repeat calls do nothing. The thread is aborted and the sending
+        /// stopped only when disposing is true.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
@@ -62,6 +65,8 @@ namespace LorroTra
                 {
                     if (thSender != null)
                         thSender.Abort();
+                    if (mailSenderThread != null)
+                        mailSenderThread.Stop();
                 }
 
                 this.thSender = null;

@@ -16,6 +16,14 @@ namespace LorroTra
             m_timer.Start();
         }
 
+        /// <summary>
+        /// Ends the sending for good: a pass under way can no longer restart the disposed timer.
+        /// </summary>
+        public void Stop()
+        {
+            m_timer.Dispose();
+        }
+
         private void OnCheckFolders_Tick(object sender, ElapsedEventArgs e)
         {
             // Stopped during the pass so a slow send can't overlap the next tick. The 5 s interval

@@ -26,6 +26,14 @@ namespace LorroTra
             timer.Start();
         }
 
+        /// <summary>
+        /// Ends the polling for good: a poll under way can no longer restart the disposed timer.
+        /// </summary>
+        public void Stop()
+        {
+            this.timer.Dispose();
+        }
+
         private void ServerTimerEvent(object sender, System.Timers.ElapsedEventArgs e)
         {
             // The timer is stopped for the whole poll and restarted at the end, so a slow service

@@ -37,16 +37,17 @@ namespace LorroTra
         public void Stop()
         {
             if (View_Controller != null) View_Controller.Abort();
+            if (handler != null) handler.Stop();
         }
 
         public void ThreadMethod()
         {
-            var handler = new MessageServer();
+            handler = new MessageServer();
         }
 
         /// <summary>
-        /// The disposed flag makes repeated calls no-ops. The thread is aborted only when
-        /// disposing, but the reference is cleared either way.
+        /// The disposed flag makes repeated calls no-ops. The thread is aborted and the server
+        /// stopped only when disposing, but the thread reference is cleared either way.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
@@ -55,6 +56,7 @@ namespace LorroTra
                 if (disposing)
                 {
                     if (View_Controller != null) View_Controller.Abort();
+                    if (handler != null) handler.Stop();
                 }
                 View_Controller = null;
                 disposed = true;
@@ -63,6 +65,7 @@ namespace LorroTra
 
         private bool disposed;
         private Thread View_Controller;
+        private MessageServer handler;
 
     }
 }
