@@ -1232,15 +1232,14 @@ namespace LorroTra
             if (this.WndSoundPlayer != null && this.WndSoundPlayer.IsPlaying)
                 return;
 
-            // The back timer is stopped while the screen saver runs. Only the screen saver timer
-            // is restarted on close, and the back timer starts again through Init or Resume.
-            this.BackTimer.Stop();
             LorroTra.Background.CanPlayVideo = false;
 
-            // When the screen saver starts, the start page is loaded behind it and its timer stops
-            // until ScreenSaverClosed restarts it.
+            // When the screen saver starts, the start page is loaded behind it and both timers stop
+            // while it runs, until ScreenSaverClosed restarts them. One that fails to start leaves
+            // the back timer running.
             if (App.Settings.ScreenSaver.Play())
             {
+                this.BackTimer.Stop();
                 ShowDefaultModule();
                 ScreenSaverTimer.Stop();
             }
@@ -1252,6 +1251,7 @@ namespace LorroTra
         /// <param name="e">Состояние</param>
         private void ScreenSaver_ScreenSaverClosed(object sender, EventArgs e)
         {
+            BackTimer.Start();
             ScreenSaverTimer.Start();
         }
         /// <summary>
