@@ -989,15 +989,13 @@ namespace LorroTra
             {
                 try
                 {
-                    // An address that fails validation is skipped without an exception, so result
-                    // still becomes true and the success message is shown. SaveMail stores the
-                    // message through X.Mail rather than sending it from this method.
+                    // An address that fails validation is skipped, so result stays false and the
+                    // error message is shown. SaveMail stores the message through X.Mail rather
+                    // than sending it from this method.
                     if (LorroTra.X.Mail.IsValideEmailUrl(mailMessage.Address.Value))
                     {
-                        X.Mail.SaveMail(mailMessage.Address.Value, App.Settings.Mail.SMTPServer.Address, App.Settings.Mail.SMTPServer.Address, mailMessage.Subject.Value, mailMessage.Message.Value);
+                        result = X.Mail.SaveMail(mailMessage.Address.Value, App.Settings.Mail.SMTPServer.Address, App.Settings.Mail.SMTPServer.Address, mailMessage.Subject.Value, mailMessage.Message.Value);
                     }
-
-                    result = true;
                 }
                 catch (Exception ex)
                 {
