@@ -107,7 +107,7 @@ namespace LorroTra
             raiseAdornerEvent();
         }
 
-        private void HandleBottomLeft(object sender, DragDeltaEventArgs args)
+        private void HandleTopRight(object sender, DragDeltaEventArgs args)
         {
             FrameworkElement element = AdornedElement as FrameworkElement;
             Thumb hitThumb = sender as Thumb;
@@ -121,7 +121,7 @@ namespace LorroTra
             // than the width or height of an adorner, respectively.
             element.Width = Math.Max(element.Width + args.HorizontalChange, hitThumb.DesiredSize.Width);
 
-            // Dragging the bottom-left thumb with a positive VerticalChange makes the element
+            // Dragging the top-right thumb with a positive VerticalChange makes the element
             // smaller here, the opposite of the bottom-right thumb.
             double old_height = element.Height;
             double new_height = Math.Max(element.Height - args.VerticalChange, hitThumb.DesiredSize.Height);
@@ -178,7 +178,7 @@ namespace LorroTra
             raiseAdornerEvent();
         }
 
-        private void HandleTopRight(object sender, DragDeltaEventArgs args)
+        private void HandleBottomLeft(object sender, DragDeltaEventArgs args)
         {
             FrameworkElement element = AdornedElement as FrameworkElement;
             Thumb hitThumb = sender as Thumb;
@@ -194,7 +194,7 @@ namespace LorroTra
 
             double old_width = element.Width;
             // The width shrinks with rightward motion and Left shifts to match, so this thumb
-            // moves the left side like the left-hand thumbs.
+            // moves the left side like the top-left thumb.
             double new_width = Math.Max(element.Width - args.HorizontalChange, hitThumb.DesiredSize.Width);
             double old_left = Canvas.GetLeft(element);
             if (double.IsNaN(old_left)) old_left = 0;
