@@ -69,7 +69,8 @@ namespace LorroTra
                 // group on this number.
                 int dayOfWeak = (int)dt.DayOfWeek;
                 // The count and the write run in one transaction so that the existence check and
-                // the insert or update see the same state.
+                // the insert or update see the same state. The connection is closed after it.
+                using (dbConnection)
                 using (SQLiteTransaction transactionsec = dbConnection.BeginTransaction())
                 {
                     SQLiteCommand command = dbConnection.CreateCommand();
