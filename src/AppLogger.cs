@@ -140,6 +140,7 @@ namespace LorroTra
                             hash = param;
                     }
 
+                    using (conn)
                     using (IDbTransaction trans = conn.BeginTransaction())
                     {
                         SQLiteCommand cmd = conn.CreateCommand();
@@ -222,6 +223,7 @@ namespace LorroTra
                         hash = tp.Param;
                 }
 
+                using (conn)
                 using (IDbTransaction trans = conn.BeginTransaction())
                 {
                     SQLiteCommand cmd = conn.CreateCommand();
