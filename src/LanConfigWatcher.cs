@@ -172,6 +172,7 @@ namespace LorroTra
                var connection = new SQLiteConnection(App.AppDBConnectionString);
                connection.Open();
 
+               using (connection)
                using (SQLiteTransaction transaction = connection.BeginTransaction())
                {
                   var command = connection.CreateCommand();

@@ -237,6 +237,7 @@ namespace LorroTra
                 {
                     SQLiteConnection dbConnectionSQLite = new SQLiteConnection(App.AppDBConnectionString);
                     dbConnectionSQLite.Open();
+                    using (dbConnectionSQLite)
                     using (SQLiteTransaction transaction = dbConnectionSQLite.BeginTransaction())
                     {
                         SQLiteCommand commandSQLite = dbConnectionSQLite.CreateCommand();
