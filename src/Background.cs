@@ -130,9 +130,6 @@ namespace LorroTra
             this.radialGradient = null;
             this.filePath = null;
             this.isPlayingVideo = false;
-            // Each instance subscribes to a static event and never unsubscribes, so the event
-            // keeps every constructed background reachable.
-            Background.CanPlayVideoChangedEvent += new CanPlayVideoChangedDelegate(Background_CanPlayVideoChangedEvent);
         }
         #endregion
         #region Brush
@@ -198,6 +195,10 @@ namespace LorroTra
                         this.video.MediaEnded += new RoutedEventHandler(video_MediaEnded);
                         this.video.MediaFailed += new EventHandler<ExceptionRoutedEventArgs>(video_MediaFailed);
                         this.video.MediaOpened += new RoutedEventHandler(video_MediaOpened);
+                        // Only a background that holds a video listens to the shared flag, once,
+                        // until StopVideo lets it go.
+                        Background.CanPlayVideoChangedEvent -= new CanPlayVideoChangedDelegate(Background_CanPlayVideoChangedEvent);
+                        Background.CanPlayVideoChangedEvent += new CanPlayVideoChangedDelegate(Background_CanPlayVideoChangedEvent);
                     }
                     this.video.Source = new Uri(path, UriKind.Relative);
                     // The element is shown only through this brush, so it loads, and starts
@@ -221,6 +222,7 @@ namespace LorroTra
         public void StopVideo()
         {
             if (this.video == null) return;
+            Background.CanPlayVideoChangedEvent -= new CanPlayVideoChangedDelegate(Background_CanPlayVideoChangedEvent);
             try
             {
                 this.video.Stop();
