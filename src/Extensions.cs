@@ -13,7 +13,7 @@ namespace LorroTra
     public static class ColorExtensions
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void Set(this Color c, Color color)
+        public static void Set(ref this Color c, Color color)
         {
             c.A = color.A;
             c.R = color.R;

@@ -13,7 +13,7 @@ namespace LorroTra
             System.ComponentModel.LicenseManager.Validate(typeof(FontStyleExtensions));
         }
 
-        public static void Set(this System.Windows.FontStyle fs, FontStyles fontStyle)
+        public static void Set(ref this System.Windows.FontStyle fs, FontStyles fontStyle)
         {
             // Values not listed below leave fs unchanged.
             switch (fontStyle)

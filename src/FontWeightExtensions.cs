@@ -12,7 +12,7 @@ namespace LorroTra
         /// </summary>
         /// <param name="fw">字体粗细</param>
         /// <param name="fontWeight">字体粗细</param>
-        public static void Set(this FontWeight fw, FontWeights fontWeight)
+        public static void Set(ref this FontWeight fw, FontWeights fontWeight)
         {
             switch (fontWeight)
             {
