@@ -104,14 +104,13 @@ namespace LorroTra
 
         // -- Methods
 
-        public static bool Execute(Window owner)
+        public static SelectImportSourceDialog Execute(Window owner)
         {
             SelectImportSourceDialog window = new SelectImportSourceDialog();
             window.Owner = owner;
-            // ShowDialog returns a nullable bool; Value is read without a check. The result only
-            // says whether Import was pressed, and the chosen source is lost because the window is
-            // not handed back.
-            return window.ShowDialog().Value;
+            // The closed window is handed back when Import was pressed, so the caller reads the
+            // chosen source from it; null means cancelled.
+            return window.ShowDialog() == true ? window : null;
         }
 
 
