@@ -53,6 +53,8 @@ namespace LorroTra
         /// </summary>
         public void ReportClickThread() 
         {
+            if (!Enabled)
+                return;
             ThreadStart reportClickThreadStart = new ThreadStart(reportClickThread);
             Thread thread = new Thread(reportClickThreadStart);
             thread.Start();
