@@ -280,6 +280,9 @@ namespace LorroTra
         {
             // The bar is created only when both App and the settings allow it. UninitializeInfoBar
             // relies on m_InfoBar staying null otherwise.
+            // A bar from an earlier Init or Resume is removed first, so repeated resumes do not
+            // stack bars.
+            UninitializeInfoBar();
             if (!App.CanShowInfoBar) return;
             if (!App.Settings.InfoBar.Enabled) return;
 
