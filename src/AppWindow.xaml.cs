@@ -521,8 +521,6 @@ namespace LorroTra
             // so a failed module never enters the stack.
             Modules.Push(LorroTra.X.Json.Clone(moduleDefinition));
 
-            module.InitModule();
-
             Grid.SetRow(module, 2);
             mainGrid.Children.Add(module);
 
@@ -531,11 +529,19 @@ namespace LorroTra
             // first so that teardown cannot raise navigation actions.
             if (this.CurrentModule != null)
             {
+                // The same screen shown again shares its settings, and the old one's teardown
+                // stops their background video, so the new one builds its background again.
+                bool sameSettings = this.CurrentModule.ModuleSettings == moduleSettings;
                 this.CurrentModule.AppAction -= new AppActionEventHandler(OnModuleAppAction);
                 this.CurrentModule.DestroyModule();
                 mainGrid.Children.Remove(this.CurrentModule);
                 this.CurrentModule = null;
+                if (sameSettings) module.UpdateBackground(moduleSettings.Background);
             }
+
+            // Initialized after the old module's teardown, so a video screen's pause of the window
+            // follows the resume that the old one's teardown makes.
+            module.InitModule();
 
             this.CurrentModule = module;
             this.CurrentModule.PlayAudio();
