@@ -312,7 +312,7 @@ namespace LorroTra
             {
                 DateTime n = DateTime.Now;
                 // Today covers rows dated the current date that are not later than local now.
-                conditiondate = "where Tstamp <= datetime('now', 'localtime') and date(Tstamp) = date('now')";
+                conditiondate = "where Tstamp <= datetime('now', 'localtime') and date(Tstamp) = date('now', 'localtime')";
             }
             else if (di == DateInterval.Day)
             {
@@ -392,7 +392,7 @@ namespace LorroTra
             if (di == DateInterval.Today)
             {
                 DateTime n = DateTime.Now;
-                cmdid += "and Tstamp <= datetime('now', 'localtime') and date(Tstamp) = date('now')";
+                cmdid += "and Tstamp <= datetime('now', 'localtime') and date(Tstamp) = date('now', 'localtime')";
             }
             else if (di == DateInterval.Day)
             {
