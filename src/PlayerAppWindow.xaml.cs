@@ -155,11 +155,12 @@ namespace LorroTra
 
         /// <summary>
         /// Raised by a player that quits; it is detached from the canvas while the other players
-        /// keep running.
+        /// keep running. One stopped because its schedule no longer holds stays, to play again when
+        /// the schedule next allows it.
         /// </summary>
         private void Player_ExitPlayer(PlayerControl player)
         {
-            if (player != null)
+            if (player != null && player.PlayerSettings.Schedule.VerifyDate(DateTime.Now))
             {
                 player.ExitPlayer -= Player_ExitPlayer;
                 mainPanel.Children.Remove(player);

@@ -56,6 +56,7 @@ namespace LorroTra
 		private List<PlayerEventExecutor> _Executors;
 
 		public Canvas MainPanel => canvas;
+		public PlayerSettings PlayerSettings => playerSettings;
 
 		#endregion
 
